@@ -22,6 +22,7 @@ namespace CyviVia.WebConsole.Framework.UI
 	{
 		private StringBuilder sbEntries = new StringBuilder();
 		private string sPath = @"c:\";
+		private static readonly string sSep = System.IO.Path.DirectorySeparatorChar.ToString();
 
 		public string Path
 		{
@@ -109,14 +110,14 @@ namespace CyviVia.WebConsole.Framework.UI
 				}
 				else
 				{
-					index = sTempPath.LastIndexOf(@"\");
+					index = sTempPath.LastIndexOf(sSep);
 					if(index != sTempPath.Length - 1 && index > 0)
 					{
 						sPath = sTempPath.Substring(0, index);
 					}
-					if (sPath.LastIndexOf(@"\") < 0)
+					if (sPath.LastIndexOf(sSep) < 0)
 					{
-						sPath += @"\";
+						sPath += sSep;
 					}
 				}
 			}
@@ -128,22 +129,22 @@ namespace CyviVia.WebConsole.Framework.UI
 			//Are we navigating to a different folder?
 			if (Operation == "navigate")
 			{
-				if (sPath.LastIndexOf(@"\") != sPath.Length - 1)
+				if (sPath.LastIndexOf(sSep) != sPath.Length - 1)
 				{
-					sPath += @"\";
+					sPath += sSep;
 				}
 				sPath += NewDir;
 			}
 			else if (Operation == "uplevel")
 			{
-				index = sPath.LastIndexOf(@"\");
+				index = sPath.LastIndexOf(sSep);
 				if(index != sPath.Length - 1 && index > 0)
 				{
 					sPath = sPath.Substring(0, index);
 				}
-				if (sPath.IndexOf(@"\") < 0)
+				if (sPath.IndexOf(sSep) < 0)
 				{
-					sPath += @"\";
+					sPath += sSep;
 				}
 			}
 			try
@@ -156,7 +157,7 @@ namespace CyviVia.WebConsole.Framework.UI
 				foreach (string sEntry in sDirs)
 				{
 					sRelative = sEntry.Substring(sPath.Length);
-					if(sRelative[0].Equals('\\'))
+					if(sRelative[0].Equals(System.IO.Path.DirectorySeparatorChar))
 						sName = sRelative.Substring(1);
 					else
 						sName = sRelative;
@@ -167,7 +168,7 @@ namespace CyviVia.WebConsole.Framework.UI
 				foreach (string sEntry in sFiles)
 				{
 					sRelative = sEntry.Substring(sPath.Length);
-					if(sRelative[0].Equals('\\'))
+					if(sRelative[0].Equals(System.IO.Path.DirectorySeparatorChar))
 						sName = sRelative.Substring(1);
 					else
 						sName = sRelative;

@@ -90,7 +90,7 @@ namespace CyviVia.WebConsole.Framework.UI
 							try 
 							{
 								string extension = System.IO.Path.GetExtension(sAssembly);
-								if(extension != ".dll" || extension != ".exe")
+								if(extension == ".dll" || extension == ".exe")
 								{
 									return;
 								}

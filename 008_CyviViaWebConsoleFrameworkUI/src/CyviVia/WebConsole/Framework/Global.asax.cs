@@ -33,7 +33,7 @@ namespace CyviVia.WebConsole.Framework
 		{
 			HttpApplication app = (HttpApplication) sender;
 
-			string currPath = HttpUtility.UrlEncode(app.Context.Request.Url.PathAndQuery);
+			string currPath = HttpUtility.UrlPathEncode(app.Context.Request.Url.PathAndQuery);
 			app.Context.RewritePath(currPath);
 		}
 

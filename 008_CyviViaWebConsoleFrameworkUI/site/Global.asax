@@ -1,0 +1,1 @@
+<%@ Application Inherits="CyviVia.WebConsole.Framework.Global" %>
