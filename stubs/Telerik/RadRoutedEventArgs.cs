@@ -1,0 +1,9 @@
+// Stand-in for the Telerik routed event arguments.
+using System.Windows;
+
+namespace Telerik.Windows
+{
+    public class RadRoutedEventArgs : RoutedEventArgs
+    {
+    }
+}
