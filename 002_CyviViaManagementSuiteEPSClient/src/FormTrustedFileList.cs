@@ -502,7 +502,8 @@ namespace CyviVia.ManagementSuite.EPS.Client
 			if (config.UseLocalPermissionList)
 			{
 				CustomMessageBox.DialogBoxResult ret;
-				using (CustomMessageBox.MsgBox m_form = new CustomMessageBox.MsgBox(Properties.Resources.TrustedFileListScopeQuestion, Properties.Resources.TrustedFileListAdd, MessageBoxIcon.Question))
+				string files = string.Join(", ", FileNames);
+				using (CustomMessageBox.MsgBox m_form = new CustomMessageBox.MsgBox(Properties.Resources.TrustedFileListScopeQuestion.Replace("%1", files).Replace("%2", Properties.Resources.TrustedFileListScopeGlobal).Replace("%3", Properties.Resources.TrustedFileListScopeLocal), Properties.Resources.TrustedFileListAdd.Replace("%1", files), MessageBoxIcon.Question))
 				{
 					m_form.SetButtons(new string[] { Properties.Resources.TrustedFileListScopeGlobal, Properties.Resources.TrustedFileListScopeLocal, Properties.Resources.ButtonCancel });
 					m_form.ShowDialog(this);

@@ -13,7 +13,7 @@ namespace CyviVia.ManagementSuite.EPS.Client
 {
     public class Utils
     {
-        public static string MyPath { get; } = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule?.FileName);
+        public static string MyPath { get; } = Path.GetDirectoryName(typeof(Utils).Assembly.Location);
 
         /// <summary>
         /// Evaluated once, when Utils is first used. First throws when no LDSecSvc*.exe sits beside

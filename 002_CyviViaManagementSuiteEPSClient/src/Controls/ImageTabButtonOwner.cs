@@ -7,7 +7,7 @@ namespace CyviVia.ManagementSuite.EPS.Client.Controls
     /// <summary>
     /// Tracks the tab buttons that join through their Owner property.
     /// </summary>
-    class ImageTabButtonOwner : Component
+    class ImageTabButtonOwner : System.ComponentModel.Component
     {
         /// <summary>
         /// Deselects every other selected button; each raises its TabDeselected.
