@@ -35,7 +35,7 @@ namespace CyviVia.ManagementSuite.EPS.Client
             CancelButton = cancel;
             Controls.AddRange(new Control[]
             {
-                new TextBox { Text = Resources.HashWord.Replace("%1", fileName).Replace("%2", identifier + " " + content), ReadOnly = true, BorderStyle = BorderStyle.None, Location = new Point(12, 16), Width = 360 },
+                new TextBox { Text = Resources.HashWord.Replace("%1", fileName).Replace("%2", identifier + " " + content), ReadOnly = true, Multiline = true, BorderStyle = BorderStyle.None, Location = new Point(12, 12), Size = new Size(360, 36) },
                 permissionsList,
                 ok,
                 cancel

@@ -94,12 +94,13 @@ namespace CyviVia.ManagementSuite.EPS
         /// </summary>
         public void SwitchComponentMode(Component component, Mode mode, uint timeoutMinutes)
         {
+            bool timed = timeoutMinutes != 0 && timeoutMinutes != uint.MaxValue;
             lock (this)
             {
                 modes[component].Current = mode;
-                modes[component].Until = timeoutMinutes == 0 || timeoutMinutes == uint.MaxValue ? DateTime.MaxValue : DateTime.Now.AddMinutes(timeoutMinutes);
+                modes[component].Until = timed ? DateTime.Now.AddMinutes(timeoutMinutes) : DateTime.MaxValue;
             }
-            Report(ServiceRealtimeEvent.Action.Info, component, "Mode switch", component + ": " + mode, null, 0, 3);
+            Report(ServiceRealtimeEvent.Action.Info, component, "Mode switch", component + ": " + mode + (timed ? " (" + timeoutMinutes + " min)" : ""), null, 0, 3);
         }
 
         /// <summary>
