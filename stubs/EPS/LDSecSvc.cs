@@ -28,8 +28,8 @@ namespace CyviVia.ManagementSuite.EPS
         const Mode PolicyMode = Mode.Blocking;
         const string PolicyName = "Default configuration";
 
-        public static readonly string DataFolder = Path.GetDirectoryName(typeof(LDSecSvc).Assembly.Location);
-        public static readonly string LogFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LDSec", "BVD.RPT");
+        static readonly string DataFolder = Path.GetDirectoryName(typeof(LDSecSvc).Assembly.Location);
+        static readonly string LogFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LDSec", "BVD.RPT");
         static readonly object logLock = new object();
 
         readonly Dictionary<Component, ComponentMode> modes = Enum.GetValues(typeof(Component)).Cast<Component>().ToDictionary(c => c, c => new ComponentMode());

@@ -370,6 +370,50 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
         }
 
         [Fact]
+        public void ProgramActivityTerminatesTheChosenProgram()
+        {
+            using (Process sleeper = Process.Start("sleep", "60"))
+            using (var form = new FormProgramActivity(new LDSecSvc()))
+            {
+                form.Show();
+                form.OnTabActivate();
+                var list = Dialogs.Find<ListView>(form, "processLV");
+                list.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == sleeper.Id.ToString()).Selected = true;
+                using (var dialogs = new Dialogs().Then("MessageBoxForm", f => Dialogs.Click(f, "Yes")))
+                {
+                    list.ContextMenuStrip.Items[1].PerformClick();
+                    Assert.Equal(new[] { "MessageBoxForm" }, dialogs.Seen);
+                }
+                Assert.True(sleeper.WaitForExit(5000));
+                Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == sleeper.Id.ToString());
+            }
+        }
+
+        [Fact]
+        public void StartupTabListsTheRunKeyEntries()
+        {
+            const string runKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+            string name = "EPSUI.Tests." + Guid.NewGuid().ToString("N");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(runKey))
+                key.SetValue(name, "/usr/bin/updater --quiet");
+            try
+            {
+                using (var form = new FormStartup(new LDSecSvc(), new StartupList()))
+                {
+                    form.OnTabActivate();
+                    ListViewItem item = Dialogs.Find<ListView>(form, "startupLV").Items.Cast<ListViewItem>().Single(i => i.Text == name);
+                    Assert.Equal("/usr/bin/updater --quiet", item.SubItems[1].Text);
+                    Assert.Equal("Registry", item.Group.Header);
+                }
+            }
+            finally
+            {
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(runKey, true))
+                    key.DeleteValue(name);
+            }
+        }
+
+        [Fact]
         public void ColumnSorterOrdersDatesAndNumbersByValue()
         {
             using (var form = new Form())
