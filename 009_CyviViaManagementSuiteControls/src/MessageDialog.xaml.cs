@@ -26,7 +26,10 @@ namespace CyviVia.ManagementSuite.Controls
         public enum MessageDialogDefaultButton
         {
             Button1,
-            Button2
+            Button2,
+            OK = Button1,
+            Yes = Button1,
+            CancelButton = Button2
         }
 
         public enum MessageDialogIcon
@@ -527,21 +530,15 @@ namespace CyviVia.ManagementSuite.Controls
             set { base.PromptResult = value; }
         }
 
-        /// <summary>
-        /// The interface exposes only a setter for Left, so position can be assigned through it but
-        /// not read.
-        /// </summary>
         double IMessageDialog.Left
         {
+            get { return base.Left; }
             set { base.Left = value; }
         }
 
-        /// <summary>
-        /// The interface exposes only a setter for Top, so position can be assigned through it but
-        /// not read.
-        /// </summary>
         double IMessageDialog.Top
         {
+            get { return base.Top; }
             set { base.Top = value; }
         }
 
@@ -644,12 +641,9 @@ namespace CyviVia.ManagementSuite.Controls
             set { base.IsTabStop = value; }
         }
 
-        /// <summary>
-        /// The interface exposes only a setter for IsEnabled, so it can be assigned through it but
-        /// not read back.
-        /// </summary>
         bool IMessageDialog.IsEnabled
         {
+            get { return base.IsEnabled; }
             set { base.IsEnabled = value; }
         }
 

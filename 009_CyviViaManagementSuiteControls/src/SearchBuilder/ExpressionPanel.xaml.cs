@@ -362,6 +362,7 @@ namespace CyviVia.ManagementSuite.Controls.SearchBuilder
 
             savedExpression.CriteriaDBFieldId = selectedCriteria.DBFieldId;
             savedExpression.ConditionType = selectedCondition.Type;
+            savedExpression.SearchExpression = GenerateExpression();
 
             if (txtBoxStringValue.Visibility == System.Windows.Visibility.Visible)
             {
