@@ -20,6 +20,12 @@ namespace Telerik.Windows.Controls
         public event EventHandler LayoutChangeStarted { add { } remove { } }
         public event EventHandler LayoutChangeEnded { add { } remove { } }
 
+        public RadWindow()
+        {
+            // The host Window shows the header as its title, so the control shows only its content.
+            Template = new ControlTemplate(typeof(RadWindow)) { VisualTree = new FrameworkElementFactory(typeof(ContentPresenter)) };
+        }
+
         public ContentControl Owner { get; set; }
         public Brush ModalBackground { get; set; }
         public Brush BorderBackground { get; set; }
