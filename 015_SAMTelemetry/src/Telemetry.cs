@@ -27,6 +27,7 @@ namespace SAM.Telemetry
             RecalculateSettingChange,
             Recalculate,
             Reclaim,
+            GridSelected,
         };
 
         /// <summary>
@@ -52,6 +53,7 @@ namespace SAM.Telemetry
             { TelemetryTypes.RecalculateSettingChange, "SLM.Command.RecalculateSettingChange" },
             { TelemetryTypes.Recalculate, "SLM.Operation.Recalculate" },
             { TelemetryTypes.Reclaim, "SLM.Operation.Reclaim" },
+            { TelemetryTypes.GridSelected, "SLM.View.GridSelected" },
         };
 
         /// <summary>
