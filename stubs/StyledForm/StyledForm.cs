@@ -22,6 +22,7 @@ namespace CyviVia.ManagementSuite.StyledForm
         private bool _fixedSized;
         private bool _allowMaximize = true;
         private VIBLEND_THEME _theme = VIBLEND_THEME.OFFICE2013;
+        private Color _titleColor = SystemColors.ActiveCaptionText;
 
         private Point _dragStart;
         private Size _sizeAtDragStart;
@@ -64,6 +65,14 @@ namespace CyviVia.ManagementSuite.StyledForm
         {
             get { return _allowMaximize; }
             set { _allowMaximize = value; UpdateCaptionButtons(); }
+        }
+
+        /// <summary>The color of the title text. The suite's forms set it for their title bar; their controls
+        /// keep their default text color.</summary>
+        public override Color ForeColor
+        {
+            get { return base.ForeColor; }
+            set { _titleColor = value; Invalidate(); }
         }
 
         /// <summary>Theme of the title-bar buttons.</summary>
@@ -160,12 +169,11 @@ namespace CyviVia.ManagementSuite.StyledForm
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            // The title is written in the form's ForeColor, which the suite's forms set for their title bar.
             Rectangle caption = new Rectangle(0, 0, ClientSize.Width, CaptionHeight);
             using (Brush back = new SolidBrush(SystemColors.ActiveCaption))
                 e.Graphics.FillRectangle(back, caption);
             TextRenderer.DrawText(e.Graphics, Text, SystemFonts.CaptionFont,
-                new Rectangle(8, 0, closeButton.Left - 8, CaptionHeight), ForeColor,
+                new Rectangle(8, 0, closeButton.Left - 8, CaptionHeight), _titleColor,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
             ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ActiveBorder, ButtonBorderStyle.Solid);
         }
