@@ -340,7 +340,7 @@ namespace DorteRen.DiscoveryServices
                 SNMPAddressGroupMember ag = GetAddressGroupMember(am.Idn);
                 if (ag == null)
                 {
-                    string sSql = "SELECT MP_Addresses_Groups_Idn WHERE MP_Addon_Groups_Idn = " +
+                    string sSql = "SELECT MP_Addresses_Groups_Idn FROM MP_Addresses_Groups WHERE MP_Addon_Groups_Idn = " +
                         am.Group.ToString() + " AND MP_Addresses_Idn = " + am.Address.ToString();
                     int iGroup = Convert.ToInt32(Get_SingleValue(sSql));
                     return true;
@@ -395,7 +395,7 @@ namespace DorteRen.DiscoveryServices
         {
             try
             {
-                string sSql = "SELECT * FROM MP_Addresses_Groups WHERE MP_Addresses_Groups = " + gm.Idn.ToString();
+                string sSql = "SELECT * FROM MP_Addresses_Groups WHERE MP_Addresses_Groups_Idn = " + gm.Idn.ToString();
                 int iIdn = Convert.ToInt32(Get_SingleValue(sSql));
                 sSql = "UPDATE MP_Addresses_Groups SET MP_Addon_Groups_Idn = " + gm.Group.ToString() +
                       ", MP_Addresses_Idn = " + gm.Address.ToString() + " WHERE MP_Addresses_Groups_Idn = " + gm.Idn.ToString();
@@ -650,7 +650,7 @@ namespace DorteRen.DiscoveryServices
 	            // After the insert, the config is found again by name to learn its new Idn. Config
 	            // names therefore need to be unique for the child links below to attach to the
 	            // right row.
-	            if (Execute_Param(sSql, new string[] { "ConfigName", "Description", "ProducctName" },
+	            if (Execute_Param(sSql, new string[] { "ConfigName", "Description", "ProductName" },
                     new string[] { cfg.Name, cfg.Description, cfg.Product.ToString() }))
                 {
                     SNMPConfig cfg1 = GetSNMPConfig(cfg.Name);

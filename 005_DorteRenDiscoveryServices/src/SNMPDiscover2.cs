@@ -17,6 +17,7 @@ namespace DorteRen.DiscoveryServices
 	{
         private SNMPConfig m_Cfg = null;
         private string m_ReturnString = "";
+        private string m_Filename = "";
         private ICredentialProvider _credentialProvider = new CredentialProvider();
 
         private bool m_CheckOnly = false;
@@ -79,6 +80,7 @@ namespace DorteRen.DiscoveryServices
 
             if (m_Cfg == null)
                 m_Cfg = new SNMPConfig();
+            m_Filename = sFilename;
  
             // The result is ignored, but the call still has to happen before the scan, because the
             // service connection is set up here.
@@ -293,6 +295,7 @@ namespace DorteRen.DiscoveryServices
             thread.LogLevel = LogLevel;
             thread.Logfile = Logfile;
                 thread.Service = Service;
+            thread.Filename = m_Filename;
 
             thread.MibList = m_Cfg.MibEntries;
             thread.OIDList = m_Cfg.Groups;

@@ -425,6 +425,8 @@ namespace DorteRen.DiscoveryServices
 
                 if (TimedOut)
                     LogMessage("SNMPDiscoverThread.GetAddressData." + Name + ": Timed out collecting data.", LogFile.LOG_TYPE.ERROR);
+                // The agent answered one of the logins, even where it gave no data.
+                bSNMP = man.CurrentLogin != null;
 
                 // A record without a valid link attribute is never saved, whatever was collected.
                 if (m_devFile.Link.IsValid)
