@@ -34,3 +34,42 @@ CREATE TABLE PatchSettings (
     Name NVARCHAR(255) COLLATE NOCASE,
     Value NTEXT
 );
+
+-- Console users (the data layer's DBConsoleUser, rights): the built-in users first; the user the console runs as is
+-- added on first use. Teams are console users that hold other users (ConsoleUserTeam).
+CREATE TABLE ConsoleUser (
+    ConsoleUser_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserName NVARCHAR(255) COLLATE NOCASE,
+    Rights INT DEFAULT 0,
+    ADRights INT DEFAULT 0,
+    UserType INT DEFAULT 0
+);
+INSERT INTO ConsoleUser (ConsoleUser_Idn, UserName, Rights, ADRights, UserType) VALUES
+    (1, 'PUBLIC', 0, 0, 0), (2, 'TEMPLATE', 0, 0, 0), (3, 'CYVIVIA_COMPLUS', 0, 0, 0), (4, 'CYVIVIA_COREADMIN', -1, 0, 0);
+CREATE TABLE ConsoleUserTeam (
+    Team_Idn INT,
+    ConsoleUser_Idn INT
+);
+
+-- Agent behaviors: delivery methods, replication and other agent settings (007, 012); the settings are BehaviorXML.
+CREATE TABLE AgentBehavior (
+    AgentBehavior_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    BehaviorType INT,
+    BehaviorXML NTEXT,
+    IsDefault BIT DEFAULT 0,
+    ConsoleUser_Idn INT,
+    Notes NTEXT,
+    Revision INT DEFAULT 0,
+    LastSavedBy NVARCHAR(255),
+    LastSavedDate DATETIME,
+    SourceCore NVARCHAR(255),
+    SyncEnabled INT DEFAULT 0
+);
+-- What each replicator last reported about its replication behavior (007).
+CREATE TABLE BehaviorInfo (
+    ReplicationBehaviorID NVARCHAR(64) COLLATE NOCASE,
+    ReplicationBehaviorRevision INT,
+    LastContactDate DATETIME
+);

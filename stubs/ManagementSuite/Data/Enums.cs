@@ -1,0 +1,136 @@
+// Stand-in for the enumerations of the suite's data layer (CyviVia.ManagementSuite.Data): the values the parts name.
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>
+    /// A task's overall state (LD_TASK.TASK_STATUS).
+    /// </summary>
+    public enum STATUS
+    {
+        UNKNOWN = 0, PENDING = 1, ACTIVE = 2, SUCCESSFUL = 3, FAILED = 4, CANCELLED = 5, ACTIVE_WITH_FAILURES = 6,
+        COMPLETE_WITH_FAILURES = 7, TIMED_OUT = 8, ON_HOLD = 9, INVALID = 10, UNREACHABLE = 11, DOWNLOADING = 12,
+        STATUS_DOWNLOADCOMPLETE = 13, SOME_SVR_FAILURE = 14, BAD_TOPOLOGY = 15, FAILED_DUETO_COMPLIANCE = 16, DO_NOW = 17,
+        PULL = 18, PUBLISHED = 19, STATUS_ENABLED = 20, STATUS_LAUNCHING = 21, STATUS_NOTACTIVE_NEW = 22,
+        LDM_TASK_ACTIVE = ACTIVE, running = ACTIVE, waiting = PENDING,
+    }
+
+    /// <summary>
+    /// A machine's state in a task (LD_TASK_MACHINE.MAC_STATUS).
+    /// </summary>
+    public enum MACSTATUS
+    {
+        NOCHANGE = -1, WAITING = 0, ACTIVE = 1, DONE = 2, FAILED = 3, CANCELLED = 4, DELAYED = 5, WORKING = 6,
+        UNREACHABLE = 7, TIMEZONEWAITING = 8, INITIATED = 9, REBOOTPC = 10, FAILEDDONTRETRY = 11, INVALID = 12, ERROR = 13,
+        NOTPENDING = 14, DELIVERY_DOWNLOADING_RUNNING = 15, DELIVERY_DOWNLOADING_PAUSED = 16,
+        DELIVERY_DOWNLOADING_COMPLETE = 17, DELIVERY_DOWNLOADING_FAILED = 18, POLICY_SUCCESSFUL = 19, POLICY_FAILED = 20,
+        POLICY_CANCELED_DOWNLOAD = 21, POLICY_SUCCESSFUL_REBOOT_REQUIRED = 22, PREVIOUSLY_COMPLIANT = 23,
+        MACSTATUS_DEFERRED = 24, MACSTATUS_PATCH_REGISTERING = 25,
+        COMPLETED = DONE, SUCCESS = DONE, MAC_SUCCESS = DONE, MACSTATUS_COMPLETE = DONE, FAILURE = FAILED,
+        MAC_FAILED = FAILED, MACSTATUS_FAILED = FAILED, FAILED_DONT_RETRY = FAILEDDONTRETRY, MAC_NOTSTARTED = WAITING,
+        MACSTATUS_WAITING = WAITING, MACSTATUS_PENDING = WAITING,
+    }
+
+    /// <summary>
+    /// Where a machine is in running a task (LD_TASK_MACHINE.stage).
+    /// </summary>
+    public enum TaskMachineStage
+    {
+        UNKNOWN = -1, Initiated = 0, Starting = 1, Downloading = 2, Installing = 3, Completed = 4, Idle = 5,
+        INITIATED = Initiated, STARTING = Starting, DOWNLOADING = Downloading, INSTALLING = Installing, COMPLETING = Completed,
+    }
+
+    /// <summary>
+    /// How much of an object a load or save takes in; later levels include the earlier ones.
+    /// </summary>
+    public enum DBLoadSaveLevel
+    {
+        MINIMUM = 0, ID, BaseOnly, Shallow, Lean, EQueryBaseLevel, BasicLevelSave, SaveFirst, SaveLoad, SaveOnly, LoadOnly,
+        BasicsAndAttributes, AllVars, Top, AddressRange, NameSourcePathsAndAddressRanges, FileReplication, PairsOnly,
+        FilledExportable, Full, Detached, DBLoadSaveIgnore,
+    }
+
+    /// <summary>
+    /// The kinds of agent behavior (AgentBehavior.BehaviorType).
+    /// </summary>
+    public enum BehaviorTypeEnum
+    {
+        PUSH_DELVMETHOD_BEHAVIOR_TYPE = 0, PULL_DELVMETHOD_BEHAVIOR_TYPE = 1, PUSH_AND_PULL_DELVMETHOD_BEHAVIOR_TYPE = 2,
+        MULTICAST_DELVMETHOD_BEHAVIOR_TYPE = 3, ControlScript = 4, Scan_Inventory = 5, Scan_DesiredConfiguration = 6,
+        Scan_Health = 7, NotifyUser = 8, TaskHandler = 9, PolicySync = 10, Content = 11, UploadLogs = 12, Policy = 13,
+        Replication = 14, TrustedFileList = 15, AV = 16, AVSettings = 17, Agent = 18, AgentRebootBehavior = 19,
+        AntiVirusDefNew = 20, AntiVirusRemovalNew = 21, Compliance = 22, CustomVariablesOverride = 23,
+        ClientConnectivity = 24, CyviViaFirewall = 25, DeviceControl = 26, Endpoint = 27, EndpointSecurity = 28, Eps = 29,
+        FWSettings = 30, Firewall = 31, Hips = 32, LDFirewall = 33, LSP = 34, OtherSecurity = 35, PatchAntiVirus = 36,
+        PatchHips = 37, PatchManagedSwitch = 38, PatchManagement = 39, PatchScanAndRepair = 40, PolicyContainer = 41,
+        TrustedAccessFramework = 42, WindowsFirewall = 43,
+    }
+
+    public enum SyncEnabledEnum
+    {
+        empty = 0, NotControlled = 1, Enabled = 2, Disabled = 3,
+    }
+
+    public enum APMAPI_POLICY_TYPE
+    {
+        REQUIRED = 0, RECOMMENDED = 1, OPTIONAL = 2, ONLY_ONCE = 3,
+    }
+
+    public enum APMAPI_FREQUENCY
+    {
+        ONCE = 0, ASDESIRED = 1, PERIODIC = 2, REDIST_ONLY = 3,
+    }
+
+    public enum WakeupType
+    {
+        NO_WAKEUP = 0, Immediately = 1, Off = NO_WAKEUP, Disabled = NO_WAKEUP, Enabled = Immediately,
+    }
+
+    /// <summary>
+    /// How the agent treats a policy.
+    /// </summary>
+    public enum PolicyOperationMode
+    {
+        Unknown = 0, Required = 1, Optional = 2, Aware = 3, Ubiquitous = 4, CacheOnly = 5, Deliver = 6, Download = 7,
+        AnyAvailable = 8,
+    }
+
+    public enum PolicyItemType
+    {
+        UnknownPolicy = 0, SoftwareDistribution = 1, Patch = 2, AntiVirus = 3, ChangeSettings = 4, Installation = 5,
+        Provisioning = 6, Reboot = 7, DistTask = 8, Installer = 9, RepairTask = 10, SettingsTask = 11, AntivirusTask = 12,
+        Task = 13, WinUI = 14, PolicyItemType_LDPatchReboot = 15, Antivirus = AntiVirus,
+    }
+
+    public enum PolicyPeriodicInterval
+    {
+        Always = 0, Hourly = 1, Daily = 2, Weekly = 3, Monthly = 4,
+    }
+
+    public enum LDAP_OBJECT_TYPE
+    {
+        TYPE_USER = 0, TYPE_COMPUTER = 1, GROUP = 2, APM_USERS_ARRAY_TYPE = 3, APM_MACHINES_ARRAY_TYPE = 4,
+        APM_GROUPS_ARRAY_TYPE = 5, APM_EMAIL_OBJECT_TYPE = 6, USER = TYPE_USER, COMPUTER_ACCOUNT = TYPE_COMPUTER,
+    }
+
+    public enum UserTypeId
+    {
+        PUBLIC = 1,
+    }
+
+    /// <summary>
+    /// The agent versions whose command lines a pull task keeps.
+    /// </summary>
+    public enum SWDVersions
+    {
+        Version8 = 8, Version9 = 9, Version10 = 10,
+    }
+
+    public enum LinkUserListItemType
+    {
+        Category = 0, ReportCategory = 1,
+    }
+
+    public enum GroupMemberType
+    {
+        Computers = 0, GroupMemberPackage = 1, Vulnerability = 2, eQuery = 3, eDashboard = 4,
+    }
+}
