@@ -1,0 +1,205 @@
+// Stand-in for the console's main window: a Tools menu of the tool classes found in the loaded plug-in
+// assemblies, a tab for each open tool, and a status bar. Tools are opened and closed by name.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using CyviVia.ManagementSuite.WinConsole.Users;
+
+namespace CyviVia.ManagementSuite.WinConsole
+{
+    public class FormMain : Form
+    {
+        public static FormMain _formMain;
+
+        private static readonly List<Assembly> _plugins = new List<Assembly>();
+        private readonly MenuStrip _menu = new MenuStrip();
+        private readonly ToolStripMenuItem _toolsMenu = new ToolStripMenuItem(Resources.GetString("MenuItemTools"));
+        private readonly TabControl _tabs = new TabControl();
+        private readonly StatusStrip _statusStrip = new StatusStrip();
+        private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
+        private readonly Dictionary<Type, ToolForm> _openTools = new Dictionary<Type, ToolForm>();
+
+        public FormMain()
+        {
+            _formMain = this;
+            Global.MainForm = this;
+            Text = Resources.GetString("ConsoleTitle");
+            Width = 1100;
+            Height = 750;
+            _tabs.Dock = DockStyle.Fill;
+            _statusStrip.Items.Add(_status);
+            _menu.Items.Add(_toolsMenu);
+            Controls.Add(_tabs);
+            Controls.Add(_statusStrip);
+            Controls.Add(_menu);
+            MainMenuStrip = _menu;
+            _tabs.SelectedIndexChanged += (s, e) => StatusBarText = ActiveTool == null ? string.Empty : ActiveTool.StatusBarText;
+            FillToolsMenu();
+        }
+
+        /// <summary>The console user who is signed in.</summary>
+        public User User { get; set; }
+
+        /// <summary>When the console user signed in last before this start; MinValue the first time.</summary>
+        public DateTime PreviousLogin { get; set; } = DateTime.MinValue;
+
+        /// <summary>Name of the core server the console is connected to.</summary>
+        public string CurrentCore
+        {
+            get { return DBCache.db.CoreName; }
+        }
+
+        public string LaunchFolder
+        {
+            get { return Application.StartupPath; }
+        }
+
+        public string StatusBarText
+        {
+            get { return _status.Text; }
+            set { _status.Text = value; }
+        }
+
+        /// <summary>The tool whose tab is in front.</summary>
+        public ToolForm ActiveTool
+        {
+            get { return _tabs.SelectedTab == null ? null : _tabs.SelectedTab.Tag as ToolForm; }
+        }
+
+        /// <summary>Makes the tool classes of an assembly available to GetTool and the Tools menu.</summary>
+        public static void AddPlugin(Assembly assembly)
+        {
+            if (!_plugins.Contains(assembly))
+                _plugins.Add(assembly);
+            if (_formMain != null)
+                _formMain.FillToolsMenu();
+        }
+
+        /// <summary>The tool classes of the loaded plug-ins.</summary>
+        public static IEnumerable<Type> ToolTypes
+        {
+            get
+            {
+                foreach (Assembly assembly in _plugins.Concat(new[] { typeof(FormMain).Assembly }).Distinct())
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = assembly.GetTypes();
+                    }
+                    catch (ReflectionTypeLoadException e)
+                    {
+                        types = e.Types.Where(t => t != null).ToArray();
+                    }
+                    foreach (Type type in types)
+                        if (typeof(ToolForm).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                            yield return type;
+                }
+            }
+        }
+
+        /// <summary>The tool class a name stands for: its class name, its full name, or the namespace that holds it alone.</summary>
+        public static Type FindToolType(string name)
+        {
+            List<Type> types = ToolTypes.ToList();
+            Type found = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
+            if (found != null)
+                return found;
+            List<Type> inNamespace = types.Where(t => t.Namespace == name).ToList();
+            return inNamespace.Count == 1 ? inNamespace[0] : null;
+        }
+
+        private void FillToolsMenu()
+        {
+            _toolsMenu.DropDownItems.Clear();
+            foreach (Type type in ToolTypes.Where(t => t.Assembly != typeof(FormMain).Assembly || _plugins.Contains(t.Assembly)).OrderBy(t => t.Name))
+            {
+                Type toolType = type;
+                _toolsMenu.DropDownItems.Add(type.Name, null, (s, e) => GetTool(toolType.FullName));
+            }
+        }
+
+        public static ToolForm GetTool(string name)
+        {
+            return GetTool(name, true);
+        }
+
+        public static ToolForm GetTool(string name, bool show)
+        {
+            return GetTool(name, show, false);
+        }
+
+        /// <summary>The open tool of that name, else a new one; show brings it to the front; silent keeps a tool that
+        /// cannot be found from being reported.</summary>
+        public static ToolForm GetTool(string name, bool show, bool silent)
+        {
+            FormMain main = _formMain;
+            Type type = FindToolType(name);
+            if (type == null || main == null)
+            {
+                if (!silent)
+                    RollingLog.Log("GetTool: no tool named " + name);
+                return null;
+            }
+            ToolForm tool;
+            if (!main._openTools.TryGetValue(type, out tool) || tool.IsDisposed)
+            {
+                tool = (ToolForm)Activator.CreateInstance(type);
+                tool.Initialize();
+                main.DockTool(tool);
+            }
+            if (show)
+                main._tabs.SelectedTab = (TabPage)tool.Parent;
+            return tool;
+        }
+
+        private void DockTool(ToolForm tool)
+        {
+            TabPage page = new TabPage(string.IsNullOrEmpty(tool.Text) ? tool.GetType().Name : tool.Text);
+            page.Tag = tool;
+            tool.TopLevel = false;
+            tool.FormBorderStyle = FormBorderStyle.None;
+            tool.Dock = DockStyle.Fill;
+            page.Controls.Add(tool);
+            _tabs.TabPages.Add(page);
+            _openTools[tool.GetType()] = tool;
+            tool.FormClosed += (s, e) => RemoveTab(tool);
+            tool.Show();
+        }
+
+        private void RemoveTab(ToolForm tool)
+        {
+            _openTools.Remove(tool.GetType());
+            TabPage page = tool.Parent as TabPage;
+            if (page != null)
+                _tabs.TabPages.Remove(page);
+        }
+
+        /// <summary>Closes the open tool of that name.</summary>
+        public void CloseTool(string name)
+        {
+            Type type = FindToolType(name);
+            ToolForm tool;
+            if (type != null && _openTools.TryGetValue(type, out tool))
+                tool.Close();
+        }
+
+        /// <summary>The nodes dragged in a drag-and-drop operation.</summary>
+        public TreeListNodeCollection GetDragDropNodes(DragEventArgs e)
+        {
+            return e.Data.GetData(typeof(TreeListNodeCollection)) as TreeListNodeCollection ?? new TreeListNodeCollection();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            foreach (ToolForm tool in _openTools.Values.ToList())
+                tool.OnSaveSettings();
+            base.OnFormClosing(e);
+        }
+    }
+}

@@ -1,0 +1,385 @@
+// Stand-in for the console's tree/list node: a tree node that fills its children and the list view on demand,
+// offers its context-menu commands and describes the list's columns.
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace CyviVia.ManagementSuite.WinConsole
+{
+    public class TreeListNode : TreeNode
+    {
+        private bool _treeNodesShown;
+        private WinConsoleListView _listView;
+
+        public TreeListNode()
+        {
+        }
+
+        public TreeListNode(string text) : base(text)
+        {
+        }
+
+        public TreeListNode(string text, int imageIndex, int selectedImageIndex) : base(text, imageIndex, selectedImageIndex)
+        {
+        }
+
+        /// <summary>The list view that shows this node's items, or the one this node is listed in.</summary>
+        public WinConsoleListView ListView
+        {
+            get
+            {
+                if (_listView != null)
+                    return _listView;
+                TreeListControl control = TreeListControl;
+                return control == null ? null : control.ListView;
+            }
+            set { _listView = value; }
+        }
+
+        /// <summary>The tree/list control whose tree holds this node.</summary>
+        public TreeListControl TreeListControl
+        {
+            get
+            {
+                for (Control c = TreeView; c != null; c = c.Parent)
+                    if (c is TreeListControl)
+                        return (TreeListControl)c;
+                return _listView == null ? null : _listView.TreeListControl;
+            }
+        }
+
+        /// <summary>The object whose properties (or, for a DataRow, whose columns) fill the list columns.</summary>
+        public virtual object ListViewData
+        {
+            get { return this; }
+        }
+
+        public virtual int ID
+        {
+            get { return 0; }
+        }
+
+        public virtual bool SortChildren { get { return false; } }
+        public virtual bool CanProperties { get { return false; } }
+        public virtual bool CanDelete { get { return false; } }
+        public virtual bool CanRename { get { return false; } }
+        public virtual bool CanExport { get { return false; } }
+        public virtual bool CanImport { get { return false; } }
+        public virtual bool HideImportMenuOption { get { return false; } }
+        public virtual bool CanDeploy { get { return false; } }
+        public virtual bool CanCoreSync { get { return false; } }
+        public virtual bool CanViewAsReport { get { return false; } }
+        public virtual bool CanConfigureColumns { get { return false; } }
+        public virtual bool CanSearch { get { return false; } }
+        public virtual bool CanSearchWithDateRange { get { return false; } }
+        public virtual bool CanSearchDateRangeOnly { get { return false; } }
+        public virtual bool CanItemCopy { get { return false; } }
+        public virtual bool CanItemCut { get { return false; } }
+        public virtual bool CanAcceptPaste { get { return false; } }
+        protected virtual bool CanItemPaste { get { return false; } }
+        protected virtual bool CanItemDrag { get { return false; } }
+        public virtual bool HasRight { get { return true; } }
+        public virtual bool UsePanel { get { return false; } }
+        public virtual Control Panel { get { return null; } }
+        public virtual string[] SupportedToolBarButtons { get { return new string[0]; } }
+
+        /// <summary>Name under which the list's column widths are kept; the node's type by default.</summary>
+        public virtual string ColumnWidthsName
+        {
+            get { return GetType().FullName; }
+        }
+
+        /// <summary>Number of nodes selected in the tree/list control this node belongs to.</summary>
+        public int SelectedNodesCount
+        {
+            get
+            {
+                TreeListControl control = TreeListControl;
+                return control == null || control.SelectedNodes == null ? 0 : control.SelectedNodes.Count;
+            }
+        }
+
+        /// <summary>Fills Nodes with the children once, the first time the node is expanded or selected.</summary>
+        public void ShowTreeNodes()
+        {
+            if (_treeNodesShown)
+                return;
+            _treeNodesShown = true;
+            OnShowTreeNodes();
+            if (SortChildren)
+                SortNodes();
+        }
+
+        /// <summary>Drops the children so that the next expansion asks for them again.</summary>
+        public virtual void Refresh()
+        {
+            _treeNodesShown = false;
+            Nodes.Clear();
+            ShowTreeNodes();
+            if (TreeView != null && TreeView.SelectedNode == this)
+                ShowListItems();
+        }
+
+        /// <summary>Shows this node's items in the list view of its control.</summary>
+        public void ShowListItems()
+        {
+            WinConsoleListView listView = ListView;
+            if (listView == null)
+                return;
+            listView.ShowItemsOf(this);
+        }
+
+        /// <summary>Columns of the list view, as the node sets them up.</summary>
+        public void InitializeColumns(WinConsoleListView listView)
+        {
+            listView.Columns.Clear();
+            OnInitializeColumns(listView);
+            RestoreColumns(listView);
+        }
+
+        public void ClearListItems()
+        {
+            WinConsoleListView listView = ListView;
+            if (listView != null)
+                listView.ClearItems();
+        }
+
+        /// <summary>The items the node shows in the list.</summary>
+        public ArrayList ListItems
+        {
+            get
+            {
+                ArrayList items = new ArrayList();
+                OnShowListItems(items);
+                return items;
+            }
+        }
+
+        /// <summary>Child of this node with the given ID, or null.</summary>
+        public TreeListNode FindChild(int id)
+        {
+            ShowTreeNodes();
+            foreach (TreeNode node in Nodes)
+                if (node is TreeListNode && ((TreeListNode)node).ID == id)
+                    return (TreeListNode)node;
+            return null;
+        }
+
+        /// <summary>Child of this node with the given text, or null.</summary>
+        public TreeListNode FindChild(string text)
+        {
+            ShowTreeNodes();
+            foreach (TreeNode node in Nodes)
+                if (node is TreeListNode && string.Equals(node.Text, text, StringComparison.OrdinalIgnoreCase))
+                    return (TreeListNode)node;
+            return null;
+        }
+
+        /// <summary>Keeps the node among its siblings in alphabetical order of their texts.</summary>
+        public void MoveAlphabetical()
+        {
+            TreeNodeCollection siblings = Parent != null ? Parent.Nodes : TreeView != null ? TreeView.Nodes : null;
+            if (siblings == null)
+                return;
+            bool selected = TreeView != null && TreeView.SelectedNode == this;
+            TreeView tree = TreeView;
+            siblings.Remove(this);
+            int index = 0;
+            while (index < siblings.Count && string.Compare(siblings[index].Text, Text, StringComparison.CurrentCultureIgnoreCase) < 0)
+                index++;
+            siblings.Insert(index, this);
+            if (selected)
+                tree.SelectedNode = this;
+        }
+
+        private void SortNodes()
+        {
+            TreeNode[] nodes = new TreeNode[Nodes.Count];
+            Nodes.CopyTo(nodes, 0);
+            Array.Sort(nodes, (a, b) => string.Compare(a.Text, b.Text, StringComparison.CurrentCultureIgnoreCase));
+            Nodes.Clear();
+            Nodes.AddRange(nodes);
+        }
+
+        public void UpdateImage()
+        {
+            OnUpdateImage();
+        }
+
+        /// <summary>Keeps the list's column widths and order under ColumnWidthsName.</summary>
+        public void SaveColumns(WinConsoleListView listView)
+        {
+            Hashtable widths = new Hashtable();
+            string[] order = new string[listView.Columns.Count];
+            int i = 0;
+            foreach (ColumnHeader column in listView.Columns)
+            {
+                widths[column.Text] = column.Width;
+                order[i++] = column.Text;
+            }
+            widths["ColumnOrder"] = string.Join("|", order);
+            Global.ColumnWidths[ColumnWidthsName] = widths;
+        }
+
+        /// <summary>Gives the list's columns the widths kept under ColumnWidthsName.</summary>
+        public void RestoreColumns(WinConsoleListView listView)
+        {
+            Hashtable widths = Global.ColumnWidths[ColumnWidthsName] as Hashtable;
+            if (widths == null)
+                return;
+            foreach (ColumnHeader column in listView.Columns)
+                if (widths[column.Text] is int)
+                    column.Width = (int)widths[column.Text];
+        }
+
+        /// <summary>The node's context menu: the console's own commands the node allows, then the node's.</summary>
+        public virtual void ShowContextMenu(WinConsoleContextMenu menu)
+        {
+            if (CanProperties)
+                menu.Add("MenuItem.Properties", new EventHandler(HandlePropertiesMenuClick), false, true);
+            if (CanDelete)
+                menu.Add("MenuItem.Delete", new EventHandler(HandleDeleteMenuClick), true, true);
+            if (CanRename)
+                menu.Add("MenuItem.Rename", new EventHandler(HandleRenameMenuClick), false, true);
+            if (CanViewAsReport)
+                menu.Add("MenuItem.ViewAsReport", new EventHandler(HandleViewAsReportMenuClick), false, true);
+            OnShowContextMenu(menu);
+        }
+
+        private void HandlePropertiesMenuClick(object sender, EventArgs e)
+        {
+            OnProperties();
+        }
+
+        private void HandleDeleteMenuClick(object sender, EventArgs e)
+        {
+            WinconsoleEventArgs args = e as WinconsoleEventArgs;
+            TreeListNodeCollection nodes = args != null && args.Nodes != null ? args.Nodes : new TreeListNodeCollection(this);
+            if (args != null && !args.bFirstHandler)
+                return;
+            if (nodes.Count > 1 ? !OnAskDeleteMultiple(nodes) : !OnAskDelete())
+                return;
+            foreach (TreeListNode node in nodes)
+            {
+                if (!node.OnDelete())
+                    continue;
+                if (node.ListView != null)
+                    node.ListView.RemoveItem(node);
+                if (node.TreeView != null)
+                    node.Remove();
+            }
+        }
+
+        private void HandleRenameMenuClick(object sender, EventArgs e)
+        {
+            if (TreeView != null)
+            {
+                TreeView.LabelEdit = true;
+                BeginEdit();
+            }
+        }
+
+        internal bool Rename(string text)
+        {
+            return OnRename(text);
+        }
+
+        /// <summary>Asks before this single node is deleted.</summary>
+        protected virtual bool OnAskDelete()
+        {
+            return DialogResult.Yes == MessageBox.Show(string.Format(Resources.GetString("AskDelete"), Text), Resources.GetString("Delete"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+        }
+
+        public virtual bool OnAskDeleteMultiple(TreeListNodeCollection nodes)
+        {
+            return DialogResult.Yes == MessageBox.Show(string.Format(Resources.GetString("AskDeleteMultiple"), nodes.Count), Resources.GetString("Delete"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+        }
+
+        public virtual bool OnDelete() { return false; }
+        protected virtual void OnProperties() { }
+        protected virtual bool OnRename(string text) { return false; }
+        public virtual void OnSearch() { }
+        protected virtual void OnShowContextMenu(WinConsoleContextMenu menu) { }
+        protected virtual void OnShowListItems(ArrayList items) { }
+        protected virtual void OnShowTreeNodes() { }
+        protected virtual void OnUpdateImage() { }
+        protected virtual void OnInitializeColumns(WinConsoleListView listView) { }
+        protected virtual void AddChartProviders(ArrayList providers) { }
+
+        /// <summary>Chart providers of this node for the dashboard, the node's own ones first.</summary>
+        public ArrayList GetChartDataProviders()
+        {
+            ArrayList providers = new ArrayList();
+            AddChartProviders(providers);
+            ArrayList more = GetAdditionalChartDataProviders();
+            if (more != null)
+                providers.AddRange(more);
+            return providers;
+        }
+
+        protected virtual ArrayList GetAdditionalChartDataProviders() { return null; }
+
+        /// <summary>All columns the node's list can show, for the column chooser.</summary>
+        public virtual WinConsoleColumnHeaderCollection GetAllColumnHeaders()
+        {
+            return ListView == null ? null : ListView.Columns;
+        }
+
+        protected virtual void HandleViewAsReportMenuClick(object sender, EventArgs e)
+        {
+            if (ListView != null)
+                ListView.ShowAsReport(Text);
+        }
+
+        protected virtual DragDropEffects GetDragDropEffects(DragEventArgs e, TreeListNodeCollection nodes)
+        {
+            return DragDropEffects.None;
+        }
+
+        protected virtual void DragDrop(DragEventArgs e, TreeListNodeCollection nodes) { }
+
+        protected virtual void ItemPaste(bool cutting, TreeListNodeCollection nodes) { }
+
+        internal DragDropEffects QueryDrop(DragEventArgs e, TreeListNodeCollection nodes)
+        {
+            return GetDragDropEffects(e, nodes);
+        }
+
+        internal void Drop(DragEventArgs e, TreeListNodeCollection nodes)
+        {
+            DragDrop(e, nodes);
+        }
+
+        internal bool ItemCanDrag { get { return CanItemDrag; } }
+    }
+
+    /// <summary>A list of tree/list nodes, such as the selection a command applies to.</summary>
+    public class TreeListNodeCollection : CollectionBase
+    {
+        public TreeListNodeCollection()
+        {
+        }
+
+        public TreeListNodeCollection(params TreeListNode[] nodes)
+        {
+            foreach (TreeListNode node in nodes)
+                Add(node);
+        }
+
+        public TreeListNode this[int index]
+        {
+            get { return (TreeListNode)List[index]; }
+        }
+
+        public int Add(TreeListNode node)
+        {
+            return List.Add(node);
+        }
+
+        public bool Contains(TreeListNode node)
+        {
+            return List.Contains(node);
+        }
+    }
+}
