@@ -45,6 +45,9 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>The console user who is signed in.</summary>
         public User User { get; set; }
 
+        /// <summary>The Windows account the console runs as.</summary>
+        public NTUser NTUser { get; } = new NTUser();
+
         /// <summary>When the console user signed in last before this start; MinValue the first time.</summary>
         public DateTime PreviousLogin { get; set; } = DateTime.MinValue;
 

@@ -55,13 +55,29 @@ namespace CyviVia.ManagementSuite.WinConsole
             get { return this; }
         }
 
-        public virtual int ID
+        public virtual int ID { get; set; }
+
+        /// <summary>The node's name as the console qualifies it (a user's domain name, for instance).</summary>
+        public virtual string QualifiedName
         {
-            get { return 0; }
+            get { return Text; }
+        }
+
+        private TreeListNode _parent;
+
+        /// <summary>The node above this one in the tree, or the one a node outside the tree was given.</summary>
+        public new TreeListNode Parent
+        {
+            get { return base.Parent as TreeListNode ?? _parent; }
+            set { _parent = value; }
         }
 
         public virtual bool SortChildren { get { return false; } }
         public virtual bool CanProperties { get { return false; } }
+
+        /// <summary>The saved item the node stands for, for export and copying to other cores.</summary>
+        public virtual Data.Exportable ExportableItem { get { return null; } }
+        public virtual Data.Exportable ExportableItemNoChildrenNeeded { get { return ExportableItem; } }
         public virtual bool CanDelete { get { return false; } }
         public virtual bool CanRename { get { return false; } }
         public virtual bool CanExport { get { return false; } }
@@ -88,6 +104,16 @@ namespace CyviVia.ManagementSuite.WinConsole
         public virtual string ColumnWidthsName
         {
             get { return GetType().FullName; }
+        }
+
+        /// <summary>The nodes selected in the tree/list control this node belongs to.</summary>
+        public TreeListNodeCollection SelectedNodes
+        {
+            get
+            {
+                TreeListControl control = TreeListControl;
+                return control == null ? new TreeListNodeCollection(this) : control.SelectedNodes;
+            }
         }
 
         /// <summary>Number of nodes selected in the tree/list control this node belongs to.</summary>
@@ -179,7 +205,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>Keeps the node among its siblings in alphabetical order of their texts.</summary>
         public void MoveAlphabetical()
         {
-            TreeNodeCollection siblings = Parent != null ? Parent.Nodes : TreeView != null ? TreeView.Nodes : null;
+            TreeNodeCollection siblings = base.Parent != null ? base.Parent.Nodes : TreeView != null ? TreeView.Nodes : null;
             if (siblings == null)
                 return;
             bool selected = TreeView != null && TreeView.SelectedNode == this;
@@ -220,6 +246,18 @@ namespace CyviVia.ManagementSuite.WinConsole
             }
             widths["ColumnOrder"] = string.Join("|", order);
             Global.ColumnWidths[ColumnWidthsName] = widths;
+        }
+
+        public void SaveColumns()
+        {
+            if (ListView != null)
+                SaveColumns(ListView);
+        }
+
+        public void RestoreColumns()
+        {
+            if (ListView != null)
+                RestoreColumns(ListView);
         }
 
         /// <summary>Gives the list's columns the widths kept under ColumnWidthsName.</summary>
@@ -329,7 +367,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         protected virtual void HandleViewAsReportMenuClick(object sender, EventArgs e)
         {
             if (ListView != null)
-                ListView.ShowAsReport(Text);
+                ListView.ViewAsReport(Text, null);
         }
 
         protected virtual DragDropEffects GetDragDropEffects(DragEventArgs e, TreeListNodeCollection nodes)

@@ -1,61 +1,70 @@
-// Stand-in for the console's users: a console user is a row of the core's ConsoleUser table; the user who runs
-// the console signs in as the row of that name, made on first start. Scopes stand in for sign-in too: the
+// Stand-in for the console's users: a console user is a row of the core's ConsoleUser table (the data layer's
+// DBConsoleUser); the user who runs the console signs in as its own row. Scopes stand in for sign-in too: the
 // console user sees all devices.
-using System;
-using System.Data;
-using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.UserManagement.Business;
 
 namespace CyviVia.ManagementSuite.WinConsole.Users
 {
-    public class User
+    /// <summary>A node of the console's users tree.</summary>
+    public class TreeListNodeEx : TreeListNode
     {
+        public virtual Scope Scopes { get; } = new Scope();
+        public virtual bool IsAdmin { get { return false; } }
+    }
+
+    public class User : TreeListNodeEx
+    {
+        private readonly DBConsoleUser _user;
+
         /// <summary>The console user with the given ID, as the core database knows it.</summary>
-        public User(int id)
+        public User(int id) : this(DBConsoleUser.Load(id) ?? new DBConsoleUser { ID = id, UserName = string.Empty })
         {
-            ID = id;
-            DataRow row = DBCache.db.ExecuteRowP("select UserName from ConsoleUser where ConsoleUser_Idn = ?", id);
-            UserName = row == null ? string.Empty : Convert.ToString(row["UserName"]);
         }
 
-        private User(int id, string userName)
+        private User(DBConsoleUser user)
         {
-            ID = id;
-            UserName = userName;
+            _user = user;
+            Text = user.UserName;
         }
 
-        public int ID { get; private set; }
-        public string UserName { get; private set; }
+        public override int ID
+        {
+            get { return _user.ID; }
+            set { _user.ID = value; }
+        }
+
+        public string UserName
+        {
+            get { return _user.UserName; }
+        }
 
         /// <summary>Domain-qualified name of the user.</summary>
-        public string QualifiedName
+        public override string QualifiedName
         {
-            get { return UserName.Contains("\\") ? UserName : Environment.UserDomainName + "\\" + UserName; }
+            get { return UserName.Contains("\\") ? UserName : System.Environment.UserDomainName + "\\" + UserName; }
         }
 
-        /// <summary>The user who runs the console is its administrator.</summary>
-        public bool IsAdmin
+        /// <summary>A user who holds every right administers the console.</summary>
+        public override bool IsAdmin
         {
-            get { return string.Equals(UserName, Environment.UserName, StringComparison.OrdinalIgnoreCase); }
+            get { return _user.Rights == -1; }
         }
 
-        public Scope Scopes { get; } = new Scope();
-
-        /// <summary>The user who runs the console, added to the ConsoleUser table the first time.</summary>
+        /// <summary>The user who runs the console.</summary>
         public static User SignIn()
         {
-            CyviViaDatabase db = DBCache.db;
-            DataRow row = db.ExecuteRowP("select ConsoleUser_Idn from ConsoleUser where UserName = ?", Environment.UserName);
-            if (row == null)
-            {
-                db.ExecuteNonQueryP("insert into ConsoleUser (UserName) values (?)", Environment.UserName);
-                row = db.ExecuteRowP("select ConsoleUser_Idn from ConsoleUser where UserName = ?", Environment.UserName);
-            }
-            return new User(Convert.ToInt32(row["ConsoleUser_Idn"]), Environment.UserName);
+            return new User(DBConsoleUser.CurrentUser);
         }
 
-        public override string ToString()
+    }
+
+    /// <summary>The Windows account the console runs as, for rights checks.</summary>
+    public class NTUser
+    {
+        public bool CheckRights(params DALSALORRights[] rights)
         {
-            return UserName;
+            return ResolutionFactory.CheckRights(rights);
         }
     }
 

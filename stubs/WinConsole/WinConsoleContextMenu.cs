@@ -20,7 +20,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         }
 
         /// <summary>A submenu of the given items.</summary>
-        public WinConsoleMenuItem(string name, WinConsoleMenuItem[] items)
+        public WinConsoleMenuItem(string name, MenuItem[] items)
             : base(TextOf(name), items)
         {
             Name = name;

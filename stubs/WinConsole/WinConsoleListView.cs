@@ -30,7 +30,12 @@ namespace CyviVia.ManagementSuite.WinConsole
             ShowAllOnEmptySearch = true;
         }
 
+        public delegate void HeaderMouseOverEventHandler(string toolTipText, Point point);
+
         public event VisibleAreaChangedEvent VisibleAreaChanged;
+
+        /// <summary>Raised when the mouse rests on a column header: the column's text and where the mouse is.</summary>
+        public event HeaderMouseOverEventHandler HeaderMouseOverEvent;
 
         public new WinConsoleColumnHeaderCollection Columns
         {
@@ -247,6 +252,42 @@ namespace CyviVia.ManagementSuite.WinConsole
             base.OnDrawSubItem(e);
         }
 
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            Point point = PointToClient(MousePosition);
+            if (HeaderMouseOverEvent == null || View != View.Details || point.Y > Font.Height + 8)
+                return;
+            int left = 0;
+            foreach (ColumnHeader column in Columns)
+            {
+                if (point.X >= left && point.X < left + column.Width)
+                {
+                    HeaderMouseOverEvent(column.Text, point);
+                    return;
+                }
+                left += column.Width;
+            }
+        }
+
+        public new WinConsoleListViewItem FocusedItem
+        {
+            get { return base.FocusedItem as WinConsoleListViewItem; }
+            set { base.FocusedItem = value; }
+        }
+
+        /// <summary>The rows shown, in virtual mode as in normal mode.</summary>
+        public List<WinConsoleListViewItem> VirtualItems
+        {
+            get { return new List<WinConsoleListViewItem>(_shownItems); }
+        }
+
+        /// <summary>Position of the node's row among the rows shown, or -1.</summary>
+        public int ItemIndex(TreeListNode node)
+        {
+            return _shownItems.FindIndex(item => item.TreeNode == node);
+        }
+
         /// <summary>The selected items, in virtual mode as in normal mode.</summary>
         public List<WinConsoleListViewItem> SelectedItems_VirtualOrNot
         {
@@ -333,7 +374,7 @@ namespace CyviVia.ManagementSuite.WinConsole
                 if (_shownItems[i].TreeNode != node)
                     continue;
                 SelectedIndices.Add(i);
-                FocusedItem = VirtualMode ? Items[i] : _shownItems[i];
+                FocusedItem = _shownItems[i];
                 EnsureVisible(i);
                 return;
             }
@@ -353,10 +394,17 @@ namespace CyviVia.ManagementSuite.WinConsole
             }
         }
 
+        public void ViewAsReport()
+        {
+            ViewAsReport(SelectedTreeNode == null ? string.Empty : SelectedTreeNode.Text, null);
+        }
+
         /// <summary>Writes the rows as a tab-separated text report in the temporary folder and opens it.</summary>
-        internal void ShowAsReport(string title)
+        public void ViewAsReport(string title, string subTitle)
         {
             StringBuilder text = new StringBuilder(title).AppendLine();
+            if (!string.IsNullOrEmpty(subTitle))
+                text.AppendLine(subTitle);
             List<string> headers = new List<string>();
             foreach (ColumnHeader column in Columns)
                 headers.Add(column.Text);
@@ -464,6 +512,11 @@ namespace CyviVia.ManagementSuite.WinConsole
         public void Remove(ColumnHeader column)
         {
             _columns.Remove(column);
+        }
+
+        public void RemoveAt(int index)
+        {
+            _columns.RemoveAt(index);
         }
 
         public void Clear()
