@@ -14,6 +14,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.SWD.Package.Data;
 using Newtonsoft.Json;
 using VPPCacheHelpers;
+using Task = System.Threading.Tasks.Task;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {

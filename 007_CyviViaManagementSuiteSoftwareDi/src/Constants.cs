@@ -12,6 +12,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 	{
 		ANY,
 		WAN,
-		LAN
+		LAN,
+		LOW = ANY
 	}
 }

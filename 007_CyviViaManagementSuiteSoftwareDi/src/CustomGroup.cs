@@ -226,7 +226,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 packTypes.CustomGroupIdn = groupId;
                 for (int i = 0; i < packTypes.GetPackageCount(); i++)
                 {
-                    Data.Package pack = packTypes.GetPackageTurbo(i);
+                    Package pack = packTypes.GetPackageTurbo(i);
                     if (pack.IsADependency() == true)
                     {
                         throw new PackageDependencyException(pack.Name);
@@ -302,9 +302,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             packTypes.CustomGroupIdn = groupId;
             for (int i = 0; i < packTypes.GetPackageCount(); i++)
             {
-                Data.Package pack = packTypes.GetPackageTurbo(i);
+                Package pack = packTypes.GetPackageTurbo(i);
                 // Each package is cloned and re-owned by the target owner, then committed.
-                Data.Package newPack = pack.Clone();
+                Package newPack = pack.Clone();
                 newPack.ConsoleUserIdn = dataGroupNew.UserId;
                 newPack.Commit();
             }

@@ -1,6 +1,7 @@
 using System.Collections;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business.Core;
+using CyviVia.ManagementSuite.SoftwareDistribution.Data;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {

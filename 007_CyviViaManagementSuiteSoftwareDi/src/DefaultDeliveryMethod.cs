@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 
-using TaskType = CyviVia.ManagementSuite.Data.ETask.TaskTypeEnum;
+using TaskTypeEnum = CyviVia.ManagementSuite.Data.ETask.TaskTypeEnum;
 
 
 
@@ -40,10 +40,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         private int _customDefaultDeliveryMethodId = -1;
         /// <summary>
-        /// Zero is assumed to be TaskType.NONE, which DefaultDM treats as "no task". Package-type
+        /// Zero is assumed to be TaskTypeEnum.NONE, which DefaultDM treats as "no task". Package-type
         /// and parameterless instances leave it there.
         /// </summary>
-        private TaskType _eTaskType = 0;
+        private TaskTypeEnum _eTaskType = 0;
         private TYPES _packageType;
         private int? _defaultLPDeliveryMethodId;
         private DeliveryMethod _defaultDeliveryMethod = null;
@@ -65,7 +65,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             get { return this.PackageType == TYPES.LINK; }
         }
 
-        TaskType ETaskType
+        TaskTypeEnum ETaskType
         {
             get { return _eTaskType; }
             set { _eTaskType = value; }
@@ -135,19 +135,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     if (dm._eDeliveryMethod.OwnerIDAsInt != 1) { return false; }
 
                     // Check to see if it matches our criteria for the task type
-                    if (TaskType.PUSH_AND_PULL == ETaskType)
+                    if (TaskTypeEnum.PUSH_AND_PULL == ETaskType)
                     {
                         // Push-and-pull preference is 75% LAN, 50% WAN, no multicast, with peer,
                         // preferred server and source all allowed.
                         if (dm.AllowedBandwidthLAN == 75 && dm.AllowedBandwidthWAN == 50 && dm.UseMulticast == false && dm.AttemptPeer && dm.AttemptPreferredServer && dm.AllowSource) { return true; }
                     }
-                    else if (TaskType.PUSH == ETaskType)
+                    else if (TaskTypeEnum.PUSH == ETaskType)
                     {
                         // Push preference differs from push-and-pull only in the WAN limit, 25
                         // instead of 50.
                         if (dm.AllowedBandwidthLAN == 75 && dm.AllowedBandwidthWAN == 25 && dm.UseMulticast == false && dm.AttemptPeer && dm.AttemptPreferredServer && dm.AllowSource) { return true; }
                     }
-                    else if (TaskType.PULL == ETaskType)
+                    else if (TaskTypeEnum.PULL == ETaskType)
                     {
                         // Pull preference ignores bandwidth and looks at the policy type and
                         // frequency instead.
@@ -160,9 +160,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
                 var methodTypeDictionary = new[] 
                 {
-                    Tuple.Create(TaskType.PULL,           DELIVERY_METHODS.PULL),
-                    Tuple.Create(TaskType.PUSH_AND_PULL, DELIVERY_METHODS.PUSH_AND_PULL),
-                    Tuple.Create(TaskType.PUSH,           DELIVERY_METHODS.PUSH) 
+                    Tuple.Create(TaskTypeEnum.PULL,           DELIVERY_METHODS.PULL),
+                    Tuple.Create(TaskTypeEnum.PUSH_AND_PULL, DELIVERY_METHODS.PUSH_AND_PULL),
+                    Tuple.Create(TaskTypeEnum.PUSH,           DELIVERY_METHODS.PUSH) 
                 }.ToDictionary(type => type.Item1, type => type.Item2);
 
                 // Throws KeyNotFoundException for any task type outside these three, including
@@ -183,8 +183,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     DELIVERY_METHODS deliveryMethod;
                     switch (ETaskType)
                     {
-                        case TaskType.PULL: deliveryMethod = DELIVERY_METHODS.PULL; break;
-                        case TaskType.PUSH: deliveryMethod = DELIVERY_METHODS.PUSH; break;
+                        case TaskTypeEnum.PULL: deliveryMethod = DELIVERY_METHODS.PULL; break;
+                        case TaskTypeEnum.PUSH: deliveryMethod = DELIVERY_METHODS.PUSH; break;
                         default: deliveryMethod = DELIVERY_METHODS.PUSH_AND_PULL; break;
                     }
                     // Create a basic structure to return..
@@ -211,7 +211,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                         _defaultDeliveryMethod = new DeliveryMethod(DefaultLPDeliveryMethodId);
                     }
                     // We are dealing with a real task
-                    else if (ETaskType != TaskType.NONE)
+                    else if (ETaskType != TaskTypeEnum.NONE)
                     {
                         // A task-derived default is not saved, unlike the no-task path below.
                         _defaultDeliveryMethod = DefaultDeliveryMethodBasedOnTaskType;
@@ -262,14 +262,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             return new DefaultDeliveryMethod(packageType);
         }
 
-        public static DefaultDeliveryMethod Instance(TaskType taskType)
+        public static DefaultDeliveryMethod Instance(TaskTypeEnum taskType)
         {
             return new DefaultDeliveryMethod(taskType);
         }
 
         private DefaultDeliveryMethod() { }
 
-        private DefaultDeliveryMethod(TaskType taskType)
+        private DefaultDeliveryMethod(TaskTypeEnum taskType)
         {
             ETaskType = taskType;
         }

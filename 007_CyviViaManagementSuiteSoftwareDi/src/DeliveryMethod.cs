@@ -468,6 +468,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			set { _eDeliveryMethod.SyncEnabled = value; }
 		}
 
+		public bool IsDefault()
+		{
+			return _eDeliveryMethod.Default;
+		}
+
 		public bool IsPublic
 		{
 			get{ return Convert.ToInt32( CyviVia.ManagementSuite.RBA.UserEnum.public_i ) == ConsoleUserIdn; }
@@ -1004,9 +1009,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				// Zero or a negative maximum means unlimited; the stored UnlimitedDeferrals flag
-				// is not read here.
-				return MaximumNumberOfDeferrals <= 0;
+				return _eDeliveryMethod.GetBool( "UnlimitedDeferrals" );
 			}
 			set
 			{
@@ -1362,7 +1365,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // overwriting the source; it also gets a unique name.
             dup.Id = -1;
             dup._eDeliveryMethod.Guid = null;
-            dup.Name = NameHelper.GetUniqueName( _connectionString, this.Name, NameHelper.NameTypes.DeliveryMethod, MethodTable.MaxNameLength );
+            dup.Name = NameHelper.GetUniqueName( _connectionString, this.Name, Data.NameHelper.NameTypes.DeliveryMethod, MethodTable.MaxNameLength );
             return dup;
         }
 

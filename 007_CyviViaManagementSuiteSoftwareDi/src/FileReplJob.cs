@@ -12,6 +12,8 @@ using CyviVia.ManagementSuite.Queries;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {
+	using Database = CyviVia.ManagementSuite.Database.Database;
+
 	/// <summary>
 	/// Data class mapped to the FileReplJob table.
 	/// </summary>

@@ -183,7 +183,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
     public enum TYPES
     {
         /// <summary>
-        /// 12 to 14 are unused; MAC_VPP is 18, listed last but numbered below the 3500 range. ALL
+        /// 14 is unused; MAC_VPP is 18, listed last but numbered below the 3500 range. ALL
         /// and ALL_LDSM are not single package types.
         /// </summary>
         UNKNOWN = 0,
@@ -198,6 +198,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         POWERSHELL = 9,
         LINK = 10,
         DOCUMENT = 11,
+        ADDITIONAL_STREAMED_DOCUMENT = 12,
+        CIDEL_ITUNES_DOCUMENT = 13,
         PROVISIONING = 15,
         WINDOWS_METRO = 16,
         WINDOWS_ACTIONS = 17,
@@ -205,6 +207,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         PACKAGE_CONTENT = 3501,
         ALL = 3502,
         ALL_LDSM = 3503,
+        HASH_SUMMARY = 3504,
+        HASH_COLLECTION = 3505,
         MAC_VPP = 18
     }
 
@@ -218,7 +222,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         MULTICAST = 1,
         PUSH_AND_PULL = 2,
         PUSH = 3,
-        PULL = 4
+        PULL = 4,
+        DM_HTTP = 5,
+        DM_CIRA = 6,
+        DM_REMOTE = 7,
+        DM_SILENT = 8,
+        DM_SILENT_UNINTERUPTED = 9,
+        DM_DOWNLOAD_AND_RUN = 10,
+        RECURSIVE_FIELD = 11
     }
 
     public enum DOMAIN_DISCOVERY
@@ -250,7 +261,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
     {
         DeployPackage = 0,
         Snooze = 1,
-        Cancel = 2
+        Cancel = 2,
+        Continue = DeployPackage
     }
 
     #endregion

@@ -14,17 +14,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         /// whitespace and ending at whitespace or the end, so "/quiet" inside a path does not
         /// match.
         /// </summary>
-        private static string installOptinsPattern = @"(^|\s)[/-](package|i|a|j[um]|uninstall|x)(\s|\z)";
-        private static string uninstallOptionsPattern = @"(^|\s)[/-](uninstall|x)(\s|\z)";
-        private static string displayOptionsPattern = @"(^|\s)[/-](quiet|passive|(q((n[+]?)|(b[!+-]?)|r|f)?)|help)(\s|\z)";
-        private static string restartOptionsPattern = @"(^|\s)[/-](norestart|promptrestart|forcerestart)(\s|\z)";
+        private static string installOptinsPattern = @"(^|\s)[/-](package|i|a|j[um]|uninstall|x)(?=\s|\z)";
+        private static string uninstallOptionsPattern = @"(^|\s)[/-](uninstall|x)(?=\s|\z)";
+        private static string displayOptionsPattern = @"(^|\s)[/-](quiet|passive|(q((n[+]?)|(b[!+-]?)|r|f)?)|help)(?=\s|\z)";
+        private static string restartOptionsPattern = @"(^|\s)[/-](norestart|promptrestart|forcerestart)(?=\s|\z)";
         /// <summary>
         /// The log switch must be followed by a file name, either unquoted without slashes or
         /// quoted.
         /// </summary>
-        private static string logOptionsPattern = @"(^|\s)[/-]((l[iwearucmopvx+!*]*)|(log))\s+(([^/\s""]*)|("".*""))(\s|\z)";
-        private static string otherOptionsPattern = @"(^|\s)[/-](update\s+[^/\S]*|f[pecmsodauv]?\s+[^/\S]*|t|g)(\s|\z)";
-        private static string uiLevelPattern = @"(^|\s)[/-](q((n[+]?)|(b[!+-]?)|r|f)?)(\s|\z)";
+        private static string logOptionsPattern = @"(^|\s)[/-]((l[iwearucmopvx+!*]*)|(log))\s+(([^/\s""]*)|("".*""))(?=\s|\z)";
+        private static string otherOptionsPattern = @"(^|\s)[/-](update\s+[^/\S]*|f[pecmsodauv]?\s+[^/\S]*|t|g)(?=\s|\z)";
+        private static string uiLevelPattern = @"(^|\s)[/-](q((n[+]?)|(b[!+-]?)|r|f)?)(?=\s|\z)";
 
         public static MSIOptionsMatcher RestartMatcher
         {

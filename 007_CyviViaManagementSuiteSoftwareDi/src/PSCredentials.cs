@@ -105,7 +105,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 						// Upgrade from really old RAXfer credentials
 						if(!PSCredentials.IsOldRC4Encrypted(credentials))
 						{
-							if(!UserInfo.GetUsers(credentials, ref domains, ref users, ref passwords))
+							if(!CyviVia.Shared.RAXfer.UserInfo.GetUsers(credentials, ref domains, ref users, ref passwords))
 							{
 								RollingLog.Log("UpgradePreferredServerCredentials - Error using RAXfer.UserInfo.GetUsers to get credentials");
 							}
@@ -194,7 +194,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			else
 			{
 				// Strings without the prefix are handed to the RAXfer parser.
-				return UserInfo.GetUsers(encryptedString, ref domains, ref users, ref passwords);
+				return CyviVia.Shared.RAXfer.UserInfo.GetUsers(encryptedString, ref domains, ref users, ref passwords);
 			}
 		}
 		

@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport;
+using CyviVia.SWD.Package.Data;
 using Action = System.Action;
 using Database = CyviVia.ManagementSuite.Database.Database;
 

@@ -20,7 +20,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         private string srcPath = null;
         private ArrayList dependencyLibrariesRequires = new ArrayList();
         private ArrayList dependencyLibrariesProvides = new ArrayList();
-        private RPMPackageMethods dataMethods = null;
+        private CyviVia.SWD.Package.Data.RPMPackageMethods dataMethods = null;
         #endregion
 
         public enum LIBRARYTYPES
@@ -41,7 +41,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         public ParseRPM(string connectionString)
         {
-            dataMethods = new RPMPackageMethods();
+            dataMethods = new CyviVia.SWD.Package.Data.RPMPackageMethods();
             dependencyLibrariesRequires = new ArrayList();
             dependencyLibrariesProvides = new ArrayList();
         }

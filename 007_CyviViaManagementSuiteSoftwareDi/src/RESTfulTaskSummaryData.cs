@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using CyviVia.ManagementSuite.Data;
+using Task = CyviVia.ManagementSuite.Data.Task;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {

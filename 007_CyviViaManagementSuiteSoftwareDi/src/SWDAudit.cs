@@ -1,3 +1,4 @@
+using CyviVia.ManagementSuite.Data;
 using CyviVia.SWD.Package.Data;
 using System;
 using System.Collections;

@@ -8,6 +8,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.Diagnostics;
 using CyviVia.ManagementSuite.SoftwareDistribution.Data;
+using Task = CyviVia.ManagementSuite.Data.Task;
 using RollingLog = CyviVia.ManagementSuite.Diagnostics.RollingLog;
 
 using System.Threading;
@@ -373,6 +374,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             {
                 return "Software Distribution";
             }
+        }
+
+        /// <summary>
+        /// The scheduler's id of the software distribution handler, -1 when it is not registered.
+        /// </summary>
+        public static int SoftwareDistributionExeId()
+        {
+            return DBCache.db.ExecuteScalarP("select EXE_IDN from LD_TASK_EXE where EXE_NAME=?", -1, new object[] { SoftwareDistributionExeName });
         }
 
         public static string SecurityAndPatchManagerExeName

@@ -3,6 +3,7 @@ using System.Text;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.ResultCodes;
+using CyviVia.ManagementSuite.SoftwareDistribution.Data;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {
@@ -263,11 +264,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 // Throws if szType is null; the comparison is case-insensitive.
                 if (_machineData.szType.ToLower().Equals("mac"))
                 {
-                    return (int)Images.Machine;
+                    return (int)Images.AppleIcon;
                 }
                 else if (UnManagedApi.IsUnmanagedMachine(_machineData.szScanType))
                 {
-                    return (int)Images.UnmanagedDevice;
+                    return (int)Images.UnmanagedSystem;
                 }
                 else
                 {

@@ -169,7 +169,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				return (int)Images.Computer;
+				return (int)Images.ComputerIcon;
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				return (int)Images.DeviceGroup;
+				return (int)Images.DeviceGroupIcon;
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
             get
             {
-                return (int)Images.EmailAddress;
+                return (int)Images.Email;
             }
         }
 

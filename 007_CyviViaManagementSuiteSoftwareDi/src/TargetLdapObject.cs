@@ -109,7 +109,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 				// Groups get the group icon; users and computer accounts both get the user icon.
 				if ( IsGroup() )
 				{
-					return (int)Images.GroupPoint;
+					return (int)Images.LdapGroupIcon;
 				}
 				else
 				{

@@ -66,7 +66,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				return (int)Images.QueryLdap;
+				return (int)Images.LdapQueryIcon;
 			}
 		}
 

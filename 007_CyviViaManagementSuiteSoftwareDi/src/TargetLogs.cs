@@ -35,7 +35,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
 		private void Initialize(int taskId)
 		{
-			TaskLog taskLog = new TaskLog();
+			Data.TaskLog taskLog = new Data.TaskLog();
 			DataTable dt = taskLog.GetComputersWithLogsByTaskId(taskId);
 			// A null table leaves the empty array in place.
 			if (dt == null)

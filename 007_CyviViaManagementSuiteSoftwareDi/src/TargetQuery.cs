@@ -65,7 +65,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				return (int)Images.QueryDb;
+				return (int)Images.DbQueryIcon;
 			}
 		}
 

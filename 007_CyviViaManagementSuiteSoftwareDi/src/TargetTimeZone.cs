@@ -15,7 +15,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
             get
             {
-                return (int)Images.TimeZone;
+                return (int)Images.TargetTimeZone;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections;
+using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.SoftwareDistribution.Data;
 

@@ -69,6 +69,16 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business {
         public int Type { get { return _type; } }
         public int Id { get { return _id; } }
 
+        // Query and target source types, numbered as the task's targets store them (SourceType).
+        public const int DbQueryType = (int)SourceType.DatabaseQuery;
+        public const int DalQueryType = (int)SourceType.LDAPQuery;
+        public const int DatabaseDeviceGroupQueryType = (int)SourceType.DeviceGroup;
+        public const int DatabaseScopeQuery = (int)SourceType.Scope;
+        public const int SourceMachine = (int)SourceType.SingleTarget;
+        public const int SourceUser = (int)SourceType.LDAPObject;
+        public const int SourceMenu = 7;
+        public const int SourceApplication = 8;
+
         public TaskQuery(string name, int type, int id) {
             this._name = name;
             this._type = type;

@@ -10,6 +10,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Diagnostics;
 using CyviVia.ManagementSuite.Information.Security;
+using Microsoft.Azure.Storage.Blob;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.AzureBlob
 {

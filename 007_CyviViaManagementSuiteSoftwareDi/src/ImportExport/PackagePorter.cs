@@ -8,7 +8,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Queries;
 using CyviVia.ManagementSuite.SoftwareDistribution.Data;
-using CyviVia.SWD.Package.Data.PackageDependencies;
+using static CyviVia.SWD.Package.Data.PackageDependencies;
 
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
