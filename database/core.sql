@@ -73,3 +73,15 @@ CREATE TABLE BehaviorInfo (
     ReplicationBehaviorRevision INT,
     LastContactDate DATETIME
 );
+
+-- Commands the console sent to devices' agents (console host stand-in, 012): the core that would carry them out is
+-- not rebuilt, so they are kept here.
+CREATE TABLE DeviceCommand (
+    DeviceCommand_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    DeviceName NVARCHAR(255) COLLATE NOCASE,
+    CommandType NVARCHAR(64),
+    Arguments NTEXT,
+    ConsoleUser_Idn INT,
+    Issued DATETIME
+);

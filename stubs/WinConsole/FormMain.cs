@@ -20,6 +20,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         private readonly MenuStrip _menu = new MenuStrip();
         private readonly ToolStripMenuItem _toolsMenu = new ToolStripMenuItem(Resources.GetString("MenuItemTools"));
         private readonly TabControl _tabs = new TabControl();
+        private readonly SplitContainer _split = new SplitContainer();
         private readonly StatusStrip _statusStrip = new StatusStrip();
         private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
         private readonly Dictionary<Type, ToolForm> _openTools = new Dictionary<Type, ToolForm>();
@@ -32,9 +33,11 @@ namespace CyviVia.ManagementSuite.WinConsole
             Width = 1100;
             Height = 750;
             _tabs.Dock = DockStyle.Fill;
+            _split.Dock = DockStyle.Fill;
+            _split.Panel2.Controls.Add(_tabs);
             _statusStrip.Items.Add(_status);
             _menu.Items.Add(_toolsMenu);
-            Controls.Add(_tabs);
+            Controls.Add(_split);
             Controls.Add(_statusStrip);
             Controls.Add(_menu);
             MainMenuStrip = _menu;
@@ -44,6 +47,18 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         /// <summary>The console user who is signed in.</summary>
         public User User { get; set; }
+
+        /// <summary>The devices of the core, shown beside the tools once the console user has signed in.</summary>
+        public NetworkView NetworkView { get; private set; }
+
+        /// <summary>Signs the user who runs the console in and shows the core's devices.</summary>
+        public void SignIn()
+        {
+            User = User.SignIn();
+            NetworkView = new NetworkView();
+            NetworkView.Dock = DockStyle.Fill;
+            _split.Panel1.Controls.Add(NetworkView);
+        }
 
         /// <summary>The Windows account the console runs as.</summary>
         public NTUser NTUser { get; } = new NTUser();
@@ -196,6 +211,12 @@ namespace CyviVia.ManagementSuite.WinConsole
         public TreeListNodeCollection GetDragDropNodes(DragEventArgs e)
         {
             return e.Data.GetData(typeof(TreeListNodeCollection)) as TreeListNodeCollection ?? new TreeListNodeCollection();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            _split.SplitterDistance = ClientSize.Width / 3;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using CyviVia.ManagementSuite.WinConsole.Users;
 
 namespace CyviVia.ManagementSuite.WinConsole
 {
@@ -16,7 +15,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             Application.EnableVisualStyles();
             FormMain main = new FormMain();
-            main.User = User.SignIn();
+            main.SignIn();
             bool pluginNamed = false;
             foreach (string arg in args)
             {
