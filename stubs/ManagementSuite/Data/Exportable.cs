@@ -182,6 +182,11 @@ namespace CyviVia.ManagementSuite.Data
             SaveToDB(false, DBLoadSaveLevel.Full);
         }
 
+        public void SaveToDB(DBLoadSaveLevel whatToSave)
+        {
+            SaveToDB(false, whatToSave);
+        }
+
         /// <summary>
         /// Gives a new object its Guid, stamps the revision and who saved it when, then saves through OnSaveToDB.
         /// </summary>

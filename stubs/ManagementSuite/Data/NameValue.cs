@@ -1,6 +1,7 @@
 // Stand-in for the data layer's name/value pairs: the settings lists that behaviors, packages and policies keep as XML.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace CyviVia.ManagementSuite.Data
@@ -60,15 +61,35 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// Sets the value, adding the setting when it is new.
+        /// Sets the value (as text), adding the setting when it is new.
         /// </summary>
-        public void AddSetting(string name, string val)
+        public void AddSetting(string name, object val)
         {
+            string text = val == null ? null : Convert.ToString(val, CultureInfo.InvariantCulture);
             NameValuePair pair = Find(name);
             if (pair == null)
-                Add(new NameValuePair(name, val));
+                Add(new NameValuePair(name, text));
             else
-                pair.Val = val;
+                pair.Val = text;
+        }
+
+        /// <summary>
+        /// The setting as a flag: True, False, 1 or 0; false when missing or unreadable.
+        /// </summary>
+        public bool GetSettingBool(string name)
+        {
+            string value = GetSetting(name);
+            bool flag;
+            return value == "1" || (bool.TryParse(value, out flag) && flag);
+        }
+
+        /// <summary>
+        /// The setting as a number, else the default.
+        /// </summary>
+        public int GetSettingInt(string name, int defaultValue = 0)
+        {
+            int number;
+            return int.TryParse(GetSetting(name), out number) ? number : defaultValue;
         }
 
         public void SetSetting(string name, string val)
