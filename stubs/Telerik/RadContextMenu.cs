@@ -10,6 +10,23 @@ namespace Telerik.Windows.Controls
     {
         private Point openedAt;
 
+        /// <summary>
+        /// Attaches a menu to an element: it becomes the element's context menu.
+        /// </summary>
+        public static readonly DependencyProperty ContextMenuProperty = DependencyProperty.RegisterAttached(
+            "ContextMenu", typeof(RadContextMenu), typeof(RadContextMenu),
+            new PropertyMetadata(null, (element, e) => ((FrameworkElement)element).ContextMenu = (ContextMenu)e.NewValue));
+
+        public static RadContextMenu GetContextMenu(DependencyObject element)
+        {
+            return (RadContextMenu)element.GetValue(ContextMenuProperty);
+        }
+
+        public static void SetContextMenu(DependencyObject element, RadContextMenu value)
+        {
+            element.SetValue(ContextMenuProperty, value);
+        }
+
         protected override void OnOpened(RoutedEventArgs e)
         {
             if (PlacementTarget != null)

@@ -5,5 +5,12 @@ namespace Telerik.Windows
 {
     public class RadRoutedEventArgs : RoutedEventArgs
     {
+        public RadRoutedEventArgs()
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source)
+        {
+        }
     }
 }
