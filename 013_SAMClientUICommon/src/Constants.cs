@@ -515,7 +515,8 @@ namespace SAM.Client.UI.Common
         public const string InvalidComputerGroupException = "SAM.Business.InvalidComputerGroupException";
 
         /// <summary>
-        /// Values are implicit, running 0 to 4, so inserting a member shifts every later value.
+        /// Values are implicit, running 0 to 6, so inserting a member shifts every later value.
+        /// The SAM client's names for the four folder kinds stand for the same values.
         /// </summary>
         public enum CustomGroupFolderType
         {
@@ -523,7 +524,25 @@ namespace SAM.Client.UI.Common
             QueryRootFolder,
             DeviceFolder,
             QueryFolder,
-            Query
+            Query,
+            AssetsRoot,
+            Users,
+            DevicesFolder = DeviceRootFolder,
+            QueriesFolder = QueryRootFolder,
+            DevicesSubFoldersFolder = DeviceFolder,
+            QueriesSubFoldersFolder = QueryFolder
+        }
+
+        /// <summary>
+        /// A computer group's GroupType: a group of devices from the console's device groups
+        /// (custom, also called dynamic), or a query, as the console's group types number them.
+        /// </summary>
+        public static class ComputerGroupType
+        {
+            public const int Undefined = -1;
+            public const int CustomDevice = 0;
+            public const int Dynamic = CustomDevice;
+            public const int Query = 1;
         }
 
         /// <summary>
@@ -540,6 +559,7 @@ namespace SAM.Client.UI.Common
         {
             Manufacturer,
             Product,
+            ProductName = Product,
             Version,
             TotalInstalled,
             NeverUsed,
@@ -554,6 +574,7 @@ namespace SAM.Client.UI.Common
         public enum InstalledComputerDetailsColumn
         {
             Computer,
+            Name = Computer,
             PrimaryUser,
             LastUsed,
             Launches,

@@ -28,11 +28,30 @@ namespace SAM.Telemetry
             Recalculate,
             Reclaim,
             GridSelected,
+            CalculateProductWhenSaving,
+            DashboardChartView,
+            DeviceListViewed,
+            GROUP_COMPUTER,
+            LicensePanelActions,
+            OpenDialog,
+            Pool,
+            ProductChanged,
+            ProductDeleteCustomProductAction,
+            ProductDeleteCustomUnassociatedAggregateAction,
+            ProductDeleteProductGroupAction,
+            PublishLdapplClicked,
+            RecalculateProductUsageClicked,
+            RunReclamationClicked,
+            UserAction,
+            UserActivity,
+            View,
+            WebProductAction,
         };
 
         /// <summary>
-        /// Every enum member needs an entry here; a missing one throws KeyNotFoundException, which
-        /// is caught and logged as a failed send.
+        /// The names the SAM client's views use send the same event as the member of the same
+        /// meaning above. Every enum member needs an entry here; a missing one throws
+        /// KeyNotFoundException, which is caught and logged as a failed send.
         /// </summary>
         static Dictionary<TelemetryTypes, string> _telemetryTypes = new Dictionary<TelemetryTypes, string>
         {
@@ -54,6 +73,24 @@ namespace SAM.Telemetry
             { TelemetryTypes.Recalculate, "SLM.Operation.Recalculate" },
             { TelemetryTypes.Reclaim, "SLM.Operation.Reclaim" },
             { TelemetryTypes.GridSelected, "SLM.View.GridSelected" },
+            { TelemetryTypes.CalculateProductWhenSaving, "SLM.Command.RecalculateSettingChange" },
+            { TelemetryTypes.DashboardChartView, "SLM.View.ChartLoaded" },
+            { TelemetryTypes.DeviceListViewed, "SLM.View.AssociatedDevices" },
+            { TelemetryTypes.GROUP_COMPUTER, "SLM.Object.ComputerGroup" },
+            { TelemetryTypes.LicensePanelActions, "SLM.Object.License" },
+            { TelemetryTypes.OpenDialog, "SLM.Object.ProductGroup" },
+            { TelemetryTypes.Pool, "SLM.Object.License" },
+            { TelemetryTypes.ProductChanged, "SLM.Object.Product" },
+            { TelemetryTypes.ProductDeleteCustomProductAction, "SLM.Object.Product" },
+            { TelemetryTypes.ProductDeleteCustomUnassociatedAggregateAction, "SLM.Object.Product" },
+            { TelemetryTypes.ProductDeleteProductGroupAction, "SLM.Object.ProductGroup" },
+            { TelemetryTypes.PublishLdapplClicked, "SLM.Command.ManualPublishLdAppl" },
+            { TelemetryTypes.RecalculateProductUsageClicked, "SLM.Command.ManualRecalculate" },
+            { TelemetryTypes.RunReclamationClicked, "SLM.Command.ManualReclaim" },
+            { TelemetryTypes.UserAction, "SLM.View.Changed" },
+            { TelemetryTypes.UserActivity, "SLM.Object.Manufacturer" },
+            { TelemetryTypes.View, "SLM.Object.ComputerGroup" },
+            { TelemetryTypes.WebProductAction, "SLM.Object.WebProduct" },
         };
 
         /// <summary>

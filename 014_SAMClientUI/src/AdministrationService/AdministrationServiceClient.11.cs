@@ -13,7 +13,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// contract parameter, in contract order, because the values are matched to the message
             /// by position.
             /// </summary>
-            public System.IAsyncResult BeginDuplicateProductExists(SAM.Library.DTO.Product product, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginDuplicateProductExists(SAM.Client.UI.AdministrationService.Product product, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = product;
                 // The callback runs when the reply or failure arrives and may run on a thread
@@ -40,7 +40,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// <summary>
             /// product goes in slot 0 and files in slot 1, matching the contract parameter order.
             /// </summary>
-            public System.IAsyncResult BeginSetProductDefinitionFiles(SAM.Library.DTO.Product product, System.Collections.ObjectModel.ObservableCollection<SAM.FileSystem.DTO.FileInfo> files, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetProductDefinitionFiles(SAM.Client.UI.AdministrationService.Product product, System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.FileInfo> files, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = product;
                 _args[1] = files;
@@ -61,7 +61,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// Same layout as SetProductDefinitionFiles, but sent under a different operation name,
             /// so the two calls are told apart only by the string.
             /// </summary>
-            public System.IAsyncResult BeginSetProductUsageFiles(SAM.Library.DTO.Product product, System.Collections.ObjectModel.ObservableCollection<SAM.FileSystem.DTO.FileInfo> files, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetProductUsageFiles(SAM.Client.UI.AdministrationService.Product product, System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.FileInfo> files, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = product;
                 _args[1] = files;
@@ -78,7 +78,7 @@ namespace SAM.Client.UI.AdministrationService {
                 base.EndInvoke("SetProductUsageFiles", _args, result);
             }
             
-            public System.IAsyncResult BeginDeleteCustomProduct(SAM.Library.DTO.Product product, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginDeleteCustomProduct(SAM.Client.UI.AdministrationService.Product product, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = product;
                 System.IAsyncResult _result = base.BeginInvoke("DeleteCustomProduct", _args, callback, asyncState);
@@ -103,16 +103,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail> EndGetLicensesAssociatedWithProduct(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail> EndGetLicensesAssociatedWithProduct(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail>)(base.EndInvoke("GetLicensesAssociatedWithProduct", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail>)(base.EndInvoke("GetLicensesAssociatedWithProduct", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// productIds goes in slot 0 and productAction in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginSetProductAction(System.Collections.ObjectModel.ObservableCollection<int> productIds, SAM.Library.DTO.ProductAction productAction, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetProductAction(System.Collections.ObjectModel.ObservableCollection<int> productIds, SAM.Client.UI.AdministrationService.ProductAction productAction, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productIds;
                 _args[1] = productAction;
@@ -132,7 +132,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// inventoryFilter is sent in slot 0 and productAction in slot 1. The filter type must
             /// be serializable under the contract for the call to be sent.
             /// </summary>
-            public System.IAsyncResult BeginSetProductActionByFilter(Console_W.DAL.Filtering.InventoryFilter inventoryFilter, SAM.Library.DTO.ProductAction productAction, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetProductActionByFilter(SAM.Client.UI.AdministrationService.InventoryFilter inventoryFilter, SAM.Client.UI.AdministrationService.ProductAction productAction, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = inventoryFilter;
                 _args[1] = productAction;
@@ -153,7 +153,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// the object array is untyped, so the compiler would not catch the two being swapped.
             /// A swap would send each value as the other parameter.
             /// </summary>
-            public System.IAsyncResult BeginSetAllProductAction(SAM.Library.DTO.ProductAction currentAction, SAM.Library.DTO.ProductAction newAction, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetAllProductAction(SAM.Client.UI.AdministrationService.ProductAction currentAction, SAM.Client.UI.AdministrationService.ProductAction newAction, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = currentAction;
                 _args[1] = newAction;
@@ -171,7 +171,7 @@ namespace SAM.Client.UI.AdministrationService {
             
             /// <summary>
             /// nameToSearchOn is the only argument. The reply is a collection of FileInfo from
-            /// SAM.FileSystem.DTO.
+            /// SAM.Client.UI.AdministrationService.
             /// </summary>
             public System.IAsyncResult BeginGetFiles(string nameToSearchOn, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
@@ -180,16 +180,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.FileSystem.DTO.FileInfo> EndGetFiles(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.FileInfo> EndGetFiles(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.FileSystem.DTO.FileInfo> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.FileSystem.DTO.FileInfo>)(base.EndInvoke("GetFiles", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.FileInfo> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.FileInfo>)(base.EndInvoke("GetFiles", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// product goes in slot 0 and urls in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginSetWebProductUrls(SAM.Library.DTO.Product product, System.Collections.ObjectModel.ObservableCollection<string> urls, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetWebProductUrls(SAM.Client.UI.AdministrationService.Product product, System.Collections.ObjectModel.ObservableCollection<string> urls, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = product;
                 _args[1] = urls;
@@ -222,7 +222,7 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.IAsyncResult BeginSaveReclamationTemplate(SAM.Library.DTO.ProductReclamationSettings template, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveReclamationTemplate(SAM.Client.UI.AdministrationService.ProductReclamationSettings template, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = template;
                 System.IAsyncResult _result = base.BeginInvoke("SaveReclamationTemplate", _args, callback, asyncState);
@@ -233,9 +233,9 @@ namespace SAM.Client.UI.AdministrationService {
             /// The returned settings are a separate object built from the reply. The template
             /// passed to BeginSaveReclamationTemplate is left as it was.
             /// </summary>
-            public SAM.Library.DTO.ProductReclamationSettings EndSaveReclamationTemplate(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductReclamationSettings EndSaveReclamationTemplate(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductReclamationSettings _result = ((SAM.Library.DTO.ProductReclamationSettings)(base.EndInvoke("SaveReclamationTemplate", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductReclamationSettings _result = ((SAM.Client.UI.AdministrationService.ProductReclamationSettings)(base.EndInvoke("SaveReclamationTemplate", _args, result)));
                 return _result;
             }
             
@@ -253,9 +253,9 @@ namespace SAM.Client.UI.AdministrationService {
             /// The reply is cast to ProductReclamationSettings. A value of another type would make
             /// the cast throw InvalidCastException.
             /// </summary>
-            public SAM.Library.DTO.ProductReclamationSettings EndGetReclamationTemplateOrAppDefaults(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductReclamationSettings EndGetReclamationTemplateOrAppDefaults(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductReclamationSettings _result = ((SAM.Library.DTO.ProductReclamationSettings)(base.EndInvoke("GetReclamationTemplateOrAppDefaults", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductReclamationSettings _result = ((SAM.Client.UI.AdministrationService.ProductReclamationSettings)(base.EndInvoke("GetReclamationTemplateOrAppDefaults", _args, result)));
                 return _result;
             }
             
@@ -270,13 +270,13 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public SAM.Library.DTO.SLM_ProductReclamation EndGetProductReclamation(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.SLM_ProductReclamation EndGetProductReclamation(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.SLM_ProductReclamation _result = ((SAM.Library.DTO.SLM_ProductReclamation)(base.EndInvoke("GetProductReclamation", _args, result)));
+                SAM.Client.UI.AdministrationService.SLM_ProductReclamation _result = ((SAM.Client.UI.AdministrationService.SLM_ProductReclamation)(base.EndInvoke("GetProductReclamation", _args, result)));
                 return _result;
             }
             
-            public System.IAsyncResult BeginSaveProductReclamationSettings(SAM.Library.DTO.ProductReclamationSettings productReclamation, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveProductReclamationSettings(SAM.Client.UI.AdministrationService.ProductReclamationSettings productReclamation, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = productReclamation;
                 System.IAsyncResult _result = base.BeginInvoke("SaveProductReclamationSettings", _args, callback, asyncState);
@@ -287,9 +287,9 @@ namespace SAM.Client.UI.AdministrationService {
             /// As with the template save, the returned settings come from the reply and are a
             /// different instance from productReclamation.
             /// </summary>
-            public SAM.Library.DTO.ProductReclamationSettings EndSaveProductReclamationSettings(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductReclamationSettings EndSaveProductReclamationSettings(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductReclamationSettings _result = ((SAM.Library.DTO.ProductReclamationSettings)(base.EndInvoke("SaveProductReclamationSettings", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductReclamationSettings _result = ((SAM.Client.UI.AdministrationService.ProductReclamationSettings)(base.EndInvoke("SaveProductReclamationSettings", _args, result)));
                 return _result;
             }
             
@@ -304,9 +304,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public SAM.Library.DTO.ProductReclamationSettings EndGetProductReclamationSettings(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductReclamationSettings EndGetProductReclamationSettings(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductReclamationSettings _result = ((SAM.Library.DTO.ProductReclamationSettings)(base.EndInvoke("GetProductReclamationSettings", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductReclamationSettings _result = ((SAM.Client.UI.AdministrationService.ProductReclamationSettings)(base.EndInvoke("GetProductReclamationSettings", _args, result)));
                 return _result;
             }
             
@@ -321,9 +321,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus> EndGetProductReclamationStatuses(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus> EndGetProductReclamationStatuses(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus>)(base.EndInvoke("GetProductReclamationStatuses", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus>)(base.EndInvoke("GetProductReclamationStatuses", _args, result)));
                 return _result;
             }
             
@@ -334,9 +334,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus> EndGetContainedProductReclamationStatuses(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus> EndGetContainedProductReclamationStatuses(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductReclamationStatus>)(base.EndInvoke("GetContainedProductReclamationStatuses", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductReclamationStatus>)(base.EndInvoke("GetContainedProductReclamationStatuses", _args, result)));
                 return _result;
             }
             
@@ -350,9 +350,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.SLM_ReclamationTaskStatus> EndGetReclamationTaskStatuses(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.SLM_ReclamationTaskStatus> EndGetReclamationTaskStatuses(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.SLM_ReclamationTaskStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.SLM_ReclamationTaskStatus>)(base.EndInvoke("GetReclamationTaskStatuses", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.SLM_ReclamationTaskStatus> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.SLM_ReclamationTaskStatus>)(base.EndInvoke("GetReclamationTaskStatuses", _args, result)));
                 return _result;
             }
             
@@ -367,9 +367,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetProductReclamationComputerGroups(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetProductReclamationComputerGroups(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetProductReclamationComputerGroups", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetProductReclamationComputerGroups", _args, result)));
                 return _result;
             }
             
@@ -404,9 +404,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Package> EndGetPackages(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Package> EndGetPackages(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Package> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Package>)(base.EndInvoke("GetPackages", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Package> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Package>)(base.EndInvoke("GetPackages", _args, result)));
                 return _result;
             }
             
@@ -418,9 +418,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DeliveryMethod> EndGetDeliveryMethods(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DeliveryMethod> EndGetDeliveryMethods(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DeliveryMethod> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DeliveryMethod>)(base.EndInvoke("GetDeliveryMethods", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DeliveryMethod> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DeliveryMethod>)(base.EndInvoke("GetDeliveryMethods", _args, result)));
                 return _result;
             }
             
@@ -440,9 +440,9 @@ namespace SAM.Client.UI.AdministrationService {
             /// The reply is cast to a collection of AgentBehavior, the same type
             /// EndGetRebootBehaviors returns.
             /// </summary>
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior> EndGetDistAndPatchBehaviors(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior> EndGetDistAndPatchBehaviors(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior>)(base.EndInvoke("GetDistAndPatchBehaviors", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior>)(base.EndInvoke("GetDistAndPatchBehaviors", _args, result)));
                 return _result;
             }
             
@@ -454,9 +454,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior> EndGetRebootBehaviors(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior> EndGetRebootBehaviors(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.AgentBehavior>)(base.EndInvoke("GetRebootBehaviors", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.AgentBehavior>)(base.EndInvoke("GetRebootBehaviors", _args, result)));
                 return _result;
             }
             
@@ -472,9 +472,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.PolicyTaskSummary> EndGetPolicyTasks(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.PolicyTaskSummary> EndGetPolicyTasks(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.PolicyTaskSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.PolicyTaskSummary>)(base.EndInvoke("GetPolicyTasks", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.PolicyTaskSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.PolicyTaskSummary>)(base.EndInvoke("GetPolicyTasks", _args, result)));
                 return _result;
             }
             
@@ -485,16 +485,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductAllocation> EndGetAllocationsForProduct(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductAllocation> EndGetAllocationsForProduct(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductAllocation> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductAllocation>)(base.EndInvoke("GetAllocationsForProduct", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductAllocation> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductAllocation>)(base.EndInvoke("GetAllocationsForProduct", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// product_Idn goes in slot 0 and productAllocations in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginSetAllocationsForProduct(int product_Idn, System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductAllocation> productAllocations, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetAllocationsForProduct(int product_Idn, System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductAllocation> productAllocations, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = product_Idn;
                 _args[1] = productAllocations;
@@ -519,9 +519,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetComputerGroups(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetComputerGroups(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroups", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroups", _args, result)));
                 return _result;
             }
             
@@ -532,9 +532,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetComputerGroupsByName(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetComputerGroupsByName(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsByName", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsByName", _args, result)));
                 return _result;
             }
             
@@ -586,9 +586,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetComputerGroupsPaged(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetComputerGroupsPaged(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsPaged", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsPaged", _args, result)));
                 return _result;
             }
             
@@ -605,9 +605,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetComputerGroupsPagedByName(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetComputerGroupsPagedByName(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsPagedByName", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetComputerGroupsPagedByName", _args, result)));
                 return _result;
             }
             
@@ -630,7 +630,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// <summary>
             /// The whole ComputerGroupSummary is sent as the single argument.
             /// </summary>
-            public System.IAsyncResult BeginSaveComputerGroup(SAM.Library.DTO.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveComputerGroup(SAM.Client.UI.AdministrationService.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = computerGroupSummary;
                 System.IAsyncResult _result = base.BeginInvoke("SaveComputerGroup", _args, callback, asyncState);
@@ -648,7 +648,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// <summary>
             /// The whole ComputerGroupSummary is sent, not just an id.
             /// </summary>
-            public System.IAsyncResult BeginDeleteComputerGroup(SAM.Library.DTO.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginDeleteComputerGroup(SAM.Client.UI.AdministrationService.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = computerGroupSummary;
                 System.IAsyncResult _result = base.BeginInvoke("DeleteComputerGroup", _args, callback, asyncState);
@@ -667,16 +667,16 @@ namespace SAM.Client.UI.AdministrationService {
             /// Sends the whole ComputerGroupSummary. The End call returns LicenseSummaryDetail
             /// items, the same type as EndGetLicensesAssociatedWithProduct.
             /// </summary>
-            public System.IAsyncResult BeginGetLicensesAssociatedWithComputerGroup(SAM.Library.DTO.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetLicensesAssociatedWithComputerGroup(SAM.Client.UI.AdministrationService.ComputerGroupSummary computerGroupSummary, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = computerGroupSummary;
                 System.IAsyncResult _result = base.BeginInvoke("GetLicensesAssociatedWithComputerGroup", _args, callback, asyncState);
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail> EndGetLicensesAssociatedWithComputerGroup(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail> EndGetLicensesAssociatedWithComputerGroup(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.LicenseSummaryDetail>)(base.EndInvoke("GetLicensesAssociatedWithComputerGroup", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.LicenseSummaryDetail>)(base.EndInvoke("GetLicensesAssociatedWithComputerGroup", _args, result)));
                 return _result;
             }
             
@@ -691,16 +691,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Product> EndGetProductsWithReclamationSettingsAssociatedWithComputerGroup(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Product> EndGetProductsWithReclamationSettingsAssociatedWithComputerGroup(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Product> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Product>)(base.EndInvoke("GetProductsWithReclamationSettingsAssociatedWithComputerGroup", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Product> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Product>)(base.EndInvoke("GetProductsWithReclamationSettingsAssociatedWithComputerGroup", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// customGroupType goes in slot 0 and ownerIdn in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginGetRootCustomGroups(SAM.Library.DTO.CustomGroupType customGroupType, int ownerIdn, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetRootCustomGroups(SAM.Client.UI.AdministrationService.CustomGroupType customGroupType, int ownerIdn, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = customGroupType;
                 _args[1] = ownerIdn;
@@ -708,9 +708,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup> EndGetRootCustomGroups(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup> EndGetRootCustomGroups(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup>)(base.EndInvoke("GetRootCustomGroups", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup>)(base.EndInvoke("GetRootCustomGroups", _args, result)));
                 return _result;
             }
             
@@ -721,9 +721,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup> EndGetSubCustomGroups(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup> EndGetSubCustomGroups(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.CustomGroup>)(base.EndInvoke("GetSubCustomGroups", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.CustomGroup>)(base.EndInvoke("GetSubCustomGroups", _args, result)));
                 return _result;
             }
             
@@ -739,9 +739,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Query> EndGetQueries(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Query> EndGetQueries(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Query> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.Query>)(base.EndInvoke("GetQueries", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Query> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.Query>)(base.EndInvoke("GetQueries", _args, result)));
                 return _result;
             }
             
@@ -754,22 +754,22 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> EndGetProductAllocationComputerGroups(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> EndGetProductAllocationComputerGroups(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ComputerGroupSummary>)(base.EndInvoke("GetProductAllocationComputerGroups", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ComputerGroupSummary>)(base.EndInvoke("GetProductAllocationComputerGroups", _args, result)));
                 return _result;
             }
             
-            public System.IAsyncResult BeginGetProductGroupsMembers(SAM.Library.DTO.ProductGroup productGroup, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetProductGroupsMembers(SAM.Client.UI.AdministrationService.ProductGroup productGroup, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = productGroup;
                 System.IAsyncResult _result = base.BeginInvoke("GetProductGroupsMembers", _args, callback, asyncState);
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary> EndGetProductGroupsMembers(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary> EndGetProductGroupsMembers(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary>)(base.EndInvoke("GetProductGroupsMembers", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary>)(base.EndInvoke("GetProductGroupsMembers", _args, result)));
                 return _result;
             }
             
@@ -777,7 +777,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// productGroup goes in slot 0 and computerGroupIds in slot 1. The single-argument
             /// GetProductGroupsMembers sends only the group.
             /// </summary>
-            public System.IAsyncResult BeginGetProductGroupsMembersEx(SAM.Library.DTO.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> computerGroupIds, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetProductGroupsMembersEx(SAM.Client.UI.AdministrationService.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> computerGroupIds, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productGroup;
                 _args[1] = computerGroupIds;
@@ -785,9 +785,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary> EndGetProductGroupsMembersEx(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary> EndGetProductGroupsMembersEx(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductSummary>)(base.EndInvoke("GetProductGroupsMembersEx", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductSummary>)(base.EndInvoke("GetProductGroupsMembersEx", _args, result)));
                 return _result;
             }
             
@@ -798,16 +798,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductRule> EndGetProductGroupRules(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductRule> EndGetProductGroupRules(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductRule> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductRule>)(base.EndInvoke("GetProductGroupRules", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductRule> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductRule>)(base.EndInvoke("GetProductGroupRules", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// productIdn goes in slot 0 and productRules in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginSaveProductGroupRules(int productIdn, System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductRule> productRules, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveProductGroupRules(int productIdn, System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductRule> productRules, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productIdn;
                 _args[1] = productRules;
@@ -826,23 +826,23 @@ namespace SAM.Client.UI.AdministrationService {
             /// <summary>
             /// The rules are the only argument, and the reply is a collection of DynamicRuleResult.
             /// </summary>
-            public System.IAsyncResult BeginResolveDynamicProductRules(System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.ProductRule> productRules, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginResolveDynamicProductRules(System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.ProductRule> productRules, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = productRules;
                 System.IAsyncResult _result = base.BeginInvoke("ResolveDynamicProductRules", _args, callback, asyncState);
                 return _result;
             }
             
-            public System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DynamicRuleResult> EndResolveDynamicProductRules(System.IAsyncResult result) {
+            public System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DynamicRuleResult> EndResolveDynamicProductRules(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DynamicRuleResult> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Library.DTO.DynamicRuleResult>)(base.EndInvoke("ResolveDynamicProductRules", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DynamicRuleResult> _result = ((System.Collections.ObjectModel.ObservableCollection<SAM.Client.UI.AdministrationService.DynamicRuleResult>)(base.EndInvoke("ResolveDynamicProductRules", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// productGroup goes in slot 0 and subProductIds in slot 1.
             /// </summary>
-            public System.IAsyncResult BeginSaveProductGroup(SAM.Library.DTO.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> subProductIds, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveProductGroup(SAM.Client.UI.AdministrationService.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> subProductIds, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productGroup;
                 _args[1] = subProductIds;
@@ -854,9 +854,9 @@ namespace SAM.Client.UI.AdministrationService {
             /// The returned ProductGroup is a new object built from the reply. The productGroup
             /// passed to Begin is not updated by this call.
             /// </summary>
-            public SAM.Library.DTO.ProductGroup EndSaveProductGroup(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductGroup EndSaveProductGroup(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductGroup _result = ((SAM.Library.DTO.ProductGroup)(base.EndInvoke("SaveProductGroup", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductGroup _result = ((SAM.Client.UI.AdministrationService.ProductGroup)(base.EndInvoke("SaveProductGroup", _args, result)));
                 return _result;
             }
             
@@ -882,7 +882,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// productGroup goes in slot 0 and subProductIds in slot 1, the same layout as
             /// SaveProductGroup.
             /// </summary>
-            public System.IAsyncResult BeginAddProductGroupMembers(SAM.Library.DTO.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> subProductIds, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginAddProductGroupMembers(SAM.Client.UI.AdministrationService.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> subProductIds, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productGroup;
                 _args[1] = subProductIds;
@@ -901,7 +901,7 @@ namespace SAM.Client.UI.AdministrationService {
             /// <summary>
             /// Here the id list is named productIds, but it still goes in slot 1 after the group.
             /// </summary>
-            public System.IAsyncResult BeginDeleteProductGroupMembers(SAM.Library.DTO.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> productIds, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginDeleteProductGroupMembers(SAM.Client.UI.AdministrationService.ProductGroup productGroup, System.Collections.ObjectModel.ObservableCollection<int> productIds, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = productGroup;
                 _args[1] = productIds;
@@ -927,9 +927,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public SAM.Library.DTO.ProductGroup EndGetProductGroup(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductGroup EndGetProductGroup(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductGroup _result = ((SAM.Library.DTO.ProductGroup)(base.EndInvoke("GetProductGroup", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductGroup _result = ((SAM.Client.UI.AdministrationService.ProductGroup)(base.EndInvoke("GetProductGroup", _args, result)));
                 return _result;
             }
             
@@ -945,9 +945,9 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public SAM.Library.DTO.ProductGroup EndGetProductGroupByNameAndVersion(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductGroup EndGetProductGroupByNameAndVersion(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductGroup _result = ((SAM.Library.DTO.ProductGroup)(base.EndInvoke("GetProductGroupByNameAndVersion", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductGroup _result = ((SAM.Client.UI.AdministrationService.ProductGroup)(base.EndInvoke("GetProductGroupByNameAndVersion", _args, result)));
                 return _result;
             }
             
@@ -962,16 +962,16 @@ namespace SAM.Client.UI.AdministrationService {
                 return _result;
             }
             
-            public SAM.Library.DTO.ProductGroupReclamationSettings EndGetProductGroupReclamation(System.IAsyncResult result) {
+            public SAM.Client.UI.AdministrationService.ProductGroupReclamationSettings EndGetProductGroupReclamation(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                SAM.Library.DTO.ProductGroupReclamationSettings _result = ((SAM.Library.DTO.ProductGroupReclamationSettings)(base.EndInvoke("GetProductGroupReclamation", _args, result)));
+                SAM.Client.UI.AdministrationService.ProductGroupReclamationSettings _result = ((SAM.Client.UI.AdministrationService.ProductGroupReclamationSettings)(base.EndInvoke("GetProductGroupReclamation", _args, result)));
                 return _result;
             }
             
             /// <summary>
             /// group goes in slot 0 and reclamation in slot 1, matching the contract order.
             /// </summary>
-            public System.IAsyncResult BeginSaveProductGroupReclamation(SAM.Library.DTO.ProductGroup group, SAM.Library.DTO.ProductGroupReclamationSettings reclamation, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSaveProductGroupReclamation(SAM.Client.UI.AdministrationService.ProductGroup group, SAM.Client.UI.AdministrationService.ProductGroupReclamationSettings reclamation, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[2];
                 _args[0] = group;
                 _args[1] = reclamation;

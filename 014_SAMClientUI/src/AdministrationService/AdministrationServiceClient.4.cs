@@ -1,6 +1,4 @@
 namespace SAM.Client.UI.AdministrationService {
-    [System.Diagnostics.DebuggerStepThrough()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class AdministrationServiceClient : System.ServiceModel.ClientBase<IAdministrationService>, IAdministrationService {
 
         private void OnSaveReclamationTemplateCompleted(object state) {

@@ -1439,7 +1439,6 @@ namespace SAM.Client.UI.AdvisorService {
         }
     }
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="AdvisorService.IAdvisorService")]
     public interface IAdvisorService {
@@ -1545,7 +1544,6 @@ namespace SAM.Client.UI.AdvisorService {
         void EndSaveDowngradeDetails(System.IAsyncResult result);
     }
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public interface IAdvisorServiceChannel : AdvisorService.IAdvisorService, System.ServiceModel.IClientChannel {
     }

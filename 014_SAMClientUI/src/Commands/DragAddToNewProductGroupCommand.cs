@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Practices.Unity;
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.InventoryService;
+using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 using SAM.Client.UI.ViewModel;
 using SAM.Client.UI.Views;
 using Telerik.Windows.Data;

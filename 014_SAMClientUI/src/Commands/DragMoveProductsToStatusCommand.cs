@@ -7,6 +7,7 @@ using SAM.Client.UI.EventHandlers;
 using SAM.Client.UI.Resources;
 using SAM.Client.UI.Exceptions;
 using SAM.Client.UI.InventoryService;
+using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 using SAM.Client.UI.ViewModel;
 
 namespace SAM.Client.UI.Commands

@@ -5,6 +5,7 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.InventoryService;
+using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 using SAM.Client.UI.Resources;
 using SAM.Client.UI.ViewModel;
 

@@ -9,7 +9,7 @@ using SAM.Client.UI.ViewModel;
 
 namespace SAM.Client.UI.Commands
 {
-    using SAM.Client.UI.Common.Constants;
+    using static SAM.Client.UI.Common.Constants;
 
     /// <summary>
     /// Resets the product summary sort and then runs the installed-products search.

@@ -7,7 +7,7 @@ using SAM.Client.UI.Views;
 
 namespace SAM.Client.UI.Commands
 {
-    using SAM.Client.UI.Common.Constants;
+    using static SAM.Client.UI.Common.Constants;
     using SAM.Client.UI.Extensions;
 
     /// <summary>

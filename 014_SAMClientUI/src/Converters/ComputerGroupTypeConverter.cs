@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using SAM.Client.UI.AdministrationService;
 using R = SAM.Client.UI.Resources;
+using static SAM.Client.UI.Common.Constants;
 
 
 namespace SAM.Client.UI.Converters

@@ -1,5 +1,6 @@
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.InventoryService;
+using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 
 using AdministrationProduct = SAM.Client.UI.AdministrationService.Product;
 using InventoryProductSummary = SAM.Client.UI.InventoryService.ProductSummary;

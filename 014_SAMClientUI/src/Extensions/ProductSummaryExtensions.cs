@@ -2,6 +2,7 @@ using System.Text;
 
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.InventoryService;
+using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 using SAM.Client.UI.LicensingService;
 using SAM.Client.UI.Resources;
 using SAM.Client.UI.Utility;

@@ -6,27 +6,6 @@ namespace SAM.Client.UI.LoggingService {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.datacontract.org/2004/07/Core.DataTypes.Logging")]
-    public enum LoggingLevel {
-        Off,
-        
-        Fatal,
-        
-        Error,
-        
-        Warn,
-        
-        Info,
-        
-        Debug,
-        
-        Trace,
-    }
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1586.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.datacontract.org/2004/07/Core.DataTypes.Logging")]
     public partial class ExceptionValues : object, System.ComponentModel.INotifyPropertyChanged {
         
         private string ApplicationNameField;

@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Unity;
 using Microsoft.Win32;
-using SAM.Client.UI.Common.Constants;
+using static SAM.Client.UI.Common.Constants;
 using SAM.Client.UI.Converters;
 using SAM.Client.UI.EventHandlers;
 using SAM.Client.UI.Extensions;

@@ -3,6 +3,7 @@ namespace SAM.Client.UI.ViewModel {
     using SAM.Client.UI.AdministrationService;
     using SAM.Client.UI.EventHandlers;
     using SAM.Client.UI.InventoryService;
+    using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
     

@@ -1,6 +1,6 @@
 namespace SAM.Client.UI.ViewModel {
     using GalaSoft.MvvmLight.Command;
-    using SAM.Client.UI.Common.Constants;
+    using static SAM.Client.UI.Common.Constants;
     using SAM.Client.UI.EventHandlers;
     using SAM.Client.UI.InventoryService;
     using SAM.Client.UI.LicensingService;

@@ -1,7 +1,7 @@
 namespace SAM.Client.UI.ViewModel {
     using GalaSoft.MvvmLight.Command;
     using SAM.Client.UI.AdministrationService;
-    using SAM.Client.UI.Common.Constants;
+    using static SAM.Client.UI.Common.Constants;
     using System.Collections.ObjectModel;
     using System.Windows.Input;
     

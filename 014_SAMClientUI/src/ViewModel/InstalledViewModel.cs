@@ -14,7 +14,7 @@ using Microsoft.Practices.Unity;
 using Microsoft.Win32;
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.Commands;
-using SAM.Client.UI.Common.Constants;
+using static SAM.Client.UI.Common.Constants;
 using SAM.Client.UI.Converters;
 using SAM.Client.UI.EventHandlers;
 using SAM.Client.UI.Extensions;

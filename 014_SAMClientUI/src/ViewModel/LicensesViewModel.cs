@@ -32,6 +32,7 @@ namespace SAM.Client.UI.ViewModel
     using Telerik.Windows.Data;
 
     using Microsoft.Win32;
+    using LicenseSummaryDetail = SAM.Client.UI.LicensingService.LicenseSummaryDetail;
     #endregion
 
     public class LicensesViewModel : ViewModelBase, ILicensesViewModel

@@ -681,7 +681,7 @@ namespace SAM.Client.UI.ViewModel
                 selectedProduct = value;
 
                 // A product with an DalsalorProduct of zero is treated as custom.
-                CustomProduct = selectedProduct.DalsalorProduct == 0;
+                CustomProduct = selectedProduct.DALSALORProduct == 0;
                 // ChildProduct is true only when Action equals 10; these two flags are refreshed
                 // before SelectedProduct's own change notification is raised.
                 ChildProduct = selectedProduct.Action == 10;

@@ -15,6 +15,8 @@ using Constants = SAM.Client.UI.Common.Constants;
 
 namespace SAM.Client.UI.Views
 {
+    using Telemetry = SAM.Telemetry.Telemetry;
+
     public class LicensesPanelManager : PanelManager
     {
         private readonly LDPropertySheetDialog dialog;

@@ -20,6 +20,8 @@ using SAM.Telemetry;
 
 namespace SAM.Client.UI.Views
 {
+    using Telemetry = SAM.Telemetry.Telemetry;
+
     public class ProductDetailsPanelManager : PanelManager, IProductDetailsPanelManager
     {
         public enum PanelItem

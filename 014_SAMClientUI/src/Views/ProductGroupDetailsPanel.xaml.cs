@@ -134,7 +134,7 @@ namespace SAM.Client.UI.Views
         /// call PopulateComplete (directly or through the Messenger reply); otherwise the box keeps
         /// waiting for results.
         /// </summary>
-        private void ManufacturerAutoCompleteBoxPopulating(object sender, PopulatingEventArgs e)
+        private void ManufacturerAutoCompleteBoxPopulating(object sender, System.Windows.Controls.PopulatingEventArgs e)
         {
             //Cancel the async call
             e.Cancel = true;

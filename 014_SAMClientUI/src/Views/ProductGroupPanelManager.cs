@@ -22,6 +22,8 @@ using Utils = SAM.Client.UI.Utility.Utils;
 
 namespace SAM.Client.UI.Views
 {
+    using Telemetry = SAM.Telemetry.Telemetry;
+
 	public class ProductGroupPanelManager : PanelManager, IProductGroupPanelManager
 	{
 		#region Variables

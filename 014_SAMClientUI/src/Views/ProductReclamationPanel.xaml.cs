@@ -10,6 +10,7 @@ using SAM.Client.UI;
 using SAM.Client.UI.EventHandlers;
 using SAM.Client.UI.Resources;
 using SAM.Client.UI.ViewModel;
+using ExceptionEventArgs = SAM.Client.UI.EventHandlers.ExceptionEventArgs;
 #pragma warning disable 1591
 namespace SAM.Client.UI.Views
 {

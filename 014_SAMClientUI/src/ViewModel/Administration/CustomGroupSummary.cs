@@ -1,6 +1,6 @@
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.Common;
-using SAM.Client.UI.Common.Constants;
+using static SAM.Client.UI.Common.Constants;
 
 namespace SAM.Client.UI.ViewModel.Administration
 {

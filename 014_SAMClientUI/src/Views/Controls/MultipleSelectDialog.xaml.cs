@@ -12,6 +12,7 @@ using Telerik.Windows.Controls.GridView;
 using CyviVia.ManagementSuite.Controls;
 using SAM.Client.UI.EventHandlers;
 using SAM.Client.UI.ViewModel;
+using GridViewColumnCollection = Telerik.Windows.Controls.GridView.GridViewColumnCollection;
 
 namespace SAM.Client.UI.Views.Controls
 {
