@@ -266,3 +266,11 @@ CREATE TABLE SCHEDULED_QUERY_RESULT (
     QUERY_IDN INT,
     COMPUTER_IDN INT
 );
+
+-- Settings by application and key (the suite's key/value store; 007, 012).
+CREATE TABLE KeyValue (
+    KeyValue_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    ApplicationName NVARCHAR(255) COLLATE NOCASE,
+    KeyName NVARCHAR(255) COLLATE NOCASE,
+    StringValue NTEXT
+);

@@ -113,6 +113,18 @@ namespace CyviVia.ManagementSuite.Data
             return defaultValue;
         }
 
+        /// <summary>
+        /// The setting as a flag (True, False, 1 or 0), else the default.
+        /// </summary>
+        public bool GetBool(string name, bool defaultValue)
+        {
+            string value = GetValue(name);
+            bool flag;
+            if (value == "1" || value == "0")
+                return value == "1";
+            return bool.TryParse(value, out flag) ? flag : defaultValue;
+        }
+
         protected override void AddColumnValues(Dictionary<string, object> values)
         {
             values["BehaviorXML"] = BehaviorXml();

@@ -13,6 +13,14 @@ namespace CyviVia.ManagementSuite.Database
             get { return CyviViaDatabase.Get(); }
         }
 
+        /// <summary>
+        /// The database as the key/value store takes it: the same core database.
+        /// </summary>
+        public static CyviViaDatabase idb
+        {
+            get { return CyviViaDatabase.Get(); }
+        }
+
         public static CyviViaDatabase GetFresh()
         {
             return CyviViaDatabase.GetFresh();

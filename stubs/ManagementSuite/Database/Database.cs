@@ -56,6 +56,35 @@ namespace CyviVia.ManagementSuite.Database
             get { return CoreName; }
         }
 
+        /// <summary>
+        /// The core's name without its domain.
+        /// </summary>
+        public string CoreShortName
+        {
+            get { return CoreName.Split('.')[0]; }
+        }
+
+        /// <summary>
+        /// The suite's version on the core, as setup records it in the registry (Setup\Version); else 0.0.0.0.
+        /// </summary>
+        public string CoreVersion
+        {
+            get
+            {
+                using (RegistryKey setup = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CyviVia\ManagementSuite\Setup"))
+                {
+                    object version = setup == null ? null : setup.GetValue("Version");
+                    return version == null ? "0.0.0.0" : version.ToString();
+                }
+            }
+        }
+
+        public bool DoesColumnExist(string table, string column)
+        {
+            return ExecuteDataTable("pragma table_info('" + table.Replace("'", "''") + "')").Rows.Cast<System.Data.DataRow>()
+                .Any(r => string.Equals(r["name"].ToString(), column, StringComparison.OrdinalIgnoreCase));
+        }
+
         public bool IsCore
         {
             get { return true; }
