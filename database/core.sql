@@ -168,7 +168,12 @@ CREATE TABLE UserList (
     UserList_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
     ListItemName NVARCHAR(255) COLLATE NOCASE,
     Name NVARCHAR(255) COLLATE NOCASE,
-    ItemType INT
+    ItemType INT,
+    Settings NTEXT
+);
+CREATE TABLE CustomGroupComputer (
+    CustomGroup_Idn INT,
+    Computer_Idn INT
 );
 -- Saved inventory queries: a condition on Computer; QueryResult holds the machines a prerequisite query found.
 CREATE TABLE Query (
@@ -187,7 +192,23 @@ CREATE TABLE QueryResult (
 CREATE TABLE apm_policy_query (
     apm_policy_query_idn INTEGER PRIMARY KEY AUTOINCREMENT,
     query_name NVARCHAR(255) COLLATE NOCASE,
-    query_text NTEXT
+    apm_ldap_server_idn INT,
+    query_root NVARCHAR(1024),
+    query_text NTEXT,
+    query_flags INT DEFAULT 0
+);
+-- Directories (LDAP) the core knows, and the directory objects tasks target.
+CREATE TABLE APM_LDAP_SERVER (
+    APM_LDAP_SERVER_IDN INTEGER PRIMARY KEY AUTOINCREMENT,
+    LDAP_SERVER_URL NVARCHAR(1024),
+    LDAP_USERNAME NVARCHAR(255),
+    LDAP_PASSWORD NVARCHAR(1024)
+);
+CREATE TABLE APM_OBJECT (
+    APM_OBJECT_IDN INTEGER PRIMARY KEY AUTOINCREMENT,
+    NAME NVARCHAR(1024) COLLATE NOCASE,
+    OBJECT_TYPE INT,
+    ConsoleUser_Idn INT
 );
 
 -- Scheduled tasks (007, 011, 012, 016), their targets, targeted queries and directory objects, configurations,
@@ -273,4 +294,170 @@ CREATE TABLE KeyValue (
     ApplicationName NVARCHAR(255) COLLATE NOCASE,
     KeyName NVARCHAR(255) COLLATE NOCASE,
     StringValue NTEXT
+);
+
+-- What the inventory knows of each device beside Computer (007's targets and task machines).
+CREATE TABLE TCP (
+    Computer_Idn INT,
+    Address NVARCHAR(64),
+    HostName NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE BoundAdapter (
+    Computer_Idn INT,
+    PhysAddress NVARCHAR(64)
+);
+CREATE TABLE Operating_System (
+    Computer_Idn INT,
+    OSType NVARCHAR(255),
+    Version NVARCHAR(64)
+);
+CREATE TABLE UnmanagedNodes (
+    UnmanagedNodes_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    NodeName NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE AgentState (
+    Computer_Idn INT,
+    State INT
+);
+-- Scopes: named sets of devices; a console user with scopes sees their devices only.
+CREATE TABLE Scope (
+    Scope_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE ScopeComputer (
+    Scope_Idn INT,
+    Computer_Idn INT
+);
+CREATE TABLE ConsoleUserScope (
+    ConsoleUser_Idn INT,
+    Scope_Idn INT
+);
+-- Credentials for machines and shares, agentless devices and SNMP (passwords encrypted with the core's key).
+CREATE TABLE RemoteCredential (
+    MachineName NVARCHAR(255) COLLATE NOCASE,
+    Username NVARCHAR(255),
+    Password NVARCHAR(1024)
+);
+CREATE TABLE CSEPCredentials (
+    CSEPCredentials_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    DeviceID NVARCHAR(64) COLLATE NOCASE,
+    HostName NVARCHAR(255) COLLATE NOCASE,
+    CredType NVARCHAR(64),
+    Username NVARCHAR(255),
+    Password NVARCHAR(1024)
+);
+CREATE TABLE MP_SNMP_Logins (
+    MP_SNMP_Logins_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    DeviceID NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255), MaxRetries INT, Timeout INT, Version INT, Username NVARCHAR(255), Community NVARCHAR(255),
+    SecurityLevel INT, AuthProtocol INT, PrivProtocol INT, ContextName NVARCHAR(255), AuthPassword NVARCHAR(1024),
+    PrivPassword NVARCHAR(1024)
+);
+-- Task side tables: machines' logs, machines the prerequisites allow, status kept from before directory targeting
+-- changed, policy command lines per agent version, tasks run by another core, the scheduler's directory queue.
+CREATE TABLE TaskMachineLog (
+    LD_TASK_IDN INT,
+    Computer_Idn INT,
+    Log NTEXT
+);
+CREATE TABLE ALLOWED_MACHINES (
+    LD_TASK_IDN INT,
+    COMPUTER_IDN INT
+);
+CREATE TABLE MigratedAPMStatus (
+    LD_TASK_IDN INT,
+    COMPUTER_IDN INT,
+    MAC_STATUS INT,
+    MAC_RETCODE INT
+);
+CREATE TABLE TaskApmCommandLine (
+    LD_TASK_IDN INT,
+    SWDVersion INT,
+    CommandLine NTEXT
+);
+CREATE TABLE DelegatedTask (
+    DelegatedTask_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    LD_TASK_IDN INT,
+    Status INT,
+    RemoteOperationObject NVARCHAR(255),
+    RemoteOperationHash NVARCHAR(255)
+);
+CREATE TABLE DelegatedTaskMachine (
+    DelegatedTask_Idn INT,
+    Computer_Idn INT,
+    Status INT, RetCode INT, StatusTime DATETIME, Message NTEXT, Stage INT
+);
+CREATE TABLE SchedulerDirectoryQueue (
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Executable NVARCHAR(1024), Parameters NTEXT, RelativePath NVARCHAR(1024), SearchFilter NVARCHAR(255),
+    ProcessingDelay INT, Silent INT
+);
+-- Return-code templates and their mappings (007).
+CREATE TABLE ReturnCodeTemplate (
+    ReturnCodeTemplate_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Type INT,
+    IsDefault BIT DEFAULT 0,
+    ConsoleUser_Idn INT,
+    EnuName NVARCHAR(255), DeuName NVARCHAR(255), FraName NVARCHAR(255), JpnName NVARCHAR(255), ChsName NVARCHAR(255),
+    ChtName NVARCHAR(255), PtbName NVARCHAR(255), EspName NVARCHAR(255), RusName NVARCHAR(255), KorName NVARCHAR(255),
+    EnuDescription NTEXT, DeuDescription NTEXT, FraDescription NTEXT, JpnDescription NTEXT, ChsDescription NTEXT,
+    ChtDescription NTEXT, PtbDescription NTEXT, EspDescription NTEXT, RusDescription NTEXT, KorDescription NTEXT,
+    Revision INT DEFAULT 0, LastSavedBy NVARCHAR(255), LastSavedDate DATETIME, SourceCore NVARCHAR(255), SyncEnabled INT DEFAULT 0
+);
+CREATE TABLE ReturnCodeMapping (
+    ReturnCodeMapping_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    ReturnCodeTemplate_Idn INT,
+    ReturnCode NVARCHAR(64),
+    MapToCode INT,
+    EnuDescription NTEXT, DeuDescription NTEXT, FraDescription NTEXT, JpnDescription NTEXT, ChsDescription NTEXT,
+    ChtDescription NTEXT, PtbDescription NTEXT, EspDescription NTEXT, RusDescription NTEXT, KorDescription NTEXT
+);
+-- Delivery: multicast options, delivery methods as older versions kept them, preferred servers and their address
+-- ranges, file replication sources and jobs (007).
+CREATE TABLE MulticastOptions (
+    MulticastOptions_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    DomainDiscovery INT, MaxThreads INT, FailedMachineLimit INT, DaysInCache INT, RepDaysInCache INT, WANMinSleep INT,
+    WANMaxSleep INT, LocalMinSleep INT, LocalMaxSleep INT, MCRepWOL NVARCHAR(8), WOLSleep INT
+);
+CREATE TABLE DeliveryMethod (
+    DeliveryMethod_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Type INT,
+    MulticastOptions_Idn INT,
+    ConsoleUser_Idn INT
+);
+CREATE TABLE PreferredServer (
+    PreferredServer_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(255) COLLATE NOCASE,
+    ServerName NVARCHAR(255) COLLATE NOCASE,
+    Description NTEXT,
+    Username NVARCHAR(255), Password NVARCHAR(1024), WriteUsername NVARCHAR(255), WritePassword NVARCHAR(1024),
+    TestingOptions INT, HttpTestUri NVARCHAR(1024), Replicator_Idn INT, Credentials NTEXT,
+    ConsoleUser_Idn INT,
+    Revision INT DEFAULT 0, LastSavedBy NVARCHAR(255), LastSavedDate DATETIME, SourceCore NVARCHAR(255), SyncEnabled INT DEFAULT 0
+);
+CREATE TABLE PreferredServerIPLimit (
+    PreferredServer_Idn INT,
+    StartingIPAddress NVARCHAR(64),
+    EndingIPAddress NVARCHAR(64)
+);
+CREATE TABLE PreferredServerIPV6Limit (
+    PreferredServer_Idn INT,
+    Prefix NVARCHAR(8),
+    NetworkAddress NVARCHAR(64)
+);
+CREATE TABLE FileReplSourcePath (
+    FileReplSourcePath_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    SourcePath NVARCHAR(1024) COLLATE NOCASE,
+    Username NVARCHAR(255), Password NVARCHAR(1024), Description NTEXT, Mirroring INT, SourcePathAgentId INT, Credentials NTEXT
+);
+CREATE TABLE FileReplJob (
+    FileReplJob_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    FileReplSourcePath_Idn INT, PreferredServer_Idn INT,
+    LastResultDate DATETIME, CurrentStartTime DATETIME, LastStartTime DATETIME, LastResultCode INT, LastResultReplicatorIdn INT,
+    LastResultMessage NTEXT, LastProgressPercent INT, Paused INT, LastContactDate DATETIME, CurrentCode INT,
+    CurrentReplicatorIdn INT, CurrentMessage NTEXT, CurrentProgressPercent INT, JobLog NTEXT
 );

@@ -10,6 +10,7 @@ namespace CyviVia.ManagementSuite.Tests
     /// <summary>
     /// The rules by which the core database runs the parts' T-SQL on SQLite, each once, on a new database per test.
     /// </summary>
+    [Collection("core database")]
     public class TSqlTests : IDisposable
     {
         readonly string file = Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid().ToString("N") + ".db");

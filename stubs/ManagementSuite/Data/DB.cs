@@ -358,5 +358,16 @@ namespace CyviVia.ManagementSuite.Data
         {
             return sql == null ? null : sql.Replace("#CURRENT_DATE#", "getdate()");
         }
+
+        /// <summary>
+        /// Replaces %Computer.Column% in the text with that column of the computer's inventory row (empty when the
+        /// computer or column is not there).
+        /// </summary>
+        public static void ReplaceMacros(CyviViaDatabase db, int computerId, ref string text)
+        {
+            DataRow row = db.ExecuteRowP("select * from Computer where Computer_Idn = ?", computerId);
+            text = System.Text.RegularExpressions.Regex.Replace(text, @"%Computer\.(\w+)%", m =>
+                row != null && row.Table.Columns.Contains(m.Groups[1].Value) ? Convert.ToString(row[m.Groups[1].Value], CultureInfo.InvariantCulture) : "");
+        }
     }
 }

@@ -18,6 +18,14 @@ namespace CyviVia.ManagementSuite.Data
 
         public string UserName { get; set; }
 
+        /// <summary>
+        /// The user's id (ID).
+        /// </summary>
+        public int ConsoleUser_Idn
+        {
+            get { return ID; }
+        }
+
         public int Rights { get; set; }
 
         public int UserType { get; set; }

@@ -33,7 +33,7 @@ namespace CyviVia.ManagementSuite.Data
             VULSCAN_TASK = 29, VULSCAN_AV_INSTALL = 30, CHG_SETTINGS = 31, MACHINE_POLICY = 32,
             INSTALL_EPS_SECURITY_COMPONENT = 33, INSTALL_SECURITY_COMPONENT_POLICY = 34,
             TAKE_NOW_SECURITY_COMPONENT_INSTALLATION = 35, LDM_TASK_DISCOVERY = 36, LDM_TASK_ONDEMAND = 37,
-            LDM_TASK_REPEATING = 38, PolicySupportedPush = PolicySupportedByPush, CUSTJOB_TASK = CustJob, PATCH = Patch,
+            LDM_TASK_REPEATING = 38, PUSH_AND_PULL = 39, PolicySupportedPush = PolicySupportedByPush, NONE = Unknown, PUSH = Push, PULL = Pull, CUSTJOB_TASK = CustJob, PATCH = Patch,
         }
 
         /// <summary>
@@ -344,6 +344,14 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
+        /// Records a target's status and result code.
+        /// </summary>
+        public void SetMachineStatus(int computerId, MACSTATUS status, uint resultCode)
+        {
+            TaskApi.SetTaskMachineStatus(DBCache.db, ID, computerId, (int)status, unchecked((int)resultCode), -1, 0, DBCache.db.GetDate());
+        }
+
+        /// <summary>
         /// The task with the id, or null.
         /// </summary>
         public static ETask Find(int taskId)
@@ -401,10 +409,34 @@ namespace CyviVia.ManagementSuite.Data
     /// </summary>
     public class DBTaskConfig
     {
+        /// <summary>
+        /// A handler program of the scheduler (SCHEDULE_EXE).
+        /// </summary>
+        public class ScheduleExeData
+        {
+            public int SCHEDULE_EXE_IDN;
+            public string EXE_NAME;
+            public string EXE_UNC;
+        }
+
         public int Cfg_Idn;
         public string Cfg_Name;
         public string ScheduleExeName;
         public string Params;
+
+        public ScheduleExeData ScheduleExe
+        {
+            get
+            {
+                DataRow row = DBCache.db.ExecuteRowP("select * from SCHEDULE_EXE where EXE_NAME = ?", ScheduleExeName);
+                return new ScheduleExeData
+                {
+                    SCHEDULE_EXE_IDN = row == null ? 0 : row.GetInt("SCHEDULE_EXE_IDN"),
+                    EXE_NAME = ScheduleExeName,
+                    EXE_UNC = row == null ? null : row.GetString("EXE_UNC"),
+                };
+            }
+        }
 
         public static DBTaskConfig Load(int cfgId)
         {

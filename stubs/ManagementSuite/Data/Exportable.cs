@@ -182,6 +182,11 @@ namespace CyviVia.ManagementSuite.Data
             SaveToDB(false, DBLoadSaveLevel.Full);
         }
 
+        public void SaveToDB(bool failIfCoresDontMatch)
+        {
+            SaveToDB(failIfCoresDontMatch, DBLoadSaveLevel.Full);
+        }
+
         public void SaveToDB(DBLoadSaveLevel whatToSave)
         {
             SaveToDB(false, whatToSave);

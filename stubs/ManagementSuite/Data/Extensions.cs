@@ -1,5 +1,6 @@
 // Stand-in for the data layer's extension methods: typed row reads, text, JSON and Base64 helpers, list helpers and
-// exception logging.
+// exception logging. Row reads are in the data namespace; the others in the suite's top one, which all of the suite's
+// code sees.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -59,6 +60,10 @@ namespace CyviVia.ManagementSuite.Data
         }
     }
 
+}
+
+namespace CyviVia.ManagementSuite
+{
     public static class ObjectExtensions
     {
         /// <summary>
@@ -117,6 +122,11 @@ namespace CyviVia.ManagementSuite.Data
         public static bool ContainsAll(this string value, string search)
         {
             return value != null && search != null && search.ToLowerInvariant().Split().All(value.ToLowerInvariant().Contains);
+        }
+
+        public static bool ContainsIgnoreCase(this string value, string search)
+        {
+            return value != null && search != null && value.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         public static T FromJSON<T>(this string json)
@@ -196,10 +206,14 @@ namespace CyviVia.ManagementSuite.Data
 
         public static string ListToCSV<T>(this IEnumerable<T> items)
         {
-            return GenericListTools.ListToCSV(items);
+            return Data.GenericListTools.ListToCSV(items);
         }
     }
 
+}
+
+namespace CyviVia.ManagementSuite.Data
+{
     public static class GenericListTools
     {
         /// <summary>
@@ -211,6 +225,10 @@ namespace CyviVia.ManagementSuite.Data
         }
     }
 
+}
+
+namespace CyviVia.ManagementSuite
+{
     public static class ExceptionExtensions
     {
         public static void LogExceptionWithPrefix(this Exception exception, string prefix)
@@ -237,6 +255,36 @@ namespace CyviVia.ManagementSuite.Data
         public static string ToCultureString(this DateTime value)
         {
             return value.ToString(CultureInfo.CurrentCulture);
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.Information.Security
+{
+    public static class SecureStringExtensions
+    {
+        public static System.Security.SecureString ToSecureString(this string value)
+        {
+            System.Security.SecureString secure = new System.Security.SecureString();
+            foreach (char c in value ?? "")
+                secure.AppendChar(c);
+            secure.MakeReadOnly();
+            return secure;
+        }
+
+        public static string ToUnSecureString(this System.Security.SecureString value)
+        {
+            if (value == null)
+                return null;
+            IntPtr text = System.Runtime.InteropServices.Marshal.SecureStringToGlobalAllocUnicode(value);
+            try
+            {
+                return System.Runtime.InteropServices.Marshal.PtrToStringUni(text);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.ZeroFreeGlobalAllocUnicode(text);
+            }
         }
     }
 }

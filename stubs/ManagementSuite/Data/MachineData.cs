@@ -25,7 +25,7 @@ namespace CyviVia.ManagementSuite.Data
         public int ldapSourceType;
         public int apmPolicyUserId;
         public string apmPolicyUserObjectName;
-        public int apmPolicyUserType;
+        public LDAP_OBJECT_TYPE apmPolicyUserType;
     }
 
     /// <summary>

@@ -52,6 +52,11 @@ namespace CyviVia.ManagementSuite.Data
             return pair == null ? null : pair.Val;
         }
 
+        public string GetSetting(string name, string defaultValue)
+        {
+            return GetSetting(name) ?? defaultValue;
+        }
+
         /// <summary>
         /// The value, or "" when there is no such setting.
         /// </summary>

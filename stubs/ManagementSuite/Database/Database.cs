@@ -11,7 +11,7 @@ using Microsoft.Win32;
 
 namespace CyviVia.ManagementSuite.Database
 {
-    public class Database : IDatabase
+    public class Database : IDatabase, CyviVia.ManagementSuite.Data.ILDCore
     {
         static readonly object openLock = new object();
         static string hostName;
@@ -229,6 +229,17 @@ namespace CyviVia.ManagementSuite.Database
         {
             object value = Run(sql, args, 0, command => command.ExecuteScalar());
             return value == null || value is DBNull ? defaultValue : Convert.ToInt32(value);
+        }
+
+        /// <summary>
+        /// The first column of the first row as the type (given, never inferred); the default when there is no value.
+        /// </summary>
+        public T ExecuteScalarP<T>(string sql, object defaultValue, params object[] args)
+        {
+            object value = Run(sql, args, 0, command => command.ExecuteScalar());
+            if (value == null || value is DBNull)
+                value = defaultValue;
+            return value == null ? default(T) : (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
         }
 
         public int ExecuteScalar(string sql)

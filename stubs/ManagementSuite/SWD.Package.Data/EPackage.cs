@@ -36,6 +36,29 @@ namespace CyviVia.SWD.Package.Data
 
     public class EPackage : Exportable
     {
+        /// <summary>
+        /// A task uses the package, so it may not be deleted.
+        /// </summary>
+        public class TaskReferencesMe : Exception
+        {
+            public TaskReferencesMe() : base("A task uses the package.")
+            {
+            }
+        }
+
+        /// <summary>
+        /// Other packages uninstall with this one (their names), so it may not be deleted.
+        /// </summary>
+        public class PackageUninstallsWithMe : Exception
+        {
+            public PackageUninstallsWithMe(string[] uninstallPackages) : base("Other packages uninstall with the package.")
+            {
+                UninstallPackages = uninstallPackages;
+            }
+
+            public string[] UninstallPackages { get; }
+        }
+
         List<EPackage> dependentPackages;
         Hashtable[] detectableItems;
 
@@ -245,8 +268,27 @@ namespace CyviVia.SWD.Package.Data
                 SaveGroupMembership(true);
         }
 
+        /// <summary>
+        /// The package's prerequisite query (PrereqQueryIdn), or null.
+        /// </summary>
+        [XmlIgnore]
+        public EQuery PrereqQuery
+        {
+            get { return PrereqQueryIdn > 0 ? LoadFromDB(typeof(EQuery), PrereqQueryIdn.Value) as EQuery : null; }
+            set { PrereqQueryIdn = value == null ? (int?)null : value.ID; }
+        }
+
+        /// <summary>
+        /// Deletes the package, its files, dependencies and memberships; throws TaskReferencesMe when a task uses it and
+        /// PackageUninstallsWithMe when other packages uninstall with it.
+        /// </summary>
         public override void OnDeleteFromDB()
         {
+            if (IsUsedByTask(ID))
+                throw new TaskReferencesMe();
+            string[] uninstalls = DBCache.db.ExecuteDataTableP("select Name from PACKAGE where UninstallPackage_Idn = ?", ID).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+            if (uninstalls.Length > 0)
+                throw new PackageUninstallsWithMe(uninstalls);
             new PackageDependencies().RemoveAllPackageRelationships(ID);
             DBCache.db.ExecuteNonQueryP("delete from PACKAGE_FILES_HASH where PACKAGE_IDN = ?", ID);
             DBCache.db.ExecuteNonQueryP("delete from CustomGroupPackage where Package_Idn = ?", ID);

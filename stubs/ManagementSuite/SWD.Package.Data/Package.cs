@@ -23,6 +23,11 @@ namespace CyviVia.SWD.Package.Data
         public long FileSize;
         public DateTime? FileTime;
 
+        /// <summary>
+        /// A download URL of the file that needs no further credentials (cloud files).
+        /// </summary>
+        public string PresignedUrl;
+
         internal static PackageFilesHashData FromRow(DataRow row)
         {
             return new PackageFilesHashData
@@ -34,6 +39,7 @@ namespace CyviVia.SWD.Package.Data
                 Sha256Hash = RowHelper.GetString(row, "SHA256HASH"),
                 FileSize = row.Table.Columns.Contains("FILESIZE") && !(row["FILESIZE"] is DBNull) ? Convert.ToInt64(row["FILESIZE"]) : 0,
                 FileTime = row.Table.Columns.Contains("FILETIME") && !(row["FILETIME"] is DBNull) ? Convert.ToDateTime(row["FILETIME"]) : (DateTime?)null,
+                PresignedUrl = RowHelper.GetString(row, "PRESIGNEDURL"),
             };
         }
     }
@@ -85,6 +91,32 @@ namespace CyviVia.SWD.Package.Data
             return Select(null);
         }
 
+        static string Owners(int[] userIds, int customGroupIdn)
+        {
+            string filter = "e.ConsoleUser_Idn in (" + GenericListTools.ListToCSV(userIds) + ")";
+            if (customGroupIdn != 0)
+                filter += " and e.PACKAGE_IDN in (select Package_Idn from CustomGroupPackage where CustomGroup_Idn = " + customGroupIdn + ")";
+            return filter;
+        }
+
+        /// <summary>
+        /// The users' packages, in the custom group when one is given (not 0).
+        /// </summary>
+        public EPackage[] LoadAllPackages(int[] userIds, int customGroupIdn = 0)
+        {
+            return Select(Owners(userIds, customGroupIdn));
+        }
+
+        public EPackage[] LoadPackagesByType(int[] userIds, int[] types, int customGroupIdn = 0)
+        {
+            return Select(Owners(userIds, customGroupIdn) + " and e.Type in (" + GenericListTools.ListToCSV(types) + ")");
+        }
+
+        public EPackage[] LoadPackages(int[] userIds, int type, int customGroupIdn = 0)
+        {
+            return Select(Owners(userIds, customGroupIdn) + " and e.Type = ?", type);
+        }
+
         public EPackage[] LoadAllPackagesTurbo()
         {
             return LoadAllPackages();
@@ -133,12 +165,11 @@ namespace CyviVia.SWD.Package.Data
         }
 
         /// <summary>
-        /// The packages that depend on this one (their dependency rows), or null when none does.
+        /// The names of the packages that depend on this one, or null when none does.
         /// </summary>
-        public DataTable GetDependencies(int packageIdn)
+        public string[] GetDependencies(int packageIdn)
         {
-            DataTable parents = PackageDependencies.GetDependencyParents(packageIdn);
-            return parents.Rows.Count == 0 ? null : parents;
+            return GetOnlyPackageParents(packageIdn);
         }
 
         /// <summary>
@@ -220,6 +251,14 @@ namespace CyviVia.SWD.Package.Data
             return DBCache.db.ExecuteScalarP("select PACKAGE_IDN from PACKAGE where Name = ?", -1, new object[] { name });
         }
 
+        /// <summary>
+        /// The id of the user's package with the name, or -1.
+        /// </summary>
+        public static int FindPackage(string connectionString, string name, int consoleUserIdn)
+        {
+            return DBCache.db.ExecuteScalarP("select PACKAGE_IDN from PACKAGE where Name = ? and ConsoleUser_Idn = ?", -1, new object[] { name, consoleUserIdn });
+        }
+
         public static int FindPackageByLegacyApmGuid(string connectionString, string legacyApmGuid)
         {
             return DBCache.db.ExecuteScalarP("select PACKAGE_IDN from PACKAGE where LegacyApmGuid = ?", -1, new object[] { legacyApmGuid });
@@ -261,8 +300,8 @@ namespace CyviVia.SWD.Package.Data
         public class DependentChild
         {
             public int childPkgId;
-            public bool rebootAfterThisPackage;
-            public bool continueIfFailed;
+            public int rebootAfterThisPackage;
+            public int continueIfFailed;
         }
 
         static CyviViaDatabase Db
@@ -282,9 +321,9 @@ namespace CyviVia.SWD.Package.Data
         public void AddOneRelationship(int parentPkgId, DependentChild child)
         {
             if (Db.ExecuteNonQueryP("update PACKAGE_DEPENDENCIES set REBOOT = ?, CONTINUE_ON_FAILURE = ? where PACKAGE_IDN = ? and CHILD_PACKAGE_IDN = ?",
-                child.rebootAfterThisPackage, child.continueIfFailed, parentPkgId, child.childPkgId) == 0)
+                child.rebootAfterThisPackage != 0, child.continueIfFailed != 0, parentPkgId, child.childPkgId) == 0)
                 Db.ExecuteInsert("PACKAGE_DEPENDENCIES", new[] { "PACKAGE_IDN", "CHILD_PACKAGE_IDN", "REBOOT", "CONTINUE_ON_FAILURE" },
-                    parentPkgId, child.childPkgId, child.rebootAfterThisPackage, child.continueIfFailed);
+                    parentPkgId, child.childPkgId, child.rebootAfterThisPackage != 0, child.continueIfFailed != 0);
         }
 
         public void UpdateDependentRelationship(int parentPkgId, int oldChildPkgId, DependentChild child)

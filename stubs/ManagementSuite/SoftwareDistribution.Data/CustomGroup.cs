@@ -1,0 +1,225 @@
+// Stand-in for the data layer's custom groups (folders of packages, computers …): CustomGroup rows in a tree by
+// ParentGroup_Idn, owned by a console user, with members in CustomGroupPackage or CustomGroupComputer.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Xml.Serialization;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.SoftwareDistribution.Data;
+
+namespace CyviVia.ManagementSuite.Data
+{
+    public class ECustomGroup : Exportable
+    {
+        [XmlIgnore]
+        public override string TableName
+        {
+            get { return "CustomGroup"; }
+        }
+
+        [EColumn("ParentGroup_Idn")]
+        public int parentID;
+
+        /// <summary>
+        /// The parent's Guid, which a save turns into parentID when it is set.
+        /// </summary>
+        public string parentGuid;
+
+        /// <summary>
+        /// What the group holds (a GroupMemberType).
+        /// </summary>
+        [EColumn]
+        public int Type;
+
+        /// <summary>
+        /// Groups are told apart among their siblings of the same kind.
+        /// </summary>
+        [XmlIgnore]
+        public override string EnumerateFilter
+        {
+            get { return "coalesce(e.ParentGroup_Idn, 0) = " + parentID + " and e.Type = " + Type; }
+        }
+
+        /// <summary>
+        /// The ids of the group's members.
+        /// </summary>
+        [XmlIgnore]
+        public List<int> Members
+        {
+            get { return CustomGroup.MemberIds(ID, Type); }
+        }
+
+        public static ECustomGroup Find(int groupId)
+        {
+            return LoadFromDB(typeof(ECustomGroup), groupId) as ECustomGroup;
+        }
+
+        /// <summary>
+        /// A new group of the kind: a group of computers or of packages is of its own class.
+        /// </summary>
+        public static ECustomGroup New(GroupMemberType type)
+        {
+            if (type == GroupMemberType.Computers)
+                return new EComputerGroup();
+            if (type == GroupMemberType.GroupMemberPackage)
+                return new EPackageGroup();
+            return new ECustomGroup { Type = (int)type };
+        }
+
+        /// <summary>
+        /// Every group of the kind the class stands for.
+        /// </summary>
+        public static List<ECustomGroup> LoadCustomGroups(Type groupClass)
+        {
+            ECustomGroup prototype = (ECustomGroup)Activator.CreateInstance(groupClass);
+            return LoadFromDBByFilter(groupClass, DBLoadSaveLevel.Full, "e.Type = ?", prototype.Type).Cast<ECustomGroup>().ToList();
+        }
+
+        /// <summary>
+        /// The user's top group of the kind, or null.
+        /// </summary>
+        public static ECustomGroup GetRoot(GroupMemberType type, int consoleUserId)
+        {
+            return LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "coalesce(e.ParentGroup_Idn, 0) = 0 and e.Type = ? and e.ConsoleUser_Idn = ?",
+                (int)type, consoleUserId).FirstOrDefault() as ECustomGroup;
+        }
+
+        protected override void OnSaveToDB(bool failIfCoresDontMatch, DBLoadSaveLevel whatToSave)
+        {
+            if (!string.IsNullOrEmpty(parentGuid))
+                parentID = Math.Max(0, GetIDFromGuid(typeof(ECustomGroup), parentGuid));
+            base.OnSaveToDB(failIfCoresDontMatch, whatToSave);
+        }
+
+        /// <summary>
+        /// Moves the group under the new parent (to the top when it is null).
+        /// </summary>
+        public void SetParent(ECustomGroup newParent)
+        {
+            parentGuid = newParent == null ? null : newParent.Guid;
+            parentID = newParent == null ? 0 : newParent.ID;
+            SaveToDB(DBLoadSaveLevel.ID);
+        }
+
+        public void Delete()
+        {
+            DeleteFromDB();
+        }
+    }
+
+    public class EComputerGroup : ECustomGroup
+    {
+        public EComputerGroup()
+        {
+            Type = (int)GroupMemberType.Computers;
+        }
+    }
+
+    public class EPackageGroup : ECustomGroup
+    {
+        public EPackageGroup()
+        {
+            Type = (int)GroupMemberType.GroupMemberPackage;
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
+{
+    public class CustomGroup
+    {
+        public CustomGroup(string connectionString)
+        {
+        }
+
+        public CustomGroup(string connectionString, int consoleUserIdn, int groupId)
+        {
+            UserId = consoleUserIdn;
+            GroupId = groupId;
+            if (groupId > 0)
+                Load();
+        }
+
+        public int GroupId { get; set; }
+        public string Name { get; set; }
+        public int ParentId { get; set; }
+        public int UserId { get; set; }
+        public int Type { get; set; }
+
+        static string MemberTable(int type, out string memberColumn)
+        {
+            memberColumn = type == (int)GroupMemberType.Computers ? "Computer_Idn" : "Package_Idn";
+            return type == (int)GroupMemberType.Computers ? "CustomGroupComputer" : "CustomGroupPackage";
+        }
+
+        internal static List<int> MemberIds(int groupId, int type)
+        {
+            string column;
+            string table = MemberTable(type, out column);
+            return DBCache.db.ExecuteDataTableP("select " + column + " from " + table + " where CustomGroup_Idn = ?", groupId).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToList();
+        }
+
+        /// <summary>
+        /// Reads the group's row; false when there is no such group.
+        /// </summary>
+        public bool Load()
+        {
+            DataRow row = DBCache.db.ExecuteRowP("select * from CustomGroup where CustomGroup_Idn = ?", GroupId);
+            if (row == null)
+                return false;
+            Name = row.GetString("Name");
+            ParentId = row.GetInt("ParentGroup_Idn");
+            UserId = row.GetInt("ConsoleUser_Idn");
+            Type = row.GetInt("Type");
+            return true;
+        }
+
+        DataTable Children()
+        {
+            return DBCache.db.ExecuteDataTableP("select * from CustomGroup where coalesce(ParentGroup_Idn, 0) = ? and Type = ? and (ConsoleUser_Idn = ? or ? = 0) order by Name",
+                ParentId, Type, UserId, ParentId);
+        }
+
+        /// <summary>
+        /// The ids of the groups under ParentId (at the top: the user's own) of the kind.
+        /// </summary>
+        public ArrayList ChildGroups()
+        {
+            return new ArrayList(Children().Rows.Cast<DataRow>().Select(r => r.GetInt("CustomGroup_Idn")).ToList());
+        }
+
+        /// <summary>
+        /// Their rows.
+        /// </summary>
+        public ArrayList ChildGroupsData()
+        {
+            return new ArrayList(Children().Rows.Cast<DataRow>().ToList());
+        }
+
+        /// <summary>
+        /// The id of the group with the name under the parent, or 0.
+        /// </summary>
+        public int FindGroup(string name, int parentId)
+        {
+            return GetGroupIdnFromName(null, name, parentId);
+        }
+
+        public static int GetGroupIdnFromName(string connectionString, string name, int parentId)
+        {
+            return DBCache.db.ExecuteScalarP("select CustomGroup_Idn from CustomGroup where Name = ? and coalesce(ParentGroup_Idn, 0) = ?", 0, new object[] { name, parentId });
+        }
+
+        /// <summary>
+        /// Takes every member out of the group in the member table.
+        /// </summary>
+        public void Remove(string memberTable)
+        {
+            if (memberTable != "CustomGroupPackage" && memberTable != "CustomGroupComputer")
+                throw new ArgumentException("There is no member table " + memberTable + ".", "memberTable");
+            DBCache.db.ExecuteNonQueryP("delete from " + memberTable + " where CustomGroup_Idn = ?", GroupId);
+        }
+    }
+}

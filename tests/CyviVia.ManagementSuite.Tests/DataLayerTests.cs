@@ -1,0 +1,164 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.SoftwareDistribution.Data;
+using CyviVia.SWD.Package.Data;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.Tests
+{
+    /// <summary>
+    /// The rules of the data layer that software distribution's jobs rest on, each on a new core database.
+    /// </summary>
+    [Collection("core database")]
+    public class DataLayerTests : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid().ToString("N") + ".db");
+        readonly CyviViaDatabase db;
+
+        public DataLayerTests()
+        {
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
+            db = DBCache.db;
+            foreach (string name in new[] { "PC1", "PC2", "PC3" })
+                db.ExecuteInsert("Computer", new[] { "DeviceName", "DeviceID" }, name, "{" + name + "}");
+        }
+
+        public void Dispose()
+        {
+            File.Delete(file);
+        }
+
+        int[] Targets(int taskId, MACSTATUS status)
+        {
+            return db.ExecuteDataTableP("select COMPUTER_IDN from LD_TASK_MACHINE where LD_TASK_IDN = ? and MAC_STATUS = ? order by COMPUTER_IDN", taskId, (int)status)
+                .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
+        }
+
+        [Fact]
+        public void AnAgentBehaviorKeepsItsSettingsAndItsNameIsMadeUniqueAmongItsKind()
+        {
+            EAgentBehavior method = new EAgentBehavior { Name = "Push", BehaviorType = (int)BehaviorTypeEnum.PUSH_DELVMETHOD_BEHAVIOR_TYPE, OwnerID = 1 };
+            method.SetPair("AllowCancel", true);
+            method.SetPair("MaxDistThreads", 61);
+            method.SaveToDB();
+
+            EAgentBehavior loaded = (EAgentBehavior)Exportable.LoadFromDB(typeof(EAgentBehavior), method.ID);
+            Assert.Equal("Push", loaded.Name);
+            Assert.Equal(61, loaded.GetIntValue("maxdistthreads"));
+            Assert.True(loaded.GetBool("AllowCancel", false));
+            Assert.Equal(1, loaded.Revision);
+
+            EAgentBehavior copy = new EAgentBehavior { Name = "Push", BehaviorType = method.BehaviorType, OwnerID = 1 };
+            Assert.Equal(method.ID, copy.FindDuplicate().ID);
+            Assert.True(copy.MakeNameUnique());
+            Assert.Equal("Push (2)", copy.Name);
+            Assert.Null(new EAgentBehavior { Name = "Push", BehaviorType = (int)BehaviorTypeEnum.Replication, OwnerID = 1 }.FindDuplicate());
+        }
+
+        [Fact]
+        public void AStartedTaskWaitsOnEachTargetOnceAndACancelStopsThoseNotDone()
+        {
+            Task task = new Task(DBConsoleUser.CurrentUser.ID) { Name = "Deploy" };
+            task.AddMachines(new[] { 1, 2 });
+            task.AddMachines(new[] { 2, 3 });
+            task.StartNow(db.CoreName, DBConsoleUser.CurrentUser.ID);
+
+            ETask row = ETask.Find(task.Id);
+            Assert.Equal(STATUS.ACTIVE, row.taskStatus);
+            Assert.True(row.DoNow);
+            Assert.Equal(new[] { 1, 2, 3 }, Targets(task.Id, MACSTATUS.WAITING));
+
+            TaskApi.SetTaskMachineStatus(db, task.Id, 1, (int)MACSTATUS.DONE, 0, -1, 0, DateTime.Now);
+            TaskApi.SetTaskMachineStatus(db, task.Id, 2, (int)MACSTATUS.FAILED, 1603, -1, 0, DateTime.Now);
+            task.SetStartTime(DateTime.Now, Task.RescheduleType.Failed, DBConsoleUser.CurrentUser.ID);
+            Assert.Equal(new[] { 2, 3 }, Targets(task.Id, MACSTATUS.WAITING));
+            Assert.Equal(new[] { 1 }, Targets(task.Id, MACSTATUS.DONE));
+
+            Task.Cancel(db, task.Id);
+            Assert.True(Task.IsTaskCanceled(db, task.Id));
+            Assert.Equal(new[] { 2, 3 }, Targets(task.Id, MACSTATUS.CANCELLED));
+            Assert.Equal(new[] { 1 }, Targets(task.Id, MACSTATUS.DONE));
+        }
+
+        [Fact]
+        public void QueryTargetsFollowWhatTheQueriesFindAndThoseThatRanStayForTheirStatus()
+        {
+            db.ExecuteInsert("Query", new[] { "Name", "Filter" }, "All PCs", "DeviceName like 'PC%'");
+            Task task = new Task(DBConsoleUser.CurrentUser.ID) { Name = "By query" };
+            task.TargetDbQuery(1);
+            ScheduledQueriesTempTable table = new ScheduledQueriesTempTable();
+            Action synchronize = () =>
+            {
+                APMAPI.ResolveDbQueryMachines2(1, 0);
+                table.MarkMachinesAsStatusOnly(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
+                table.DeletePreviouslyTargetedMachines(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
+                table.InsertNewlyTargetedMachines(task.Id, TaskQuery.DbQueryType, 6, 7);
+                table.UpdateSourceTypeAsNeeded(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
+            };
+
+            synchronize();
+            Assert.Equal(new[] { 1, 2, 3 }, Targets(task.Id, MACSTATUS.WAITING));
+
+            TaskApi.SetTaskMachineStatus(db, task.Id, 1, (int)MACSTATUS.DONE, 0, -1, 0, DateTime.Now);
+            db.ExecuteNonQuery("update Computer set DeviceName = 'Server' where Computer_Idn in (1, 2)");
+            synchronize();
+            Assert.Equal(new[] { 3 }, Targets(task.Id, MACSTATUS.WAITING));
+            Assert.Equal(1, db.ExecuteScalarP("select STATUS_ONLY from LD_TASK_MACHINE where LD_TASK_IDN = ? and COMPUTER_IDN = 1", task.Id));
+        }
+
+        [Fact]
+        public void ADependencyMayNotCloseALoopAndAPackageATaskUsesIsNotDeleted()
+        {
+            int[] ids = new[] { "A", "B", "C" }.Select(name => new Package().Add(new EPackage { Name = name, Type = 2, OwnerID = 1 })).ToArray();
+            PackageDependencies dependencies = new PackageDependencies();
+            dependencies.AddOneRelationship(ids[0], new PackageDependencies.DependentChild { childPkgId = ids[1] });
+            dependencies.AddOneRelationship(ids[1], new PackageDependencies.DependentChild { childPkgId = ids[2], rebootAfterThisPackage = 1 });
+
+            Assert.True(PackageDependencies.HasCircularReference(ids[2], ids[0]));
+            Assert.False(PackageDependencies.HasCircularReference(ids[0], ids[2]));
+            bool reboot = false, carryOn = true;
+            Assert.True(PackageDependencies.GetInterpackageActions(ids[1], ids[2], ref reboot, ref carryOn));
+            Assert.True(reboot);
+            Assert.False(carryOn);
+
+            new ETask { Name = "Uses C", packageid = ids[2], OwnerID = 1 }.SaveToDB();
+            EPackage c = (EPackage)Exportable.LoadFromDB(typeof(EPackage), ids[2]);
+            Assert.Throws<EPackage.TaskReferencesMe>(() => c.DeleteFromDB());
+        }
+
+        [Fact]
+        public void TheDefaultReturnCodeTemplateCountsZeroAsSuccessAndNothingElse()
+        {
+            int template = EReturnCodeTemplate.GetDefaultTemplate(2);
+            Assert.Equal(template, EReturnCodeTemplate.GetDefaultTemplate(2));
+            Assert.Equal(new[] { "0" }, DBReturnCodeMapping.LoadSuccessMappingsByTemplateId(template));
+            Assert.False(DBReturnCodeMapping.GetDefaultActionByTemplateId(template));
+
+            DBReturnCodeMapping.SetDefaultActionByTemplateId(template, MACSTATUS.DONE, "Continue", "EnuDescription");
+            Assert.True(DBReturnCodeMapping.GetDefaultActionByTemplateId(template));
+        }
+
+        [Fact]
+        public void SecretsAreEncryptedWithTheCoresKeyAndUnreadableOnesSaySo()
+        {
+            string encrypted = CryptoHelper.EncryptWithCore("s3cret", 1);
+            Assert.NotEqual("s3cret", encrypted);
+            Assert.Equal("s3cret", CryptoHelper.Decrypt(encrypted, 1));
+            Assert.Equal(DataStrings.DecryptNotAvailable, CryptoHelper.Decrypt("not encrypted", 1));
+        }
+
+        [Fact]
+        public void AMissingKeyIsAKeyValueException()
+        {
+            KeyValue.KeyValue store = new KeyValue.KeyValue();
+            Assert.Throws<KeyValue.KeyValueException>(() => store.GetIntValue2(DBCache.idb, "SWD", "Missing"));
+            store.SetIntValue2(DBCache.idb, "SWD", "Threads", 4);
+            store.SetIntValue2(DBCache.idb, "SWD", "Threads", 5);
+            Assert.Equal(5, store.GetIntValue2(DBCache.idb, "SWD", "Threads"));
+        }
+    }
+}
