@@ -65,5 +65,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal(new[] { "quiet", "norestart" }, parser.Options.Select(o => o.Option).ToArray());
             Assert.Empty(MSICommandLineParser.Instance("").Options);
         }
+
+        [Fact]
+        public void MsixCommandLineTakesKnownSwitchesWithTheirValues()
+        {
+            Assert.True(new MSIXCommandLineHelper("-Path c:\\apps\\a.msix -forceapplicationshutdown -Regions \"US\"").ValidateCommandLine());
+            Assert.True(new MSIXCommandLineHelper("").ValidateCommandLine());
+        }
+
+        [Fact]
+        public void MsixCommandLineRefusesUnknownSwitchesAndMissingValues()
+        {
+            Assert.False(new MSIXCommandLineHelper("-Path c:\\a.msix -Bogus").ValidateCommandLine());
+            Assert.False(new MSIXCommandLineHelper("-Register -Path").ValidateCommandLine());
+        }
     }
 }
