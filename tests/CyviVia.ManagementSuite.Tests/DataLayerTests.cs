@@ -94,10 +94,12 @@ namespace CyviVia.ManagementSuite.Tests
             Action synchronize = () =>
             {
                 APMAPI.ResolveDbQueryMachines2(1, 0);
-                table.MarkMachinesAsStatusOnly(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
-                table.DeletePreviouslyTargetedMachines(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
-                table.InsertNewlyTargetedMachines(task.Id, TaskQuery.DbQueryType, 6, 7);
-                table.UpdateSourceTypeAsNeeded(task.Id, 0, 1, 2, TaskQuery.DbQueryType, 6, 7);
+                int[] kinds = { TaskQuery.SourceMachine, TaskQuery.SourceMenu, TaskQuery.SourceApplication, TaskQuery.DbQueryType,
+                    TaskQuery.DatabaseDeviceGroupQueryType, TaskQuery.DatabaseScopeQuery };
+                table.MarkMachinesAsStatusOnly(task.Id, kinds[0], kinds[1], kinds[2], kinds[3], kinds[4], kinds[5]);
+                table.DeletePreviouslyTargetedMachines(task.Id, kinds[0], kinds[1], kinds[2], kinds[3], kinds[4], kinds[5]);
+                table.InsertNewlyTargetedMachines(task.Id, kinds[3], kinds[4], kinds[5]);
+                table.UpdateSourceTypeAsNeeded(task.Id, kinds[0], kinds[1], kinds[2], kinds[3], kinds[4], kinds[5]);
             };
 
             synchronize();
@@ -107,7 +109,12 @@ namespace CyviVia.ManagementSuite.Tests
             db.ExecuteNonQuery("update Computer set DeviceName = 'Server' where Computer_Idn in (1, 2)");
             synchronize();
             Assert.Equal(new[] { 3 }, Targets(task.Id, MACSTATUS.WAITING));
-            Assert.Equal(1, db.ExecuteScalarP("select STATUS_ONLY from LD_TASK_MACHINE where LD_TASK_IDN = ? and COMPUTER_IDN = 1", task.Id));
+            Assert.Equal(TaskQuery.SourceStatusOnly, db.ExecuteScalarP("select SOURCE_TYPE from LD_TASK_MACHINE where LD_TASK_IDN = ? and COMPUTER_IDN = 1", task.Id));
+
+            db.ExecuteNonQuery("update Computer set DeviceName = 'PC1' where Computer_Idn = 1");
+            synchronize();
+            Assert.Equal(TaskQuery.DbQueryType, db.ExecuteScalarP("select SOURCE_TYPE from LD_TASK_MACHINE where LD_TASK_IDN = ? and COMPUTER_IDN = 1", task.Id));
+            Assert.Equal(new[] { 1 }, Targets(task.Id, MACSTATUS.DONE));
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace CyviVia.ManagementSuite.Data
         public const int TASK_SOURCE_DBQUERY = TaskQuery.DbQueryType;
         public const int TASK_SOURCE_DEVICEGROUP = TaskQuery.DatabaseDeviceGroupQueryType;
         public const int TASK_SOURCE_SCOPE = TaskQuery.DatabaseScopeQuery;
-        public const int TASK_SOURCE_EMAILADDRESS = 8;
+        public const int TASK_SOURCE_EMAILADDRESS = TaskQuery.SourceEmailAddress;
 
         public enum TaskTypeEnum
         {
@@ -466,18 +466,21 @@ namespace CyviVia.ManagementSuite.Data
     }
 
     /// <summary>
-    /// A query a task targets: its kind (one of the constants) and id.
+    /// A query a task targets: its kind (one of the constants, the numbers LD_TASK_MACHINE.SOURCE_TYPE and
+    /// LD_TASK_QUERY.QUERY_TYPE keep; a target kept only for its status has SourceStatusOnly) and id.
     /// </summary>
     public class TaskQuery
     {
-        public const int SourceMachine = 0;
-        public const int SourceMenu = 1;
-        public const int SourceApplication = 2;
-        public const int SourceUser = 3;
-        public const int DalQueryType = 4;
-        public const int DbQueryType = 5;
-        public const int DatabaseDeviceGroupQueryType = 6;
-        public const int DatabaseScopeQuery = 7;
+        public const int DbQueryType = 1;
+        public const int DalQueryType = 2;
+        public const int DatabaseDeviceGroupQueryType = 3;
+        public const int SourceMachine = 4;
+        public const int SourceStatusOnly = 5;
+        public const int SourceEmailAddress = 6;
+        public const int SourceMenu = 7;
+        public const int SourceApplication = 8;
+        public const int SourceUser = 100;
+        public const int DatabaseScopeQuery = 401;
 
         public TaskQuery(string name, int type, int id)
         {

@@ -134,8 +134,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         {
             if (Db.ExecuteScalarP("select count(*) from LD_TASK_MACHINE where LD_TASK_IDN = ? and COMPUTER_IDN = ?", 0, new object[] { taskId, computerId }) > 0)
                 return false;
-            Db.ExecuteInsert("LD_TASK_MACHINE", new[] { "LD_TASK_IDN", "COMPUTER_IDN", "MAC_STATUS", "MAC_RETCODE", "STATUS_TIME", "SOURCE_TYPE", "STATUS_ONLY" },
-                taskId, computerId, (int)MACSTATUS.WAITING, 0, Db.GetDate(), sourceType, 0);
+            Db.ExecuteInsert("LD_TASK_MACHINE", new[] { "LD_TASK_IDN", "COMPUTER_IDN", "MAC_STATUS", "MAC_RETCODE", "STATUS_TIME", "SOURCE_TYPE" },
+                taskId, computerId, (int)MACSTATUS.WAITING, 0, Db.GetDate(), sourceType);
             return true;
         }
 
@@ -270,7 +270,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
     /// <summary>
     /// What the last resolution of each targeted query found (SCHEDULED_QUERY_RESULT), and the synchronizing of each
     /// task's targets with it: machines the queries no longer find leave (or, once they have run, stay for their status
-    /// only); machines they newly find join, waiting.
+    /// only: SOURCE_TYPE SourceStatusOnly); machines they newly find join, waiting.
     /// </summary>
     public class ScheduledQueriesTempTable
     {
@@ -312,8 +312,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public void MarkMachinesAsStatusOnly(int taskId, int sourceMachine, int sourceMenu, int sourceApplication, int dbQueryType, int deviceGroupType, int scopeType)
         {
             int[] queries = { dbQueryType, deviceGroupType, scopeType };
-            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set STATUS_ONLY = 1 where LD_TASK_IDN = ? and SOURCE_TYPE in (" + List(queries) + ") and MAC_STATUS <> ? " +
-                "and COMPUTER_IDN not in " + Found(taskId, queries), taskId, (int)MACSTATUS.WAITING);
+            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set SOURCE_TYPE = ? where LD_TASK_IDN = ? and SOURCE_TYPE in (" + List(queries) + ") and MAC_STATUS <> ? " +
+                "and COMPUTER_IDN not in " + Found(taskId, queries), TaskQuery.SourceStatusOnly, taskId, (int)MACSTATUS.WAITING);
         }
 
         /// <summary>
@@ -322,7 +322,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public void DeletePreviouslyTargetedMachines(int taskId, int sourceMachine, int sourceMenu, int sourceApplication, int dbQueryType, int deviceGroupType, int scopeType)
         {
             int[] queries = { dbQueryType, deviceGroupType, scopeType };
-            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and SOURCE_TYPE in (" + List(queries) + ") and STATUS_ONLY = 0 " +
+            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and SOURCE_TYPE in (" + List(queries) + ") " +
                 "and COMPUTER_IDN not in " + Found(taskId, queries), taskId);
         }
 
@@ -336,8 +336,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
 
         static void Insert(int taskId, int[] queryTypes)
         {
-            Db.ExecuteNonQueryP("insert into LD_TASK_MACHINE (LD_TASK_IDN, COMPUTER_IDN, MAC_STATUS, MAC_RETCODE, STATUS_TIME, SOURCE_TYPE, STATUS_ONLY) " +
-                "select distinct ?, r.COMPUTER_IDN, ?, 0, getdate(), r.QUERY_TYPE, 0 from SCHEDULED_QUERY_RESULT r, LD_TASK_QUERY q " +
+            Db.ExecuteNonQueryP("insert into LD_TASK_MACHINE (LD_TASK_IDN, COMPUTER_IDN, MAC_STATUS, MAC_RETCODE, STATUS_TIME, SOURCE_TYPE) " +
+                "select distinct ?, r.COMPUTER_IDN, ?, 0, getdate(), min(r.QUERY_TYPE) from SCHEDULED_QUERY_RESULT r, LD_TASK_QUERY q " +
                 "where r.QUERY_TYPE = q.QUERY_TYPE and r.QUERY_IDN = q.QUERY_IDN and q.LD_TASK_IDN = ? and q.QUERY_TYPE in (" + List(queryTypes) + ") " +
                 "and r.COMPUTER_IDN not in (select COMPUTER_IDN from LD_TASK_MACHINE where LD_TASK_IDN = ?) " +
                 "group by r.COMPUTER_IDN", taskId, (int)MACSTATUS.WAITING, taskId, taskId);
@@ -349,14 +349,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public void UpdateSourceTypeAsNeeded(int taskId, int sourceMachine, int sourceMenu, int sourceApplication, int dbQueryType, int deviceGroupType, int scopeType)
         {
             int[] queries = { dbQueryType, deviceGroupType, scopeType };
-            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set STATUS_ONLY = 0 where LD_TASK_IDN = ? and STATUS_ONLY = 1 and COMPUTER_IDN in " + Found(taskId, queries), taskId);
+            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set SOURCE_TYPE = (select min(r.QUERY_TYPE) from SCHEDULED_QUERY_RESULT r, LD_TASK_QUERY q " +
+                "where r.QUERY_TYPE = q.QUERY_TYPE and r.QUERY_IDN = q.QUERY_IDN and q.LD_TASK_IDN = LD_TASK_MACHINE.LD_TASK_IDN and r.COMPUTER_IDN = LD_TASK_MACHINE.COMPUTER_IDN " +
+                "and q.QUERY_TYPE in (" + List(queries) + ")) where LD_TASK_IDN = ? and SOURCE_TYPE = ? and COMPUTER_IDN in " + Found(taskId, queries),
+                taskId, TaskQuery.SourceStatusOnly);
         }
 
         public void DeletePreviouslyTargetedLDAPObjects(int taskId, int sourceUser, int ldapQueryType)
         {
             int[] queries = { ldapQueryType };
-            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and SOURCE_TYPE = ? and STATUS_ONLY = 0 and MAC_STATUS = ? " +
-                "and COMPUTER_IDN not in " + Found(taskId, queries), taskId, ldapQueryType, (int)MACSTATUS.WAITING);
+            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set SOURCE_TYPE = ? where LD_TASK_IDN = ? and SOURCE_TYPE = ? and MAC_STATUS <> ? " +
+                "and COMPUTER_IDN not in " + Found(taskId, queries), TaskQuery.SourceStatusOnly, taskId, ldapQueryType, (int)MACSTATUS.WAITING);
+            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and SOURCE_TYPE = ? " +
+                "and COMPUTER_IDN not in " + Found(taskId, queries), taskId, ldapQueryType);
         }
 
         public void InsertNewlyTargetedLDAPObjects(int taskId, int ldapQueryType)
@@ -366,17 +371,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
 
         public void UpdateLDAPSourceTypeAsNeeded(int taskId, int sourceUser, int ldapQueryType)
         {
-            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set STATUS_ONLY = 0, SOURCE_TYPE = ? where LD_TASK_IDN = ? and STATUS_ONLY = 1 and COMPUTER_IDN in " +
-                Found(taskId, new[] { ldapQueryType }), ldapQueryType, taskId);
+            Db.ExecuteNonQueryP("update LD_TASK_MACHINE set SOURCE_TYPE = ? where LD_TASK_IDN = ? and SOURCE_TYPE = ? and COMPUTER_IDN in " +
+                Found(taskId, new[] { ldapQueryType }), ldapQueryType, taskId, TaskQuery.SourceStatusOnly);
         }
 
         /// <summary>
-        /// Status-only targets that never ran leave.
+        /// Status-only targets that have no status to keep (waiting) leave.
         /// </summary>
         public void RemoveUnlinkedStatusOnlyMachines(int taskId, int sourceMachine)
         {
-            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and STATUS_ONLY = 1 and SOURCE_TYPE <> ? and MAC_STATUS = ?",
-                taskId, sourceMachine, (int)MACSTATUS.WAITING);
+            Db.ExecuteNonQueryP("delete from LD_TASK_MACHINE where LD_TASK_IDN = ? and SOURCE_TYPE = ? and MAC_STATUS = ?",
+                taskId, TaskQuery.SourceStatusOnly, (int)MACSTATUS.WAITING);
         }
     }
 }
