@@ -150,9 +150,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 if (PathHelper.IsCloudPath(fullPath))
 				{
 		            string filePath = string.Empty;
-		            ICloudPackageApi cloudApi = Package.GetCloudApiInstance(fullPath, out filePath);
+		            ICloudPackageApi cloudApi = Package.GetCloudApiInstance(fullPath, ref filePath);
 
-		            imageStream = cloudApi.GetFileReadStream(filePath, out fileLength, out LastModifiedDate);
+		            imageStream = cloudApi.GetFileReadStream(filePath, ref fileLength, ref LastModifiedDate);
 				    // A cloud file shorter than the skipped prefix cannot hold the marker, so it
 				    // is rejected without reading.
 				    if (fileLength < 94208)

@@ -85,7 +85,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             {
                 try
                 {
-                    if (Package.FindPackage(DBCache.db.ConnectionString, packageName) > 0)
+                    if (SWD.Package.Data.Package.FindPackage(DBCache.db.ConnectionString, packageName) > 0)
                     {
                         return true;
                     }

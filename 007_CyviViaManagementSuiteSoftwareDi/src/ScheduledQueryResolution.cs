@@ -49,7 +49,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 // The task is rebuilt under its own console user id, so the targeted queries it
                 // returns are the ones that user set up.
                 Task task = Task.GetTaskFromData(dataTask, dataTask.consoleuserid);
-                TaskQuery[] queries = task.TargetedQueries();
+                TaskQuery[] queries = task.TargetedQueries().Select(q => new TaskQuery(q.Name, q.Type, q.Id)).ToArray();
                 // Only this one task's targets are synchronized, even though every query it
                 // targets is resolved.
                 return ResolveTasks(queries, new int[] { task.Id });

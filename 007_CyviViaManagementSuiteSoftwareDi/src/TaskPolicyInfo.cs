@@ -60,7 +60,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business {
         }
 
     }
-    public class TaskQuery {
+    public class TaskQuery : CyviVia.ManagementSuite.Data.TaskQuery {
         protected string _name;
         protected int _type;
         protected int _id;
@@ -69,17 +69,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business {
         public int Type { get { return _type; } }
         public int Id { get { return _id; } }
 
-        // Query and target source types, numbered as the task's targets store them (SourceType).
-        public const int DbQueryType = (int)SourceType.DatabaseQuery;
-        public const int DalQueryType = (int)SourceType.LDAPQuery;
-        public const int DatabaseDeviceGroupQueryType = (int)SourceType.DeviceGroup;
-        public const int DatabaseScopeQuery = (int)SourceType.Scope;
-        public const int SourceMachine = (int)SourceType.SingleTarget;
-        public const int SourceUser = (int)SourceType.LDAPObject;
-        public const int SourceMenu = 7;
-        public const int SourceApplication = 8;
-
-        public TaskQuery(string name, int type, int id) {
+        public TaskQuery(string name, int type, int id) : base(name, type, id) {
             this._name = name;
             this._type = type;
             this._id = id;
