@@ -377,11 +377,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         }
 
         /// <summary>
-        /// The scheduler's id of the software distribution handler, -1 when it is not registered.
+        /// The scheduler's id of the software distribution handler.
         /// </summary>
         public static int SoftwareDistributionExeId()
         {
-            return DBCache.db.ExecuteScalarP("select EXE_IDN from LD_TASK_EXE where EXE_NAME=?", -1, new object[] { SoftwareDistributionExeName });
+            return TaskTable.GetScheduleExeId(SoftwareDistributionExeName);
         }
 
         public static string SecurityAndPatchManagerExeName
