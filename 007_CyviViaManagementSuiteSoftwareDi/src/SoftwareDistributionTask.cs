@@ -135,7 +135,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		public DeliveryMethod DeliveryMethod
 		{
 			get { return deliveryMethod; }
-			set { deliveryMethod = null; }
+			set { deliveryMethod = value; _eTask.deliveryMethod = value._eDeliveryMethod; }
 		}
 
         public override string XmlFileName {
