@@ -10,6 +10,17 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport;
 
+/// <summary>
+/// Prints the import's and export's progress messages, as the console's progress window shows them.
+/// </summary>
+class Progress : IPorterProcessCallback
+{
+    public void ReportProgress(string message)
+    {
+        Console.WriteLine("  " + message);
+    }
+}
+
 static class Program
 {
     static void Main()
@@ -49,7 +60,7 @@ static class Program
         Console.WriteLine("Package exported:");
         Console.WriteLine(exported.OuterXml);
         exported.SelectSingleNode("//Name").InnerText = "Notepad++ 8.6 (imported)";
-        Console.WriteLine("Package imported: {0}", PackagePorter.XmlToPackages(core.ConnectionString, exported, "core", false, NullPorterCallback.GetInstance()));
+        Console.WriteLine("Package imported: {0}", PackagePorter.XmlToPackages(core.ConnectionString, exported, new Uri(shareUrl).Authority, false, new Progress()));
         foreach (Package found in Package.GetAllPackagesByName("Notepad++ 8.6 (imported)", 1))
             Console.WriteLine("  {0} (id {1}): {2} {3}", found.Name, found.Id, found.PrimaryFile, found.CommandLine);
     }

@@ -755,7 +755,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             get { return _PackageData.TimeoutPeriod; }
             set { _PackageData.TimeoutPeriod = value; }
         }
-        public string CategoryName { get { return _PackageData.CategoryName; } }
+        public string CategoryName { get { return _PackageData.CategoryName; } set { _PackageData.CategoryName = value; } }
         public int CategoryID
         {
             get { return _PackageData.CategoryID; }
