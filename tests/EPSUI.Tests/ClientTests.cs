@@ -21,6 +21,8 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
         public ClientTests()
         {
             Directory.CreateDirectory(temp);
+            // Mono's file dialog opens on the desktop folder, which a fresh machine's root has not got.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             foreach (string list in new[] { "local.db", "remote.db", "FILEINFO.FDB", "FILEINFO.IDX" })
                 File.Delete(Path.Combine(Utils.MyPath, list));
             PasswordManager.Configuration = new Configuration();
