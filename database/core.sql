@@ -460,3 +460,22 @@ CREATE TABLE FileReplJob (
     LastResultMessage NTEXT, LastProgressPercent INT, Paused INT, LastContactDate DATETIME, CurrentCode INT,
     CurrentReplicatorIdn INT, CurrentMessage NTEXT, CurrentProgressPercent INT, JobLog NTEXT
 );
+
+-- Patches of vulnerabilities (011's patch data list and device vulnerabilities).
+CREATE TABLE Patch (
+    Patch_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Vulnerability_Idn INT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    UniqueFilename NVARCHAR(255) COLLATE NOCASE,
+    Reboot INT DEFAULT 0
+);
+
+-- Patch process states the agents report per task and device (016 stores them, 011 lists them).
+CREATE TABLE PatchProcessHistory (
+    PatchProcessHistory_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    TaskID INT,
+    ComputerID INT,
+    PatchGuid NVARCHAR(64) COLLATE NOCASE,
+    Time DATETIME,
+    ReturnCode INT
+);

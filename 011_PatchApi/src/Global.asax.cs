@@ -7,6 +7,7 @@ namespace PatchApi
     {
         protected void Application_Start()
         {
+            SwaggerConfig.Register();
             // Only OData registration runs at startup; WebApiConfig.Register is not called here.
             GlobalConfiguration.Configure(config =>
             {

@@ -8,7 +8,10 @@ using Ninject;
 using Ninject.Web.Common;
 using Ninject.Web.Common.WebHost;
 using Ninject.Web.WebApi;
+using PatchApi.Common;
 using PatchApiInfrastructure.IoC;
+
+[assembly: PreApplicationStartMethod(typeof(PatchApi.App_Start.NinjectWebCommon), "Start")]
 
 namespace PatchApi.App_Start
 {
@@ -65,6 +68,7 @@ namespace PatchApi.App_Start
         private static void RegisterServices(IKernel kernel) 
         {
             kernel.Load(new PatchApiInfrastructureModule());
+            kernel.Bind<IIdentityService>().To<IdentityService>();
         }
     }
 }

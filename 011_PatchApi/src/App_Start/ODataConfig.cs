@@ -10,10 +10,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;
 using System.Web.Http.Dispatcher;
-using System.Web.OData;
-using System.Web.OData.Builder;
-using System.Web.OData.Extensions;
-using System.Web.OData.Routing.Conventions;
+using Microsoft.AspNet.OData;
+using Microsoft.AspNet.OData.Builder;
+using Microsoft.AspNet.OData.Extensions;
+using Microsoft.AspNet.OData.Routing.Conventions;
 
 namespace PatchApi.App_Start
 {
@@ -49,6 +49,8 @@ namespace PatchApi.App_Start
             ODataConventionModelBuilder builder = new ODataConventionModelBuilder();
 
             builder.EntitySet<Device>("Devices");
+            builder.EntitySet<Group>("Groups");
+            builder.EntitySet<Vulnerability>("Vulnerabilities");
             builder.EntityType<Device>().Function("Compliance").Returns<Compliance>();
             builder.EntityType<Group>().Function("Compliance").Returns<Compliance>();
             builder.EntityType<Device>().Collection.Function("Compliance").Returns<List<Compliance>>();

@@ -4,8 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Net;
 using System.Web.Http;
-using System.Web.OData.Query;
-using System.Web.OData.Routing;
+using Microsoft.AspNet.OData.Query;
+using Microsoft.AspNet.OData.Routing;
 using Quamenia.ManagementSuite.PatchApiInfrastructure;
 using CyviVia.ManagementSuite.UserManagement.Business;
 using PatchApi.Common;
@@ -13,7 +13,7 @@ using PatchApi.Models;
 
 namespace PatchApi.Controllers
 {
-    public class DevicesController : System.Web.OData.ODataController
+    public class DevicesController : Microsoft.AspNet.OData.ODataController
     {
         /// <summary>
         /// Passed as the group ID when the caller names no group, so the whole device check runs

@@ -4,8 +4,8 @@ using System.Net;
 using System.Web.Http;
 using System.Web.Http.Description;
 using Swashbuckle.Swagger.Annotations;
-using System.Web.OData;
-using System.Web.OData.Query;
+using Microsoft.AspNet.OData;
+using Microsoft.AspNet.OData.Query;
 
 using PatchApi.Models;
 using PatchApi.Common;
@@ -14,7 +14,7 @@ using CyviVia.ManagementSuite.Data;
 namespace PatchApi.Controllers
 {
     [Authorize]
-    public class GroupsController : System.Web.OData.ODataController
+    public class GroupsController : Microsoft.AspNet.OData.ODataController
     {
         private readonly IIdentityService _identityService;
         /// <summary>

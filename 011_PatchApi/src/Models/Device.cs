@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
-using System.Web.OData.Builder;
+using Microsoft.AspNet.OData.Builder;
 
 namespace PatchApi.Models
 {
