@@ -209,7 +209,7 @@ namespace Office365Util
             string retVal = string.Empty;
             Config thisConfig = new Config();
 
-            string ldConfigFile = System.IO.Path.Combine(Utility.GetManagementSuitePath(), $@"ldlogon\Office365Utility\Office365Util2021.exe.config");
+            string ldConfigFile = System.IO.Path.Combine(Utility.GetManagementSuitePath(), "ldlogon", "Office365Utility", "Office365Util2021.exe.config");
             if (System.IO.File.Exists(ldConfigFile))
             {
                 retVal = ldConfigFile;

@@ -167,11 +167,11 @@ namespace Office365Util
             string rootSaveTo = Utility.Office365PatchRootPath.TrimEnd(new char[] { '\\' });
             if (string.IsNullOrEmpty(this.Channel))
             {
-                return string.Format("{0}\\{1}\\{2}", rootSaveTo, version, Edition);
+                return Path.Combine(rootSaveTo, version, Edition.ToString());
             }
             else
             {
-                return string.Format("{0}\\{1}\\{2}\\{3}", rootSaveTo, version, this.Channel, Edition);
+                return Path.Combine(rootSaveTo, version, this.Channel, Edition.ToString());
             }
         }
 

@@ -124,7 +124,7 @@ namespace Office365Util
             // edition. Platform index 0 is 64-bit and any other index is 32-bit.
             _currentConfig = _config.ConfigList.FirstOrDefault(x => x.Channel == (comboChannel.SelectedItem as Channel).Id
                                                         && x.DeployTool == (comboVer.SelectedItem as DeployTool).Version
-                                                        && x.Edition == (comboPlatform.SelectedIndex == 0 ? OfficeClientEdition.Bit64 : OfficeClientEdition.Bit32));
+                                                        && x.Edition == (comboPlatform.SelectedIndex == 0 ? OfficeClientEdition.X64 : OfficeClientEdition.X86));
 
             if (_currentConfig == null)
             {
@@ -134,7 +134,7 @@ namespace Office365Util
                 {
                     Channel = (comboChannel.SelectedItem as Channel).Id,
                     DeployTool = (comboVer.SelectedItem as DeployTool).Version,
-                    Edition = comboPlatform.SelectedIndex == 0 ? OfficeClientEdition.Bit64 : OfficeClientEdition.Bit32,
+                    Edition = comboPlatform.SelectedIndex == 0 ? OfficeClientEdition.X64 : OfficeClientEdition.X86,
                 };
             }
         }
@@ -289,7 +289,8 @@ namespace Office365Util
                 _currentConfig.LangList.Add((langList.CheckedItems[i] as Language).Id);
 
             // Contains relies on SerializedConfig.Equals. When the entry is new, a copy is stored,
-            // so later edits to _currentConfig do not change the stored entry until the next save.
+            // so later edits to _currentConfig do not change the stored entry until the next save;
+            // that save puts a fresh copy in the stored entry's place.
             if (!_config.ConfigList.Contains(_currentConfig))
             {
                 var newItem = new SerializedConfig(_currentConfig);
@@ -297,8 +298,8 @@ namespace Office365Util
             }
             else
             {
-                var listItem = _config.ConfigList.Find(x => x.Equals(_currentConfig));
-                listItem = new SerializedConfig(_currentConfig);
+                var listIndex = _config.ConfigList.FindIndex(x => x.Equals(_currentConfig));
+                _config.ConfigList[listIndex] = new SerializedConfig(_currentConfig);
             }
         }
         

@@ -486,7 +486,7 @@ namespace Office365Util
                         currTempFolder = Path.Combine(sourcePath,
                                 String.Format(@"temp_{0}_{1}_{2}", config.DeployTool, config.Channel, config.Edition));
 
-                        hashPath = currTempFolder + @"\stream." + edition + @"." + lang.Id + @".hash";
+                        hashPath = Path.Combine(currTempFolder, @"stream." + edition + @"." + lang.Id + @".hash");
                         streamFile = Path.Combine(sourcePath, @"stream." + edition + @"." + lang.Id + ".dat");
 
 
@@ -641,7 +641,7 @@ namespace Office365Util
                 new XDeclaration("1.0", "UTF-8", "yes"),
                 new XElement("configuration", new XElement("system.webServer", dir))
             );
-            doc.Save(Utility.Office365PatchRootPath + @"\web.config");
+            doc.Save(Path.Combine(Utility.Office365PatchRootPath, "web.config"));
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace Office365Util
         /// </summary>
         private bool IsDirectoryBrowsingEnabled()
         {
-            string webConfigFilePath = Utility.Office365PatchRootPath + @"\web.config";
+            string webConfigFilePath = Path.Combine(Utility.Office365PatchRootPath, "web.config");
 
             if (!File.Exists(webConfigFilePath))
                 return false;

@@ -211,7 +211,7 @@ namespace Office365Util
             {
                 // This pattern must stay identical to the one in MergeFile, which finds the parts
                 // by ThreadNum starting at 1.
-                get { return string.Format("{0}\\{1}_part_{2}.dat", SavedPath, SavedFile, ThreadNum); }
+                get { return Path.Combine(SavedPath, string.Format("{0}_part_{1}.dat", SavedFile, ThreadNum)); }
             }
 
             /// <summary>
@@ -289,12 +289,12 @@ namespace Office365Util
             int length = 0;
             string fileName = null;
             var buffer = new byte[BUFFER_SIZE];
-            var filePath = string.Format("{0}\\{1}", SavedPath, SavedFile);
+            var filePath = Path.Combine(SavedPath, SavedFile);
             using (BinaryWriter writer = new BinaryWriter(new FileStream(filePath, FileMode.Create)))
             {
                 for (int i = 1; i <= ThreadCount; i++)
                 {
-                    fileName = string.Format("{0}\\{1}_part_{2}.dat", SavedPath, SavedFile, i);
+                    fileName = Path.Combine(SavedPath, string.Format("{0}_part_{1}.dat", SavedFile, i));
                     // Parts are appended in ThreadNum order, and that order rebuilds the original
                     // byte order. A missing part throws FileNotFoundException here.
                     using (BinaryReader reader = new BinaryReader(new FileStream(fileName, FileMode.Open)))

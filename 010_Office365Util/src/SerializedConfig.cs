@@ -211,7 +211,8 @@ namespace Office365Util
         {
             get
             {
-                return string.Format("\\\\{0}\\ldlogon\\vulscan.exe", GetCoreServer());
+                // The core's ldlogon share is the ldlogon folder of the suite's install on the core, where this runs.
+                return Path.Combine(GetManagementSuitePath(), "ldlogon", "vulscan.exe");
             }
         }
 

@@ -1,0 +1,121 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Database;
+using Xunit;
+
+namespace Office365Util.Tests
+{
+    [Collection("Core")]
+    public class ConfigureOffice365FormTests
+    {
+        readonly Core core;
+
+        public ConfigureOffice365FormTests(Core core)
+        {
+            this.core = core;
+        }
+
+        [Fact]
+        public void The_summary_lists_the_choices_and_Save_writes_them_with_later_changes_to_the_database_where_the_dialog_reloads_them()
+        {
+            string summary = null;
+            RunDialog(form =>
+            {
+                CheckedListBox products = Find<CheckedListBox>(form, "prodList");
+                CheckedListBox languages = Find<CheckedListBox>(form, "langList");
+                for (int i = 0; i < products.Items.Count; i++)
+                    products.SetItemChecked(i, products.Items[i].ToString() == "Visio Professional");
+                for (int i = 0; i < languages.Items.Count; i++)
+                    languages.SetItemChecked(i, languages.Items[i].ToString() == "German");
+
+                // The summary is written to the working folder, then handed to the desktop's viewer, which Mono's
+                // shell execute cannot reach here.
+                string folder = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = core.Root;
+                try
+                {
+                    LinkLabel link = Find<LinkLabel>(form, "configurationsLinkLabel");
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                }
+                catch (TargetInvocationException e) when (e.InnerException is Win32Exception)
+                {
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = folder;
+                }
+                summary = File.ReadAllText(Path.Combine(core.Root, "OfficeConfiguration.txt"));
+
+                products.SetItemChecked(products.Items.Cast<object>().ToList().FindIndex(p => p.ToString() == "Project Professional"), true);
+                Find<Button>(form, "saveButton").PerformClick();
+            });
+
+            Assert.Contains("Office 365 (2016)\nPlatform:: X64\nChannel:: Current Channel\nSelected products::\n\t- Visio Professional\n" +
+                "Selected languages::\n\t- German\n", summary.Replace("\r", ""));
+            string saved = Convert.ToString(DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = ?", "Office365Settings")["Value"]);
+            Assert.Contains("<string>VisioProRetail</string>", saved);
+            Assert.Contains("<string>ProjectProRetail</string>", saved);
+
+            string[] checkedProducts = null, checkedLanguages = null;
+            RunDialog(form =>
+            {
+                checkedProducts = Find<CheckedListBox>(form, "prodList").CheckedItems.Cast<object>().Select(p => p.ToString()).ToArray();
+                checkedLanguages = Find<CheckedListBox>(form, "langList").CheckedItems.Cast<object>().Select(l => l.ToString()).ToArray();
+                form.Close();
+            });
+            Assert.Equal(new[] { "Visio Professional", "Project Professional" }, checkedProducts);
+            Assert.Equal(new[] { "German" }, checkedLanguages);
+        }
+
+        /// <summary>
+        /// Runs the dialog until it closes; the action runs once the dialog has loaded its lists.
+        /// </summary>
+        static void RunDialog(Action<ConfigureOffice365Form> whenLoaded)
+        {
+            // The dialog's load resumes on the WinForms context, which replaces the test runner's while it runs.
+            SynchronizationContext runner = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            Exception error = null;
+            var form = new ConfigureOffice365Form(() => { });
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (Find<CheckedListBox>(form, "prodList").Items.Count == 0)
+                    return;
+                timer.Stop();
+                try
+                {
+                    whenLoaded(form);
+                }
+                catch (Exception x)
+                {
+                    error = x;
+                    form.Close();
+                }
+            };
+            try
+            {
+                timer.Start();
+                Application.Run(form);
+            }
+            finally
+            {
+                timer.Dispose();
+                SynchronizationContext.SetSynchronizationContext(runner);
+            }
+            if (error != null)
+                throw new Exception("The dialog failed", error);
+        }
+
+        static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+    }
+}
