@@ -67,8 +67,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                 byte[] answer = new byte[0];
                 if (handlers.TryGetValue(context.Request.Url.AbsolutePath, out handler))
                 {
-                    answer = Encoding.UTF8.GetBytes(handler(context.Request, body));
-                    context.Response.ContentType = "text/xml; charset=utf-8";
+                    string text = handler(context.Request, body);
+                    answer = Encoding.UTF8.GetBytes(text);
+                    // A page is HTML, a service's answer XML, anything else a file.
+                    context.Response.ContentType = text.StartsWith("<html") ? "text/html" : text.StartsWith("<") ? "text/xml; charset=utf-8" : "application/octet-stream";
                 }
                 else
                 {

@@ -1,0 +1,70 @@
+using System;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
+{
+    /// <summary>
+    /// Job 1: a distribution package as the console's package dialog makes it (every field from its controls), saved,
+    /// loaded, cloned and deleted; its file is on the core's web share (the stand-in on 127.0.0.1).
+    /// </summary>
+    public class PackageTests : CoreDatabase
+    {
+        readonly CoreServer share = new CoreServer();
+
+        public PackageTests()
+        {
+            share.Answer("/cyvivia/files/npp.8.6.Installer.exe", (request, body) => "MZ");
+            share.Answer("/cyvivia/files/error.exe", (request, body) => "<html>not found</html>");
+        }
+
+        Package NewPackage(string name, string file)
+        {
+            Package package = new Package(Core.ConnectionString);
+            package.Name = name;
+            package.Description = "Text editor";
+            package.Type = TYPES.GENERIC_EXE;
+            package.PrimaryFile = "http://" + share.Address + "/cyvivia/files/" + file;
+            package.CommandLine = "/S";
+            package.PrereqCommandLine = "";
+            package.ShortcutName = "";
+            package.ShortcutStartMenuPath = "";
+            package.ConsoleUserIdn = 1;
+            return package;
+        }
+
+        [Fact]
+        public void PackageIsSavedLoadedClonedAndDeleted()
+        {
+            Package package = NewPackage("Notepad++ 8.6", "npp.8.6.Installer.exe");
+            Assert.True(package.Commit());
+
+            Package loaded = new Package(package.Id);
+            Assert.Equal("Notepad++ 8.6", loaded.Name);
+            Assert.Equal("/S", loaded.CommandLine);
+            Assert.Equal(TYPES.GENERIC_EXE, loaded.Type);
+
+            Package clone = loaded.Clone();
+            Assert.True(clone.Commit());
+            Assert.NotEqual(loaded.Id, clone.Id);
+            Assert.Equal(loaded.PrimaryFile, new Package(clone.Id).PrimaryFile);
+
+            Assert.True(loaded.Delete());
+            Assert.Throws<PackageNotFoundException>(() => Package.GetPackageById(package.Id));
+        }
+
+        [Fact]
+        public void PackageWithAnErrorPageForItsFileIsRefused()
+        {
+            Package package = NewPackage("Broken", "error.exe");
+
+            Exception refused = Assert.ThrowsAny<Exception>(() => package.Commit());
+            Assert.Contains("/cyvivia/files/error.exe is not valid", refused.Message);
+        }
+
+        public override void Dispose()
+        {
+            share.Dispose();
+            base.Dispose();
+        }
+    }
+}
