@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
@@ -59,6 +60,38 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 
             Exception refused = Assert.ThrowsAny<Exception>(() => package.Commit());
             Assert.Contains("/cyvivia/files/error.exe is not valid", refused.Message);
+        }
+
+        [Fact]
+        public void PackagesAreListedByTypeAndDependOnEachOther()
+        {
+            Package editor = NewPackage("Notepad++ 8.6", "npp.8.6.Installer.exe");
+            Package plugin = NewPackage("Notepad++ plugins", "npp.8.6.Installer.exe");
+            Package runtime = NewPackage("VC runtime", "npp.8.6.Installer.exe");
+            foreach (Package package in new[] { editor, plugin, runtime })
+                Assert.True(package.Commit());
+
+            // The patch API's package list (011) and the console's type nodes.
+            Assert.Equal(new[] { "Notepad++ 8.6", "Notepad++ plugins", "VC runtime" }, new PackageTypes().LoadAllPackagesTurbo().Select(p => p.Name).OrderBy(n => n).ToArray());
+            Assert.Equal(3, new PackageTypes(TYPES.GENERIC_EXE) { Filter = VIEW_FILTERS.All, ConsoleUserIdn = 1 }.GetPackageCount());
+            Assert.Equal(0, new PackageTypes(TYPES.MSI) { Filter = VIEW_FILTERS.All, ConsoleUserIdn = 1 }.GetPackageCount());
+
+            // The dependencies dialog (012): the plug-ins need the editor, which needs the runtime.
+            PackageRelationships relationships = new PackageRelationships(null);
+            relationships.AddOneDependentRelationship(plugin.Id, editor.Id);
+            relationships.AddOneDependentRelationship(editor.Id, runtime.Id);
+            Assert.Equal(new[] { editor.Id }, PackageRelationships.RelationshipsToIds(PackageRelationships.GetPackageRelations(plugin.Id)).ToArray());
+            Assert.True(PackageRelationships.HasDependent(editor.Id));
+            Assert.False(relationships.CanAddRelationship(runtime.Id, plugin.Id));
+            Assert.False(relationships.CanAddRelationship(editor.Id, editor.Id));
+            Assert.True(relationships.CanAddRelationship(runtime.Id, NewCommitted("Other").Id));
+        }
+
+        Package NewCommitted(string name)
+        {
+            Package package = NewPackage(name, "npp.8.6.Installer.exe");
+            package.Commit();
+            return package;
         }
 
         public override void Dispose()
