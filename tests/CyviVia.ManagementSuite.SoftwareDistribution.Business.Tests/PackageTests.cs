@@ -87,6 +87,21 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.True(relationships.CanAddRelationship(runtime.Id, NewCommitted("Other").Id));
         }
 
+        [Fact]
+        public void PackageFilesAreHashedFromTheWebShare()
+        {
+            Package package = NewCommitted("Notepad++ 8.6");
+
+            package.Hash();
+
+            Package loaded = new Package(package.Id);
+            // The file's bytes are "MZ"; the hashes are kept in Base64.
+            Assert.Equal("rGrV2bmXV8OoePLSdazhmA==", loaded.PrimaryFileHash);
+            Assert.Equal("m421EO9CuO1Uo3EmNv2lWk+M/NVJPiC3SrAM1POXny0=", loaded.PrimaryFileSha256Hash);
+            package.ClearHashes();
+            Assert.Equal("", new Package(package.Id).PrimaryFileHash ?? "");
+        }
+
         Package NewCommitted(string name)
         {
             Package package = NewPackage(name, "npp.8.6.Installer.exe");
