@@ -15,6 +15,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
     public sealed class CoreServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
+        readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, Func<HttpListenerRequest, string, string>> handlers = new Dictionary<string, Func<HttpListenerRequest, string, string>>(StringComparer.OrdinalIgnoreCase);
 
         public CoreServer()
@@ -41,6 +42,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         public void Answer(string path, Func<HttpListenerRequest, string, string> handler)
         {
             handlers[path] = handler;
+        }
+
+        /// <summary>
+        /// Serves the file's bytes at the path, as the core's file share does.
+        /// </summary>
+        public void Serve(string path, byte[] file)
+        {
+            files[path] = file;
         }
 
         /// <summary>
@@ -72,8 +81,13 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                     // A page is HTML, a service's answer XML, anything else a file.
                     context.Response.ContentType = text.StartsWith("<html") ? "text/html" : text.StartsWith("<") ? "text/xml; charset=utf-8" : "application/octet-stream";
                 }
+                else if (files.TryGetValue(context.Request.Url.AbsolutePath, out answer))
+                {
+                    context.Response.ContentType = "application/octet-stream";
+                }
                 else
                 {
+                    answer = new byte[0];
                     context.Response.StatusCode = 404;
                 }
                 context.Response.OutputStream.Write(answer, 0, answer.Length);

@@ -102,6 +102,48 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal("", new Package(package.Id).PrimaryFileHash ?? "");
         }
 
+        [Fact]
+        public void MsiPackageTakesItsProductCodeAndPropertiesFromTheFile()
+        {
+            share.Serve("/cyvivia/files/npp.msi", BuildMsi("{11111111-2222-3333-4444-555555555555}", "Notepad++", "8.6.0"));
+            Package package = NewPackage("Notepad++ MSI", "npp.msi");
+            package.Type = TYPES.MSI;
+            package.RunMsiexecDirectly = true;
+            // Two display switches side by side conflict (job 7's rule, through the package's check).
+            package.CommandLine = "/i /qn /qb";
+            Exception conflict = Assert.ThrowsAny<Exception>(() => package.Commit());
+            Assert.Contains("The MSI options /qn and /qb conflict.", conflict.Message);
+            package.CommandLine = "/i /qn /norestart ALLUSERS=1";
+
+            Assert.True(package.Commit());
+
+            Package loaded = new Package(package.Id);
+            Assert.Equal("{11111111-2222-3333-4444-555555555555}", loaded.Guid);
+            Assert.Equal("Notepad++", loaded._PackageData.FindSetting("MSIProductName"));
+            Assert.Equal("8.6.0", loaded._PackageData.FindSetting("MSIProductVersion"));
+            Assert.Equal("1", loaded._PackageData.FindSetting("MSIProductALLUSERS"));
+        }
+
+        /// <summary>
+        /// A small MSI with the product code, name and version, made with msitools' wixl.
+        /// </summary>
+        static byte[] BuildMsi(string productCode, string name, string version)
+        {
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "swd-msi-" + Guid.NewGuid().ToString("N"))).FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "readme.txt"), "readme");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "app.wxs"),
+                "<Wix xmlns=\"http://schemas.microsoft.com/wix/2006/wi\"><Product Id=\"" + productCode + "\" Name=\"" + name + "\" Language=\"1033\" Version=\"" + version +
+                "\" Manufacturer=\"Test\" UpgradeCode=\"{66666666-7777-8888-9999-000000000000}\"><Package Compressed=\"yes\" /><Property Id=\"ALLUSERS\" Value=\"1\" />" +
+                "<Media Id=\"1\" Cabinet=\"app.cab\" EmbedCab=\"yes\" /><Directory Id=\"TARGETDIR\" Name=\"SourceDir\"><Directory Id=\"ProgramFilesFolder\"><Directory Id=\"INSTALLDIR\" Name=\"App\">" +
+                "<Component Id=\"Main\" Guid=\"{12345678-1234-1234-1234-123456789012}\"><File Id=\"readme\" Name=\"readme.txt\" Source=\"readme.txt\" /></Component>" +
+                "</Directory></Directory></Directory><Feature Id=\"All\" Level=\"1\"><ComponentRef Id=\"Main\" /></Feature></Product></Wix>");
+            using (System.Diagnostics.Process wixl = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("wixl", "-o app.msi app.wxs") { WorkingDirectory = folder, UseShellExecute = false }))
+                wixl.WaitForExit();
+            byte[] msi = System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "app.msi"));
+            System.IO.Directory.Delete(folder, true);
+            return msi;
+        }
+
         Package NewCommitted(string name)
         {
             Package package = NewPackage(name, "npp.8.6.Installer.exe");
