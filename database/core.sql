@@ -479,3 +479,25 @@ CREATE TABLE PatchProcessHistory (
     Time DATETIME,
     ReturnCode INT
 );
+
+-- The antivirus agent's status table per device, as it uploads it (016).
+CREATE TABLE LdavTableData (
+    Computer_Idn INT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Value NTEXT
+);
+
+-- Users' requests for an exception to a security action on a device, and the console's answer (016).
+CREATE TABLE SecurityExceptionRequest (
+    SecurityExceptionRequest_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    SecurityAction_Idn INT,
+    ExceptReqStatus INT,
+    CommentToClient NTEXT
+);
+
+-- The antivirus mailbox repositories each device uses (016).
+CREATE TABLE AntidoteMboxes (
+    Computer_Idn INT,
+    MailBoxLoc NVARCHAR(1024) COLLATE NOCASE,
+    MailBoxNumber INT
+);

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="vulcore.asmx.cs" Class="CyviVia.ManagementSuite.WSVulnerabilityCore.VulCore" %>
