@@ -37,33 +37,33 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		{
 			get 
 			{
-				StatusAndGroupsForm.ImageIndex image = StatusAndGroupsForm.ImageIndex.Sev_Critical;
+				PatchForm.ImageIndex image = PatchForm.ImageIndex.Sev_Critical;
 
 				switch (_data.Severity)
 				{
 					case Vulnerability.SeverityEnum.Critical:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Critical;
+						image = PatchForm.ImageIndex.Sev_Critical;
 						break;
 					case Vulnerability.SeverityEnum.High:
-						image = StatusAndGroupsForm.ImageIndex.Sev_High;
+						image = PatchForm.ImageIndex.Sev_High;
 						break;
 					case Vulnerability.SeverityEnum.Low:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Low;
+						image = PatchForm.ImageIndex.Sev_Low;
 						break;
 					case Vulnerability.SeverityEnum.Medium:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Medium;
+						image = PatchForm.ImageIndex.Sev_Medium;
 						break;
 					case Vulnerability.SeverityEnum.NotApplicable:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Not_Applicable;
+						image = PatchForm.ImageIndex.Sev_Not_Applicable;
 						break;
 					case Vulnerability.SeverityEnum.ServicePack:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Service_Pack;
+						image = PatchForm.ImageIndex.Sev_Service_Pack;
 						break;
 					case Vulnerability.SeverityEnum.Unknown:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Unknown;
+						image = PatchForm.ImageIndex.Sev_Unknown;
 						break;
 					default:
-						image = StatusAndGroupsForm.ImageIndex.Sev_Any;
+						image = PatchForm.ImageIndex.Sev_Any;
 						break;
 				}
 				// The "##index##text" form carries the icon index and the label in one cell; the

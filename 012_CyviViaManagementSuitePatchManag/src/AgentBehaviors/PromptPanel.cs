@@ -90,7 +90,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.checkBoxAllowCancelScan = new System.Windows.Forms.CheckBox();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.notificationPreviewUI1 = new CyviVia.ManagementSuite.PatchManagement.AgentBehaviors.NotificationPreviewUI();
+            this.notificationPreviewUI1 = new CyviVia.ManagementSuite.PatchManagement.NotificationPreviewUI();
             this.groupBoxPromptTimeouts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.repairTimeoutSpinner)).BeginInit();
             this.groupBox1.SuspendLayout();

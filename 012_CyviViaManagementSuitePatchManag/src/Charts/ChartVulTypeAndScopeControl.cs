@@ -137,7 +137,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChartVulTypeAndScopeControl));
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.toolStrip = new System.Windows.Forms.ToolStrip();
-			this.buttonDefinitionTypes = new CyviVia.ManagementSuite.PatchManagement.Charts.VulTypeSelectorDropDownButton();
+			this.buttonDefinitionTypes = new CyviVia.ManagementSuite.PatchManagement.VulTypeSelectorDropDownButton();
 			this.labelScope = new System.Windows.Forms.Label();
 			this.cbScope = new System.Windows.Forms.ComboBox();
 			this.radioButtonUseFormType = new System.Windows.Forms.RadioButton();

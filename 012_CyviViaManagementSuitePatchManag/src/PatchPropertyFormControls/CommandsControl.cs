@@ -142,8 +142,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 			this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
 			this.errorProvider2 = new System.Windows.Forms.ErrorProvider(this.components);
 			this.panelCommandArguments = new System.Windows.Forms.Panel();
-			this.scriptEditorControl1 = new CyviVia.ManagementSuite.PatchManagement.ScriptEditorControl();
-			this.panelRegistry = new CyviVia.ManagementSuite.PatchManagement.RegistrySubPanel();
+			this.scriptEditorControl1 = new CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls.ScriptEditorControl();
+			this.panelRegistry = new CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls.RegistrySubPanel();
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider2)).BeginInit();
 			this.panelCommandArguments.SuspendLayout();

@@ -60,7 +60,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFi
             this.checkBoxAllowFileSharingUntrusted = new System.Windows.Forms.CheckBox();
             this.checkBoxAllowFileSharingTrusted = new System.Windows.Forms.CheckBox();
             this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.ConfigurationName();
-            this.FirewallMode = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.SecurityModeControl();
+            this.FirewallMode = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.SecurityModeControl();
             this.groupBoxMode.SuspendLayout();
             this.groupBoxFileSharing.SuspendLayout();
             this.SuspendLayout();

@@ -134,7 +134,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFi
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TrustedScopePanel));
             this.labelTrustedScope = new System.Windows.Forms.Label();
-            this.scopeControl = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.LocationConditionsControl();
+            this.scopeControl = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.LocationConditionsControl();
             this.checkBoxTrustClientSubnet = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
