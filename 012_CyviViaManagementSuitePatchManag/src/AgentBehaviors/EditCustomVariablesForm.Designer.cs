@@ -52,7 +52,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             this.labelIDTitle = new System.Windows.Forms.Label();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.checkBoxDefault = new System.Windows.Forms.CheckBox();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.AgentBehaviors.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.cbFilters = new CyviVia.ManagementSuite.PatchManagement.Filters.ComboBoxFilters();
             this.SuspendLayout();
             // 

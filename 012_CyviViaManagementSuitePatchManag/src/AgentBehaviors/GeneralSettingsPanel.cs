@@ -60,7 +60,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             this.labelIDTitle = new System.Windows.Forms.Label();
             this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.AgentBehaviors.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.label2 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();

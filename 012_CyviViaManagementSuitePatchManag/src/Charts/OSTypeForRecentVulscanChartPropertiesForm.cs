@@ -23,6 +23,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
         private System.Windows.Forms.Button buttonCancel;
         private CyviVia.ManagementSuite.WinConsole.Charts.ChartTitleControl chartTitleControl1;
         private CyviVia.ManagementSuite.WinConsole.Charts.ChartScopeControl chartScopeControl1;
+        private System.Windows.Forms.Label label1;
         private GatherHistoryThresholdsControl gatherHistoryThresholdsControl1;
 
         /// <summary>
@@ -91,6 +92,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             this.buttonCancel = new System.Windows.Forms.Button();
             this.chartScopeControl1 = new CyviVia.ManagementSuite.WinConsole.Charts.ChartScopeControl();
             this.chartTitleControl1 = new CyviVia.ManagementSuite.WinConsole.Charts.ChartTitleControl();
+            this.label1 = new System.Windows.Forms.Label();
             this.gatherHistoryThresholdsControl1 = new GatherHistoryThresholdsControl();
             this.SuspendLayout();
             // 
@@ -131,6 +133,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             resources.ApplyResources(this.chartTitleControl1, "chartTitleControl1");
             this.chartTitleControl1.Name = "chartTitleControl1";
             // 
+            // label1
+            // 
+            resources.ApplyResources(this.label1, "label1");
+            this.label1.Name = "label1";
+            // 
             // gatherHistoryThresholdsControl1
             // 
             resources.ApplyResources(this.gatherHistoryThresholdsControl1, "gatherHistoryThresholdsControl1");
@@ -143,6 +150,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonCancel;
             this.Controls.Add(this.gatherHistoryThresholdsControl1);
+            this.Controls.Add(this.label1);
             this.Controls.Add(this.chartScopeControl1);
             this.Controls.Add(this.chartTitleControl1);
             this.Controls.Add(this.buttonCancel);
@@ -154,6 +162,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             this.Controls.SetChildIndex(this.buttonCancel, 0);
             this.Controls.SetChildIndex(this.chartTitleControl1, 0);
             this.Controls.SetChildIndex(this.chartScopeControl1, 0);
+            this.Controls.SetChildIndex(this.label1, 0);
             this.Controls.SetChildIndex(this.gatherHistoryThresholdsControl1, 0);
             this.Controls.SetChildIndex(this.maximizeButton, 0);
             this.Controls.SetChildIndex(this.closeButton, 0);

@@ -70,7 +70,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
         private CyviVia.ManagementSuite.WinConsole.Charts.ChartScopeControl chartScopeControl1;
         private CyviVia.ManagementSuite.WinConsole.Charts.ChartTitleControl chartTitleControl1;
 		private System.Windows.Forms.Label label1;
-        private globalDomains_PanelObject.GatherHistoryThresholdsControl gatherHistoryThresholdsControl1;
+        private GatherHistoryThresholdsControl gatherHistoryThresholdsControl1;
         private Label labelGreenDesc;
         private Label labelYellowDesc;
         private Label labelRedDesc;
@@ -86,7 +86,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
 			this.chartScopeControl1 = new CyviVia.ManagementSuite.WinConsole.Charts.ChartScopeControl();
 			this.chartTitleControl1 = new CyviVia.ManagementSuite.WinConsole.Charts.ChartTitleControl();
 			this.label1 = new System.Windows.Forms.Label();
-			this.gatherHistoryThresholdsControl1 = new globalDomains_PanelObject.GatherHistoryThresholdsControl();
+			this.gatherHistoryThresholdsControl1 = new GatherHistoryThresholdsControl();
 			this.labelGreen = new System.Windows.Forms.Label();
 			this.labelGreenText = new System.Windows.Forms.Label();
 			this.labelYellowText = new System.Windows.Forms.Label();

@@ -93,7 +93,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Reboot
             this.checkBoxDefault = new System.Windows.Forms.CheckBox();
             this.labelID = new System.Windows.Forms.TextBox();
             this.labelIDTitle = new System.Windows.Forms.Label();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Reboot.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.groupBoxRebootBehavior.SuspendLayout();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();

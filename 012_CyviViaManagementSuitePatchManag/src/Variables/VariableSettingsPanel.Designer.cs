@@ -43,7 +43,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Variables
 		private System.Windows.Forms.CheckBox checkBoxDefault;
 		private System.Windows.Forms.TextBox labelID;
 		private System.Windows.Forms.Label labelIDTitle;
-		private CyviVia.ManagementSuite.PatchManagement.Variables.ConfigurationName configurationName;
+		private CyviVia.ManagementSuite.PatchManagement.ConfigurationName configurationName;
 		private System.Windows.Forms.Timer animationTimer;
 		private System.Windows.Forms.Panel panelExistingVariables;
 		private System.Windows.Forms.Button buttonAdd;
@@ -1154,7 +1154,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Variables
 			this.checkBoxDefault = new System.Windows.Forms.CheckBox();
 			this.labelID = new System.Windows.Forms.TextBox();
 			this.labelIDTitle = new System.Windows.Forms.Label();
-			this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Variables.ConfigurationName();
+			this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
 			this.animationTimer = new System.Windows.Forms.Timer(this.components);
 			this.panelExistingVariables = new System.Windows.Forms.Panel();
 			this.LblReadOnly = new System.Windows.Forms.Label();

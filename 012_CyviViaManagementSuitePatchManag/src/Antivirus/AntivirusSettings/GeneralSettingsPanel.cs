@@ -90,7 +90,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusSettings
             this.trackBarCPU = new System.Windows.Forms.TrackBar();
             this.checkBoxUseExtendedDB = new System.Windows.Forms.CheckBox();
             this.checkBoxSysTray = new System.Windows.Forms.CheckBox();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusSettings.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.checkBoxEmail = new System.Windows.Forms.CheckBox();
             this.groupBox4.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.trackBarCPU)).BeginInit();

@@ -57,7 +57,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings
             this.labelIDTitle = new System.Windows.Forms.Label();
             this.labelPictureDefaultSetting = new System.Windows.Forms.Label();
             this.checkBoxEnableDeviceControl = new System.Windows.Forms.CheckBox();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.SuspendLayout();
             // 
             // imageList1

@@ -21,7 +21,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
         public Label DefaultSettingText;
         public ImageList imageList1;
         public CheckBox checkBoxDefault;
-        public HipsBehaviors.ConfigurationName configurationName;
+        public ConfigurationName configurationName;
         private TextBox labelID;
         private Label labelIDTitle;
         private IContainer components;
@@ -136,7 +136,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
             this.checkBoxDefault = new CheckBox();
             this.labelID = new TextBox();
             this.labelIDTitle = new Label();
-            this.configurationName = new HipsBehaviors.ConfigurationName();
+            this.configurationName = new ConfigurationName();
             base.SuspendLayout();
             resources.ApplyResources(this.labelPictureDefaultSetting, "labelPictureDefaultSetting");
             this.labelPictureDefaultSetting.ImageList = this.imageList1;

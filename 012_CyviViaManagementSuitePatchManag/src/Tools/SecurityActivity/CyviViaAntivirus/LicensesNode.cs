@@ -49,7 +49,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// The list is rebuilt on every read. The numbers given are sort positions, not indexes in
         /// the array.
         /// </summary>
-        protected override PatchManagement.Tools.SecurityActivity.CyviViaAntivirus.CustomColumnStruct[] CustomColumnStructArray
+        protected override PatchManagement.Tools.SecurityActivity.CustomColumnStruct[] CustomColumnStructArray
         {
             get
             {

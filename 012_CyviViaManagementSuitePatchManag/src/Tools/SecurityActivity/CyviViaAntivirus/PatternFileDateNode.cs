@@ -44,7 +44,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// The list is rebuilt on every read. The numbers given are sort positions, not indexes in
         /// the array.
         /// </summary>
-        protected override PatchManagement.Tools.SecurityActivity.CyviViaAntivirus.CustomColumnStruct[] CustomColumnStructArray
+        protected override PatchManagement.Tools.SecurityActivity.CustomColumnStruct[] CustomColumnStructArray
         {
             get
             {
@@ -71,10 +71,22 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
                             Resources.GetString("ColumnHeader.OsName"),
                             CyviVia.ManagementSuite.Database.Bnf.Computer.OperatingSystem.Name,
                             2));
+
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.AVProduct"), "\"Computer\".\"Security\".\"Antivirus Software\".\"Antivirus\".\"Product Name\"", 4));
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.AVProductVersion"), "\"Computer\".\"Security\".\"Antivirus Software\".\"Antivirus\".\"Product Version\"", 5));
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.AVEngineVersion"), "\"Computer\".\"Security\".\"Antivirus Software\".\"Antivirus\".\"Engine Version\"", 6));
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.AVRealtime"), "\"Computer\".\"Security\".\"Antivirus Software\".\"Antivirus\".\"Auto Protect\"", 7));
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.PatternServer"), "\"Computer\".\"Security\".\"Antivirus Software\".\"Antivirus\".\"Virus Definition Server\"", 8));
+                columns.Add(new CustomColumnStruct(PatchBiz.PatchResources.GetString("ColumnHeader.IPAddress"), CyviVia.ManagementSuite.Database.Bnf.Computer.Network.TcpIp.Address, 9));
                 return columns.ToArray();
             }
         }
         #endregion "Subnodes"
+
+        protected override string TableName
+        {
+            get { return "AntiVirus"; }
+        }
 
         #region Images
         public override ImageList SmallImageList

@@ -16,7 +16,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecu
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GeneralPanel));
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.labelPictureDefaultSetting = new System.Windows.Forms.Label();
             this.DefaultSettingText = new System.Windows.Forms.Label();
             this.checkBoxDefault = new System.Windows.Forms.CheckBox();
@@ -75,7 +75,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecu
 
 		#endregion
 
-		private CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.ConfigurationName configurationName;
+		private CyviVia.ManagementSuite.PatchManagement.ConfigurationName configurationName;
 		private System.Windows.Forms.Label labelPictureDefaultSetting;
         private System.Windows.Forms.Label DefaultSettingText;
 		private System.Windows.Forms.CheckBox checkBoxDefault;

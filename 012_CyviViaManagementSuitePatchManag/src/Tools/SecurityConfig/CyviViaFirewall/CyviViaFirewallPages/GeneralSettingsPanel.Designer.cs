@@ -59,7 +59,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFi
             this.groupBoxFileSharing = new System.Windows.Forms.GroupBox();
             this.checkBoxAllowFileSharingUntrusted = new System.Windows.Forms.CheckBox();
             this.checkBoxAllowFileSharingTrusted = new System.Windows.Forms.CheckBox();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.FirewallMode = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.SecurityModeControl();
             this.groupBoxMode.SuspendLayout();
             this.groupBoxFileSharing.SuspendLayout();

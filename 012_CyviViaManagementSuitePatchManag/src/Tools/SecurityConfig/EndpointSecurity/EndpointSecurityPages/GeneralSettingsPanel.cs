@@ -89,7 +89,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
             this.label6 = new System.Windows.Forms.Label();
             this.chbxCollectUrl = new System.Windows.Forms.CheckBox();
             this.chbxCollectCPUMemory = new System.Windows.Forms.CheckBox();
-            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.ConfigurationName();
+            this.configurationName = new CyviVia.ManagementSuite.PatchManagement.ConfigurationName();
             this.SuspendLayout();
             // 
             // imageList1
