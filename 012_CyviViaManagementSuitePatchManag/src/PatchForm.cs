@@ -17,6 +17,8 @@ using System.Security.Principal;
 using API=CyviVia.ManagementSuite.PatchManagement;
 using CyviVia.ManagementSuite.StyledForm;
 using PatchBiz=CyviVia.ManagementSuite.PatchBiz;
+using VulnerabilityGroup = CyviVia.ManagementSuite.PatchBiz.VulnerabilityGroup;
+using CustomVulnerabilityGroup = CyviVia.ManagementSuite.PatchBiz.CustomVulnerabilityGroup;
 using BLL=CyviVia.ManagementSuite.PatchBiz.BLL;
 using Data = CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;

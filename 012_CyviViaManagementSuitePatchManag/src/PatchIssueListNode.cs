@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace CyviVia.ManagementSuite.PatchManagement
 {
-    public class PatchIssueListNode : Vulnerability
+    public class PatchIssueListNode : PatchBiz.Vulnerability
     {
         /// <summary>
         /// Resource key is "PatchImpact." plus the enum member name; null when no impact was given.

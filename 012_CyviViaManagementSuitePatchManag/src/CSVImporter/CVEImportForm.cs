@@ -12,6 +12,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using CustomVulnerabilityGroup = CyviVia.ManagementSuite.PatchBiz.CustomVulnerabilityGroup;
 
 
 

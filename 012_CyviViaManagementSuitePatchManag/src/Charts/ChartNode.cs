@@ -8,7 +8,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Data.ChartData;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.Charts;
-using CyviVia.ManagementSuite.PatchBiz.Charts.ChartData;
+using static CyviVia.ManagementSuite.PatchBiz.Charts.ChartData;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Charts;
 

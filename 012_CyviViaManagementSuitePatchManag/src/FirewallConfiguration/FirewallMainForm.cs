@@ -18,7 +18,7 @@ using CyviVia.ManagementSuite.UserManagement.Business;
 namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 {
 	[DesignerCategory("Form")]
-	public class FirewallMainForm : StyledForm
+	public class FirewallMainForm : StyledForm.StyledForm
 	{
 		private static FirewallMainForm firewallMainForm; // used for the ListViewItems property
 		private System.ComponentModel.IContainer components;

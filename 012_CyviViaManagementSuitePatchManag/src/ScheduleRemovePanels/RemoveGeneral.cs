@@ -317,9 +317,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRemovePanels
 			checkBoxAllowSource.Enabled = enabled;
 		}
 
-        public override Help.HelpIDs HelpID
+        public override WinConsole.Help.HelpIDs HelpID
         {
-            get { return Help.HelpIDs.stsk_CreateRemovePatchInstallTask; }
+            get { return WinConsole.Help.HelpIDs.stsk_CreateRemovePatchInstallTask; }
         }
 
 

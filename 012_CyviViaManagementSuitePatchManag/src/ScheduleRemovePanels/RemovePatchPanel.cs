@@ -124,9 +124,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRemovePanels
 			return true;
 		}
 
-		public override Help.HelpIDs HelpID
+		public override WinConsole.Help.HelpIDs HelpID
 		{
-			get { return Help.HelpIDs.stsk_CreateRemovePatchInstallTask; }
+			get { return WinConsole.Help.HelpIDs.stsk_CreateRemovePatchInstallTask; }
 		}
 
 		#region Component Designer generated code

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PanelObjectInterface;
 using CyviVia.ManagementSuite.PatchBiz;
-using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
+using static CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
 using CyviVia.ManagementSuite.Validation;
 using CyviVia.ManagementSuite.WinConsole.Help;
 

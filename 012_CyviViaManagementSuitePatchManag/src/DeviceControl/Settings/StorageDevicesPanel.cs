@@ -6,7 +6,7 @@ using System.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Help;
-using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
+using static CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
 using CyviVia.ManagementSuite.PanelObjectInterface;
 
 

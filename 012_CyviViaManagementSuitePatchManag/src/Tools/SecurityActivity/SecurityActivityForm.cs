@@ -9,7 +9,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.KeyValue;
 using CyviVia.ManagementSuite.CyviViaFirewall;
 using CyviVia.ManagementSuite.PatchBiz;
-using CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
+using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 using CyviVia.ManagementSuite.PatchManagement.AgentBehaviors;
 using CyviVia.ManagementSuite.PatchManagement.CrowdStrike;
 using CyviVia.ManagementSuite.PatchManagement.Hips;

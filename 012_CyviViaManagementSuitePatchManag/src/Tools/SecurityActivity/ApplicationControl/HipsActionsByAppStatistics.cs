@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors;
-using CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
+using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.WinConsole;

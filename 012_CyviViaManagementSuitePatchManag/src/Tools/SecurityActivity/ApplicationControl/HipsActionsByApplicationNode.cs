@@ -7,7 +7,6 @@ using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PatchBiz;
 using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 
-using DateFilter=CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.SecurityActivityForm.DateFilter;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.ApplicationControl
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
-using DateFilter=CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.SecurityActivityForm.DateFilter;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.ApplicationControl
 {

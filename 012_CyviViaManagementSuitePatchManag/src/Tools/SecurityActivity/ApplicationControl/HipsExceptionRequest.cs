@@ -7,7 +7,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors;
-using CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
+using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 using System.IO;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.ApplicationControl

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.Charts;
-using CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
+using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 using CyviVia.ManagementSuite.WinConsole;
 using System.Data;
 using CyviVia.ManagementSuite.Database;

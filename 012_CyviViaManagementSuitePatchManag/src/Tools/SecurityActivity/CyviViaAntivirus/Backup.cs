@@ -9,7 +9,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Diagnostics;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
-using CyviVia.ManagementSuite.WinConsole.Global;
+using static CyviVia.ManagementSuite.WinConsole.Global;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus
 {

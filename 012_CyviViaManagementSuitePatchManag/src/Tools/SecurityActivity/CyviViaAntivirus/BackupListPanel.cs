@@ -11,7 +11,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.Validation;
-using CyviVia.ManagementSuite.WinConsole.Global;
+using static CyviVia.ManagementSuite.WinConsole.Global;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus
 {

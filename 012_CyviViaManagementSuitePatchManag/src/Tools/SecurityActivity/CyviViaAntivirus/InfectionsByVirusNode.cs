@@ -26,7 +26,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// </summary>
         public InfectionsByVirusNode() : base()
         {
-            Type = SecurityActivityType.Infected;
+            Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.InfectionsByVirus" );
             this.ImageIndex = 83;

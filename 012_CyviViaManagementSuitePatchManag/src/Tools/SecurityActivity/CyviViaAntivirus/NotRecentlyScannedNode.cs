@@ -47,7 +47,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// </summary>
         public NotRecentlyScannedNode() : base()
         {
-            Type = SecurityActivityType.Infected;
+            Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.NotRecentlyScanned");
             this.ImageIndex = 83;

@@ -20,7 +20,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// </summary>
         public QuarantineByComputerNode() : base()
         {
-            Type = SecurityActivityType.Infected;
+            Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.QuarantineByComputer" );
             this.ImageIndex = 103;

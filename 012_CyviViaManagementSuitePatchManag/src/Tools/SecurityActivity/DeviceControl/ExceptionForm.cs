@@ -1,4 +1,4 @@
-using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
+using static CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
 using CyviVia.ManagementSuite.StyledForm;
 using System;
 using System.Windows.Forms;

@@ -8,7 +8,7 @@ using System.Collections;
 using System.Data;
 using CyviVia.ManagementSuite.SoftwareDistribution;
 using CyviVia.ManagementSuite.Database.Bnf;
-using PatchManagement;
+using CyviVia.ManagementSuite.PatchManagement;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceControl
 {

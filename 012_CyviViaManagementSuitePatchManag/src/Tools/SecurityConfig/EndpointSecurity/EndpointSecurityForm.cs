@@ -63,12 +63,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
         {
             InitializeComponent();
 
-            SetPropertySheet(alternateParentNode, AgentBehaviors.EndpointSecurity.GetNewBehavior());
+            SetPropertySheet(alternateParentNode, PatchBiz.AgentBehaviors.EndpointSecurity.GetNewBehavior());
             HideHeaderPanels();
             HideTitlePanel();
         }
 
-        public EndpointSecurityForm(TreeListNode alternateParentNode, AgentBehaviors.EndpointSecurity endpointSecurity)
+        public EndpointSecurityForm(TreeListNode alternateParentNode, PatchBiz.AgentBehaviors.EndpointSecurity endpointSecurity)
         {
             InitializeComponent();
 
@@ -156,7 +156,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
         /// OnOk and OnCancel calls through panelManager. Exceptions are only traced, which leaves
         /// the dialog open with an empty or partial tree.
         /// </summary>
-        void SetPropertySheet(TreeListNode alternateParentNode, AgentBehaviors.EndpointSecurity eps)
+        void SetPropertySheet(TreeListNode alternateParentNode, PatchBiz.AgentBehaviors.EndpointSecurity eps)
         {
             try
             {

@@ -46,7 +46,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
         /// Shares its backing field with the public _EndpointSecurity field, so both always refer
         /// to the same object.
         /// </summary>
-        public AgentBehaviors.EndpointSecurity agentBehavior
+        public PatchBiz.AgentBehaviors.EndpointSecurity agentBehavior
         {
             get { return _EndpointSecurity; }
             set { _EndpointSecurity = value; }
@@ -70,14 +70,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
 
         #endregion
         #region Public member variables
-        public AgentBehaviors.EndpointSecurity _EndpointSecurity = new AgentBehaviors.EndpointSecurity();
+        public PatchBiz.AgentBehaviors.EndpointSecurity _EndpointSecurity = new PatchBiz.AgentBehaviors.EndpointSecurity();
         #endregion
 
         /// <summary>
         /// alternateParentNode is kept only when it is a SettingsChildNode; otherwise no second
         /// node is refreshed after a save.
         /// </summary>
-        public EndpointSecurityManager(TreeListNode alternateParentNode, AgentBehaviors.EndpointSecurity EndpointSecurity, EndpointSecurityForm form)
+        public EndpointSecurityManager(TreeListNode alternateParentNode, PatchBiz.AgentBehaviors.EndpointSecurity EndpointSecurity, EndpointSecurityForm form)
         {
             if (alternateParentNode is SettingsChildNode)
             {

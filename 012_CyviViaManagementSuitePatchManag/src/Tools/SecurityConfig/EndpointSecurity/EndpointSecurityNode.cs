@@ -67,7 +67,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
 		/// Reloads the configuration before editing so the dialog shows the stored state. Without
 		/// edit rights the dialog opens read-only. The list is refreshed only after OK.
 		/// </summary>
-		public DialogResult EditConfiguration(AgentBehaviors.EndpointSecurity ab )
+		public DialogResult EditConfiguration(PatchBiz.AgentBehaviors.EndpointSecurity ab )
 		{
             ab.Refresh();
 			EndpointSecurityForm f = new EndpointSecurityForm( this, ab );
@@ -85,7 +85,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
             return result;
         }
 
-		public void NewConfiguration( AgentBehaviors.EndpointSecurity ab )
+		public void NewConfiguration( PatchBiz.AgentBehaviors.EndpointSecurity ab )
 		{
 			// Clearing Owner and setting OwnerID places the new configuration under this node's
 			// owner.
@@ -99,7 +99,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
 
         protected override void HandleNewMenuClick( object sender, EventArgs e )
         {
-            AgentBehaviors.EndpointSecurity ab = AgentBehaviors.EndpointSecurity.GetNewBehavior();
+            PatchBiz.AgentBehaviors.EndpointSecurity ab = PatchBiz.AgentBehaviors.EndpointSecurity.GetNewBehavior();
 
             NewConfiguration( ab );
         }
@@ -137,7 +137,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
 		protected override void OnShowListItems( System.Collections.ArrayList items )
 		{
 			// the default behavior will go away and be created "on the fly"
-			AgentBehaviors.EndpointSecurity.GetDefaultBehavior();
+			PatchBiz.AgentBehaviors.EndpointSecurity.GetDefaultBehavior();
 
 			base.OnShowListItems( items );
 		}

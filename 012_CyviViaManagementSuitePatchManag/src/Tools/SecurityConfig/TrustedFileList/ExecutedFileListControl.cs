@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler.ChartForms;
-using CyviVia.ManagementSuite.WinConsole.ShutdownReboot;
+using static CyviVia.ManagementSuite.WinConsole.ShutdownReboot;
 using PatchResources = CyviVia.ManagementSuite.PatchBiz.PatchResources;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFileList

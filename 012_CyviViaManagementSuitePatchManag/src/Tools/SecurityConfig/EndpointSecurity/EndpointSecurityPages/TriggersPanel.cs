@@ -9,7 +9,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
     using CyviVia.ManagementSuite.Database;
     using CyviVia.ManagementSuite.PanelObjectInterface;
     using CyviVia.ManagementSuite.PatchBiz;
-    using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity;
+    using static CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity;
 
     public class TriggersPanel : PanelObject
     {
