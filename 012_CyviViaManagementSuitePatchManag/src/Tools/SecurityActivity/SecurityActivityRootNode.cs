@@ -6,7 +6,6 @@ using CyviVia.ManagementSuite.WinConsole.Charts;
 using CyviVia.ManagementSuite.WinConsole.ViewExtensions;
 using ColumnSettings = CyviVia.ManagementSuite.WinConsole.ColumnSettings;
 using Images = CyviVia.ManagementSuite.WinConsole.Images;
-using PluginUtils = CyviVia.ManagementSuite.PatchManagement.Util.PluginUtils;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 {

@@ -2,7 +2,6 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.CrowdStrike;
 using CyviVia.ManagementSuite.PatchManagement.CrowdStrike;
-using CyviVia.ManagementSuite.PatchManagement.Diagnostics;
 using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CrowdStrike;
 using CyviVia.ManagementSuite.WinConsole;
 using System;

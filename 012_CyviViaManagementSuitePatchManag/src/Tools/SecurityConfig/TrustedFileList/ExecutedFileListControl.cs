@@ -284,14 +284,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
             // empty check matters because Clipboard.SetText throws on null or empty text.
             if (trustedFiles.SelectedItems.Count > 0 && !String.IsNullOrEmpty(trustedFiles.SelectedItems[0].Text))
                 Clipboard.SetText(trustedFiles.SelectedItems[0].Text);
-            Diagnostics.HandleInventoryClick(_computer.ID);
+            WinConsole.Diagnostics.HandleInventoryClick(_computer.ID);
         }
 
         private void toolStripButtonHTML5RC_Click(object sender, EventArgs e)
         {
             var computerIpAddress = CyviVia.ManagementSuite.Database.IpAddressString.Unpad(_computer.IpAddress);
             var deviceId = _computer.DeviceID;
-            Diagnostics.HandleRemoteControlClick(_computer.ID, _computer.Name, computerIpAddress, deviceId);
+            WinConsole.Diagnostics.HandleRemoteControlClick(_computer.ID, _computer.Name, computerIpAddress, deviceId);
         }
 
         private void toolStripButtonSecurityAndPatch_Click(object sender, EventArgs e)

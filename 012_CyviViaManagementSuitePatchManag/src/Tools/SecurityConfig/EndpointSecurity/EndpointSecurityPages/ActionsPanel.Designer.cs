@@ -42,7 +42,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
             this.labelDeploy = new System.Windows.Forms.Label();
             this.labelShutdownMessage = new System.Windows.Forms.Label();
             this.textBoxShutDownMessage = new System.Windows.Forms.TextBox();
-            this.agentBehaviorTaskSettingsForVulscanAction = new CyviVia.ManagementSuite.PatchManagement.Tools.AgentBehaviors.AgentBehaviorTaskSettings();
+            this.agentBehaviorTaskSettingsForVulscanAction = new CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels.AgentBehaviorTaskSettings();
             this.panelShutdown.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownDelayTime)).BeginInit();
             this.SuspendLayout();
@@ -183,6 +183,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
         private System.Windows.Forms.Label labelDeploy;
         private System.Windows.Forms.Label labelShutdownMessage;
         private System.Windows.Forms.TextBox textBoxShutDownMessage;
-        private CyviVia.ManagementSuite.PatchManagement.Tools.AgentBehaviors.AgentBehaviorTaskSettings agentBehaviorTaskSettingsForVulscanAction;
+        private CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels.AgentBehaviorTaskSettings agentBehaviorTaskSettingsForVulscanAction;
     }
 }
