@@ -15,7 +15,11 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 {
     using AgentBehavior = CyviVia.ManagementSuite.Data.AgentBehavior;
 
-    public static class SecurityConfiguration
+    /// <summary>
+    /// A security component's agent setting: it can be read again from the database, and an endpoint security
+    /// setting may use it (then it must not be deleted).
+    /// </summary>
+    public class SecurityConfiguration : AgentBehavior
     {
         /// <summary>
         /// How a security component acts: off, only logging, learning what runs, or enforcing.
@@ -30,6 +34,43 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             UseAutoLearning = 2,
             Enforced = 3,
             Automatic = 4
+        }
+
+        /// <summary>
+        /// Reads the setting again from its row (nothing to read for one not saved yet).
+        /// </summary>
+        public void Refresh()
+        {
+            if (ID <= 0)
+                return;
+            System.Data.DataRow row = DBCache.db.ExecuteRowP("select * from AgentBehavior where AgentBehavior_Idn = ?", ID);
+            if (row != null)
+                OnLoadFromDB(new CyviVia.ManagementSuite.Data.RowHelper(row), CyviVia.ManagementSuite.Data.DBLoadSaveLevel.Full);
+        }
+
+        /// <summary>
+        /// Whether endpoint security settings use this one; their names are added to the list.
+        /// </summary>
+        public bool IsInUse(ref List<string> inUseList)
+        {
+            if (inUseList == null)
+                inUseList = new List<string>();
+            int before = inUseList.Count;
+            foreach (EndpointSecurity endpoint in EndpointSecurity.GetBehaviors())
+            {
+                SecurityPolicy policy = endpoint.DefaultPolicy;
+                bool uses = Same(policy.DeviceControlGuid) || Same(policy.HIPSGuid) || Same(policy.CyviViaFirewallGuid) ||
+                    Same(policy.ValroTroGuid) || Same(policy.LearningListGuid) || policy.TrustedFileListGuids.Exists(Same) ||
+                    endpoint.associatedAppFileLists.Exists(list => Same(list.Guid));
+                if (uses)
+                    inUseList.Add(endpoint.Name);
+            }
+            return inUseList.Count > before;
+        }
+
+        bool Same(string guid)
+        {
+            return !string.IsNullOrEmpty(guid) && string.Compare(guid, Guid, true) == 0;
         }
 
         /// <summary>

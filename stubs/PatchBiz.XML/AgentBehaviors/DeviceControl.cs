@@ -9,7 +9,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 {
     using AgentBehavior = CyviVia.ManagementSuite.Data.AgentBehavior;
 
-    public class DeviceControl : AgentBehavior
+    public class DeviceControl : SecurityConfiguration
     {
         public enum VolumeAccess
         {

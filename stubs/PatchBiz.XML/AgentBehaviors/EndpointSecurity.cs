@@ -13,12 +13,6 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 {
     using AgentBehavior = CyviVia.ManagementSuite.Data.AgentBehavior;
 
-    public enum MalwareKeywordOptionType
-    {
-        AtLeastWhatKeywords,
-        NoOneKeywords
-    }
-
     /// <summary>
     /// A folder whose programs hold rights of their own.
     /// </summary>
@@ -202,8 +196,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         }
     }
 
-    public class EndpointSecurity : AgentBehavior
+    public class EndpointSecurity : SecurityConfiguration
     {
+        public enum MalwareKeywordOptionType
+        {
+            AtLeastWhatKeywords,
+            NoOneKeywords
+        }
+
         public enum WinTrustEnum
         {
             DontCheckForSigned,

@@ -41,19 +41,27 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         TrustValue_Good = 10,
     }
 
-    /// <summary>
-    /// A file as the agents report it (a SOAP parameter of the core's vulnerability service): name, version
-    /// information, size and hashes.
-    /// </summary>
-    public class FileIdent
+    public static class TrustedFileHelper
     {
-        public string FileName;
-        public string Version_CompanyName;
-        public string Version_FileVersion;
-        public long FileSize;
-        public byte[] SHA1;
-        public byte[] MD5;
-        public byte[] SHA256;
+        /// <summary>
+        /// A stored trust value as its reputation: good from 10 up, bad below 0, unknown between.
+        /// </summary>
+        public static TrustValueEnum IntToTrustValueEnum(int value)
+        {
+            if (value >= (int)TrustValueEnum.TrustValue_Good)
+                return TrustValueEnum.TrustValue_Good;
+            return value < 0 ? TrustValueEnum.TrustValue_Bad : TrustValueEnum.TrustValue_Unknown;
+        }
+
+        public static string TrustValueToString(TrustValueEnum value)
+        {
+            return PatchResources.GetString("TrustValue." + (value == TrustValueEnum.Unknown ? "TrustValue_Unknown" : value.ToString()));
+        }
+
+        public static string TrustValueToString(int? value)
+        {
+            return TrustValueToString(IntToTrustValueEnum(value ?? 0));
+        }
     }
 
     /// <summary>
@@ -99,85 +107,6 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
     }
 
     /// <summary>
-    /// A row of FileInfo: a file the core has seen, with its reputation.
-    /// </summary>
-    public class DBFileInfo
-    {
-        public int FileInfo_Idn = -1;
-        public FileDetails Details = new FileDetails();
-        public TrustValueEnum CyviViaTrustValue;
-        public TrustValueEnum? OverrideTrustValue;
-        public int NumComputers;
-
-        public TrustValueEnum Trusted
-        {
-            get { return OverrideTrustValue ?? CyviViaTrustValue; }
-        }
-
-        internal static DBFileInfo FromRow(DataRow row)
-        {
-            RowHelper rh = new RowHelper(row);
-            DBFileInfo file = new DBFileInfo();
-            file.FileInfo_Idn = rh.GetInt("FileInfo_Idn", -1);
-            file.Details.Name = rh.GetString("FileName");
-            file.Details.Size = rh.Has("FileSize") && row["FileSize"] != DBNull.Value ? Convert.ToInt64(row["FileSize"]) : 0;
-            file.Details.CompanyName = rh.GetString("Vendor");
-            file.Details.ProductName = rh.GetString("Title");
-            file.Details.Version = rh.GetString("Version");
-            file.Details.MD5Hash = rh.GetString("MD5");
-            file.Details.SHA1Hash = rh.GetString("SHA1");
-            file.Details.SHA256Hash = rh.GetString("SHA256");
-            file.CyviViaTrustValue = (TrustValueEnum)rh.GetInt("CyviViaTrustValue", 0);
-            if (rh.Has("OverrideTrustValue") && row["OverrideTrustValue"] != DBNull.Value)
-                file.OverrideTrustValue = (TrustValueEnum)Convert.ToInt32(row["OverrideTrustValue"]);
-            file.NumComputers = DBCache.db.ExecuteScalarP("select count(distinct Computer_Idn) from FileInfoInstance where FileInfo_Idn = ?", file.FileInfo_Idn);
-            return file;
-        }
-
-        /// <summary>
-        /// The files matching a condition over FileInfo (alias fi) and the devices that have them (alias fii).
-        /// </summary>
-        public static List<DBFileInfo> LoadWithFilter(string filter, object[] args)
-        {
-            string sql = "select distinct fi.* from FileInfo fi left join FileInfoInstance fii on fii.FileInfo_Idn = fi.FileInfo_Idn" +
-                (string.IsNullOrEmpty(filter) ? "" : " where " + filter) + " order by fi.FileName";
-            return DBCache.db.ExecuteDataTableP(sql, args ?? new object[0]).Rows.Cast<DataRow>().Select(FromRow).ToList();
-        }
-
-        /// <summary>
-        /// The file with one of these hashes (MD5 Base64, SHA-1 hex, SHA-256 hex), or null.
-        /// </summary>
-        public static DBFileInfo FindByHash(string md5, string sha1, string sha256)
-        {
-            DataRow row = DBCache.db.ExecuteRowP("select * from FileInfo where (MD5 <> '' and MD5 = ?) or (SHA1 <> '' and upper(SHA1) = upper(?)) or (SHA256 <> '' and upper(SHA256) = upper(?))",
-                md5 ?? "", sha1 ?? "", sha256 ?? "");
-            return row == null ? null : FromRow(row);
-        }
-
-        /// <summary>
-        /// Sets (or, with null, clears) the console's own verdict on a file.
-        /// </summary>
-        public static void OverrideTrust(int fileInfoIdn, TrustValueEnum? trustValue)
-        {
-            DBCache.db.ExecuteNonQueryP("update FileInfo set OverrideTrustValue = ? where FileInfo_Idn = ?",
-                trustValue.HasValue ? (object)(int)trustValue.Value : DBNull.Value, fileInfoIdn);
-        }
-
-        /// <summary>
-        /// The reputation of a file an agent asks about, found by its hashes: the override when there is one, else
-        /// the file's trust value; unknown files count as unknown.
-        /// </summary>
-        public static int GetFileReputation(FileIdent file)
-        {
-            if (file == null)
-                return (int)TrustValueEnum.TrustValue_Unknown;
-            DBFileInfo known = FindByHash(file.MD5 == null ? null : Convert.ToBase64String(file.MD5),
-                SecurityConfiguration.BinToHex(file.SHA1), SecurityConfiguration.BinToHex(file.SHA256));
-            return known == null ? (int)TrustValueEnum.TrustValue_Unknown : (int)known.Trusted;
-        }
-    }
-
-    /// <summary>
     /// A file in an application file list: its details and the rights the list gives it.
     /// </summary>
     public class TrustedFile
@@ -189,8 +118,8 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         public DateTime TrustDate = DateTime.MinValue;
         public int AgentBehaviorID = -1;
         public int? FileInfoID;
-        public TrustValueEnum CyviViaTrustValue;
-        public TrustValueEnum? OverrideTrustValue;
+        public int? CyviViaTrustValue;
+        public int? OverrideTrustValue;
         public int NumComputers;
         public int NumTrustLists;
         /// <summary>
@@ -213,7 +142,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         public TrustValueEnum Trusted
         {
-            get { return OverrideTrustValue ?? CyviViaTrustValue; }
+            get { return TrustedFileHelper.IntToTrustValueEnum(OverrideTrustValue ?? CyviViaTrustValue ?? 0); }
         }
 
         public void AddRight(FileRights right)
@@ -224,6 +153,16 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         public void RemoveRight(FileRights right)
         {
             Rights &= ~right;
+        }
+
+        /// <summary>
+        /// Counts again, for each file, how many lists hold it.
+        /// </summary>
+        public static void UpdateNumTrustLists(List<TrustedFile> files)
+        {
+            foreach (TrustedFile file in files)
+                if (file.FileInfoID.HasValue)
+                    file.NumTrustLists = DBCache.db.ExecuteScalarP("select count(distinct AgentBehavior_Idn) from TrustedFile where FileInfo_Idn = ?", file.FileInfoID.Value);
         }
 
         public bool HasRight(FileRights right)
@@ -252,7 +191,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             else
                 FileInfoID = db.ExecuteInsert("FileInfo", new[] { "FileName", "FileSize", "Vendor", "Title", "Version", "MD5", "SHA1", "SHA256", "CyviViaTrustValue" },
                     Details.Name, Details.Size, Details.CompanyName, Details.ProductName, Details.Version, Details.MD5Hash ?? "",
-                    Details.SHA1Hash ?? "", Details.SHA256Hash ?? "", (int)CyviViaTrustValue);
+                    Details.SHA1Hash ?? "", Details.SHA256Hash ?? "", CyviViaTrustValue ?? 0);
             return FileInfoID;
         }
 
@@ -269,8 +208,19 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
     /// <summary>
     /// An application file list: an agent setting holding files and their rights.
     /// </summary>
-    public class TrustedFileList : AgentBehavior
+    public class TrustedFileList : SecurityConfiguration
     {
+        /// <summary>
+        /// What adding a file the list already holds does: take the new entry's settings, keep the old ones, or
+        /// give the entry the rights of both.
+        /// </summary>
+        public enum ReplaceMethods
+        {
+            ReplaceExisting,
+            KeepExisting,
+            MergeRights
+        }
+
         List<TrustedFile> _files;
 
         public TrustedFileList()
@@ -334,6 +284,38 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         }
 
         /// <summary>
+        /// Adds a file; when the list holds it already (by hash), the method says what happens to the entry.
+        /// </summary>
+        public void Add(TrustedFile file, ReplaceMethods method)
+        {
+            TrustedFile existing = GetFileByHash(file.Details.MD5Hash) ?? GetFileByHash(file.Details.SHA1Hash) ?? GetFileByHash(file.Details.SHA256Hash);
+            if (existing == null)
+            {
+                AddFile(file);
+                return;
+            }
+            switch (method)
+            {
+                case ReplaceMethods.ReplaceExisting:
+                    GetFileList()[GetFileList().IndexOf(existing)] = file;
+                    file.AgentBehaviorID = ID;
+                    break;
+                case ReplaceMethods.MergeRights:
+                    existing.Rights |= file.Rights;
+                    existing.Changed = true;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Takes the file (the entry with its hash) out of the list.
+        /// </summary>
+        public void Remove(TrustedFile file)
+        {
+            GetFileList().RemoveAll(f => f == file || (f.HasHash(file.Details.MD5Hash) || f.HasHash(file.Details.SHA1Hash)));
+        }
+
+        /// <summary>
         /// The list's entry with this hash (MD5 Base64, SHA-1 or SHA-256 hex), or null.
         /// </summary>
         public TrustedFile GetFileByHash(string hash)
@@ -342,14 +324,23 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         }
 
         /// <summary>
-        /// Saves the list and its files (the files replace the stored ones); false with LastErrorMessage set when the
-        /// save failed.
+        /// Saves the list and its files; false with LastErrorMessage set when the save failed.
         /// </summary>
         public bool SaveFromUI()
         {
-            List<TrustedFile> files = GetFileList();
-            if (!Save(false))
-                return false;
+            GetFileList();
+            return Save(false);
+        }
+
+        /// <summary>
+        /// Saves the row, then (when they were loaded or changed) the files, which replace the stored ones.
+        /// </summary>
+        protected override void OnSaveToDB(bool failIfCoresDontMatch, DBLoadSaveLevel whatToSave)
+        {
+            List<TrustedFile> files = _files;
+            base.OnSaveToDB(failIfCoresDontMatch, whatToSave);
+            if (files == null)
+                return;
             CyviViaDatabase db = DBCache.db;
             db.ExecuteNonQueryP("delete from TrustedFile where AgentBehavior_Idn = ?", ID);
             foreach (TrustedFile file in files)
@@ -362,7 +353,6 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
                     ID, file.FileInfoID.Value, (long)file.Rights, file.Description ?? "", file.LockFileRights ? 1 : 0, file.TrustDate);
                 file.Changed = false;
             }
-            return true;
         }
 
         public override void OnLoadFromDB(RowHelper rh, DBLoadSaveLevel whatToLoad)
@@ -375,6 +365,106 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         {
             DBCache.db.ExecuteNonQueryP("delete from TrustedFile where AgentBehavior_Idn = ?", ID);
             base.OnDeleteFromDB();
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.PatchBiz
+{
+    using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors;
+
+    /// <summary>
+    /// A file as the agents report it (a SOAP parameter of the core's vulnerability service): name, version
+    /// information, size and hashes.
+    /// </summary>
+    public class FileIdent
+    {
+        public string FileName;
+        public string Version_CompanyName;
+        public string Version_FileVersion;
+        public long FileSize;
+        public byte[] SHA1;
+        public byte[] MD5;
+        public byte[] SHA256;
+    }
+
+    /// <summary>
+    /// A row of FileInfo: a file the core has seen, with its reputation.
+    /// </summary>
+    public class DBFileInfo
+    {
+        public int FileInfo_Idn = -1;
+        public FileDetails Details = new FileDetails();
+        public int? CyviViaTrustValue;
+        public int? OverrideTrustValue;
+        public int NumComputers;
+
+        public TrustValueEnum Trusted
+        {
+            get { return TrustedFileHelper.IntToTrustValueEnum(OverrideTrustValue ?? CyviViaTrustValue ?? 0); }
+        }
+
+        internal static DBFileInfo FromRow(DataRow row)
+        {
+            RowHelper rh = new RowHelper(row);
+            DBFileInfo file = new DBFileInfo();
+            file.FileInfo_Idn = rh.GetInt("FileInfo_Idn", -1);
+            file.Details.Name = rh.GetString("FileName");
+            file.Details.Size = rh.Has("FileSize") && row["FileSize"] != DBNull.Value ? Convert.ToInt64(row["FileSize"]) : 0;
+            file.Details.CompanyName = rh.GetString("Vendor");
+            file.Details.ProductName = rh.GetString("Title");
+            file.Details.Version = rh.GetString("Version");
+            file.Details.MD5Hash = rh.GetString("MD5");
+            file.Details.SHA1Hash = rh.GetString("SHA1");
+            file.Details.SHA256Hash = rh.GetString("SHA256");
+            if (rh.Has("CyviViaTrustValue") && row["CyviViaTrustValue"] != DBNull.Value)
+                file.CyviViaTrustValue = Convert.ToInt32(row["CyviViaTrustValue"]);
+            if (rh.Has("OverrideTrustValue") && row["OverrideTrustValue"] != DBNull.Value)
+                file.OverrideTrustValue = Convert.ToInt32(row["OverrideTrustValue"]);
+            file.NumComputers = DBCache.db.ExecuteScalarP("select count(distinct Computer_Idn) from FileInfoInstance where FileInfo_Idn = ?", file.FileInfo_Idn);
+            return file;
+        }
+
+        /// <summary>
+        /// The files matching a condition over FileInfo (alias fi) and the devices that have them (alias fii).
+        /// </summary>
+        public static List<DBFileInfo> LoadWithFilter(string filter, object[] args)
+        {
+            string sql = "select distinct fi.* from FileInfo fi left join FileInfoInstance fii on fii.FileInfo_Idn = fi.FileInfo_Idn" +
+                (string.IsNullOrEmpty(filter) ? "" : " where " + filter) + " order by fi.FileName";
+            return DBCache.db.ExecuteDataTableP(sql, args ?? new object[0]).Rows.Cast<DataRow>().Select(FromRow).ToList();
+        }
+
+        /// <summary>
+        /// The file with one of these hashes (MD5 Base64, SHA-1 hex, SHA-256 hex), or null.
+        /// </summary>
+        public static DBFileInfo FindByHash(string md5, string sha1, string sha256)
+        {
+            DataRow row = DBCache.db.ExecuteRowP("select * from FileInfo where (MD5 <> '' and MD5 = ?) or (SHA1 <> '' and upper(SHA1) = upper(?)) or (SHA256 <> '' and upper(SHA256) = upper(?))",
+                md5 ?? "", sha1 ?? "", sha256 ?? "");
+            return row == null ? null : FromRow(row);
+        }
+
+        /// <summary>
+        /// Sets (or, with null, clears) the console's own verdict on a file.
+        /// </summary>
+        public static void OverrideTrust(int fileInfoIdn, int? trustValue)
+        {
+            DBCache.db.ExecuteNonQueryP("update FileInfo set OverrideTrustValue = ? where FileInfo_Idn = ?",
+                trustValue.HasValue ? (object)trustValue.Value : DBNull.Value, fileInfoIdn);
+        }
+
+        /// <summary>
+        /// The reputation of a file an agent asks about, found by its hashes: the override when there is one, else
+        /// the file's trust value; unknown files count as unknown.
+        /// </summary>
+        public static int GetFileReputation(FileIdent file)
+        {
+            if (file == null)
+                return (int)TrustValueEnum.TrustValue_Unknown;
+            DBFileInfo known = FindByHash(file.MD5 == null ? null : Convert.ToBase64String(file.MD5),
+                SecurityConfiguration.BinToHex(file.SHA1), SecurityConfiguration.BinToHex(file.SHA256));
+            return known == null ? (int)TrustValueEnum.TrustValue_Unknown : (int)known.Trusted;
         }
     }
 }
