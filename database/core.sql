@@ -467,7 +467,8 @@ CREATE TABLE Patch (
     Vulnerability_Idn INT,
     Name NVARCHAR(255) COLLATE NOCASE,
     UniqueFilename NVARCHAR(255) COLLATE NOCASE,
-    Reboot INT DEFAULT 0
+    Reboot INT DEFAULT 0,
+    PatchData BLOB
 );
 
 -- Patch process states the agents report per task and device (016 stores them, 011 lists them).
@@ -500,4 +501,73 @@ CREATE TABLE AntidoteMboxes (
     Computer_Idn INT,
     MailBoxLoc NVARCHAR(1024) COLLATE NOCASE,
     MailBoxNumber INT
+);
+
+-- Products rules apply to, with their detection as the product's XML (PatchBiz.XML).
+CREATE TABLE Product (
+    Product_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Prod_ID NVARCHAR(255) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Vendor NVARCHAR(255) COLLATE NOCASE,
+    Version NVARCHAR(64),
+    Custom BIT DEFAULT 0,
+    Revision INT DEFAULT 0,
+    LastSerialized DATETIME,
+    ProductData BLOB
+);
+
+-- The definitions a definition (package) needs installed first, in order (PatchBiz.XML).
+CREATE TABLE VulnerabilityDependency (
+    VulnerabilityDependency_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Vulnerability_Idn INT,
+    DependsOnVul_ID NVARCHAR(255) COLLATE NOCASE
+);
+
+-- Files the core knows, with their reputation, and the devices that have them (PatchBiz.XML, 012).
+CREATE TABLE FileInfo (
+    FileInfo_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    FileName NVARCHAR(255) COLLATE NOCASE,
+    FileSize BIGINT,
+    Vendor NVARCHAR(255) COLLATE NOCASE,
+    Title NVARCHAR(255) COLLATE NOCASE,
+    Version NVARCHAR(64),
+    MD5 NVARCHAR(64),
+    SHA1 NVARCHAR(64) COLLATE NOCASE,
+    SHA256 NVARCHAR(128) COLLATE NOCASE,
+    CyviViaTrustValue INT,
+    OverrideTrustValue INT,
+    PatchAction INT
+);
+CREATE TABLE FileInfoInstance (
+    FileInfoInstance_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    FileInfo_Idn INT,
+    Computer_Idn INT,
+    Path NVARCHAR(1024)
+);
+
+-- The files of application file lists (trusted file list agent behaviours) and their rights (PatchBiz.XML).
+CREATE TABLE TrustedFile (
+    TrustedFile_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    AgentBehavior_Idn INT,
+    FileInfo_Idn INT,
+    Rights BIGINT,
+    Description NTEXT,
+    LockFileRights BIT DEFAULT 0,
+    TrustDate DATETIME
+);
+
+-- Adaptive settings: address-range triggers and the rules they fire (PatchBiz.XML).
+CREATE TABLE AdaptiveSettingsTrigger (
+    AdaptiveSettingsTrigger_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    DisplayName NVARCHAR(255) COLLATE NOCASE,
+    StartIP NVARCHAR(64),
+    EndIP NVARCHAR(64),
+    VerifyCore BIT DEFAULT 0
+);
+CREATE TABLE AdaptiveSettingsRule (
+    AdaptiveSettingsRule_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    DisplayName NVARCHAR(255) COLLATE NOCASE,
+    AdaptiveSettingsTrigger_Idn INT,
+    RuleXML NTEXT
 );

@@ -404,6 +404,11 @@ namespace CyviVia.ManagementSuite.PatchBiz
             get { return TrustedFileHelper.IntToTrustValueEnum(OverrideTrustValue ?? CyviViaTrustValue ?? 0); }
         }
 
+        public string FileName
+        {
+            get { return Details.Name; }
+        }
+
         internal static DBFileInfo FromRow(DataRow row)
         {
             RowHelper rh = new RowHelper(row);

@@ -146,6 +146,16 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>
+        /// Takes a deep copy of another patch's definition content (through its XML), so that the two share no lists.
+        /// </summary>
+        public void CopyContentFrom(Patch other)
+        {
+            VulnerabilityXML vulnerability = other.AssociatedVulnerabilityXML;
+            TakeContentOf(PatchXML.DeserializeRule(new PatchXML(other).Serialize())._patch);
+            AssociatedVulnerabilityXML = vulnerability;
+        }
+
+        /// <summary>
         /// Takes the definition content of another patch (the rule part, not its row or state).
         /// </summary>
         internal void TakeContentOf(Patch other)

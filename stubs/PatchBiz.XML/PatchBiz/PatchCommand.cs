@@ -1,7 +1,6 @@
 // Stand-in for the patch business layer's rule commands: the steps a rule runs to repair or remove (a type such as
 // UNZIPFILE, EXECUTE or SCRIPT and its named arguments), as the definition XML carries them.
 using System.Collections;
-using System.Security;
 using System.Xml.Serialization;
 
 namespace CyviVia.ManagementSuite.PatchBiz
@@ -42,7 +41,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
     }
 
     /// <summary>
-    /// A command argument: ValueSerialized is the XML-escaped text as stored, Value the text itself.
+    /// A command argument: its name and its text (ValueSerialized, as the definition XML holds it).
     /// </summary>
     [XmlType("Arg")]
     public class PatchCommandArg
@@ -63,15 +62,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
             ValueSerialized = valueSerialized;
         }
 
+        /// <summary>
+        /// The argument's text as stored (the caller escapes and unescapes it, see XmlHelper).
+        /// </summary>
         [XmlIgnore]
         public string Value
         {
-            get
-            {
-                return (ValueSerialized ?? "").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"")
-                    .Replace("&apos;", "'").Replace("&amp;", "&");
-            }
-            set { ValueSerialized = SecurityElement.Escape(value ?? ""); }
+            get { return ValueSerialized; }
+            set { ValueSerialized = value ?? ""; }
         }
     }
 }

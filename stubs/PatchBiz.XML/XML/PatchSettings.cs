@@ -70,7 +70,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public List<PatchSite> VulnerabilitySites = new List<PatchSite>();
 
         [XmlArray("Languages"), XmlArrayItem("Language")]
-        public List<PatchLanguage> Languages = new List<PatchLanguage>();
+        public List<PatchLanguage> PatchLanguages = new List<PatchLanguage>();
 
         /// <summary>
         /// The content sources (relative to the chosen site), a tree, before the licence check that the console applies
@@ -90,7 +90,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public PatchLanguage FindLanguageByTag(string prefix)
         {
-            return Languages.Find(l => string.Compare(l.Prefix, prefix, true) == 0);
+            return PatchLanguages.Find(l => string.Compare(l.Prefix, prefix, true) == 0);
         }
 
         static XmlSerializer Serializer
@@ -125,10 +125,10 @@ namespace CyviVia.ManagementSuite.PatchBiz
             catch (KeyValue.KeyValueException)
             {
                 PatchSources fresh = new PatchSources();
-                fresh.Languages.Add(new PatchLanguage { Prefix = "INTL", LanguageName = "INTL", Enabled = true });
+                fresh.PatchLanguages.Add(new PatchLanguage { Prefix = "INTL", LanguageName = "INTL", Enabled = true });
                 string console = PatchResources.GetThreeLetterLanguage();
                 if (console != "INTL")
-                    fresh.Languages.Add(new PatchLanguage { Prefix = console, LanguageName = console, Enabled = true });
+                    fresh.PatchLanguages.Add(new PatchLanguage { Prefix = console, LanguageName = console, Enabled = true });
                 return fresh;
             }
         }
@@ -265,7 +265,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
         [XmlIgnore]
         public List<PatchLanguage> PatchLanguages
         {
-            get { return Sources.Languages; }
+            get { return Sources.PatchLanguages; }
         }
 
         public Exportable GetExportableItem()

@@ -9,6 +9,23 @@ using System.Text;
 
 namespace CyviVia.ManagementSuite.PatchBiz
 {
+    public enum PolicyOSType
+    {
+        Windows,
+        Mac
+    }
+
+    /// <summary>
+    /// What a legacy task package runs on the device.
+    /// </summary>
+    public enum PolicyTaskType
+    {
+        Vulscan,
+        CyviViaAV,
+        CyviViaAVInstall,
+        MacAVNewInstall
+    }
+
     public static class XmlHelper
     {
         /// <summary>
@@ -17,6 +34,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public static string EscapeText(string text)
         {
             return SecurityElement.Escape(text ?? "");
+        }
+
+        /// <summary>
+        /// Text escaped by EscapeText as it was.
+        /// </summary>
+        public static string UnescapeText(string text)
+        {
+            return (text ?? "").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
         }
     }
 }
@@ -46,23 +71,6 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
         {
             return string.Format("/AttemptPeer={0} /AttemptPreferredServer={1} /AllowSource={2}", AttemptPeer, AttemptPreferredServer, AllowSource);
         }
-    }
-
-    public enum PolicyOSType
-    {
-        Windows,
-        Mac
-    }
-
-    /// <summary>
-    /// What a legacy task package runs on the device.
-    /// </summary>
-    public enum PolicyTaskType
-    {
-        Vulscan,
-        CyviViaAV,
-        CyviViaAVInstall,
-        MacAVNewInstall
     }
 
     /// <summary>
@@ -100,37 +108,6 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
                 if (!uninstall || key.CommandID == "U")
                     keys.Add(key);
             return keys;
-        }
-    }
-
-    /// <summary>
-    /// What is wrong with a software distribution package: the validation messages collected, thrown together.
-    /// </summary>
-    public class InvalidDistributionPackageException : Exception
-    {
-        readonly List<string> _errors = new List<string>();
-
-        public override string Message
-        {
-            get { return string.Join(Environment.NewLine, _errors); }
-        }
-
-        /// <summary>
-        /// Keeps a validation's message (an empty one means it passed).
-        /// </summary>
-        public void CheckValidationForError(string error)
-        {
-            if (!string.IsNullOrEmpty(error))
-                _errors.Add(error);
-        }
-
-        /// <summary>
-        /// Throws itself when a validation failed.
-        /// </summary>
-        public void ThrowIfNeeded()
-        {
-            if (_errors.Count > 0)
-                throw this;
         }
     }
 
