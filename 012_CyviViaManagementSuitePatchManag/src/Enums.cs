@@ -1,0 +1,27 @@
+namespace CyviVia.ManagementSuite.PatchManagement
+{
+	/// <summary>
+	/// The kinds of client notification whose look (branding) and preview the settings pages
+	/// handle: the notifier's dialogs and the legacy prompt programs.
+	/// </summary>
+	public enum BrandingItemTypesEnum
+	{
+		Unknown,
+		NotifierSoftwareDistribution,
+		NotifierReboot,
+		NotifierRemoteControl,
+		LegacyReboot,
+		LegacyRepair,
+		LegacyStatus,
+	}
+
+	/// <summary>
+	/// What an antivirus scan exclusion names: a file, a file extension or a folder.
+	/// </summary>
+	public enum AVExcludeItemType
+	{
+		File,
+		Extension,
+		Folder,
+	}
+}
