@@ -1,0 +1,63 @@
+using System;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchManagement.AgentBehaviors;
+using CyviVia.ManagementSuite.WinConsole;
+
+namespace CyviVia.ManagementSuite.PatchManagement
+{
+	/// <summary>
+	/// One stored configuration (agent behavior) as a row of the settings lists: its columns are
+	/// the behavior's own values, and opening it edits the behavior with its type's editor.
+	/// </summary>
+	public class SettingsTipNode : TreeListNode
+	{
+		public AgentBehavior MyAgentBehavior;
+
+		public SettingsTipNode(AgentBehavior ab)
+		{
+			MyAgentBehavior = ab;
+			ID = ab.ID;
+			Text = ab.Name;
+			ImageIndex = SelectedImageIndex = AgentSettingsFactory.GetImageIndex(ab.BehaviorType);
+		}
+
+		public string Guid { get { return MyAgentBehavior.Guid; } }
+		public string Name { get { return MyAgentBehavior.Name; } }
+		public string Owner { get { return MyAgentBehavior.Owner; } }
+		public int Revision { get { return MyAgentBehavior.Revision; } }
+		public string LastSavedBy { get { return MyAgentBehavior.LastSavedBy; } }
+		public DateTime LastSavedDate { get { return MyAgentBehavior.LastSavedDate; } }
+		public string SourceCore { get { return MyAgentBehavior.SourceCore; } }
+		public string SyncEnabledAsString { get { return MyAgentBehavior.SyncEnabledAsString; } }
+
+		/// <summary>
+		/// A default configuration stays; any other one goes when the user may edit it.
+		/// </summary>
+		public override bool CanDelete
+		{
+			get { return !MyAgentBehavior.Default && MyAgentBehavior.UserHasEditRight(); }
+		}
+
+		public override bool CanProperties
+		{
+			get { return true; }
+		}
+
+		protected override void OnProperties()
+		{
+			IAgentSettingsProvider provider = AgentSettingsFactory.GetProvider(MyAgentBehavior.BehaviorType);
+			if (provider != null && provider.EditBehavior(MyAgentBehavior))
+			{
+				Text = MyAgentBehavior.Name;
+				if (ListView != null)
+					ListView.UpdateItem(this);
+			}
+		}
+
+		public override bool OnDelete()
+		{
+			MyAgentBehavior.Delete();
+			return true;
+		}
+	}
+}
