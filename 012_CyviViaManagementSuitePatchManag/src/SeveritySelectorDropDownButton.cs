@@ -66,35 +66,35 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			anyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 
 			// servicePackToolStripMenuItem
-			this.servicePackToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Service_Pack;
+			this.servicePackToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Service_Pack;
 			this.servicePackToolStripMenuItem.Tag = Vulnerability.SeverityEnum.ServicePack;
 
 			// criticalToolStripMenuItem
-			this.criticalToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Critical;
+			this.criticalToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Critical;
 			this.criticalToolStripMenuItem.Tag = Vulnerability.SeverityEnum.Critical;
 			
 			// importanthighToolStripMenuItem
-			this.importanthighToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_High;
+			this.importanthighToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_High;
 			this.importanthighToolStripMenuItem.Tag = Vulnerability.SeverityEnum.HighImportance;
 
 			// moderatemediumToolStripMenuItem
-			this.moderatemediumToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Medium;
+			this.moderatemediumToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Medium;
 			this.moderatemediumToolStripMenuItem.Tag = Vulnerability.SeverityEnum.NormalImportance;
 
 			// lowToolStripMenuItem
-			this.lowToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Low;
+			this.lowToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Low;
 			this.lowToolStripMenuItem.Tag = Vulnerability.SeverityEnum.LowImportance;
 
 			// notApplicableToolStripMenuItem
-			this.notApplicableToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Not_Applicable;
+			this.notApplicableToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Not_Applicable;
 			this.notApplicableToolStripMenuItem.Tag = Vulnerability.SeverityEnum.NotApplicable;
 
 			// unknownToolStripMenuItem
-			this.unknownToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Unknown;
+			this.unknownToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Unknown;
 			this.unknownToolStripMenuItem.Tag = Vulnerability.SeverityEnum.Unknown;
 
 			// anyToolStripMenuItem
-			this.anyToolStripMenuItem.Image = global::PatchManagement.PatchResources2.Sev_Any;
+			this.anyToolStripMenuItem.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.Sev_Any;
 			this.anyToolStripMenuItem.Tag = Vulnerability.SeverityEnum.Any;
 
 			items = new List<ToolStripMenuItem>() {
@@ -122,7 +122,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             DropDownItems.AddRange(items.ToArray());
 
-			Image = global::PatchManagement.PatchResources2.vulnerability;
+			Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.vulnerability;
 			Name = "buttonSeverityTypes";
             // Clicking an item selects it, which copies its text, image and Tag onto the button.
             DropDownItemClicked += new ToolStripItemClickedEventHandler(SeveritySelectorDropDownButton_DropDownItemClicked);

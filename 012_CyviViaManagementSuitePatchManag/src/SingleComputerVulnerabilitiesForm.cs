@@ -757,7 +757,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // RefreshBtn
             // 
             this.RefreshBtn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.RefreshBtn.Image = global::CyviVia.ManagementSuite.PatchResources2.refresh_transparent;
+            this.RefreshBtn.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.refresh_transparent;
             resources.ApplyResources(this.RefreshBtn, "RefreshBtn");
             this.RefreshBtn.Name = "RefreshBtn";
             this.RefreshBtn.Click += new System.EventHandler(this.RefreshBtn_Click);
@@ -765,7 +765,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // ClearBtn
             // 
             this.ClearBtn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.ClearBtn.Image = global::CyviVia.ManagementSuite.PatchResources2.delete;
+            this.ClearBtn.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.delete;
             resources.ApplyResources(this.ClearBtn, "ClearBtn");
             this.ClearBtn.Name = "ClearBtn";
             this.ClearBtn.Click += new System.EventHandler(this.ClearBtn_Click);
@@ -774,7 +774,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // 
             this.pruneVulnsBtn.CheckOnClick = true;
             this.pruneVulnsBtn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.pruneVulnsBtn.Image = global::CyviVia.ManagementSuite.PatchResources2.showLatest;
+            this.pruneVulnsBtn.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.showLatest;
             resources.ApplyResources(this.pruneVulnsBtn, "pruneVulnsBtn");
             this.pruneVulnsBtn.Name = "pruneVulnsBtn";
             this.pruneVulnsBtn.Click += new System.EventHandler(this.pruneVulsBtn_Click);
@@ -782,7 +782,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // importButton
             // 
             this.importButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.importButton.Image = global::CyviVia.ManagementSuite.PatchResources2.import_vulnerability;
+            this.importButton.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.import_vulnerability;
             resources.ApplyResources(this.importButton, "importButton");
             this.importButton.Name = "importButton";
             this.importButton.Click += new System.EventHandler(this.importButton_Click);
@@ -790,7 +790,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // exportButton
             // 
             this.exportButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.exportButton.Image = global::CyviVia.ManagementSuite.PatchResources2.export_vulnerability;
+            this.exportButton.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.export_vulnerability;
             resources.ApplyResources(this.exportButton, "exportButton");
             this.exportButton.Name = "exportButton";
             this.exportButton.Click += new System.EventHandler(this.exportButton_Click);
@@ -798,7 +798,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // HelpBtn
             // 
             this.HelpBtn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.HelpBtn.Image = global::CyviVia.ManagementSuite.PatchResources2.help;
+            this.HelpBtn.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.help;
             resources.ApplyResources(this.HelpBtn, "HelpBtn");
             this.HelpBtn.Name = "HelpBtn";
             this.HelpBtn.Click += new System.EventHandler(this.HelpBtn_Click);

@@ -74,7 +74,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			//
 			// VulnerabilityType_AllTypes
 			//
-			VulnerabilityType_AllTypes.Image = global::PatchManagement.PatchResources2.LtaAllowedDevices;
+			VulnerabilityType_AllTypes.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.LtaAllowedDevices;
 			VulnerabilityType_AllTypes.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.All);
 			VulnerabilityType_AllTypes.Tag = VulnerabilityType.All;
 			// All starts checked, matching the selection made at the end of the constructor.
@@ -83,56 +83,56 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			//
 			// VulnerabilityType_AV
 			//
-			VulnerabilityType_AV.Image = global::PatchManagement.PatchResources2.avUpdateRoot;
+			VulnerabilityType_AV.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.avUpdateRoot;
 			VulnerabilityType_AV.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.AvDefinition);
 			VulnerabilityType_AV.Tag = VulnerabilityType.AvDefinition;
 
 			//
 			// VulnerabilityType_Blocker
 			//
-			VulnerabilityType_Blocker.Image = global::PatchManagement.PatchResources2.ApplicationBlock;
+			VulnerabilityType_Blocker.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.ApplicationBlock;
 			VulnerabilityType_Blocker.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.Blocker);
 			VulnerabilityType_Blocker.Tag = VulnerabilityType.Blocker;
 
 			//
 			// VulnerabilityType_Custom
 			//
-			VulnerabilityType_Custom.Image = global::PatchManagement.PatchResources2.user_defined_vul;
+			VulnerabilityType_Custom.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.user_defined_vul;
 			VulnerabilityType_Custom.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.ApplicationDefinition);
 			VulnerabilityType_Custom.Tag = VulnerabilityType.ApplicationDefinition;
 
 			//
 			// VulnerabilityType_Drivers
 			//
-			VulnerabilityType_Drivers.Image = global::PatchManagement.PatchResources2.driverUpdate;
+			VulnerabilityType_Drivers.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.driverUpdate;
 			VulnerabilityType_Drivers.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.Driver);
 			VulnerabilityType_Drivers.Tag = VulnerabilityType.Driver;
 
 			//
 			// VulnerabilityType_Update
 			//
-			VulnerabilityType_Update.Image = global::PatchManagement.PatchResources2.PatchUpdate;
+			VulnerabilityType_Update.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.PatchUpdate;
 			VulnerabilityType_Update.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.Patch);
 			VulnerabilityType_Update.Tag = VulnerabilityType.Patch;
 
 			//
 			// VulnerabilityType_Configuration
 			//
-			VulnerabilityType_Configuration.Image = global::PatchManagement.PatchResources2.PatchSecurity;
+			VulnerabilityType_Configuration.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.PatchSecurity;
 			VulnerabilityType_Configuration.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.Configuration);
 			VulnerabilityType_Configuration.Tag = VulnerabilityType.Configuration;
 
 			//
 			// VulnerabilityType_Software
 			//
-			VulnerabilityType_Software.Image = global::PatchManagement.PatchResources2.softwareUpdate;
+			VulnerabilityType_Software.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.softwareUpdate;
 			VulnerabilityType_Software.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.SoftwareUpdate);
 			VulnerabilityType_Software.Tag = VulnerabilityType.SoftwareUpdate;
 
 			//
 			// VulnerabilityType_Vulnerability
 			//
-			VulnerabilityType_Vulnerability.Image = global::PatchManagement.PatchResources2.vulnerability;
+			VulnerabilityType_Vulnerability.Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.vulnerability;
 			VulnerabilityType_Vulnerability.Text = PatchBiz.Vulnerability.GetTypeAsString(VulnerabilityType.GenericVulnerability);
 			VulnerabilityType_Vulnerability.Tag = VulnerabilityType.GenericVulnerability;
 
@@ -161,7 +161,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			items.Sort(new CompareToolStripItems());
 
 			DropDownItems.AddRange(items.ToArray());
-			Image = global::PatchManagement.PatchResources2.vulnerability;
+			Image = global::CyviVia.ManagementSuite.PatchManagement.PatchResources2.vulnerability;
 			Name = "buttonDefinitionTypes";
 			DropDownItemClicked += new ToolStripItemClickedEventHandler(VulTypeSelectorDropDownButton_DropDownItemClicked);
 

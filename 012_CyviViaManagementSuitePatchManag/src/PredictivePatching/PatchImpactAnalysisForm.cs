@@ -18,6 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Task = System.Threading.Tasks.Task;
+using TaskQuery = CyviVia.ManagementSuite.SoftwareDistribution.Business.TaskQuery;
 
 namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
 {

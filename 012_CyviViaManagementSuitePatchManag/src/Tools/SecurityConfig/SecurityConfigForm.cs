@@ -135,7 +135,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
 		/// </summary>
 		private async void HandlePostProcessing()
 		{
-			await Task.Run(() =>
+			await System.Threading.Tasks.Task.Run(() =>
 			{
 				VariableAgentSettingsChecker.CheckCannedVariables();
 			});

@@ -189,7 +189,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 			{
 				this.LoadToolbarImageList();
 
-				this.displayList.SmallImageList = Bitmaps._imageList;
+				this.displayList.SmallImageList = Global.Bitmaps._imageList;
 
 				this.invisibleTreeListNode = new InvisibleTreeListNodeWithDalColumnSelector(columnSettingsName, displayList, new InvisibleTreeListNodeWithDalColumnSelector.ShowListItemsDelegate(HandleShowListItems));
 			}

@@ -19,6 +19,8 @@ using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFileLi
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages
 {
 	using TrustedFileList = CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList;
+	using DeviceControl = CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl;
+	using CyviViaFirewall = CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall;
 
 	/// <summary>
 	/// Summary description for SecurityPolicyPanel.
