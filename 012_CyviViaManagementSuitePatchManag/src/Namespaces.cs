@@ -8,3 +8,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Reboot.Localization { }
 namespace CyviVia.ManagementSuite.PatchManagement.Settings { }
 namespace CyviVia.ManagementSuite.PatchManagement.UI { }
 namespace CyviVia.ManagementSuite.PatchManagement.Vulnerabilities { }
+// Outside libraries' namespaces that some files import but take no type from.
+namespace Crownwood.Magic.Collections { }
+namespace MagicLibrary { }
+namespace PanelObjectInterface { }
+namespace PatchAutomation { }
+namespace WindowsWrapper { }
