@@ -70,6 +70,38 @@ CREATE TABLE AgentBehavior (
     SourceCore NVARCHAR(255),
     SyncEnabled INT DEFAULT 0
 );
+-- The kinds of agent behavior (012, 016): the switch prefix agents know a kind by, the class its settings are made as
+-- (assembly-qualified; none: the plain agent behavior) and the console provider that edits it (assembly, class).
+CREATE TABLE BehaviorType (
+    BehaviorType INT PRIMARY KEY,
+    Name NVARCHAR(255),
+    Prefix NVARCHAR(64),
+    BehaviorClass NVARCHAR(255),
+    ParentBehaviorType INT,
+    ProviderAssembly NVARCHAR(255),
+    ProviderClass NVARCHAR(255)
+);
+INSERT INTO BehaviorType (BehaviorType, Name, Prefix, BehaviorClass, ParentBehaviorType, ProviderAssembly, ProviderClass) VALUES
+    (0, 'Scan and repair settings', 'AgentBehavior', NULL, NULL, NULL, NULL),
+    (2, 'Application control settings', 'HipsBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.HipsState, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (3, 'Compliance settings', 'ComplianceBehavior', NULL, NULL, NULL, NULL),
+    (4, 'Trusted file lists', 'TrustedFileList', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (5, 'Windows firewall settings', 'FirewallBehavior', NULL, NULL, NULL, NULL),
+    (7, 'Endpoint security', 'EndpointSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (8, 'Device control', 'DeviceControl', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (9, 'Firewall', 'CyviViaFirewall', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (10, 'Custom variables override settings', 'CustomVariables', NULL, NULL, NULL, NULL),
+    (29, 'Reboot settings', 'RebootBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.RebootBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
+        'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Reboot.RebootSettingsProvider'),
+    (30, 'Other security settings', 'OtherSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.OtherSecurityBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
+        'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsProvider'),
+    (51, 'Antivirus settings', 'AVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (52, 'Mac antivirus settings', 'MacAVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL);
+-- The agent (scanner) version on each device (007, 012).
+CREATE TABLE Scanner (
+    Computer_Idn INT,
+    Version NVARCHAR(64)
+);
 -- What each replicator last reported about its replication behavior (007).
 CREATE TABLE BehaviorInfo (
     ReplicationBehaviorID NVARCHAR(64) COLLATE NOCASE,

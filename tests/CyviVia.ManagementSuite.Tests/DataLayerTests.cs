@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -36,6 +37,45 @@ namespace CyviVia.ManagementSuite.Tests
         {
             return db.ExecuteDataTableP("select COMPUTER_IDN from LD_TASK_MACHINE where LD_TASK_IDN = ? and MAC_STATUS = ? order by COMPUTER_IDN", taskId, (int)status)
                 .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
+        }
+
+        public class ShieldBehavior : AgentBehavior
+        {
+            public ShieldBehavior()
+            {
+                BehaviorType = 77;
+            }
+        }
+
+        [Fact]
+        public void ABehaviorIsFoundAsItsKindsClassAndOneOfItsKindIsTheDefault()
+        {
+            db.ExecuteInsert("BehaviorType", new[] { "BehaviorType", "Name", "Prefix", "BehaviorClass" }, 77, "Shield", "ShieldBehavior",
+                typeof(ShieldBehavior).AssemblyQualifiedName);
+            AgentBehavior first = AgentBehavior.GetNewBehavior(77);
+            Assert.IsType<ShieldBehavior>(first);
+            first.Name = "First";
+            first.SetPair("Level", 3);
+            Assert.True(first.Save(true));
+            AgentBehavior second = new ShieldBehavior { Name = "Second" };
+            Assert.True(second.Save(true));
+            AgentBehavior scan = AgentBehavior.GetNewBehavior((int)BehaviorTypeEnum.PatchScanAndRepair);
+            scan.Name = "Scan";
+            Assert.True(scan.Save(true));
+
+            AgentBehavior found = AgentBehavior.FindWithGuid(-1, first.Guid);
+            Assert.IsType<ShieldBehavior>(found);
+            Assert.Equal(3, found.GetIntValue("Level"));
+            Assert.Null(AgentBehavior.FindWithGuid((int)BehaviorTypeEnum.PatchScanAndRepair, first.Guid));
+            Assert.Equal(second.Guid, EAgentBehavior.GetDefaultBehaviorID(77));
+            Assert.Equal(scan.Guid, EAgentBehavior.GetDefaultBehaviorID((int)BehaviorTypeEnum.PatchScanAndRepair));
+            Assert.False(AgentBehavior.Find(first.ID).Default);
+            Assert.Equal("/ShieldBehavior=" + first.Guid, found.FormatAgentBehaviorForCommandline());
+
+            List<NameValuePair> before = new List<NameValuePair>(found.values);
+            found.AddPair("Level", "4");
+            Assert.True(EAgentBehavior.BehaviorListsAreDifferent(found.values, before));
+            Assert.False(EAgentBehavior.BehaviorListsAreDifferent(found.MakeCopy().values, found.values));
         }
 
         [Fact]

@@ -49,19 +49,22 @@ namespace CyviVia.ManagementSuite.Data
     }
 
     /// <summary>
-    /// The kinds of agent behavior (AgentBehavior.BehaviorType).
+    /// The kinds of agent behavior (AgentBehavior.BehaviorType), numbered as the consoles' code names them (0 scan and
+    /// repair, 3 compliance, 7 endpoint security, 8 device control, 14 replication, 29 reboot, 51 and 52 the Windows and
+    /// Mac antivirus).
     /// </summary>
     public enum BehaviorTypeEnum
     {
-        PUSH_DELVMETHOD_BEHAVIOR_TYPE = 0, PULL_DELVMETHOD_BEHAVIOR_TYPE = 1, PUSH_AND_PULL_DELVMETHOD_BEHAVIOR_TYPE = 2,
-        MULTICAST_DELVMETHOD_BEHAVIOR_TYPE = 3, ControlScript = 4, Scan_Inventory = 5, Scan_DesiredConfiguration = 6,
-        Scan_Health = 7, NotifyUser = 8, TaskHandler = 9, PolicySync = 10, Content = 11, UploadLogs = 12, Policy = 13,
-        Replication = 14, TrustedFileList = 15, AV = 16, AVSettings = 17, Agent = 18, AgentRebootBehavior = 19,
-        AntiVirusDefNew = 20, AntiVirusRemovalNew = 21, Compliance = 22, CustomVariablesOverride = 23,
-        ClientConnectivity = 24, CyviViaFirewall = 25, DeviceControl = 26, Endpoint = 27, EndpointSecurity = 28, Eps = 29,
-        FWSettings = 30, Firewall = 31, Hips = 32, LDFirewall = 33, LSP = 34, OtherSecurity = 35, PatchAntiVirus = 36,
-        PatchHips = 37, PatchManagedSwitch = 38, PatchManagement = 39, PatchScanAndRepair = 40, PolicyContainer = 41,
-        TrustedAccessFramework = 42, WindowsFirewall = 43,
+        PatchScanAndRepair = 0, PatchHips = 2, Compliance = 3, TrustedFileList = 4, Firewall = 5, EndpointSecurity = 7,
+        DeviceControl = 8, LDFirewall = 9, CustomVariablesOverride = 10, PatchManagedSwitch = 11, TrustedAccessFramework = 13,
+        Replication = 14, PolicyContainer = 15, LSP = 16, ClientConnectivity = 24, AgentRebootBehavior = 29, OtherSecurity = 30,
+        AntiVirusDefNew = 51, AntiVirusRemovalNew = 52,
+        PUSH_DELVMETHOD_BEHAVIOR_TYPE = 100, PULL_DELVMETHOD_BEHAVIOR_TYPE = 101, PUSH_AND_PULL_DELVMETHOD_BEHAVIOR_TYPE = 102,
+        MULTICAST_DELVMETHOD_BEHAVIOR_TYPE = 103, ControlScript = 104, Scan_Inventory = 105, Scan_DesiredConfiguration = 106,
+        Scan_Health = 107, NotifyUser = 108, TaskHandler = 109, PolicySync = 110, Content = 111, UploadLogs = 112, Policy = 113,
+        Agent = PatchScanAndRepair, PatchManagement = PatchScanAndRepair, Hips = PatchHips, FWSettings = Firewall,
+        WindowsFirewall = Firewall, Endpoint = EndpointSecurity, Eps = EndpointSecurity, CyviViaFirewall = LDFirewall,
+        AV = AntiVirusDefNew, AVSettings = AntiVirusDefNew, PatchAntiVirus = AntiVirusDefNew,
     }
 
     public enum SyncEnabledEnum

@@ -382,13 +382,6 @@ namespace CyviVia.ManagementSuite.Messaging
     }
 }
 
-namespace CyviVia.ManagementSuite.AgentBehavior
-{
-    public static class AgentBehaviorNames
-    {
-    }
-}
-
 namespace CyviVia.HelperUtils.Utilities
 {
     public static class HelperUtilityNames
