@@ -137,17 +137,16 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
     }
 
     /// <summary>
-    /// A repair action an agent reports (a SOAP parameter of the core's vulnerability service): which definition and
-    /// patch, what was done, when, and how it ended.
+    /// A repair action an agent reports (a SOAP parameter of the core's vulnerability service): the patch, what was done
+    /// (ActionCode) when, its message, the definition type, and the user logged on.
     /// </summary>
     public class Action
     {
-        public string Vul_ID;
         public string Patch;
-        public string ActionName;
-        public int Status;
-        public string StatusText;
+        public int ActionCode;
         public DateTime ActionDate;
-        public int TaskID;
+        public string Message;
+        public int Type;
+        public string CurrentUser;
     }
 }
