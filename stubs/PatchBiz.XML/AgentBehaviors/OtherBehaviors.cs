@@ -33,16 +33,18 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         }
 
         /// <summary>
-        /// Stores a default "other security" setting when there is none yet.
+        /// Stores a public default "other security" setting, named after its kind, when the kind has no default yet.
         /// </summary>
         public static void EnsureDefaultBehaviorExists()
         {
-            foreach (AgentBehavior behavior in GetBehaviors((int)BehaviorTypeEnum.OtherSecurity))
-                if (behavior.Default)
-                    return;
+            if (!string.IsNullOrEmpty(GetDefaultBehaviorID((int)BehaviorTypeEnum.OtherSecurity)))
+                return;
             OtherSecurityBehavior created = GetNewBehavior();
-            created.Name = PatchResources.GetString("OtherSecurityBehavior_DefaultName");
-            created.Save(true);
+            DBBehaviorType kind = DBBehaviorType.Get(created.BehaviorType);
+            created.Name = kind == null ? "Other security settings" : kind.Name;
+            created.OwnerID = (int)UserTypeId.PUBLIC;
+            if (!created.Save(true))
+                RollingLog.Log("The default {0} could not be saved: {1}", created.Name, created.LastErrorMessage);
         }
     }
 

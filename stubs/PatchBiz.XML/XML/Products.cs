@@ -351,7 +351,10 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
             return null;
         }
     }
+}
 
+namespace CyviVia.ManagementSuite.PatchBiz
+{
     /// <summary>
     /// A product as a node of the console's product lists; _data is the product.
     /// </summary>
