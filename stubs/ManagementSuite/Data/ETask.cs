@@ -26,8 +26,8 @@ namespace CyviVia.ManagementSuite.Data
 
         public enum TaskTypeEnum
         {
-            Unknown = 0, Push = 1, Pull = 2, Policy = 3, PolicySupportedByPush = 4, Local = 5, Note = 6, Auto = 7,
-            Download = 8, DataDeletion = 9, DesktopTask = 10, CustJob = 11, Custom = 12, Snapin = 13, Standard = 14,
+            Unknown = 0, Push = 1, Pull = 2, Policy = 3, PolicySupportedByPush = 4, Local = Push, Note = PUSH_AND_PULL,
+            Auto = PUSH_AND_PULL, Download = 8, DataDeletion = 9, DesktopTask = Push, CustJob = 11, Custom = 12, Snapin = 13, Standard = 14,
             Published = 15, Update = 16, WakeUp = 17, Shutdown = 18, Alert = 19, Audit = 20, CMUpdate = 21, Patch = 22,
             PatchMissing = 23, PatchRemove = 24, BulkPatchRemove = 25, BulkPatchRepair = 26, Vulscan = 27, VSCAN = 28,
             VULSCAN_TASK = 29, VULSCAN_AV_INSTALL = 30, CHG_SETTINGS = 31, MACHINE_POLICY = 32,

@@ -137,3 +137,34 @@ namespace CyviVia.ManagementSuite.Data
         Computers = 0, GroupMemberPackage = 1, Vulnerability = 2, eQuery = 3, eDashboard = 4,
     }
 }
+
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>
+    /// The kinds of security definitions (Vulnerability.Type), under every name the consoles and services use: a kind
+    /// the code names in several ways is one value (ALL, "no kind", is -1); each other name is a value of its own.
+    /// </summary>
+    public enum VulnerabilityType
+    {
+        ALL = -1, All = ALL, AllTypes = ALL, ALL_TYPES = ALL, Any = ALL, ANY = ALL,
+        VULNERABILITY = 0, Vulnerability = VULNERABILITY, GenericVulnerability = VULNERABILITY, GENERIC = VULNERABILITY,
+        SPYWARE = 1, Spyware = SPYWARE,
+        CONFIGURATION = 2, Configuration = CONFIGURATION, SECURITY = CONFIGURATION, Security = CONFIGURATION,
+        BLOCKER = 3, Blocker = BLOCKER, BlockedApplication = BLOCKER, SPYRARE = BLOCKER,
+        UPDATE = 4, Update = UPDATE, Patch = UPDATE, PATCH = UPDATE, THIRD_PARTY = UPDATE,
+        SOFTWARE = 5, Software = SOFTWARE, SoftwareUpdate = SOFTWARE, THIRD_PARTY_APP = SOFTWARE,
+        DRIVERS = 6, Driver = DRIVERS, THIRD_PARTY_DRIVER = DRIVERS,
+        AV = 7, AvDefinition = AV, AntiVirus = AV, Antivirus = AV, AVDAT = AV, ANTI_VIRUS = AV,
+        CUSTOM = 8, ApplicationDefinition = CUSTOM, CustomDefinitions = CUSTOM, UserDefined = CUSTOM,
+        APP_CONTROL_COLLECTION = 9, CRITICAL = 10, Critical = CRITICAL, WARRANTY = 11, RECOMMENDED = 12,
+        CockpitPatch = 13, LocalPatch = 14, SecurityUpdates = 15, Updates = 16, SoftwareUpdates = 17, DriverUpdates = 18,
+        SoftwarePackages = 19, Service = 20, ServicePack = 21, Vendor = 22, MAC = 23, Reboot = 24, Recommendation = 25,
+        FileBlocker = 26, Telemetry = 27, AllItems = 28, NotApplicable = 29, Bios = 30, BIOS = Bios, DriverPrompt = 31,
+        VirusDefenition = 32, Allow = 33, Block = 34, ThisMachine = 35, AgentConfiguration = 36, ThreatProtection = 37,
+        SoftwareCatalog = 38, NotData = 39, GeneralPatchEvent = 40, CyviViaAntivirus = 41, Virus = 42,
+        SoftwareDistribution = 43, NotSet = 44, Application = 45, calculatedCriticalityTable = 46,
+        recalculatedCriticalityTable = 47, vse = 48, SecurityProtection = 49, Unknown = 50, ScriptedMulti = 51, Other = 52,
+        OS = 53, NotScanned = 54, None = 55, MOFFiles = 56, Detection = 57, Definition = 58, CustomSoftwareUpdate = 59,
+        CustomPatch = 60, BdcProd = 61, Backup = 62, AllVulnerabilities = 63, AffectedApp = 64,
+    }
+}

@@ -83,9 +83,19 @@ namespace CyviVia.ManagementSuite.Data
         /// </summary>
         public bool GetSettingBool(string name)
         {
+            return GetSettingBool(name, false);
+        }
+
+        /// <summary>
+        /// The setting as a flag (True, False, 1 or 0), else the default.
+        /// </summary>
+        public bool GetSettingBool(string name, bool defaultValue)
+        {
             string value = GetSetting(name);
             bool flag;
-            return value == "1" || (bool.TryParse(value, out flag) && flag);
+            if (value == "1" || value == "0")
+                return value == "1";
+            return bool.TryParse(value, out flag) ? flag : defaultValue;
         }
 
         /// <summary>

@@ -435,6 +435,15 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
+        /// The scopes that hold the device.
+        /// </summary>
+        public static List<int> GetMachineScopes(int computerIdn)
+        {
+            return DBCache.db.ExecuteDataTableP("select distinct Scope_Idn from ScopeComputer where Computer_Idn = ? order by Scope_Idn", computerIdn)
+                .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToList();
+        }
+
+        /// <summary>
         /// The user's scopes as a comma-separated list; "" when the user has none.
         /// </summary>
         public static string GetUserScopeIDs(int consoleUserId)

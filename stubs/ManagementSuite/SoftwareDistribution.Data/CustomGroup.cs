@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using CyviVia.ManagementSuite.Data;
@@ -55,6 +56,17 @@ namespace CyviVia.ManagementSuite.Data
         public static ECustomGroup Find(int groupId)
         {
             return LoadFromDB(typeof(ECustomGroup), groupId) as ECustomGroup;
+        }
+
+        /// <summary>
+        /// The idn a group is named by: the number itself, or the idn of the group with the Guid (-1 when none).
+        /// </summary>
+        public static int GetGroupIdnFromPossibleGuid(string typeOrGuid)
+        {
+            int idn;
+            if (int.TryParse(typeOrGuid, NumberStyles.Integer, CultureInfo.InvariantCulture, out idn))
+                return idn;
+            return GetIDFromGuid(typeof(ECustomGroup), typeOrGuid ?? "");
         }
 
         /// <summary>
