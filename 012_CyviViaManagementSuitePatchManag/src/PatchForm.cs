@@ -114,7 +114,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         public VulnerabilityNode AvailableNodes;
         public CustomVulnerabilityGroup MyCustomGroups;
         public VulnerabilityGroup AllItems;
-        public PatchBiz.TagsNode TagsNode;
+        public API.TagsNode TagsNode;
         public ReportedPatchesNode ReportedPatchesNode;
 
 
@@ -1393,7 +1393,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             foreach (WinCon.TreeListNode node in this.treeListControl.SelectedNodes)
             {
-                if (!(node is PatchBiz.Lta8021xConfigNode))
+                if (!(node is API.Lta8021xConfigNode))
                     return false;
 
                 if (!node.CanDelete)
@@ -1546,7 +1546,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		{
             // When the tags node is selected, import depends on custom definition rights and the
             // other buttons are left as they are.
-            if (this.TreeView.SelectedNode is PatchBiz.TagsNode)
+            if (this.TreeView.SelectedNode is API.TagsNode)
             {
                 this.toolBarButtonImport2.Enabled = PatchForm.HasCustomDefinitionRights;
                 return;
@@ -1581,7 +1581,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			foreach(WinCon.TreeListNode node in root.Nodes)
 			{
                 // expand all vul groups
-                if (node is PatchBiz.VulnerabilityGroup && !(node is PatchBiz.TagsNode))
+                if (node is PatchBiz.VulnerabilityGroup && !(node is API.TagsNode))
                 {
 				    node.Expand();
                 }
@@ -2951,7 +2951,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             {
                 this.treeListControl.ExecuteCommand("@" + WinCon.Resources.GetString("MenuItemAddCharts"));
             }
-            else if (TreeView.SelectedNode is PatchBiz.TagsNode)
+            else if (TreeView.SelectedNode is API.TagsNode)
             {
 
                PatchManagement.Tags.EditTagForm.NewTag();
