@@ -103,6 +103,11 @@ namespace CyviVia.ManagementSuite.Data
             AddPair(name, value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
+        public void AddPair(string name, object value)
+        {
+            SetPair(name, value);
+        }
+
         public void AddPair(string name, string value)
         {
             int index = values.FindIndex(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
@@ -138,6 +143,11 @@ namespace CyviVia.ManagementSuite.Data
         /// <summary>
         /// The setting as a flag (True, False, 1 or 0), else the default.
         /// </summary>
+        public bool GetBool(string name)
+        {
+            return GetBool(name, false);
+        }
+
         public bool GetBool(string name, bool defaultValue)
         {
             string value = GetValue(name);
