@@ -82,9 +82,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
     /// </summary>
     public class ValroTroBehavior : SecurityConfiguration
     {
+        /// <summary>
+        /// The kind's number, as the endpoint security page names it (SecurityPolicyPanel's BehaviorTypeApplicationManager).
+        /// </summary>
+        public const int ApplicationManagerBehaviorType = 55;
+
         public ValroTroBehavior()
         {
-            BehaviorType = (int)BehaviorTypeEnum.Eps;
+            BehaviorType = ApplicationManagerBehaviorType;
         }
 
         public string ContentBlob
