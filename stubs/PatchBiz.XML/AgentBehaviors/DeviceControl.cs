@@ -1,6 +1,7 @@
 // Stand-in for the patch business layer's device control settings: what an agent lets storage volumes, CD/DVD
 // drives, other devices and interfaces do, the exceptions to that, and the shadow copies of files written to devices.
 using System;
+using System.Xml.Serialization;
 using System.Collections;
 using System.Collections.Generic;
 using CyviVia.ManagementSuite.Data;
@@ -180,6 +181,15 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             ForgetLists();
         }
 
+        /// <summary>
+        /// An exported setting carries its lists in its pairs.
+        /// </summary>
+        public override void BeforeExport()
+        {
+            AddColumnValues(new Dictionary<string, object>());
+            base.BeforeExport();
+        }
+
         protected override void AddColumnValues(Dictionary<string, object> columns)
         {
             BehaviorSettings.Write(this, "StorageExceptions", StorageExceptions);
@@ -191,6 +201,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             base.AddColumnValues(columns);
         }
 
+        [XmlIgnore]
         public bool EnableDeviceControl
         {
             get { return GetBool("EnableDeviceControl", true); }
@@ -199,30 +210,35 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region Storage volumes and drives
 
+        [XmlIgnore]
         public VolumeAccess StorageAccess
         {
             get { return BehaviorSettings.Enum(this, "StorageAccess", VolumeAccess.Allow); }
             set { SetPair("StorageAccess", value.ToString()); }
         }
 
+        [XmlIgnore]
         public VolumeAccess CdDvdAccess
         {
             get { return BehaviorSettings.Enum(this, "CdDvdAccess", VolumeAccess.Allow); }
             set { SetPair("CdDvdAccess", value.ToString()); }
         }
 
+        [XmlIgnore]
         public bool LearnPluggedVolumes
         {
             get { return GetBool("LearnPluggedVolumes", false); }
             set { SetPair("LearnPluggedVolumes", value); }
         }
 
+        [XmlIgnore]
         public bool ProtectLowLevelDiskAccess
         {
             get { return GetBool("ProtectLowLevelDiskAccess", false); }
             set { SetPair("ProtectLowLevelDiskAccess", value); }
         }
 
+        [XmlIgnore]
         public bool EncryptionPasswordHint
         {
             get { return GetBool("EncryptionPasswordHint", false); }
@@ -232,42 +248,49 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// Megabytes an encrypted volume's container may hold.
         /// </summary>
+        [XmlIgnore]
         public int EncryptionMaxFileSize
         {
             get { return GetIntValue("EncryptionMaxFileSize", 100); }
             set { SetPair("EncryptionMaxFileSize", value); }
         }
 
+        [XmlIgnore]
         public bool VolumeNotify
         {
             get { return GetBool("VolumeNotify", false); }
             set { SetPair("VolumeNotify", value); }
         }
 
+        [XmlIgnore]
         public string VolumeNotificationMessage
         {
             get { return BehaviorSettings.Text(this, "VolumeNotificationMessage"); }
             set { SetPair("VolumeNotificationMessage", value); }
         }
 
+        [XmlIgnore]
         public bool MediaDriveNotify
         {
             get { return GetBool("MediaDriveNotify", false); }
             set { SetPair("MediaDriveNotify", value); }
         }
 
+        [XmlIgnore]
         public string MediaDriveNotificationMessage
         {
             get { return BehaviorSettings.Text(this, "MediaDriveNotificationMessage"); }
             set { SetPair("MediaDriveNotificationMessage", value); }
         }
 
+        [XmlIgnore]
         public List<DeviceException> StorageExceptions
         {
             get { return _storageExceptions ?? (_storageExceptions = BehaviorSettings.ReadList<DeviceException>(this, "StorageExceptions")); }
             set { _storageExceptions = value; }
         }
 
+        [XmlIgnore]
         public List<DeviceException> DriveExceptions
         {
             get { return _driveExceptions ?? (_driveExceptions = BehaviorSettings.ReadList<DeviceException>(this, "DriveExceptions")); }
@@ -278,6 +301,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region Other devices and interfaces
 
+        [XmlIgnore]
         public List<DeviceException> AdvancedExceptions
         {
             get { return _advancedExceptions ?? (_advancedExceptions = BehaviorSettings.ReadList<DeviceException>(this, "AdvancedExceptions")); }
@@ -287,6 +311,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// One entry for each kind of device (stored ones keep their flags, new kinds start allowed).
         /// </summary>
+        [XmlIgnore]
         public List<DeviceEntry> DeviceTable
         {
             get
@@ -306,6 +331,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// One entry for each kind of interface (new kinds start allowed).
         /// </summary>
+        [XmlIgnore]
         public List<InterfaceEntry> InterfaceTable
         {
             get
@@ -322,24 +348,28 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             set { _interfaceTable = value; }
         }
 
+        [XmlIgnore]
         public bool BlockWireless
         {
             get { return GetBool("BlockWireless", false); }
             set { SetPair("BlockWireless", value); }
         }
 
+        [XmlIgnore]
         public bool BlockWirelessWhenWired
         {
             get { return GetBool("BlockWirelessWhenWired", false); }
             set { SetPair("BlockWirelessWhenWired", value); }
         }
 
+        [XmlIgnore]
         public bool DeviceNotify
         {
             get { return GetBool("DeviceNotify", false); }
             set { SetPair("DeviceNotify", value); }
         }
 
+        [XmlIgnore]
         public string DeviceMessage
         {
             get { return BehaviorSettings.Text(this, "DeviceMessage"); }
@@ -350,24 +380,28 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region Shadow copies
 
+        [XmlIgnore]
         public ShadowCopyMode ShadowMode
         {
             get { return BehaviorSettings.Enum(this, "ShadowMode", ShadowCopyMode.Off); }
             set { SetPair("ShadowMode", value.ToString()); }
         }
 
+        [XmlIgnore]
         public string ShadowCopyDir
         {
             get { return BehaviorSettings.Text(this, "ShadowCopyDir"); }
             set { SetPair("ShadowCopyDir", value); }
         }
 
+        [XmlIgnore]
         public int ShadowCopyDirMaxSize
         {
             get { return GetIntValue("ShadowCopyDirMaxSize", 100); }
             set { SetPair("ShadowCopyDirMaxSize", value); }
         }
 
+        [XmlIgnore]
         public UnitsEnum ShadowCopyDirMaxSizeUnits
         {
             get { return BehaviorSettings.Enum(this, "ShadowCopyDirMaxSizeUnits", UnitsEnum.MB); }
@@ -377,12 +411,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// Days a shadow copy is kept.
         /// </summary>
+        [XmlIgnore]
         public int ShadowCopyDirMaxAge
         {
             get { return GetIntValue("ShadowCopyDirMaxAge", 30); }
             set { SetPair("ShadowCopyDirMaxAge", value); }
         }
 
+        [XmlIgnore]
         public List<DeviceException> ShadowCopyExceptions
         {
             get { return _shadowCopyExceptions ?? (_shadowCopyExceptions = BehaviorSettings.ReadList<DeviceException>(this, "ShadowCopyExceptions")); }

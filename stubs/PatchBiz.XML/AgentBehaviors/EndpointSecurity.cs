@@ -294,6 +294,15 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         }
 
         /// <summary>
+        /// An exported setting carries its lists in its pairs.
+        /// </summary>
+        public override void BeforeExport()
+        {
+            AddColumnValues(new Dictionary<string, object>());
+            base.BeforeExport();
+        }
+
+        /// <summary>
         /// The lists and objects are written into the pairs before the row is saved.
         /// </summary>
         protected override void AddColumnValues(Dictionary<string, object> columns)
@@ -314,36 +323,42 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region General
 
+        [XmlIgnore]
         public bool CollectIPUrl
         {
             get { return GetBool("CollectIPUrl", false); }
             set { SetPair("CollectIPUrl", value); }
         }
 
+        [XmlIgnore]
         public bool CollectCPUMemory
         {
             get { return GetBool("CollectCPUMemory", false); }
             set { SetPair("CollectCPUMemory", value); }
         }
 
+        [XmlIgnore]
         public bool ShowNotificationAreaIcon
         {
             get { return GetBool("ShowNotificationAreaIcon", true); }
             set { SetPair("ShowNotificationAreaIcon", value); }
         }
 
+        [XmlIgnore]
         public bool ViolationPopups
         {
             get { return GetBool("ViolationPopups", true); }
             set { SetPair("ViolationPopups", value); }
         }
 
+        [XmlIgnore]
         public bool ShowStartMenuShortcut
         {
             get { return GetBool("ShowStartMenuShortcut", true); }
             set { SetPair("ShowStartMenuShortcut", value); }
         }
 
+        [XmlIgnore]
         public bool useAdminPassword
         {
             get { return GetBool("useAdminPassword", false); }
@@ -353,6 +368,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// How the administrator password is hashed for the agent (SHA256, or SHA1 for old agents).
         /// </summary>
+        [XmlIgnore]
         public string passwordHashMethod
         {
             get { return BehaviorSettings.Text(this, PasswordHashMethodName, "SHA256"); }
@@ -393,6 +409,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region Policy and lists
 
+        [XmlIgnore]
         public SecurityPolicy DefaultPolicy
         {
             get { return _defaultPolicy ?? (_defaultPolicy = BehaviorSettings.Read<SecurityPolicy>(this, "DefaultPolicy") ?? new SecurityPolicy()); }
@@ -402,6 +419,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// The application file lists (trusted file lists) the setting uses.
         /// </summary>
+        [XmlIgnore]
         public List<TrustedFileList> associatedAppFileLists
         {
             get
@@ -420,30 +438,35 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             }
         }
 
+        [XmlIgnore]
         public List<TrustedFolder> TrustedFolders
         {
             get { return _trustedFolders ?? (_trustedFolders = BehaviorSettings.ReadList<TrustedFolder>(this, "TrustedFolders")); }
             set { _trustedFolders = value; }
         }
 
+        [XmlIgnore]
         public bool TrustedFoldersProtectPredefined
         {
             get { return GetBool("TrustedFoldersProtectPredefined", true); }
             set { SetPair("TrustedFoldersProtectPredefined", value); }
         }
 
+        [XmlIgnore]
         public List<MonitoredFolder> MonitoredFolders
         {
             get { return _monitoredFolders ?? (_monitoredFolders = BehaviorSettings.ReadList<MonitoredFolder>(this, "MonitoredFolders")); }
             set { _monitoredFolders = value; }
         }
 
+        [XmlIgnore]
         public WinTrustEnum WinTrust
         {
             get { return BehaviorSettings.Enum(this, "WinTrust", WinTrustEnum.DontCheckForSigned); }
             set { SetPair("WinTrust", value.ToString()); }
         }
 
+        [XmlIgnore]
         public List<TrustedVendor> VendorList
         {
             get { return _vendors ?? (_vendors = BehaviorSettings.ReadList<TrustedVendor>(this, "VendorList")); }
@@ -453,18 +476,21 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// The signers discovered on the devices.
         /// </summary>
+        [XmlIgnore]
         public List<string> DigitalSigners
         {
             get { return _signers ?? (_signers = BehaviorSettings.ReadList<string>(this, "DigitalSigners")); }
             set { _signers = value; }
         }
 
+        [XmlIgnore]
         public List<MonitoredPatchProduct> IntermediatePatchingMonitoredProducts
         {
             get { return _monitoredProducts ?? (_monitoredProducts = BehaviorSettings.ReadList<MonitoredPatchProduct>(this, "IntermediatePatchingMonitoredProducts")); }
             set { _monitoredProducts = value; }
         }
 
+        [XmlIgnore]
         public List<LocationCondition> IntermediatePatchingTrustedSites
         {
             get { return _trustedSites ?? (_trustedSites = BehaviorSettings.ReadList<LocationCondition>(this, "IntermediatePatchingTrustedSites")); }
@@ -475,72 +501,84 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 
         #region Triggers and actions
 
+        [XmlIgnore]
         public bool TriggerByMalware
         {
             get { return GetBool("TriggerByMalware", false); }
             set { SetPair("TriggerByMalware", value); }
         }
 
+        [XmlIgnore]
         public bool TriggerByRansomware
         {
             get { return GetBool("TriggerByRansomware", false); }
             set { SetPair("TriggerByRansomware", value); }
         }
 
+        [XmlIgnore]
         public bool TriggerByApi
         {
             get { return GetBool("TriggerByApi", false); }
             set { SetPair("TriggerByApi", value); }
         }
 
+        [XmlIgnore]
         public List<string> MalwareKeywords
         {
             get { return _keywords ?? (_keywords = BehaviorSettings.ReadList<string>(this, "MalwareKeywords")); }
             set { _keywords = value; }
         }
 
+        [XmlIgnore]
         public MalwareKeywordOptionType KeywordOption
         {
             get { return BehaviorSettings.Enum(this, "KeywordOption", MalwareKeywordOptionType.AtLeastWhatKeywords); }
             set { SetPair("KeywordOption", value.ToString()); }
         }
 
+        [XmlIgnore]
         public bool AutoRemediation
         {
             get { return GetBool("AutoRemediation", false); }
             set { SetPair("AutoRemediation", value); }
         }
 
+        [XmlIgnore]
         public bool IsolateFromNetwork
         {
             get { return GetBool("IsolateFromNetwork", false); }
             set { SetPair("IsolateFromNetwork", value); }
         }
 
+        [XmlIgnore]
         public bool ShutdownOrRestart
         {
             get { return GetBool("ShutdownOrRestart", false); }
             set { SetPair("ShutdownOrRestart", value); }
         }
 
+        [XmlIgnore]
         public bool RestartDeivice
         {
             get { return GetBool("RestartDeivice", false); }
             set { SetPair("RestartDeivice", value); }
         }
 
+        [XmlIgnore]
         public uint ShutdownDelayMinutes
         {
             get { return (uint)Math.Max(0, GetIntValue("ShutdownDelayMinutes", 5)); }
             set { SetPair("ShutdownDelayMinutes", value); }
         }
 
+        [XmlIgnore]
         public string ShutdwonMessage
         {
             get { return BehaviorSettings.Text(this, "ShutdwonMessage"); }
             set { SetPair("ShutdwonMessage", value); }
         }
 
+        [XmlIgnore]
         public bool RunVulscan
         {
             get { return GetBool("RunVulscan", false); }
@@ -550,12 +588,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// The scan setting (agent behaviour Guid) the triggered security scan runs with.
         /// </summary>
+        [XmlIgnore]
         public string BehaviorGuidForVulscan
         {
             get { return BehaviorSettings.Text(this, "BehaviorGuidForVulscan"); }
             set { SetPair("BehaviorGuidForVulscan", value); }
         }
 
+        [XmlIgnore]
         public DeployPackageAction DeployPackage
         {
             get { return _deployPackage ?? (_deployPackage = BehaviorSettings.Read<DeployPackageAction>(this, "DeployPackage") ?? new DeployPackageAction()); }

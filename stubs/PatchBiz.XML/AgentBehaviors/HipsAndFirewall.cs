@@ -132,6 +132,15 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             _interpreters = null;
         }
 
+        /// <summary>
+        /// An exported setting carries its lists in its pairs.
+        /// </summary>
+        public override void BeforeExport()
+        {
+            AddColumnValues(new Dictionary<string, object>());
+            base.BeforeExport();
+        }
+
         protected override void AddColumnValues(Dictionary<string, object> columns)
         {
             BehaviorSettings.Write(this, "Filewall", Filewall);
@@ -139,102 +148,119 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             base.AddColumnValues(columns);
         }
 
+        [XmlIgnore]
         public SecurityConfiguration.ProtectionMode HipsMode
         {
             get { return BehaviorSettings.Enum(this, "HipsMode", SecurityConfiguration.ProtectionMode.Off); }
             set { SetPair("HipsMode", value.ToString()); }
         }
 
+        [XmlIgnore]
         public SecurityConfiguration.ProtectionMode WhiteListMode
         {
             get { return BehaviorSettings.Enum(this, "WhiteListMode", SecurityConfiguration.ProtectionMode.Off); }
             set { SetPair("WhiteListMode", value.ToString()); }
         }
 
+        [XmlIgnore]
         public ActionToTakeEnum ActionToTake
         {
             get { return BehaviorSettings.Enum(this, "ActionToTake", ActionToTakeEnum.None); }
             set { SetPair("ActionToTake", value.ToString()); }
         }
 
+        [XmlIgnore]
         public bool UseAutoLearnDays
         {
             get { return GetBool("UseAutoLearnDays", false); }
             set { SetPair("UseAutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public int AutoLearnDays
         {
             get { return GetIntValue("AutoLearnDays", 3); }
             set { SetPair("AutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public bool UseAutoLogDays
         {
             get { return GetBool("UseAutoLogDays", false); }
             set { SetPair("UseAutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public int AutoLogDays
         {
             get { return GetIntValue("AutoLogDays", 3); }
             set { SetPair("AutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public bool UseWhitelistAutoLearnDays
         {
             get { return GetBool("UseWhitelistAutoLearnDays", false); }
             set { SetPair("UseWhitelistAutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public int WhitelistAutoLearnDays
         {
             get { return GetIntValue("WhitelistAutoLearnDays", 3); }
             set { SetPair("WhitelistAutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public bool UseWhitelistAutoLogDays
         {
             get { return GetBool("UseWhitelistAutoLogDays", false); }
             set { SetPair("UseWhitelistAutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public int WhitelistAutoLogDays
         {
             get { return GetIntValue("WhitelistAutoLogDays", 3); }
             set { SetPair("WhitelistAutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public bool RequestReputationInfo
         {
             get { return GetBool("RequestReputationInfo", false); }
             set { SetPair("RequestReputationInfo", value); }
         }
 
+        [XmlIgnore]
         public bool BadReputationFileAsInTFL
         {
             get { return GetBool("BadReputationFileAsInTFL", false); }
             set { SetPair("BadReputationFileAsInTFL", value); }
         }
 
+        [XmlIgnore]
         public bool RestrictPhysicalAccess
         {
             get { return GetBool("RestrictPhysicalAccess", false); }
             set { SetPair("RestrictPhysicalAccess", value); }
         }
 
+        [XmlIgnore]
         public bool RansomwareProtection
         {
             get { return GetBool("RansomwareProtection", false); }
             set { SetPair("RansomwareProtection", value); }
         }
 
+        [XmlIgnore]
         public bool WhiteListExeLock
         {
             get { return GetBool("WhiteListExeLock", false); }
             set { SetPair("WhiteListExeLock", value); }
         }
 
+        [XmlIgnore]
         public bool TreatScriptsAsExecutable
         {
             get { return GetBool("TreatScriptsAsExecutable", false); }
@@ -244,6 +270,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// The rights (FileRights) files of good reputation get.
         /// </summary>
+        [XmlIgnore]
         public ulong defaultRightsForGoodReputationFiles
         {
             get
@@ -254,12 +281,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             set { SetPair("defaultRightsForGoodReputationFiles", value); }
         }
 
+        [XmlIgnore]
         public List<string> ScriptInterpreters
         {
             get { return _interpreters ?? (_interpreters = BehaviorSettings.ReadList<string>(this, "ScriptInterpreters")); }
             set { _interpreters = value; }
         }
 
+        [XmlIgnore]
         public FileWall Filewall
         {
             get { return _filewall ?? (_filewall = BehaviorSettings.Read<FileWall>(this, "Filewall") ?? GetDefaultFileWallRules()); }
@@ -306,6 +335,15 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             _trustedScope = null;
         }
 
+        /// <summary>
+        /// An exported setting carries its lists in its pairs.
+        /// </summary>
+        public override void BeforeExport()
+        {
+            AddColumnValues(new Dictionary<string, object>());
+            base.BeforeExport();
+        }
+
         protected override void AddColumnValues(Dictionary<string, object> columns)
         {
             List<FirewallRule> rules = new List<FirewallRule>();
@@ -317,60 +355,70 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             base.AddColumnValues(columns);
         }
 
+        [XmlIgnore]
         public bool EnableCyviViaFirewall
         {
             get { return GetBool("EnableCyviViaFirewall", true); }
             set { SetPair("EnableCyviViaFirewall", value); }
         }
 
+        [XmlIgnore]
         public SecurityConfiguration.ProtectionMode FirewallMode
         {
             get { return BehaviorSettings.Enum(this, "FirewallMode", SecurityConfiguration.ProtectionMode.Off); }
             set { SetPair("FirewallMode", value.ToString()); }
         }
 
+        [XmlIgnore]
         public bool UseAutoLearnDays
         {
             get { return GetBool("UseAutoLearnDays", false); }
             set { SetPair("UseAutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public int AutoLearnDays
         {
             get { return GetIntValue("AutoLearnDays", 3); }
             set { SetPair("AutoLearnDays", value); }
         }
 
+        [XmlIgnore]
         public bool UseAutoLogDays
         {
             get { return GetBool("UseAutoLogDays", false); }
             set { SetPair("UseAutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public int AutoLogDays
         {
             get { return GetIntValue("AutoLogDays", 3); }
             set { SetPair("AutoLogDays", value); }
         }
 
+        [XmlIgnore]
         public bool AllowFileSharingTrusted
         {
             get { return GetBool("AllowFileSharingTrusted", false); }
             set { SetPair("AllowFileSharingTrusted", value); }
         }
 
+        [XmlIgnore]
         public bool AllowFileSharingUntrusted
         {
             get { return GetBool("AllowFileSharingUntrusted", false); }
             set { SetPair("AllowFileSharingUntrusted", value); }
         }
 
+        [XmlIgnore]
         public bool TrustClientSubnet
         {
             get { return GetBool("TrustClientSubnet", true); }
             set { SetPair("TrustClientSubnet", value); }
         }
 
+        [XmlIgnore]
         public List<LocationCondition> TrustedScopeConditions
         {
             get { return _trustedScope ?? (_trustedScope = BehaviorSettings.ReadList<LocationCondition>(this, "TrustedScopeConditions")); }
@@ -380,6 +428,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// The firewall rules (FirewallRule), in order.
         /// </summary>
+        [XmlIgnore]
         public ArrayList Rules
         {
             get { return _rules ?? (_rules = new ArrayList(BehaviorSettings.ReadList<FirewallRule>(this, "Rules"))); }

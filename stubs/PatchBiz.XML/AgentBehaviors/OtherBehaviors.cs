@@ -2,6 +2,7 @@
 // blocker, spyware, 802.1X, written by its pages as name/value pairs), the reboot setting, and the privilege
 // management setting (an imported configuration file and the folder its agent installs from).
 using System;
+using System.Xml.Serialization;
 using System.Collections;
 using System.Collections.Generic;
 using CyviVia.ManagementSuite.Data;
@@ -61,6 +62,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         /// <summary>
         /// Whether the device restarts always, never, or as each repair asks.
         /// </summary>
+        [XmlIgnore]
         public RebootActionType RebootAction
         {
             get { return BehaviorSettings.Enum(this, "RebootAction", RebootActionType.SPECIALIZED); }
@@ -92,12 +94,14 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             BehaviorType = ApplicationManagerBehaviorType;
         }
 
+        [XmlIgnore]
         public string ContentBlob
         {
             get { return GetValue("ContentBlob"); }
             set { SetPair("ContentBlob", value); }
         }
 
+        [XmlIgnore]
         public string SetupSourceFolder
         {
             get { return GetValue("SetupSourceFolder"); }

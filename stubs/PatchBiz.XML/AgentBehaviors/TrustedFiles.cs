@@ -2,6 +2,7 @@
 // the core knows (table FileInfo, FileInfoInstance for the devices that have them), their reputation, and the lists
 // that give files rights on the agents (a behaviour whose files are rows of table TrustedFile).
 using System;
+using System.Xml.Serialization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -359,6 +360,22 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         {
             base.OnLoadFromDB(rh, whatToLoad);
             _files = null;
+        }
+
+        /// <summary>
+        /// The files, as an exported list carries them (saved with the list when it is imported).
+        /// </summary>
+        [XmlArray("Files"), XmlArrayItem("File")]
+        public List<TrustedFile> ExportedFiles
+        {
+            get { return _files; }
+            set { _files = value; }
+        }
+
+        public override void BeforeExport()
+        {
+            GetFileList();
+            base.BeforeExport();
         }
 
         public override void OnDeleteFromDB()
