@@ -137,16 +137,17 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
     }
 
     /// <summary>
-    /// A repair action an agent reports (a SOAP parameter of the core's vulnerability service): the patch, what was done
-    /// (ActionCode) when, its message, the definition type, and the user logged on.
+    /// A repair action an agent reports (a SOAP parameter of the core's vulnerability service): which definition and
+    /// patch, what was done, when, and how it ended.
     /// </summary>
     public class Action
     {
+        public string Vul_ID;
         public string Patch;
-        public int ActionCode;
+        public string ActionName;
+        public int Status;
+        public string StatusText;
         public DateTime ActionDate;
-        public string Message;
-        public int Type;
-        public string CurrentUser;
+        public int TaskID;
     }
 }
