@@ -138,7 +138,8 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
 
     /// <summary>
     /// A repair action an agent reports (a SOAP parameter of the core's vulnerability service): which definition and
-    /// patch, what was done, when, and how it ended.
+    /// patch, what was done (ActionName, ActionCode), when, how it ended (Status, StatusText, Message), the definition type,
+    /// the task and the user logged on.
     /// </summary>
     public class Action
     {
@@ -149,5 +150,9 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
         public string StatusText;
         public DateTime ActionDate;
         public int TaskID;
+        public int ActionCode;
+        public string Message;
+        public int Type;
+        public string CurrentUser;
     }
 }
