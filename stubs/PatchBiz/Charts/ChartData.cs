@@ -26,7 +26,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.Charts
         Medium = 3,
         Low = 4,
         InformationalOnly = 0,
-        Zero_Day = 7,
+        Zero_Day = 8,
     }
 
     public enum PublishRateUnitEnum
