@@ -9,7 +9,8 @@ CREATE TABLE Computer (
     DeviceID NVARCHAR(64) COLLATE NOCASE,
     DisplayName NVARCHAR(255) COLLATE NOCASE,
     Type NVARCHAR(64) COLLATE NOCASE,
-    LoginName NVARCHAR(255) COLLATE NOCASE
+    LoginName NVARCHAR(255) COLLATE NOCASE,
+    LastUpdInvSvr DATETIME
 );
 
 -- The agent on each device (004).
@@ -190,7 +191,8 @@ CREATE TABLE CustomGroup (
     Name NVARCHAR(255) COLLATE NOCASE,
     ParentGroup_Idn INT,
     ConsoleUser_Idn INT,
-    Type INT
+    Type INT,
+    ReadOnly INT DEFAULT 0
 );
 CREATE TABLE CustomGroupPackage (
     CustomGroup_Idn INT,
@@ -500,7 +502,11 @@ CREATE TABLE Patch (
     Name NVARCHAR(255) COLLATE NOCASE,
     UniqueFilename NVARCHAR(255) COLLATE NOCASE,
     Reboot INT DEFAULT 0,
-    PatchData BLOB
+    PatchData BLOB,
+    URL NVARCHAR(1024),
+    Hash NVARCHAR(128),
+    CanRunSilent INT DEFAULT 0,
+    State INT DEFAULT 1
 );
 
 -- Patch process states the agents report per task and device (016 stores them, 011 lists them).
@@ -602,4 +608,294 @@ CREATE TABLE AdaptiveSettingsRule (
     DisplayName NVARCHAR(255) COLLATE NOCASE,
     AdaptiveSettingsTrigger_Idn INT,
     RuleXML NTEXT
+);
+
+-- Patch and security definitions (PatchBiz): one row per definition and language; Status: 0 do not scan, 1 scan,
+-- 2 unassigned; Type: a VulnerabilityType; Severity: a Vulnerability.SeverityEnum.
+CREATE TABLE Vulnerability (
+    Vulnerability_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Vul_ID NVARCHAR(255) COLLATE NOCASE,
+    Lang NVARCHAR(16) COLLATE NOCASE,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Title NVARCHAR(1024) COLLATE NOCASE,
+    Description NTEXT,
+    Summary NTEXT,
+    Vendor NVARCHAR(255) COLLATE NOCASE,
+    CVE_ID NVARCHAR(255) COLLATE NOCASE,
+    MoreInfoURL NVARCHAR(1024),
+    FAQURL NVARCHAR(1024),
+    Severity INT DEFAULT 0,
+    Status INT DEFAULT 2,
+    Type INT DEFAULT 0,
+    AutoFix INT DEFAULT 0,
+    PublishDate DATETIME,
+    Revision INT DEFAULT 0,
+    LastSerialized DATETIME,
+    ConsoleUser_Idn INT,
+    PackageType INT DEFAULT 0,
+    CanRunSilent INT DEFAULT 0,
+    Fixable INT DEFAULT 0,
+    Reboot INT DEFAULT 0,
+    Compliance INT DEFAULT 0,
+    Alert INT DEFAULT 0,
+    Downloaded INT DEFAULT 0,
+    DetectedCount INT DEFAULT 0,
+    ScannedCount INT DEFAULT 0
+);
+-- The platforms patches are for, by their result-file prefix (PatchBiz, 011).
+CREATE TABLE Platform (
+    Platform_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    FilePrefix NVARCHAR(64) COLLATE NOCASE
+);
+CREATE TABLE PatchToPlatform (
+    Patch_Idn INT,
+    Platform_Idn INT
+);
+-- A device's last scan (PatchBiz CVResults): when, in which language and platform, which types, and each type's date.
+CREATE TABLE CVResults (
+    CVResults_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    LastScanDate DATETIME,
+    Lang NVARCHAR(16) COLLATE NOCASE,
+    Platform NVARCHAR(64) COLLATE NOCASE,
+    Types NVARCHAR(255),
+    VulnerabilityScanDate DATETIME, SpywareScanDate DATETIME, UpdateScanDate DATETIME, BlockerScanDate DATETIME,
+    CustomScanDate DATETIME, AVScanDate DATETIME, DriversScanDate DATETIME, SoftwareScanDate DATETIME, ConfigurationScanDate DATETIME
+);
+-- Every result of a device's last scan, detected or not (PatchBiz).
+CREATE TABLE CVResultEntry (
+    CVResults_Idn INT,
+    Computer_Idn INT,
+    Vulnerability_Idn INT,
+    Vul_ID NVARCHAR(255) COLLATE NOCASE,
+    Lang NVARCHAR(16) COLLATE NOCASE,
+    Detected INT DEFAULT 0,
+    PatchDetected INT DEFAULT 0,
+    Patch NVARCHAR(255) COLLATE NOCASE,
+    Reason NTEXT,
+    Expected NTEXT,
+    Found NTEXT
+);
+-- The definitions each device detects, with its install of their patch (PatchBiz, 011, 012).
+CREATE TABLE CVDetected (
+    CVDetected_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Vulnerability_Idn INT,
+    Patch NVARCHAR(255) COLLATE NOCASE,
+    Reason NTEXT,
+    Expected NTEXT,
+    Found NTEXT,
+    PatchDetected INT DEFAULT 0,
+    DateDetected DATETIME,
+    ActionCode INT DEFAULT 0,
+    PatchInstallStatus NVARCHAR(1024),
+    PatchInstallDate DATETIME,
+    PatchInstallSucceeded INT DEFAULT 0,
+    NumInstallTries INT DEFAULT 0
+);
+-- The definitions in custom definition groups (CustomGroup rows of type 2) and tagged with VulTag rows.
+CREATE TABLE CustomGroupVuln (
+    CustomGroup_Idn INT,
+    Member_Idn INT
+);
+CREATE TABLE VulToTag (
+    VulTag_Idn INT,
+    Vulnerability_Idn INT
+);
+-- What the devices' agents did: patch installs, antivirus events and other actions (PatchBiz, 012).
+CREATE TABLE PatchHistory (
+    PatchHistory_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Patch NVARCHAR(255) COLLATE NOCASE,
+    ActionCode INT DEFAULT 0,
+    ActionDate DATETIME,
+    Message NTEXT,
+    Type INT,
+    CurrentUser NVARCHAR(255),
+    LD_Task_Idn INT
+);
+-- When the core's definitions were last changed (011 reads EventType 0).
+CREATE TABLE PatchAuditTrail (
+    PatchAuditTrail_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    EventType INT,
+    EventDate DATETIME
+);
+-- What endpoint security reported (PatchBiz SecurityAction; 012, 016): ActionCode a SecurityActionCode, Type a
+-- SecurityActionType.
+CREATE TABLE SecurityAction (
+    SecurityAction_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    ActionCode INT,
+    Type INT DEFAULT 0,
+    ActionType INT DEFAULT 0,
+    ActionDate DATETIME,
+    ActionTaken NTEXT,
+    Application NVARCHAR(1024) COLLATE NOCASE,
+    UserName NVARCHAR(255),
+    FileVersion NVARCHAR(64),
+    FileDate DATETIME,
+    FileSize BIGINT,
+    CompanyName NVARCHAR(255) COLLATE NOCASE,
+    ProductName NVARCHAR(255) COLLATE NOCASE,
+    ProductVersion NVARCHAR(64),
+    MD5Hash NVARCHAR(64) COLLATE NOCASE,
+    SHA1Hash NVARCHAR(64) COLLATE NOCASE,
+    SHA256Hash NVARCHAR(128) COLLATE NOCASE,
+    ConfigGUID NVARCHAR(64) COLLATE NOCASE,
+    LocationID NVARCHAR(255),
+    RawEventData NTEXT,
+    ViolationType INT DEFAULT 0,
+    MonitoredDir NVARCHAR(1024),
+    MonitoredDirModifiedInfo NTEXT
+);
+-- Devices device control blocked, and files shadow-copied from removable devices (PatchBiz, 012).
+CREATE TABLE DeviceControlAction (
+    DeviceControlAction_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    ActionCode INT,
+    ActionDate DATETIME,
+    ActionType INT DEFAULT 0,
+    ConfigGUID NVARCHAR(64) COLLATE NOCASE,
+    Description NVARCHAR(1024),
+    DeviceClass NVARCHAR(255),
+    DeviceID NVARCHAR(1024) COLLATE NOCASE,
+    Enumerator NVARCHAR(255),
+    HardwareID NVARCHAR(1024) COLLATE NOCASE,
+    InstancePath NVARCHAR(1024),
+    LocationID NVARCHAR(255),
+    Service NVARCHAR(255),
+    UserName NVARCHAR(255),
+    VendorID NVARCHAR(64),
+    VolumeSerial NVARCHAR(64)
+);
+CREATE TABLE ShadowCopyAction (
+    ShadowCopyAction_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    ActionCode INT,
+    ActionDate DATETIME,
+    ActionType INT DEFAULT 0,
+    ConfigGUID NVARCHAR(64) COLLATE NOCASE,
+    CachedFileName NVARCHAR(1024),
+    DeviceDescription NVARCHAR(1024),
+    DeviceLabel NVARCHAR(255),
+    FileDate DATETIME,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    FileSize BIGINT,
+    InstancePath NVARCHAR(1024),
+    UserName NVARCHAR(255),
+    VolumeSerial NVARCHAR(64)
+);
+-- The devices' antivirus: its state, infected, quarantined and backed-up files, trusted items (PatchBiz, 012, 016).
+CREATE TABLE AntiVirus (
+    Computer_Idn INT,
+    ProductName NVARCHAR(255) COLLATE NOCASE,
+    ProductVersion NVARCHAR(64),
+    EngineVersion NVARCHAR(64),
+    VendorId INT,
+    AutoProtect NVARCHAR(64),
+    VirusDefinitionServer NVARCHAR(255),
+    DefinitionPublishDate DATETIME,
+    LicenseExpirationDate DATETIME,
+    LicenseNumber NVARCHAR(255),
+    LicenseProductName NVARCHAR(255),
+    LicensePeriod NVARCHAR(64)
+);
+CREATE TABLE InfectedFiles (
+    InfectedFiles_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Filename NVARCHAR(1024),
+    Virus NVARCHAR(255) COLLATE NOCASE,
+    DetectedDate DATETIME,
+    Status NVARCHAR(64)
+);
+CREATE TABLE QuarantinedFiles (
+    QuarantinedFiles_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Filename NVARCHAR(1024),
+    GUIDFilename NVARCHAR(255),
+    OriginalLocation NVARCHAR(1024),
+    Virus NVARCHAR(255) COLLATE NOCASE,
+    QuarantineDate DATETIME,
+    Status NVARCHAR(64)
+);
+CREATE TABLE BackupFiles (
+    BackupFiles_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Filename NVARCHAR(1024),
+    GUIDFilename NVARCHAR(255),
+    OriginalLocation NVARCHAR(1024),
+    Virus NVARCHAR(255) COLLATE NOCASE,
+    BackupDate DATETIME,
+    Status NVARCHAR(64)
+);
+CREATE TABLE TrustedItems (
+    TrustedItems_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Item NVARCHAR(1024),
+    Folder NVARCHAR(1024),
+    ObjectType INT,
+    AddedDate DATETIME,
+    Status NVARCHAR(64)
+);
+-- A device's scan or repair run state, and the agent settings it reported running (PatchBiz, 016).
+CREATE TABLE RunStatus (
+    Computer_Idn INT,
+    State INT,
+    Code INT,
+    StatusDate DATETIME
+);
+CREATE TABLE ComputerBehaviorInstance (
+    Computer_Idn INT,
+    Prefix NVARCHAR(64),
+    Name NVARCHAR(255),
+    AgentBehavior_Idn INT,
+    Revision INT
+);
+-- What devices reported of their applications after a definition's patch (PatchBiz application monitor).
+CREATE TABLE PatchFeedbackReport (
+    PatchFeedbackReport_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    Vul_ID NVARCHAR(255) COLLATE NOCASE,
+    AppName NVARCHAR(255) COLLATE NOCASE,
+    FileName NVARCHAR(255) COLLATE NOCASE,
+    ProductName NVARCHAR(255),
+    CompanyName NVARCHAR(255),
+    Version NVARCHAR(64),
+    Description NTEXT,
+    FileSize INT,
+    UserName NVARCHAR(255),
+    Md5 NVARCHAR(64),
+    ImageName NVARCHAR(1024),
+    Crashed INT,
+    IsGoodApp INT DEFAULT 0,
+    Reason INT,
+    Impact INT,
+    PatchAssociated INT,
+    Notes NTEXT,
+    ReportDate DATETIME
+);
+-- Device counts the history gathering recorded per scope and definition type (PatchBiz trend charts).
+CREATE TABLE TrendInfo (
+    TrendDate DATETIME,
+    Scope_Idn INT DEFAULT 0,
+    Type INT DEFAULT 100,
+    DeviceCount INT,
+    ScannedCount INT,
+    VulnerableCount INT
+);
+-- CrowdStrike: the clouds (their API base URLs, a setting here) and the core's credentials (PatchBiz).
+CREATE TABLE CrowdStrikeEndpoint (
+    CrowdStrikeEndpoint_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Code NVARCHAR(64),
+    BaseUrl NVARCHAR(1024)
+);
+INSERT INTO CrowdStrikeEndpoint (Code, BaseUrl) VALUES ('Local', 'http://127.0.0.1:8089');
+CREATE TABLE CrowdStrikeConfig (
+    CrowdStrikeConfig_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    ClientId NVARCHAR(255),
+    ClientSecret NVARCHAR(1024),
+    CrowdStrikeEndpoint_Idn INT,
+    LastTestedDate DATETIME,
+    LastConnectionStatus NVARCHAR(64)
 );

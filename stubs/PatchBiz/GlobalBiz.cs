@@ -65,6 +65,12 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         public static int UserID { get; set; }
+
+        /// <summary>The agent settings of a kind the console offers to choose from.</summary>
+        public static ArrayList GetSelectedBehaviors(int behaviorType)
+        {
+            return AgentBehavior.GetBehaviors(behaviorType) ?? new ArrayList();
+        }
         public static string CoreName { get; set; }
 
         /// <summary>The definition filter, scope and definition type the console user has chosen (0: none).</summary>

@@ -296,7 +296,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         /// <summary>The endpoint security settings (agent behavior) with that GUID, which the device reported using.</summary>
         public static EndpointSecurity GetEndpointSecurityConfig(int computerIdn, string configGuid)
         {
-            return string.IsNullOrEmpty(configGuid) ? null : Data.AgentBehavior.FindWithGuid(configGuid) as EndpointSecurity;
+            return string.IsNullOrEmpty(configGuid) ? null : Data.AgentBehavior.FindWithGuid(Data.BehaviorType.SecuredEndpoint, configGuid) as EndpointSecurity;
         }
 
         /// <summary>The list's file that is the action's application (by any of its hashes), or null.</summary>
