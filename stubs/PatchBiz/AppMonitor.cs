@@ -150,7 +150,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         /// <summary>The bad reports of the last days (the AppMonitorRecentDays setting, 30).</summary>
         public static List<PatchReport> GetBrokenApplications()
         {
-            int days = DBCache.db.ExecuteScalarP("SELECT Value FROM PatchSettings WHERE Name = 'AppMonitorRecentDays'", 30, new object[0]);
+            int days = PatchSettings.GetIntValue("AppMonitorRecentDays", 30);
             return Reports("COALESCE(r.IsGoodApp, 0) = 0 AND r.ReportDate >= ?", DateTime.Now.AddDays(-days));
         }
 

@@ -128,7 +128,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             if (GetEntries(entry.Vul_ID).Count > 0)
                 return true;
             List<int> types = ScannedTypes;
-            return !types.Contains(100) && !types.Contains((int)entry.Type);
+            return !types.Contains(100) && !types.Contains((int)VulnerabilityType.ALL) && !types.Contains((int)entry.Type);
         }
 
         private List<int> ScannedTypes
@@ -136,7 +136,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             get
             {
                 return (Types ?? "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries)
-                    .Select(t => { int i; return int.TryParse(t.Trim(), out i) ? i : -1; }).ToList();
+                    .Select(t => { int i; return int.TryParse(t.Trim(), out i) ? i : int.MinValue; }).Where(i => i != int.MinValue).ToList();
             }
         }
 
@@ -231,7 +231,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             scan.LastScanDate = scanTime;
             scan.Types = types;
             List<int> scanned = scan.ScannedTypes;
-            bool all = scanned.Contains(100) || scanned.Count == 0;
+            bool all = scanned.Contains(100) || scanned.Contains((int)VulnerabilityType.ALL) || scanned.Count == 0;
             foreach (CVResult old in scan.EntriesTable.Values.ToList())
             {
                 Vulnerability v = Vulnerability.Find(old.Vulnerability_Idn);

@@ -160,8 +160,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         private static string TypeList(string types)
         {
             List<int> list = (types ?? "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(t => { int i; return int.TryParse(t.Trim(), out i) ? i : -1; }).Where(i => i >= 0).ToList();
-            return list.Count == 0 || list.Contains(100) ? null : string.Join(",", list);
+                .Select(t => { int i; return int.TryParse(t.Trim(), out i) ? i : int.MinValue; }).Where(i => i != int.MinValue).ToList();
+            return list.Count == 0 || list.Contains(100) || list.Contains((int)VulnerabilityType.ALL) ? null : string.Join(",", list);
         }
 
         /// <summary>The repairs the device needs, of the types in the list (null or 100: all).</summary>

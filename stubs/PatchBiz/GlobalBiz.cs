@@ -150,22 +150,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         // Core-wide settings, kept by name in the PatchSettings table.
-        private static string GetSetting(string name)
+        private static void SetSetting(string name, int value)
         {
-            DataRow row = DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = ?", name);
-            return row == null || row["Value"] == DBNull.Value ? null : row["Value"].ToString();
-        }
-
-        private static void SetSetting(string name, object value)
-        {
-            if (DBCache.db.ExecuteNonQueryP("UPDATE PatchSettings SET Value = ? WHERE Name = ?", value.ToString(), name) == 0)
-                DBCache.db.ExecuteNonQueryP("INSERT INTO PatchSettings (Name, Value) VALUES (?, ?)", name, value.ToString());
+            PatchSettings.SetIntValue(name, value);
         }
 
         private static int GetIntSetting(string name, int defaultValue)
         {
-            int value;
-            return int.TryParse(GetSetting(name), out value) ? value : defaultValue;
+            return PatchSettings.GetIntValue(name, defaultValue);
         }
 
         /// <summary>1 when the core does not retry autofix repairs, else 0.</summary>

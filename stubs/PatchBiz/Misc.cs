@@ -190,8 +190,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         /// <summary>The default settings XML of a kind of agent setting (by its key), or "".</summary>
         public string LoadDefaultXmlOutOfDatabase(int key)
         {
-            DataRow row = DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = ?", "DefaultAgentSettings." + key);
-            return row == null ? "" : Convert.ToString(row["Value"]);
+            return PatchSettings.GetStringValue("DefaultAgentSettings." + key, "");
         }
 
         /// <summary>The text of the message node (under the top node) in the XML, or "".</summary>
@@ -336,7 +335,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.Office365
         /// <summary>Where the configuration comes from: the Office365ConfigurationURL setting.</summary>
         public static string SourceUrl
         {
-            get { return DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = 'Office365ConfigurationURL'")?["Value"] as string; }
+            get { return PatchSettings.GetStringValue("Office365ConfigurationURL"); }
         }
 
         /// <summary>The file the Office 365 dialogs read: ldlogon/Office365Utility/Office365Util2021.exe.config.</summary>

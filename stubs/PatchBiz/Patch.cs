@@ -225,8 +225,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         {
             get
             {
-                DataRow row = DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = 'PatchDownloadPath'");
-                string folder = row == null ? null : Convert.ToString(row["Value"]);
+                string folder = PatchSettings.GetStringValue("PatchDownloadPath");
                 return string.IsNullOrEmpty(folder) ? Path.Combine(DBCache.db.LDLogonPath, "patch") : folder;
             }
         }
@@ -425,13 +424,11 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 return;
             foreach (XML.Action action in actions)
             {
-                VulnerabilityCacheEntry definition = string.IsNullOrEmpty(action.Vul_ID) ? null : VulnerabilityCache.LookupEntry(action.Vul_ID, null, true);
-                int type = definition == null ? -1 : (int)definition.Type;
                 DBCache.db.ExecuteNonQueryP(
-                    "INSERT INTO PatchHistory (Computer_Idn, Patch, ActionCode, ActionDate, Message, Type, LD_Task_Idn) VALUES (?, ?, ?, ?, ?, ?, ?)",
-                    computerIdn, action.Patch ?? action.Vul_ID, action.Status, action.ActionDate == DateTime.MinValue ? DateTime.Now : action.ActionDate,
-                    string.IsNullOrEmpty(action.StatusText) ? action.ActionName : action.StatusText, type, action.TaskID);
-                if (type == (int)VulnerabilityType.AVDAT)
+                    "INSERT INTO PatchHistory (Computer_Idn, Patch, ActionCode, ActionDate, Message, Type, CurrentUser) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                    computerIdn, action.Patch, action.ActionCode, action.ActionDate == DateTime.MinValue ? DateTime.Now : action.ActionDate,
+                    action.Message, action.Type, action.CurrentUser);
+                if (action.Type == (int)VulnerabilityType.AVDAT)
                     virusCount++;
             }
         }

@@ -65,7 +65,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.Charts
 
         private static int Setting(string name, int defaultValue)
         {
-            return DBCache.db.ExecuteScalarP("SELECT Value FROM PatchSettings WHERE Name = ?", defaultValue, new object[] { name });
+            return PatchSettings.GetIntValue(name, defaultValue);
         }
 
         /// <summary>" AND alias.Computer_Idn IN (...)" for the console user's scopes, or "" for a user who sees all devices.</summary>
