@@ -9,7 +9,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
-using CyviVia.ManagementSuite.WinConsole;
 
 namespace CyviVia.ManagementSuite.PatchBiz
 {
@@ -52,9 +51,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
     }
 
     /// <summary>A file a device's antivirus found infected.</summary>
-    public class InfectedFile : TreeListNode
+    public class InfectedFile
     {
-        public new int ID;
+        public int ID;
         public string Filename = "";
         public string Virus = "";
         public DateTime DetectedDate;
@@ -71,7 +70,6 @@ namespace CyviVia.ManagementSuite.PatchBiz
             Virus = Row.Text(row, "Virus");
             DetectedDate = Row.Date(row, "DetectedDate");
             Status = Row.Text(row, "Status");
-            Text = Filename;
         }
 
         [XmlIgnore]
@@ -238,16 +236,15 @@ namespace CyviVia.ManagementSuite.PatchBiz
     }
 
     /// <summary>A virus and how many devices reported it (by-virus lists).</summary>
-    public class Virus : TreeListNode
+    public class Virus
     {
-        public new string Name = "";
+        public string Name = "";
         public int NumComputers;
 
         public Virus(DataRow row)
         {
             Name = Row.Text(row, "Virus");
             NumComputers = Row.Int(row, "NumComputers");
-            Text = Name;
         }
 
         /// <summary>The viruses the devices' infected files name, with how many devices have each.</summary>
