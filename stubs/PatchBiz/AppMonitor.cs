@@ -188,7 +188,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             List<string> ids = GetReportedBadPatches(reportId).Select(p => p.PatchVulId).ToList();
             if (ids.Count == 0)
                 return new List<Vulnerability>();
-            return GetVulnerabilities(status, type, " AND v.Vul_ID IN (" + string.Join(",", ids.Select(i => "'" + i.Replace("'", "''") + "'")) + ")", scopeIdn);
+            return GetScopedVulnerabilities(status, type, " AND v.Vul_ID IN (" + string.Join(",", ids.Select(i => "'" + i.Replace("'", "''") + "'")) + ")", scopeIdn);
         }
 
         /// <summary>The blamed definitions as a list's items.</summary>
