@@ -51,6 +51,11 @@ namespace CyviVia.ManagementSuite.PanelObjectInterface
         {
         }
 
+        /// <summary>Called each time the page leaves the view for another page.</summary>
+        public virtual void HidePanel()
+        {
+        }
+
         public bool Ok()
         {
             return OnOk();

@@ -135,7 +135,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         private void FillToolsMenu()
         {
             _toolsMenu.DropDownItems.Clear();
-            foreach (Type type in ToolTypes.Where(t => t.Assembly != typeof(FormMain).Assembly || _plugins.Contains(t.Assembly)).OrderBy(t => t.Name))
+            foreach (Type type in ToolTypes.Where(t => t != typeof(ToolForm)).OrderBy(t => t.Name))
             {
                 Type toolType = type;
                 _toolsMenu.DropDownItems.Add(type.Name, null, (s, e) => GetTool(toolType.FullName));

@@ -52,6 +52,8 @@ namespace CyviVia.ManagementSuite.ldPropertySheet
                 Panels[classPath] = panel;
             if (CurrentPanel == panel)
                 return;
+            if (CurrentPanel != null)
+                CurrentPanel.HidePanel();
             pageHost.Controls.Clear();
             panel.Dock = DockStyle.Fill;
             pageHost.Controls.Add(panel);

@@ -77,8 +77,21 @@ namespace Plugin
 
 namespace CyviVia.ManagementSuite.WinConsole.Tests
 {
-    public class ConsoleHostTests
+    [Collection("console")]
+    public class ConsoleHostTests : IDisposable
     {
+        readonly string database = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "core-" + Guid.NewGuid().ToString("N") + ".db");
+
+        public ConsoleHostTests()
+        {
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", database);
+        }
+
+        public void Dispose()
+        {
+            System.IO.File.Delete(database);
+        }
+
         [Fact]
         public void GetTool_OpensAToolOfALoadedPluginByTheNamesThePluginPasses()
         {
@@ -95,7 +108,8 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 ToolForm config = FormMain.GetTool("Plugin.Tools.SecurityConfig");
                 Assert.True(((Plugin.Tools.SecurityConfig.SecurityConfigForm)config).Initialized);
 
-                Assert.Null(FormMain.GetTool("TaskSchedulerForm", false, true));
+                // The console's own scheduled tasks tool, as plug-ins ask for it.
+                Assert.IsAssignableFrom<IScheduler>(FormMain.GetTool("TaskSchedulerForm", false, true));
 
                 main.CloseTool("SecurityConfigForm");
                 Assert.NotSame(config, FormMain.GetTool("SecurityConfigForm"));

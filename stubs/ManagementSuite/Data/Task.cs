@@ -399,6 +399,20 @@ namespace CyviVia.ManagementSuite.Data
             Commit();
         }
 
+        public void StartNow(string core)
+        {
+            StartNow(core, _taskTable.ConsoleUserIdn);
+        }
+
+        /// <summary>
+        /// Deletes the task with its targets and target queries.
+        /// </summary>
+        public void Delete()
+        {
+            foreach (string table in new[] { "LD_TASK_MACHINE", "LD_TASK_QUERY", "LD_TASK_LDAP", "LD_TASK" })
+                DBCache.db.ExecuteNonQueryP("delete from " + table + " where LD_TASK_IDN = ?", Id);
+        }
+
         void ResetTargets(RescheduleType type)
         {
             string states;

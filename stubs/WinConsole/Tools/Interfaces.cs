@@ -1,5 +1,6 @@
 // Stand-in for the console's tool contracts that plug-ins implement or call on other tools.
 using System.Collections.Generic;
+using CyviVia.ManagementSuite.Data;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 
@@ -27,5 +28,13 @@ namespace CyviVia.ManagementSuite.WinConsole.Tools
     {
         void SelectTask(int taskId);
         void LaunchDiagnostics(List<Computer> computers);
+        /// <summary>Edits the new task in its property sheet; its id once saved, else 0.</summary>
+        int NewTask(ETask eTask);
+    }
+
+    /// <summary>The task scheduler tool, when a new task is to start with targets.</summary>
+    public interface ISchedulerEx
+    {
+        int NewTask(ETask eTask, List<int> targets);
     }
 }
