@@ -205,9 +205,19 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// Sets the object's [EColumn] members from the row's columns of the same names.
+        /// Sets the object's [EColumn] members from the row's columns of the same names; an exportable object loads
+        /// from the row as a load from the database does (OnLoadFromDB).
         /// </summary>
         public static void FillFromRow(object target, DataRow row, DBLoadSaveLevel whatToLoad)
+        {
+            Exportable exportable = target as Exportable;
+            if (exportable != null)
+                exportable.OnLoadFromDB(new RowHelper(row), whatToLoad);
+            else
+                FillColumns(target, row);
+        }
+
+        internal static void FillColumns(object target, DataRow row)
         {
             foreach (Column column in Columns(target.GetType()))
             {
@@ -314,7 +324,7 @@ namespace CyviVia.ManagementSuite.Data
             foreach (DataRow row in table.Rows)
             {
                 DBSaveable item = (DBSaveable)Activator.CreateInstance(type, true);
-                FillFromRow(item, row, whatToLoad);
+                FillColumns(item, row);
                 if (table.Columns.Contains(item.IDColumnName) && !(row[item.IDColumnName] is DBNull))
                     item.ID = Convert.ToInt32(row[item.IDColumnName]);
                 item.OnLoadFromDB(new RowHelper(row), whatToLoad);

@@ -193,12 +193,18 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// Gives a new object its Guid, stamps the revision and who saved it when, then saves through OnSaveToDB.
+        /// Gives a new object its Guid (and, when it has no owner, the console user as owner), stamps the revision and
+        /// who saved it when, then saves through OnSaveToDB.
         /// </summary>
         public void SaveToDB(bool failIfCoresDontMatch, DBLoadSaveLevel whatToSave)
         {
             if (string.IsNullOrEmpty(Guid))
                 Guid = System.Guid.NewGuid().ToString();
+            if (!OwnerID.HasValue)
+            {
+                OwnerID = DBConsoleUser.CurrentUser.ID;
+                Owner = Owner ?? DBConsoleUser.CurrentUser.UserName;
+            }
             Revision++;
             LastSavedBy = DBCache.CurrentUserName;
             LastSavedDate = DateTime.Now;
@@ -208,7 +214,8 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// Writes the row: an update when ID names a row, else an insert that sets ID.
+        /// Writes the row: the row of the object's Guid is updated; an object whose Guid no row has is inserted as a new
+        /// row (setting ID), unless ID names a row that has no Guid yet.
         /// </summary>
         protected virtual void OnSaveToDB(bool failIfCoresDontMatch, DBLoadSaveLevel whatToSave)
         {
@@ -216,7 +223,18 @@ namespace CyviVia.ManagementSuite.Data
             foreach (DB.Column column in DB.Columns(GetType()).Where(c => !c.ReadOnly))
                 values[column.Name] = column.Get(this);
             AddColumnValues(values);
-            ID = DB.SaveRow(DBCache.db, TableName, IDColumnName, ID, values);
+            ID = DB.SaveRow(DBCache.db, TableName, IDColumnName, RowOfGuid(), values);
+        }
+
+        int RowOfGuid()
+        {
+            if (!DB.TableColumns(DBCache.db, TableName).Contains("Guid"))
+                return ID;
+            int row = DBCache.db.ExecuteScalarP("select " + IDColumnName + " from " + TableName + " where Guid = ?", -1, new object[] { Guid });
+            if (row > 0 || ID <= 0)
+                return row;
+            string guidOfId = DBCache.db.ExecuteScalarP<string>("select Guid from " + TableName + " where " + IDColumnName + " = ?", null, ID);
+            return string.IsNullOrEmpty(guidOfId) ? ID : -1;
         }
 
         /// <summary>
@@ -266,7 +284,7 @@ namespace CyviVia.ManagementSuite.Data
         /// </summary>
         public virtual void OnLoadFromDB(RowHelper rh, DBLoadSaveLevel whatToLoad)
         {
-            DB.FillFromRow(this, rh.Row, whatToLoad);
+            DB.FillColumns(this, rh.Row);
             if (rh.Has(IDColumnName))
                 ID = rh.GetInt(IDColumnName);
             if (OwnerID.HasValue && Owner == null)

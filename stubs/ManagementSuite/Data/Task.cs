@@ -59,6 +59,7 @@ namespace CyviVia.ManagementSuite.Data
             _eTask = _taskTable.FindTask(taskId);
             if (_eTask == null)
                 throw new ArgumentException("There is no task with the id " + taskId + ".", "taskId");
+            Update();
         }
 
         public Task(int taskId, int consoleUserIdn) : this(taskId, DBCache.db.ConnectionString, consoleUserIdn)

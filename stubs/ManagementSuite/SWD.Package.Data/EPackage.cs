@@ -66,6 +66,7 @@ namespace CyviVia.SWD.Package.Data
         {
             Install = true;
             HealOptions = 1;
+            Description = PrimaryFile = CommandLine = ShortcutStartMenuPath = ShortcutName = Username = Password = PrereqCommandLine = PrereqPackageFileString = "";
             EnableVirtualAppShortcuts = true;
         }
 
@@ -350,12 +351,13 @@ namespace CyviVia.SWD.Package.Data
         }
 
         /// <summary>
-        /// The user's package bundle root (a PACKAGE_BUNDLE package that is no other's child), or -1.
+        /// The user's package bundle root (a PACKAGE_BUNDLE package that is no other's child), made when first asked.
         /// </summary>
         public static int GetPackageBundleRootIdn(int userId)
         {
-            return DBCache.db.ExecuteScalarP("select PACKAGE_IDN from PACKAGE where Type = ? and ConsoleUser_Idn = ? and IsContentPackage = 0 " +
+            int id = DBCache.db.ExecuteScalarP("select PACKAGE_IDN from PACKAGE where Type = ? and ConsoleUser_Idn = ? and IsContentPackage = 0 " +
                 "and PACKAGE_IDN not in (select CHILD_PACKAGE_IDN from PACKAGE_DEPENDENCIES)", -1, new object[] { 3500, userId });
+            return id > 0 ? id : CreateOneBundlePackage(userId, "Packages");
         }
 
         public static int CreateOneBundlePackage(int userId, string name)
