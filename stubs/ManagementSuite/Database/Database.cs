@@ -36,12 +36,16 @@ namespace CyviVia.ManagementSuite.Database
         public string ConnectionString { get; }
 
         /// <summary>
-        /// The database is local: the core is this machine, under its full host name.
+        /// The core's name, which its web services are reached by: the setting SECURITY_CORE_NAME (for example
+        /// "127.0.0.1:8080" where a core stand-in listens), else this machine's full host name.
         /// </summary>
         public string CoreName
         {
             get
             {
+                string setting = Environment.GetEnvironmentVariable("SECURITY_CORE_NAME");
+                if (!string.IsNullOrEmpty(setting))
+                    return setting;
                 if (hostName == null)
                 {
                     try { hostName = Dns.GetHostEntry(Dns.GetHostName()).HostName; }
