@@ -105,6 +105,11 @@ namespace SAM.Client.UI
         /// <summary>
         /// Show success dialog and attach a closed handler
         /// </summary>
+        MessageDialog ShowSuccessDialog(string message, string title);
+
+        /// <summary>
+        /// Show success dialog and attach a closed handler
+        /// </summary>
         MessageDialog ShowSuccessDialog(string message, string title, EventHandler<WindowClosedEventArgs> closedHandler);
 
         /// <summary>

@@ -1400,7 +1400,22 @@ namespace SAM.Client.UI.AdministrationService {
     [System.Runtime.Serialization.DataContractAttribute(Name="ManufacturerRule", Namespace="http://schemas.datacontract.org/2004/07/SAM.Business")]
     public partial class ManufacturerRule : object, System.ComponentModel.INotifyPropertyChanged {
         
+        private int Manufacturer_IdnField;
+        
         private string NameRuleField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int Manufacturer_Idn {
+            get {
+                return this.Manufacturer_IdnField;
+            }
+            set {
+                if ((this.Manufacturer_IdnField.Equals(value) != true)) {
+                    this.Manufacturer_IdnField = value;
+                    this.RaisePropertyChanged("Manufacturer_Idn");
+                }
+            }
+        }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string NameRule {

@@ -74,11 +74,10 @@ namespace SAM.Client.UI.Attributes
         public bool ShowProducts { get; private set; }
 
         /// <summary>
-        /// This attribute uses the same AutoCompleteBoxFilter control as the auto-complete
-        /// attribute; ShowProducts is the only added setting.
+        /// ShowProducts tells the SelectorCheckBoxFilter whether it picks products or manufacturers.
         /// </summary>
         public SelectorCheckBoxFilterControlAttribute(bool showProducts)
-            : base(typeof(AutoCompleteBoxFilter))
+            : base(typeof(SelectorCheckBoxFilter))
         {
             this.ShowProducts = showProducts;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Unity;
 using SAM.Client.UI.AdministrationService;
+using SAM.Client.UI.Extensions;
 using SAM.Client.UI.Views;
 using SAM.Client.UI.ViewModel;
 using Telerik.Windows.Controls;

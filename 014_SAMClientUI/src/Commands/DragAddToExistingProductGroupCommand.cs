@@ -67,7 +67,7 @@ namespace SAM.Client.UI.Commands
             if (productsToAdd == null ||
                 !productsToAdd.Any() ||
                 selectedProductGroup == null ||
-                selectedProductGroup.DalsalorProduct != (int) Globals.DalsalorProductType.ProductGroup)
+                selectedProductGroup.DalsalorProduct != (int) DalsalorProductType.ProductGroup)
             {
                 return false;
             }

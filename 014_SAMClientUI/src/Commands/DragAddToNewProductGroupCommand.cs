@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Unity;
 using SAM.Client.UI.AdministrationService;
+using SAM.Client.UI.Extensions;
 using SAM.Client.UI.InventoryService;
 using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
 using SAM.Client.UI.ViewModel;

@@ -8,6 +8,7 @@ using SAM.Client.UI.Resources;
 using SAM.Client.UI.Exceptions;
 using SAM.Client.UI.InventoryService;
 using ProductSummary = SAM.Client.UI.InventoryService.ProductSummary;
+using ProductAction = SAM.Client.UI.AdministrationService.ProductAction;
 using SAM.Client.UI.ViewModel;
 
 namespace SAM.Client.UI.Commands

@@ -45,7 +45,7 @@ namespace SAM.Client.UI.Commands
                 return;
             }
 
-            var model = new DevicesWithProductDialogViewModel(ViewModelLocator.Container)
+            var model = new DevicesWithProductDialogViewModel(ViewModel.ViewModelLocator.Container)
                             {
                                 SelectedProduct = productSummaryDetail.ToProductSummary(),
                                 DetailsSelectedDevice = productSummaryDetail,

@@ -477,7 +477,7 @@ namespace SAM.Client.UI.Controls
             }
 
             // If we get here, we never resolved an existing filter, so create a new one.
-            var checkBoxValueFilter = new ViewModel.interfaces.CheckBoxValueFilter(summary.DisplayName, summary.Idn);
+            var checkBoxValueFilter = new CheckBoxValueFilter(summary.DisplayName, summary.Idn);
             // AddChildCheckBoxFilter checks the new box and records it in SelectedFilters under
             // the same backend and 'All' conditions.
             AddChildCheckBoxFilter(checkBoxValueFilter);

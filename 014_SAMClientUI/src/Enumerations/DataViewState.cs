@@ -8,6 +8,10 @@ namespace SAM.Client.UI.Enumerations
         Inactive = 0,
         Loading = 1,
         LoadedWithData = 2,
-        LoadedNoData = 3
+        LoadedNoData = 3,
+        Loaded = LoadedWithData,
+        LoadedHasData = LoadedWithData,
+        Success = LoadedWithData,
+        NoData = LoadedNoData
     }
 }

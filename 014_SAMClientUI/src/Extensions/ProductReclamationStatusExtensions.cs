@@ -28,7 +28,7 @@ namespace SAM.Client.UI.Extensions
                 ProductVersion = source.ProductVersion,
                 Name = new SortableNumberLetterString(Utils.GetProductNameVersion(source.ProductName, source.ProductVersion)),
                 Product_Idn = source.Product_Idn,
-                ReclamationType = (source.ParentProduct == 1 ? ReclamationType.License : ReclamationType.Product),
+                ReclamationType = (source.ParentProduct == 1 ? ReclamationType.NormalizedProduct : ReclamationType.Product),
                 IsContainedProduct = source.ChildProduct == 1,
                 SLM_ProductReclamation_Idn = source.SLM_ProductReclamation_Idn,
                 SuccessCount = source.SuccessCount,

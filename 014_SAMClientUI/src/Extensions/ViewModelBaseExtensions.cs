@@ -29,7 +29,7 @@ namespace SAM.Client.UI.Extensions
         /// <param name="viewModel">The view model.</param>
         /// <param name="json">The json.</param>
         /// <param name="reportType">Type of the report.</param>
-        public static void LaunchReport(this ViewModelBase viewModel, string json, object reportType)
+        public static void LaunchReport(this ViewModelBase viewModel, string json, object reportType = null)
         {
             System.Windows.MessageBox.Show(json, "LaunchReport");
         }

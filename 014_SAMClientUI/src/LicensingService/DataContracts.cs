@@ -380,6 +380,216 @@ namespace SAM.Client.UI.LicensingService {
             }
         }
         
+        private System.DateTime? CoverageBeginField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? CoverageBegin {
+            get {
+                return this.CoverageBeginField;
+            }
+            set {
+                if ((this.CoverageBeginField.Equals(value) != true)) {
+                    this.CoverageBeginField = value;
+                    this.RaisePropertyChanged("CoverageBegin");
+                }
+            }
+        }
+        
+        private System.DateTime? CoverageEndField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? CoverageEnd {
+            get {
+                return this.CoverageEndField;
+            }
+            set {
+                if ((this.CoverageEndField.Equals(value) != true)) {
+                    this.CoverageEndField = value;
+                    this.RaisePropertyChanged("CoverageEnd");
+                }
+            }
+        }
+        
+        private string ManPartNumField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ManPartNum {
+            get {
+                return this.ManPartNumField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ManPartNumField, value) != true)) {
+                    this.ManPartNumField = value;
+                    this.RaisePropertyChanged("ManPartNum");
+                }
+            }
+        }
+        
+        private string OrderLineField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string OrderLine {
+            get {
+                return this.OrderLineField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.OrderLineField, value) != true)) {
+                    this.OrderLineField = value;
+                    this.RaisePropertyChanged("OrderLine");
+                }
+            }
+        }
+        
+        private string ProdDescriptionField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ProdDescription {
+            get {
+                return this.ProdDescriptionField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ProdDescriptionField, value) != true)) {
+                    this.ProdDescriptionField = value;
+                    this.RaisePropertyChanged("ProdDescription");
+                }
+            }
+        }
+        
+        private string PurchasedByField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string PurchasedBy {
+            get {
+                return this.PurchasedByField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.PurchasedByField, value) != true)) {
+                    this.PurchasedByField = value;
+                    this.RaisePropertyChanged("PurchasedBy");
+                }
+            }
+        }
+        
+        private string ShipAddr1Field;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipAddr1 {
+            get {
+                return this.ShipAddr1Field;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipAddr1Field, value) != true)) {
+                    this.ShipAddr1Field = value;
+                    this.RaisePropertyChanged("ShipAddr1");
+                }
+            }
+        }
+        
+        private string ShipAddr2Field;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipAddr2 {
+            get {
+                return this.ShipAddr2Field;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipAddr2Field, value) != true)) {
+                    this.ShipAddr2Field = value;
+                    this.RaisePropertyChanged("ShipAddr2");
+                }
+            }
+        }
+        
+        private string ShipCityField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipCity {
+            get {
+                return this.ShipCityField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipCityField, value) != true)) {
+                    this.ShipCityField = value;
+                    this.RaisePropertyChanged("ShipCity");
+                }
+            }
+        }
+        
+        private string ShipCountryField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipCountry {
+            get {
+                return this.ShipCountryField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipCountryField, value) != true)) {
+                    this.ShipCountryField = value;
+                    this.RaisePropertyChanged("ShipCountry");
+                }
+            }
+        }
+        
+        private System.DateTime? ShipDateField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? ShipDate {
+            get {
+                return this.ShipDateField;
+            }
+            set {
+                if ((this.ShipDateField.Equals(value) != true)) {
+                    this.ShipDateField = value;
+                    this.RaisePropertyChanged("ShipDate");
+                }
+            }
+        }
+        
+        private string ShipStateField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipState {
+            get {
+                return this.ShipStateField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipStateField, value) != true)) {
+                    this.ShipStateField = value;
+                    this.RaisePropertyChanged("ShipState");
+                }
+            }
+        }
+        
+        private string ShipZipField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ShipZip {
+            get {
+                return this.ShipZipField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.ShipZipField, value) != true)) {
+                    this.ShipZipField = value;
+                    this.RaisePropertyChanged("ShipZip");
+                }
+            }
+        }
+        
+        private string TrackingNumField;
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string TrackingNum {
+            get {
+                return this.TrackingNumField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.TrackingNumField, value) != true)) {
+                    this.TrackingNumField = value;
+                    this.RaisePropertyChanged("TrackingNum");
+                }
+            }
+        }
+        
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {

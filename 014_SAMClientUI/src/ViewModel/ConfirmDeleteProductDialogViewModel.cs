@@ -8,6 +8,7 @@ using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.Logging;
 using SAM.Telemetry;
 using Telerik.Windows.Data;
+using DataSourceType = SAM.Business.Enums.DataSourceType;
 
 namespace SAM.Client.UI.ViewModel
 {

@@ -12,6 +12,7 @@ namespace SAM.Client.UI.ViewModel
     using SAM.Client.UI.InventoryService;
     using SAM.Client.UI.LicensingService;
     using SAM.Client.UI.Utility;
+    using ProductAction = SAM.Client.UI.InventoryService.ProductAction;
 
     /// <summary>
     /// Answers filter pick-list requests sent over the default Messenger by token, calls the

@@ -198,7 +198,7 @@ namespace SAM.Client.UI.Views
                             AllocationStatusViewModel viewModel =
                                 model.Allocations.FirstOrDefault(
                                     (AllocationStatusViewModel po) =>
-                                    ((po.AllocationType == AllocationType.Normalized) &&
+                                    ((po.AllocationType == AllocationType.ComputerGroup) &&
                                     (po.ComputerGroupSummary.SLM_ComputerGroup_Idn == a.ComputerGroupSummary.SLM_ComputerGroup_Idn)));
 
                             if (viewModel != null)

@@ -15,15 +15,4 @@ namespace SAM.Client.UI.Views
 
         void CloseDialog();
     }
-
-    /// <summary>
-    /// Internal, so it is not part of the public view contracts.
-    /// </summary>
-    internal enum ScrollDirection
-    {
-        Up,
-        Down,
-        Left,
-        Right
-    }
 }

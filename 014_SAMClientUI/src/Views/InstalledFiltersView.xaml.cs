@@ -2,7 +2,6 @@ namespace SAM.Client.UI.Views
 {
     using System.Windows.Controls;
     using System.Windows;
-    using Controls.Binding;
     using ViewModel;
     using Microsoft.Practices.Unity;
     using CyviVia.ManagementSuite.Controls;

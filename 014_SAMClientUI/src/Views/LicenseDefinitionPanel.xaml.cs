@@ -52,7 +52,7 @@ namespace SAM.Client.UI.Views
             this.udQuantity.Maximum = MaxQuantity;
 
             // don't register for messages while in design mode
-            if (this.model.IsInDesignMode || Business.Constants.Globals.Instance.IsTest)
+            if (this.model.IsInDesignMode || Globals.Instance.IsTest)
             {
                 // Design mode and test runs stop here, so no messages are registered or sent and
                 // the compliance combo box is never filled.

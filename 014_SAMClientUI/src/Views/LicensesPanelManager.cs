@@ -99,12 +99,12 @@ namespace SAM.Client.UI.Views
             // is always false for it.
             if (model.IsLinked)
             {
-                footerControl = new Controls.LinkedLicenseFooter();
+                footerControl = new UI.Controls.LinkedLicenseFooter();
                
             }
             else
             {
-                var cb = new Controls.CalculateComplianceCheckboxFooter { CheckBoxControl = { IsChecked = false } };
+                var cb = new UI.Controls.CalculateComplianceCheckboxFooter { CheckBoxControl = { IsChecked = false } };
                 footerControl = cb;
                 
             }
@@ -194,12 +194,12 @@ namespace SAM.Client.UI.Views
                
                 // Only the non-linked footer is the checkbox footer. For linked licenses this
                 // always reads false and the setter does nothing.
-                var cb = footerControl as Controls.CalculateComplianceCheckboxFooter;
+                var cb = footerControl as UI.Controls.CalculateComplianceCheckboxFooter;
                 return (cb != null && (cb.CheckBoxControl.IsChecked.GetValueOrDefault()));
             }
             set
             {
-                var cb = footerControl as Controls.CalculateComplianceCheckboxFooter;
+                var cb = footerControl as UI.Controls.CalculateComplianceCheckboxFooter;
                 if (cb != null)
                     cb.CheckBoxControl.IsChecked = value;
             }

@@ -177,7 +177,7 @@ namespace SAM.Client.UI.Views
             {
                 if (reclamation.ChildStatuses == null || (reclamation.ChildStatuses.Count == 0))
                 {
-                    if (reclamation.ReclamationType == ReclamationType.SubGroup)
+                    if (reclamation.ReclamationType == ReclamationType.NormalizedProduct)
                     {
                         Model.GetContainedReclamations(reclamation);
                     }

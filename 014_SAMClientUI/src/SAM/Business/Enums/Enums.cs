@@ -97,7 +97,8 @@ namespace SAM.Business.Enums
 
     public enum DataSourceType
     {
-        Cyvivia = 1
+        Cyvivia = 1,
+        Agent = Cyvivia
     }
 
     public enum DatabaseServer
@@ -182,7 +183,8 @@ namespace SAM.Business.Enums
         Site = 9,
         Volume = 10,
         EnterpriseAgreement = 11,
-        Maintenance = 12
+        Maintenance = 12,
+        Perpetual = 13
     }
 
     public enum LicenseConsumption
