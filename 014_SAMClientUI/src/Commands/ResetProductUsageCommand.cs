@@ -1,3 +1,4 @@
+using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Unity;
 using SAM.Client.UI.AdministrationService;
 using SAM.Client.UI.Extensions;
@@ -151,6 +152,8 @@ namespace SAM.Client.UI.Commands
                 Globals.Instance.InvokeOnUiThread(
                     () =>
                     {
+                        // The installed view shows the outcome.
+                        Messenger.Default.Send(true, SAM.Client.UI.Common.Constants.MessengerTokens.ProductUsageResetCommandComplete);
                         if (installedViewModel.RefreshProductsCommand.CanExecute(null))
                         {
                             installedViewModel.RefreshProductsCommand.Execute(null);

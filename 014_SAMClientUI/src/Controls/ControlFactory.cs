@@ -16,22 +16,24 @@ namespace SAM.Client.UI.Controls
     {
         public IList<IFilterControl> GetFilters(object target, IProductStatusFilterViewModel model)
         {
-            var filters = new List<IFilterControl>();
+            return FilterProperties(target).Select(entry => CreateFilter(entry.Value, entry.Key, target, model)).ToList();
+        }
+
+        /// <summary>
+        /// The public properties of the target that carry a filter attribute, in the attributes' Order.
+        /// </summary>
+        public static IEnumerable<KeyValuePair<PropertyInfo, SAMFilterControlAttribute>> FilterProperties(object target)
+        {
             if (target == null)
             {
-                return filters;
+                return Enumerable.Empty<KeyValuePair<PropertyInfo, SAMFilterControlAttribute>>();
             }
 
-            var properties = target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Select(property => new { Property = property, Attribute = (SAMFilterControlAttribute)Attribute.GetCustomAttribute(property, typeof(SAMFilterControlAttribute)) })
-                .Where(entry => entry.Attribute != null)
-                .OrderBy(entry => entry.Attribute.Order);
-
-            foreach (var entry in properties)
-            {
-                filters.Add(CreateFilter(entry.Attribute, entry.Property, target, model));
-            }
-            return filters;
+            return target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Select(property => new KeyValuePair<PropertyInfo, SAMFilterControlAttribute>(property, (SAMFilterControlAttribute)Attribute.GetCustomAttribute(property, typeof(SAMFilterControlAttribute))))
+                .Where(entry => entry.Value != null)
+                .OrderBy(entry => entry.Value.Order)
+                .ToList();
         }
 
         private static IFilterControl CreateFilter(SAMFilterControlAttribute attribute, PropertyInfo property, object target, IProductStatusFilterViewModel model)

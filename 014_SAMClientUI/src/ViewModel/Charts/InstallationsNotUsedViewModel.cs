@@ -37,8 +37,7 @@ namespace SAM.Client.UI.ViewModel.Charts
         private const string TopUnusedProductsByTimeFrameChartDataPropertyName = "TopUnusedProductsByTimeFrameChartData";
         private IEnumerable<IEnumerable<GraphCounter>> topUnusedProductsByTimeFrameChartData = null;
         /// <summary>
-        /// The setter skips equal references but raises no PropertyChanged, so a binding only sees
-        /// a new value if it re-reads the property.
+        /// The setter skips equal references.
         /// </summary>
         public IEnumerable<IEnumerable<GraphCounter>> TopUnusedProductsByTimeFrameChartData
         {
@@ -55,6 +54,7 @@ namespace SAM.Client.UI.ViewModel.Charts
                 }
 
                 topUnusedProductsByTimeFrameChartData = value;
+                RaisePropertyChanged(TopUnusedProductsByTimeFrameChartDataPropertyName);
             }
         }
 

@@ -24,6 +24,14 @@ namespace SAM.Client.UI.Views.Charts
     /// </summary>
     public partial class EstimatedSavingsFromNeverUsedInstallationsView : CyviVia.ManagementSuite.Controls.LDUserControl, IChartView
     {
+        public EstimatedSavingsFromNeverUsedInstallationsView()
+        {
+            InitializeComponent();
+            ViewModel = new EstimatedSavingsFromNeverUsedInstallationsViewModel(ViewModelLocator.Container);
+            DataContext = ViewModel;
+            SetupContextMenu();
+        }
+
         /// <summary>
         /// Holds the chart that raised the last selection so the completion handler can enable it
         /// again.

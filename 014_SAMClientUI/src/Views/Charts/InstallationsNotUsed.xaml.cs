@@ -25,6 +25,14 @@ namespace SAM.Client.UI.Views.Charts
     /// </summary>
 	public partial class InstallationsNotUsed : CyviVia.ManagementSuite.Controls.LDUserControl, IChartView
     {
+        public InstallationsNotUsed()
+        {
+            InitializeComponent();
+            ViewModel = new InstallationsNotUsedViewModel(ViewModelLocator.Container);
+            DataContext = ViewModel;
+            SetupContextMenu();
+        }
+
         private RadCartesianChart _theBarChart;
 
         /// <summary>

@@ -1,3 +1,4 @@
+using SAM.Client.UI.ViewModel;
 using System;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
@@ -7,6 +8,14 @@ using Telerik.Windows.Controls;
 
 namespace SAM.Client.UI.Views.Charts {
 	public partial class TopOutOfComplianceByInstallationCountsView : IChartView {
+		public TopOutOfComplianceByInstallationCountsView()
+		{
+			InitializeComponent();
+			ViewModel = new TopOutOfComplianceByInstallationCountsViewModel(ViewModelLocator.Container);
+			DataContext = ViewModel;
+			SetupContextMenu();
+		}
+
 		/// <summary>
 		/// Must be set before SetupContextMenu runs, because the menu reads its commands from it
 		/// once and keeps them.

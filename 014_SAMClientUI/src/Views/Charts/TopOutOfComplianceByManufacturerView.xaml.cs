@@ -1,3 +1,4 @@
+using SAM.Client.UI.ViewModel;
 using System;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
@@ -7,6 +8,14 @@ using Telerik.Windows.Controls;
 
 namespace SAM.Client.UI.Views.Charts {
 	public partial class TopOutOfComplianceByManufacturerView : IChartView {
+		public TopOutOfComplianceByManufacturerView()
+		{
+			InitializeComponent();
+			ViewModel = new TopOutOfComplianceByManufacturerViewModel(ViewModelLocator.Container);
+			DataContext = ViewModel;
+			SetupContextMenu();
+		}
+
 		/// <summary>
 		/// The cast requires a TopOutOfComplianceByManufacturerViewModel, and ViewModel must
 		/// already be set. Unlike the other charts, no separator sits between export and refresh.

@@ -1,3 +1,4 @@
+using SAM.Client.UI.ViewModel;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,6 +10,14 @@ using Telerik.Windows.Controls;
 
 namespace SAM.Client.UI.Views.Charts {
 	public partial class TopOutOfComplianceByTrueUpCostsView : IChartView {
+        public TopOutOfComplianceByTrueUpCostsView()
+        {
+            InitializeComponent();
+            ViewModel = new TopOutOfComplianceByTrueUpCostsViewModel(ViewModelLocator.Container);
+            DataContext = ViewModel;
+            SetupContextMenu();
+        }
+
 
         public ChartViewModel ViewModel { get; set; }
 

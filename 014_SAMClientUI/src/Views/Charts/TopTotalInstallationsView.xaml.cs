@@ -10,6 +10,14 @@ using Telerik.Windows.Controls.ChartView;
 
 namespace SAM.Client.UI.Views.Charts {
 	public partial class TopTotalInstallationsView : IChartView {
+		public TopTotalInstallationsView()
+		{
+			InitializeComponent();
+			ViewModel = new TopTotalInstallationsViewModel(ViewModelLocator.Container);
+			DataContext = ViewModel;
+			SetupContextMenu();
+		}
+
 		public ChartViewModel ViewModel { get; set; }
 
 		/// <summary>
