@@ -50,13 +50,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         protected void LoadSchedulerQueueEntries( string connectionString )
         {
-            string assemblyPath = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-
-            assemblyPath = assemblyPath.Substring(8, assemblyPath.Length - 8);
-            assemblyPath = assemblyPath.Replace("/", "\\");
-            int index = assemblyPath.LastIndexOf("\\");
-            assemblyPath = assemblyPath.Substring(0, index);
-            _assemblyPath = assemblyPath;
+            _assemblyPath = Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             DiagnosticLog("Assembly path : " + _assemblyPath);
             SchedulerDirectoryQueueTable table = new SchedulerDirectoryQueueTable();
             DataTable queueEntryRows = table.GetQueueHandlers();
@@ -155,7 +149,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 return;
             }
 
-            string executable = _assemblyPath + "\\" + entry.executable;
+            string executable = Path.Combine(_assemblyPath, entry.executable);
             if (IsApplicationRunning(executable))
             {
                 DiagnosticLog("The processing application is already running, and will not be started again");
@@ -198,7 +192,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             for (int index = 0; index < _queueEntries.Count; index++)
             {
                 QueueEntry entry = (QueueEntry)_queueEntries[index];
-                string path = _assemblyPath + "\\" + entry.relativePath;
+                string path = Path.Combine(_assemblyPath, entry.relativePath);
                 try
                 {
                     DiagnosticLog("Checking " + path + ", for files " + entry.searchFilter);

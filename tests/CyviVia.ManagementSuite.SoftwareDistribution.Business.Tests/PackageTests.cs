@@ -144,6 +144,46 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             return msi;
         }
 
+        [Fact]
+        public void LinuxPackageIsCheckedForLibrariesThatNoDependencyProvides()
+        {
+            share.Serve("/cyvivia/files/editor-1.0.rpm", BuildRpm("editor", "Requires: libgtk.so.3, libeditor.so.1\nProvides: libeditor.so.1"));
+            share.Serve("/cyvivia/files/gtk-3.0.rpm", BuildRpm("gtk", "Provides: libgtk.so.3"));
+            Package editor = NewPackage("Editor", "editor-1.0.rpm");
+            Package gtk = NewPackage("GTK", "gtk-3.0.rpm");
+            foreach (Package package in new[] { editor, gtk })
+            {
+                package.Type = TYPES.LINUX;
+                Assert.True(package.Commit());
+            }
+            gtk.ParseRPMPackage();
+            // rpmbuild's own requirements, which the console lets its user exclude from the check.
+            RPMFile header = new RPMFile(editor.PrimaryFile);
+            header.ReadRPMHeader();
+            RPMPackageMethods.AddExcludedLibraries(new System.Collections.ArrayList(header.RequiresNames.Cast<string>().Where(l => l.StartsWith("rpmlib(")).ToArray()), Core.ConnectionString);
+
+            // The editor provides one of its libraries itself; the other is in a package it does not depend on yet.
+            Assert.Equal(new[] { "libgtk.so.3" }, editor.CheckDependencies().Cast<string>().ToArray());
+            new PackageRelationships(null).AddOneDependentRelationship(editor.Id, gtk.Id);
+            Assert.Empty(new Package(editor.Id).CheckDependencies());
+        }
+
+        /// <summary>
+        /// A small RPM with the spec lines given (requires, provides), made with rpmbuild.
+        /// </summary>
+        static byte[] BuildRpm(string name, string specLines)
+        {
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "swd-rpm-" + Guid.NewGuid().ToString("N"))).FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "package.spec"), "Name: " + name + "\nVersion: 1.0\nRelease: 1\nSummary: " + name +
+                "\nLicense: MIT\nBuildArch: noarch\nAutoReqProv: no\n" + specLines + "\n%description\n" + name + "\n%files\n");
+            using (System.Diagnostics.Process rpmbuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("rpmbuild",
+                "-bb --quiet --define \"_topdir " + folder + "\" --define \"_rpmdir " + folder + "\" --define \"_build_name_fmt package.rpm\" package.spec") { WorkingDirectory = folder, UseShellExecute = false }))
+                rpmbuild.WaitForExit();
+            byte[] rpm = System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "package.rpm"));
+            System.IO.Directory.Delete(folder, true);
+            return rpm;
+        }
+
         Package NewCommitted(string name)
         {
             Package package = NewPackage(name, "npp.8.6.Installer.exe");
