@@ -899,3 +899,21 @@ CREATE TABLE CrowdStrikeConfig (
     LastTestedDate DATETIME,
     LastConnectionStatus NVARCHAR(64)
 );
+
+-- Cloud storage that software distribution keeps package files in (007): S3 buckets (Type 1, with their region) and
+-- Azure blob containers (Type 2), each with its credential (keys encrypted with the core's key; Type 2 holds an Azure
+-- connection string in AccessKey, 3 and 4 an account key used over HTTPS or HTTP).
+CREATE TABLE CloudStorageCredential (
+    CloudStorageCredential_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    UniqueName NVARCHAR(255) COLLATE NOCASE,
+    AccessKey NVARCHAR(2048),
+    SecurityKey NVARCHAR(2048),
+    Type INT
+);
+CREATE TABLE CloudStorage (
+    CloudStorage_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Storage NVARCHAR(255) COLLATE NOCASE,
+    Type INT,
+    Region NVARCHAR(64),
+    CloudStorageCredential_Idn INT
+);

@@ -90,7 +90,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                     answer = new byte[0];
                     context.Response.StatusCode = 404;
                 }
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                // A HEAD answer has no body: one would be read as the start of the next answer on the connection.
+                if (context.Request.HttpMethod != "HEAD")
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
                 context.Response.Close();
             }
         }
