@@ -461,17 +461,33 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>
-        /// The products named by rules of definitions of the type (all types for ALL), narrowed by a condition on
+        /// The products (all for ALL, else the custom ones and those the rules of definitions of the type name), narrowed by a condition on
         /// table Product (alias p) with its parameters; customOnly keeps the custom ones.
         /// </summary>
         public static ArrayList GetPatchProducts(VulnerabilityType type, string filter, ArrayList filterParms, bool customOnly)
         {
+            List<string> named = null;
+            if (type != VulnerabilityType.ALL)
+            {
+                named = new List<string>();
+                foreach (DataRow row in DBCache.db.ExecuteDataTableP("select p.* from Patch p inner join Vulnerability v on v.Vulnerability_Idn = p.Vulnerability_Idn where v.Type = ?", (int)type).Rows)
+                {
+                    Patch rule = new Patch(row);
+                    rule.GetBlobDataFromRow(row);
+                    foreach (string prodId in rule.AssociatedProductIDs)
+                        named.Add(prodId);
+                }
+            }
             ArrayList list = new ArrayList();
             string sql = "select p.* from Product p where 1 = 1" + (customOnly ? " and p.Custom = 1" : "") +
                 (string.IsNullOrEmpty(filter) ? "" : " and " + filter) + " order by p.Name";
             object[] args = filterParms == null ? new object[0] : filterParms.ToArray();
             foreach (DataRow row in DBCache.db.ExecuteDataTableP(sql, args).Rows)
-                list.Add(new PatchProduct(ProductInfo.FromRow(row)));
+            {
+                ProductInfo product = ProductInfo.FromRow(row);
+                if (named == null || product.Custom || named.Exists(id => string.Compare(id, product.Prod_ID, true) == 0))
+                    list.Add(new PatchProduct(product));
+            }
             return list;
         }
 
