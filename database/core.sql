@@ -84,20 +84,21 @@ CREATE TABLE BehaviorType (
 );
 INSERT INTO BehaviorType (BehaviorType, Name, Prefix, BehaviorClass, ParentBehaviorType, ProviderAssembly, ProviderClass) VALUES
     (0, 'Scan and repair settings', 'AgentBehavior', NULL, NULL, NULL, NULL),
-    (2, 'Application control settings', 'HipsBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.HipsState, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
     (3, 'Compliance settings', 'ComplianceBehavior', NULL, NULL, NULL, NULL),
-    (4, 'Trusted file lists', 'TrustedFileList', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (4, 'Application control settings', 'HipsBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.HipsState, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
     (5, 'Windows firewall settings', 'FirewallBehavior', NULL, NULL, NULL, NULL),
     (7, 'Endpoint security', 'EndpointSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
     (8, 'Device control', 'DeviceControl', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (9, 'Firewall', 'CyviViaFirewall', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
     (10, 'Custom variables override settings', 'CustomVariables', NULL, NULL, NULL, NULL),
+    (13, 'Firewall', 'CyviViaFirewall', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (15, 'Trusted file lists', 'TrustedFileList', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
     (29, 'Reboot settings', 'RebootBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.RebootBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
         'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Reboot.RebootSettingsProvider'),
     (30, 'Other security settings', 'OtherSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.OtherSecurityBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
         'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsProvider'),
     (51, 'Antivirus settings', 'AVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
-    (52, 'Mac antivirus settings', 'MacAVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL);
+    (52, 'Mac antivirus settings', 'MacAVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (55, 'Privilege management settings', 'ApplicationManager', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.ValroTroBehavior, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL);
 -- The agent (scanner) version on each device (007, 012).
 CREATE TABLE Scanner (
     Computer_Idn INT,
@@ -916,4 +917,27 @@ CREATE TABLE CloudStorage (
     Type INT,
     Region NVARCHAR(64),
     CloudStorageCredential_Idn INT
+);
+
+-- The console users' definition view filters (data layer ViewFilter; 012, PatchBiz): comma lists of platform
+-- result-file prefixes, severities and VulTag ids; an empty list leaves its category open.
+CREATE TABLE ViewFilter (
+    ViewFilter_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    ConsoleUser_Idn INT,
+    Platforms NTEXT,
+    Severities NTEXT,
+    Tags NTEXT
+);
+-- Definition workflows (data layer EWorkflow; 012, PatchBiz).
+CREATE TABLE Workflow (
+    Workflow_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    ConsoleUser_Idn INT,
+    Revision INT DEFAULT 0,
+    LastSavedBy NVARCHAR(255),
+    LastSavedDate DATETIME,
+    SourceCore NVARCHAR(255),
+    SyncEnabled INT DEFAULT 0
 );

@@ -87,9 +87,9 @@ namespace CyviVia.ManagementSuite.Data
             return row == null ? null : FromRow(row);
         }
 
-        public static List<DBConsoleUser> LoadAll()
+        public static DBConsoleUser[] LoadAll()
         {
-            return DBCache.db.ExecuteDataTable("select * from ConsoleUser order by UserName").Rows.Cast<DataRow>().Select(FromRow).ToList();
+            return DBCache.db.ExecuteDataTable("select * from ConsoleUser order by UserName").Rows.Cast<DataRow>().Select(FromRow).ToArray();
         }
 
         /// <summary>

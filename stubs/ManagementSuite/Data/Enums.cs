@@ -50,15 +50,16 @@ namespace CyviVia.ManagementSuite.Data
 
     /// <summary>
     /// The kinds of agent behavior (AgentBehavior.BehaviorType), numbered as the consoles' code names them (0 scan and
-    /// repair, 3 compliance, 7 endpoint security, 8 device control, 14 replication, 29 reboot, 51 and 52 the Windows and
-    /// Mac antivirus).
+    /// repair, 3 compliance, 7 endpoint security and the kinds its policies refer to: 4 application control, 8 device
+    /// control, 13 firewall, 15 trusted file lists; 14 replication, 29 reboot, 51 and 52 the Windows and Mac antivirus,
+    /// 55 privilege management).
     /// </summary>
     public enum BehaviorTypeEnum
     {
-        PatchScanAndRepair = 0, PatchHips = 2, Compliance = 3, TrustedFileList = 4, Firewall = 5, EndpointSecurity = 7,
-        DeviceControl = 8, LDFirewall = 9, CustomVariablesOverride = 10, PatchManagedSwitch = 11, TrustedAccessFramework = 13,
-        Replication = 14, PolicyContainer = 15, LSP = 16, ClientConnectivity = 24, AgentRebootBehavior = 29, OtherSecurity = 30,
-        AntiVirusDefNew = 51, AntiVirusRemovalNew = 52,
+        PatchScanAndRepair = 0, Compliance = 3, PatchHips = 4, Firewall = 5, EndpointSecurity = 7, DeviceControl = 8,
+        CustomVariablesOverride = 10, PatchManagedSwitch = 11, LDFirewall = 13, Replication = 14, TrustedFileList = 15,
+        LSP = 16, TrustedAccessFramework = 17, PolicyContainer = 18, ClientConnectivity = 24, AgentRebootBehavior = 29,
+        OtherSecurity = 30, AntiVirusDefNew = 51, AntiVirusRemovalNew = 52, ApplicationManager = 55,
         PUSH_DELVMETHOD_BEHAVIOR_TYPE = 100, PULL_DELVMETHOD_BEHAVIOR_TYPE = 101, PUSH_AND_PULL_DELVMETHOD_BEHAVIOR_TYPE = 102,
         MULTICAST_DELVMETHOD_BEHAVIOR_TYPE = 103, ControlScript = 104, Scan_Inventory = 105, Scan_DesiredConfiguration = 106,
         Scan_Health = 107, NotifyUser = 108, TaskHandler = 109, PolicySync = 110, Content = 111, UploadLogs = 112, Policy = 113,

@@ -410,28 +410,49 @@ namespace CyviVia.ManagementSuite.Data
     }
 
     /// <summary>
-    /// A scope: a named set of machines (ScopeComputer).
+    /// A scope, a named set of machines (ScopeComputer), and which machines console users may see: a user with scopes
+    /// (ConsoleUserScope) sees their machines; a user with none sees all.
     /// </summary>
-    public class ScopeInfo
+    public class Scope2
     {
         public int ID { get; set; }
 
         public string Name { get; set; }
-    }
 
-    /// <summary>
-    /// Which machines console users may see: a user with scopes (ConsoleUserScope) sees their machines (ScopeComputer);
-    /// a user with none sees all.
-    /// </summary>
-    public static class Scope2
-    {
-        /// <summary>
-        /// The scopes the current user may use.
-        /// </summary>
-        public static List<ScopeInfo> GetUserAllowedScopes(bool includeAll)
+        public override string ToString()
         {
-            return DBCache.db.ExecuteDataTable("select Scope_Idn, Name from Scope order by Name").Rows.Cast<DataRow>()
-                .Select(r => new ScopeInfo { ID = r.GetInt("Scope_Idn"), Name = r.GetString("Name") }).ToList();
+            return Name;
+        }
+
+        /// <summary>
+        /// The scopes the current user may use: the user's own, or every scope for a user with none.
+        /// </summary>
+        public static List<Scope2> GetUserAllowedScopes(bool includeAll)
+        {
+            string where = IsCurrentUserScoped() ? " where Scope_Idn in (" + GetUserScopeIDs(DBConsoleUser.CurrentUser.ID) + ")" : "";
+            return DBCache.db.ExecuteDataTable("select Scope_Idn, Name from Scope" + where + " order by Name").Rows.Cast<DataRow>()
+                .Select(r => new Scope2 { ID = r.GetInt("Scope_Idn"), Name = r.GetString("Name") }).ToList();
+        }
+
+        public static Dictionary<int, Scope2> GetUserAllowedScopesCached()
+        {
+            return GetUserAllowedScopes(true).ToDictionary(s => s.ID);
+        }
+
+        /// <summary>
+        /// The entry that stands for all devices (no scope).
+        /// </summary>
+        public static Scope2 CreateDummyAllUsersScope()
+        {
+            return new Scope2 { ID = 0, Name = "All devices" };
+        }
+
+        /// <summary>
+        /// Whether the console user sees only the machines of scopes.
+        /// </summary>
+        public static bool IsCurrentUserScoped()
+        {
+            return GetUserScopeIDs(DBConsoleUser.CurrentUser.ID) != "";
         }
 
         /// <summary>
@@ -480,8 +501,27 @@ namespace CyviVia.ManagementSuite.Data
     /// <summary>
     /// Resolution of the queries tasks target into SCHEDULED_QUERY_RESULT.
     /// </summary>
-    public static class APMAPI
+    public class APMAPI
     {
+        /// <summary>
+        /// The computers the saved query finds among those the console user may see.
+        /// </summary>
+        public void GetMachines(int queryId, out int[] machines)
+        {
+            Queries.Query query = new Queries.Query(DBCache.db, queryId);
+            query.DoQuery(DBConsoleUser.CurrentUser.ID, new[] { "Computer.ID" });
+            machines = query.Items.Tables[0].Rows.Cast<DataRow>().Select(r => r.GetInt("Computer_Idn")).ToArray();
+        }
+
+        /// <summary>
+        /// The computers of the device group.
+        /// </summary>
+        public void GetDeviceGroupMachines(int groupId, out int[] machines)
+        {
+            machines = DBCache.db.ExecuteDataTableP("select Computer_Idn from CustomGroupComputer where CustomGroup_Idn = ?", groupId)
+                .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
+        }
+
         static void Store(int queryType, int queryId, IEnumerable<int> computerIds)
         {
             new ScheduledQueriesTempTable().UpdateTargets(computerIds.ToArray(), queryType, queryId);

@@ -44,14 +44,29 @@ namespace CyviVia.ManagementSuite.Data
             get { return "coalesce(e.ParentGroup_Idn, 0) = " + parentID + " and e.Type = " + Type; }
         }
 
+        List<Exportable> members;
+
         /// <summary>
-        /// The ids of the group's members.
+        /// The group's members, read when first asked after being set to null: the agent behaviors of the kind for a
+        /// group of behaviors (Type 1000 + the behavior kind), the packages of a package group, else the members' ids.
         /// </summary>
         [XmlIgnore]
-        public List<int> Members
+        public List<Exportable> Members
         {
-            get { return CustomGroup.MemberIds(ID, Type); }
+            get { return members ?? (members = LoadMembers()); }
+            set { members = value; }
         }
+
+        List<Exportable> LoadMembers()
+        {
+            if (Type >= BehaviorGroupBase)
+                return AgentBehavior.GetBehaviors(Type - BehaviorGroupBase).Cast<Exportable>().ToList();
+            if (Type == (int)GroupMemberType.GroupMemberPackage)
+                return CustomGroup.MemberIds(ID, Type).Select(id => LoadFromDB(typeof(CyviVia.SWD.Package.Data.EPackage), id)).Where(p => p != null).ToList();
+            return CustomGroup.MemberIds(ID, Type).Select(id => new Exportable { ID = id }).ToList();
+        }
+
+        const int BehaviorGroupBase = 1000;
 
         public static ECustomGroup Find(int groupId)
         {
@@ -91,12 +106,16 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// The user's top group of the kind, or null.
+        /// The user's top group of the kind, or null; for a kind of agent behavior, which has no stored groups, an
+        /// unsaved group standing for all its behaviors.
         /// </summary>
         public static ECustomGroup GetRoot(GroupMemberType type, int consoleUserId)
         {
-            return LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "coalesce(e.ParentGroup_Idn, 0) = 0 and e.Type = ? and e.ConsoleUser_Idn = ?",
+            ECustomGroup root = LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "coalesce(e.ParentGroup_Idn, 0) = 0 and e.Type = ? and e.ConsoleUser_Idn = ?",
                 (int)type, consoleUserId).FirstOrDefault() as ECustomGroup;
+            if (root == null && (int)type >= BehaviorGroupBase)
+                root = new ECustomGroup { Type = (int)type, OwnerID = consoleUserId, Name = ((BehaviorTypeEnum)((int)type - BehaviorGroupBase)).ToString() };
+            return root;
         }
 
         protected override void OnSaveToDB(bool failIfCoresDontMatch, DBLoadSaveLevel whatToSave)
