@@ -69,6 +69,12 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
             Assert.Equal(read.Serialize(), loaded.Serialize());
             Assert.True(loaded.FirstRule.GetAdditionalConfigBool("Install"));
 
+            // The agents and the API find it through its group, for the platforms its rule names.
+            int group = DBCache.db.ExecuteScalarP("select CustomGroup_Idn from CustomGroup where Name = ?", "Packages");
+            string inClause = CustomVulnerabilityGroup.BuildGroupInClause(group);
+            Assert.Equal(new[] { "SWD-7" }, VulnerabilityLeanXML.GetVulnerabilitiesByGroup(inClause, "ENU", "win10", true));
+            Assert.Empty(VulnerabilityLeanXML.GetVulnerabilitiesByGroup(inClause, "ENU", "mac", true));
+
             // Saving again under the same ID replaces the rules instead of adding a second copy of them.
             Assert.True(loaded.SaveToDB(loaded.ID, null));
             Assert.Single(new VulnerabilityXML(VulnerabilityInfo.Find(loaded.ID)).AssociatedPatches);
