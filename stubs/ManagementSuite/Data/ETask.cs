@@ -461,8 +461,7 @@ namespace CyviVia.ManagementSuite.Data
     {
         public int cfgid;
         public int exeid;
-        /// <summary>The handler's parameters as text in UTF-8 (a trailing zero byte ends them).</summary>
-        public byte[] sParams;
+        public string sParams;
         public string szCfgName;
     }
 
