@@ -13,11 +13,12 @@ CREATE TABLE Computer (
     LastUpdInvSvr DATETIME
 );
 
--- The agent on each device (004).
+-- The agent on each device (004); whether it is its subnet's multicast domain representative (007).
 CREATE TABLE CyviVia (
     Computer_Idn INTEGER,
     RTInventory INTEGER,
-    ClientPath NVARCHAR(255) COLLATE NOCASE
+    ClientPath NVARCHAR(255) COLLATE NOCASE,
+    SubnetDomainRep INT
 );
 
 -- Server Manager asset information (004).
