@@ -1,4 +1,5 @@
 using System.Linq;
+using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using Xunit;
 
@@ -10,6 +11,28 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
     /// </summary>
     public class PreferredServerTests : CoreDatabase
     {
+        [Fact]
+        public void ServerIsFoundByNameAndByTheAddressesItServes()
+        {
+            IPreferredServer server = PreferreserServerFactory.CreatePreferredServer("PKGSRV01", "Branch package share", "pkguser", "secret");
+            server.IPAddresses.Add(new IPAddressRange("10.1.0.1", "10.1.0.254"));
+            server.Commit();
+            // The file replication page saves the server's source paths with the paths themselves.
+            server.SourcePaths = new System.Collections.Generic.List<FileReplSourcePath> { new FileReplSourcePath { Name = "Packages", SourcePath = "\\\\CORE\\Packages" } };
+            ((PreferredServer)server).SaveSourcePaths(DBLoadSaveLevel.FileReplication);
+
+            PreferredServer found = (PreferredServer)PreferreserServerFactory.GetPreferredServerByName("PKGSRV01");
+            IPAddressRange range = Assert.Single(found.IPAddresses);
+            Assert.True(range.Contains(IpAddressString.Pad("10.1.0.77")));
+            Assert.Equal("\\\\CORE\\Packages", Assert.Single(found.SourcePaths).SourcePath);
+            // The agents' lookup: the servers whose ranges hold the device's address.
+            Assert.Equal(new[] { "PKGSRV01" }, PreferredServer.GetAll(Core.ConnectionString, "10.1.0.77").Cast<PreferredServer>().Select(s => s.Name));
+            Assert.Empty(PreferredServer.GetAll(Core.ConnectionString, "10.2.0.77"));
+            string user, password;
+            Assert.True(PreferredServer.GetPreferredServerCredentials("PKGSRV01", out user, out password));
+            Assert.Equal("secret", password);
+        }
+
         [Fact]
         public void RangesOverlapAndMergeByAddressOrder()
         {
