@@ -167,6 +167,34 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
         }
 
         [Fact]
+        public void ASettingWhosePagesClearItsPairsBeforeSavingKeepsItsLists()
+        {
+            // The managers of the settings pages clear the pairs, let each page write its own, then save
+            // (EndpointSecurityManager, DeviceControlSettingsPanelManager, CyviViaFirewallManager).
+            EndpointSecurity setting = EndpointSecurity.GetNewBehavior();
+            setting.Name = "Pages";
+            setting.TrustedFolders.Add(new TrustedFolder { Path = "C:\\Tools" });
+            setting.SaveToDB();
+            DeviceControl device = DeviceControl.GetNewBehavior();
+            device.Name = "Pages";
+            device.StorageExceptions.Add(new DeviceControl.DeviceException { Name = "Key", Value = "BACKUP" });
+            device.SaveToDB();
+
+            EndpointSecurity edited = (EndpointSecurity)Exportable.LoadFromDB(typeof(EndpointSecurity), setting.ID);
+            edited.values.Clear();
+            edited.ShutdownDelayMinutes = 7;
+            edited.SaveToDB();
+            DeviceControl editedDevice = (DeviceControl)Exportable.LoadFromDB(typeof(DeviceControl), device.ID);
+            editedDevice.values.Clear();
+            editedDevice.SaveToDB();
+
+            EndpointSecurity loaded = (EndpointSecurity)Exportable.LoadFromDB(typeof(EndpointSecurity), setting.ID);
+            Assert.Equal(7u, loaded.ShutdownDelayMinutes);
+            Assert.Equal("C:\\Tools", loaded.TrustedFolders[0].Path);
+            Assert.Equal("BACKUP", ((DeviceControl)Exportable.LoadFromDB(typeof(DeviceControl), device.ID)).StorageExceptions[0].Value);
+        }
+
+        [Fact]
         public void ADeviceControlSettingKeepsItsExceptionsAndDeviceTable()
         {
             DeviceControl written = DeviceControl.GetNewBehavior();

@@ -179,6 +179,18 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         {
             base.OnLoadFromDB(rh, whatToLoad);
             ForgetLists();
+            ReadLists();
+        }
+
+        /// <summary>
+        /// The lists are read from the pairs as the row loads: the pages' managers clear the pairs before they save,
+        /// and the lists are written back from the objects.
+        /// </summary>
+        void ReadLists()
+        {
+            object o;
+            o = StorageExceptions; o = DriveExceptions; o = AdvancedExceptions; o = ShadowCopyExceptions;
+            o = DeviceTable; o = InterfaceTable;
         }
 
         /// <summary>

@@ -217,6 +217,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         SecurityPolicy _defaultPolicy;
         DeployPackageAction _deployPackage;
         List<TrustedFileList> _appFileLists;
+        List<string> _appFileListGuids;
         List<TrustedFolder> _trustedFolders;
         List<MonitoredFolder> _monitoredFolders;
         List<TrustedVendor> _vendors;
@@ -278,6 +279,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             _defaultPolicy = null;
             _deployPackage = null;
             _appFileLists = null;
+            _appFileListGuids = null;
             _trustedFolders = null;
             _monitoredFolders = null;
             _vendors = null;
@@ -291,6 +293,20 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         {
             base.OnLoadFromDB(rh, whatToLoad);
             ForgetLists();
+            ReadLists();
+        }
+
+        /// <summary>
+        /// The lists are read from the pairs as the row loads: the pages' managers clear the pairs before they save,
+        /// and the lists are written back from the objects.
+        /// </summary>
+        void ReadLists()
+        {
+            object o;
+            o = DefaultPolicy; o = DeployPackage; o = TrustedFolders; o = MonitoredFolders; o = VendorList; o = DigitalSigners; o = IntermediatePatchingMonitoredProducts;
+            o = IntermediatePatchingTrustedSites; o = MalwareKeywords;
+            // the lists it uses are found when asked for, by the guids read now
+            _appFileListGuids = BehaviorSettings.ReadList<string>(this, "AppFileLists");
         }
 
         /// <summary>
@@ -427,7 +443,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
                 if (_appFileLists == null)
                 {
                     _appFileLists = new List<TrustedFileList>();
-                    foreach (string guid in BehaviorSettings.ReadList<string>(this, "AppFileLists"))
+                    foreach (string guid in _appFileListGuids ?? BehaviorSettings.ReadList<string>(this, "AppFileLists"))
                     {
                         TrustedFileList list = FindWithGuid((int)BehaviorTypeEnum.TrustedFileList, guid) as TrustedFileList;
                         if (list != null)

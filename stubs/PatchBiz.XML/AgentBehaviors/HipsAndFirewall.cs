@@ -130,6 +130,9 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             base.OnLoadFromDB(rh, whatToLoad);
             _filewall = null;
             _interpreters = null;
+            // read as the row loads: the page's manager clears the pairs before it saves
+            object o = Filewall;
+            o = ScriptInterpreters;
         }
 
         /// <summary>
@@ -333,6 +336,9 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
             base.OnLoadFromDB(rh, whatToLoad);
             _rules = null;
             _trustedScope = null;
+            // read as the row loads: the page's manager clears the pairs before it saves
+            object o = Rules;
+            o = TrustedScopeConditions;
         }
 
         /// <summary>
