@@ -250,7 +250,7 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
                     return;
                 }
 
-                string saveLocation = Path.Combine(DB.LDLogonPath, @"VulnerabilityData\");
+                string saveLocation = Path.Combine(DB.LDLogonPath, "VulnerabilityData/");
 
                 StreamHelper.DeleteOldFiles(saveLocation, "*.*", 0);
                 
@@ -1796,19 +1796,19 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
 
 		private string VulscanResultsDir
 		{
-			get { return Path.Combine( DB.SetupPath, @"VulScanResults\" ); }
+			get { return Path.Combine( DB.SetupPath, "VulScanResults/" ); }
 		}
 		private string VulscanResultsDirProcessing
 		{
-			get { return VulscanResultsDir + @"Processing\"; }
+			get { return VulscanResultsDir + "Processing/"; }
 		}
 		private string VulscanResultsDirFailed
 		{
-			get { return VulscanResultsDir + @"Failed\"; }
+			get { return VulscanResultsDir + "Failed/"; }
 		}
 		private string VulscanResultsDirSucceeded
 		{
-			get { return VulscanResultsDir + @"Succeeded\"; }
+			get { return VulscanResultsDir + "Succeeded/"; }
 		}
 
 		private void EnsureVulscanResultDirectories()
