@@ -701,6 +701,10 @@ CREATE TABLE CustomGroupVuln (
     CustomGroup_Idn INT,
     Member_Idn INT
 );
+CREATE TABLE VulTag (
+    VulTag_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE
+);
 CREATE TABLE VulToTag (
     VulTag_Idn INT,
     Vulnerability_Idn INT
@@ -941,4 +945,21 @@ CREATE TABLE Workflow (
     LastSavedDate DATETIME,
     SourceCore NVARCHAR(255),
     SyncEnabled INT DEFAULT 0
+);
+-- Rules for downloaded definitions of a type and severity matching a comparison (PatchBiz DefinitionFilter).
+CREATE TABLE DefinitionFilter (
+    DefinitionFilter_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    PatchSettingsName NVARCHAR(1024) COLLATE NOCASE,
+    Type INT,
+    Severity INT,
+    Comparison INT,
+    CompareVerb INT,
+    CompareValue NVARCHAR(1024),
+    TargetStatus INT,
+    TargetAutofix INT DEFAULT 0,
+    AutofixScopeIdns NVARCHAR(1024),
+    TargetCustomGroupIdns NVARCHAR(1024),
+    TagIdns NVARCHAR(1024),
+    WorkflowIdns NVARCHAR(1024),
+    DisableReplaced INT DEFAULT 0
 );
