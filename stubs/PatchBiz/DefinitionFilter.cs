@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.Data.Workflow;
 using CyviVia.ManagementSuite.Database;
 
 namespace CyviVia.ManagementSuite.PatchBiz
