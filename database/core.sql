@@ -963,3 +963,11 @@ CREATE TABLE DefinitionFilter (
     WorkflowIdns NVARCHAR(1024),
     DisableReplaced INT DEFAULT 0
 );
+
+-- The history of finished tasks and what they delivered (007's streamed documents read the documents delivered).
+CREATE TABLE TaskHistory (
+    TaskHistory_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    PackageID INT,
+    PkgName NVARCHAR(255) COLLATE NOCASE,
+    PackageType NVARCHAR(64) COLLATE NOCASE
+);
