@@ -971,3 +971,21 @@ CREATE TABLE TaskHistory (
     PkgName NVARCHAR(255) COLLATE NOCASE,
     PackageType NVARCHAR(64) COLLATE NOCASE
 );
+
+-- Custom scripts (data layer EScript; 012's repair and security tasks): the text the core's "Execute INI Script"
+-- handler runs, also written to Scripts\<Name>.ini in the core's install folder.
+CREATE TABLE Script (
+    Script_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    ScriptType INT,
+    Description NTEXT,
+    IsMBCSScript BIT DEFAULT 0,
+    Content NTEXT,
+    ConsoleUser_Idn INT,
+    Revision INT DEFAULT 0,
+    LastSavedBy NVARCHAR(255),
+    LastSavedDate DATETIME,
+    SourceCore NVARCHAR(255),
+    SyncEnabled INT DEFAULT 0
+);

@@ -26,14 +26,14 @@ namespace CyviVia.ManagementSuite.Data
 
         public enum TaskTypeEnum
         {
-            Unknown = 0, Push = 1, Pull = 2, Policy = 3, PolicySupportedByPush = 4, Local = Push, Note = PUSH_AND_PULL,
-            Auto = PUSH_AND_PULL, Download = 8, DataDeletion = 9, DesktopTask = Push, CustJob = 11, Custom = 12, Snapin = 13, Standard = 14,
+            Unknown = 0, Push = 1, Policy = 3, PolicySupportedByPush = 4, Pull = Policy, Local = Push, Note = PolicySupportedByPush,
+            Auto = PolicySupportedByPush, Download = 8, DataDeletion = 9, DesktopTask = Push, CustJob = 11, Custom = 12, Snapin = 13, Standard = 14,
             Published = 15, Update = 16, WakeUp = 17, Shutdown = 18, Alert = 19, Audit = 20, CMUpdate = 21, Patch = 22,
             PatchMissing = 23, PatchRemove = 24, BulkPatchRemove = 25, BulkPatchRepair = 26, Vulscan = 27, VSCAN = 28,
             VULSCAN_TASK = 29, VULSCAN_AV_INSTALL = 30, CHG_SETTINGS = 31, MACHINE_POLICY = 32,
             INSTALL_EPS_SECURITY_COMPONENT = 33, INSTALL_SECURITY_COMPONENT_POLICY = 34,
             TAKE_NOW_SECURITY_COMPONENT_INSTALLATION = 35, LDM_TASK_DISCOVERY = 36, LDM_TASK_ONDEMAND = 37,
-            LDM_TASK_REPEATING = 38, PUSH_AND_PULL = 39, PolicySupportedPush = PolicySupportedByPush, NONE = Unknown, PUSH = Push, PULL = Pull, CUSTJOB_TASK = CustJob, PATCH = Patch,
+            LDM_TASK_REPEATING = 38, PUSH_AND_PULL = PolicySupportedByPush, PolicySupportedPush = PolicySupportedByPush, NONE = Unknown, PUSH = Push, PULL = Pull, CUSTJOB_TASK = CustJob, PATCH = Patch,
         }
 
         /// <summary>
@@ -158,6 +158,22 @@ namespace CyviVia.ManagementSuite.Data
         /// </summary>
         [EColumn]
         public string ScriptName;
+
+        EScript scriptObject;
+
+        /// <summary>
+        /// The custom script the task runs (the one ScriptName names), set with the task's script.
+        /// </summary>
+        [XmlIgnore]
+        public EScript script
+        {
+            get { return scriptObject ?? (string.IsNullOrEmpty(ScriptName) ? null : scriptObject = EScript.Find(ScriptName)); }
+            set
+            {
+                scriptObject = value;
+                ScriptName = value == null ? null : value.Name;
+            }
+        }
 
         [XmlIgnore]
         public ClientPolicy ClientPolicy;
@@ -420,9 +436,21 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         public int Cfg_Idn;
+
+        public int ID
+        {
+            get { return Cfg_Idn; }
+            set { Cfg_Idn = value; }
+        }
+
         public string Cfg_Name;
         public string ScheduleExeName;
         public string Params;
+
+        public string Cfg_Params_AsString
+        {
+            get { return Params ?? ""; }
+        }
 
         public ScheduleExeData ScheduleExe
         {

@@ -31,7 +31,14 @@ namespace CyviVia.SWD.Package.Data
     /// </summary>
     public class AdditionalFileCollection
     {
-        public string[] AdditionalFiles = new string[0];
+        string[] additionalFiles = new string[0];
+
+        /// <summary>The package's additional files; a package with none (null) has an empty list.</summary>
+        public string[] AdditionalFiles
+        {
+            get { return additionalFiles; }
+            set { additionalFiles = value ?? new string[0]; }
+        }
     }
 
     public class EPackage : Exportable
