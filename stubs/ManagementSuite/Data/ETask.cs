@@ -489,7 +489,8 @@ namespace CyviVia.ManagementSuite.Data
     {
         public int cfgid;
         public int exeid;
-        public string sParams;
+        /// <summary>The handler's parameters as text in UTF-8 (a trailing zero byte ends them).</summary>
+        public byte[] sParams;
         public string szCfgName;
     }
 

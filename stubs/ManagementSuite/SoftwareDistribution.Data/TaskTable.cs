@@ -84,7 +84,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
 
         public int AddTaskConfiguration(TASK_CFG_DATA data)
         {
-            return Db.ExecuteInsert("LD_TASK_CONFIG", new[] { "CFG_NAME", "SCHEDULE_EXE_IDN", "PARAMS" }, data.szCfgName, data.exeid, data.sParams);
+            return Db.ExecuteInsert("LD_TASK_CONFIG", new[] { "CFG_NAME", "SCHEDULE_EXE_IDN", "PARAMS" }, data.szCfgName, data.exeid,
+                data.sParams == null ? null : System.Text.Encoding.UTF8.GetString(data.sParams).TrimEnd('\0'));
         }
 
         /// <summary>

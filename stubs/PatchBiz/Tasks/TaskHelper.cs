@@ -33,7 +33,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.Tasks
             int id = parameters == null ? table.FindTaskConfigurationByName(configName, exeName) : -1;
             if (id > 0)
                 return id;
-            return table.AddTaskConfiguration(new TASK_CFG_DATA { exeid = TaskTable.GetScheduleExeId(exeName), szCfgName = configName, sParams = parameters ?? "" });
+            return table.AddTaskConfiguration(new TASK_CFG_DATA { exeid = TaskTable.GetScheduleExeId(exeName), szCfgName = configName, sParams = System.Text.Encoding.UTF8.GetBytes(parameters ?? "") });
         }
 
         /// <summary>Registers the definition download program (vaminer) as a core task; its configuration's ID.</summary>
