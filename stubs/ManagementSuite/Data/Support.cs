@@ -319,12 +319,35 @@ namespace CyviVia.ManagementSuite.Data
     }
 
     /// <summary>
-    /// Package files in cloud storage: the core would sign their URLs; here a file's URL is used as it is.
+    /// Package files the core answers for: a file in cloud storage ("S3:bucket:\path", "AZ:container:/path") through
+    /// the software-distribution layer's own cloud API, as the core does; a web file's URL as it is.
     /// </summary>
     public static class WebServiceHelper
     {
+        const string CloudPackageClass = "CyviVia.ManagementSuite.SoftwareDistribution.Business.Package, CyviVia.ManagementSuite.SoftwareDistribution.Business";
+
+        static bool IsCloudPath(string path)
+        {
+            return path != null && (path.StartsWith("S3:", StringComparison.OrdinalIgnoreCase) || path.StartsWith("AZ:", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Calls the cloud API method on the storage the path names, with the object's path in the storage first.
+        /// </summary>
+        static object CallCloudApi(string path, string method, params object[] args)
+        {
+            object[] instanceArgs = { path, "" };
+            object api = Type.GetType(CloudPackageClass, true).GetMethod("GetCloudApiInstance").Invoke(null, instanceArgs);
+            if (api == null)
+                return null;
+            Type contract = api.GetType().GetInterfaces().First(i => i.Name == "ICloudPackageApi");
+            return contract.GetMethod(method).Invoke(api, new[] { instanceArgs[1] }.Concat(args).ToArray());
+        }
+
         public static bool PkgCloudFileExists(string core, ICredentials credentials, string url)
         {
+            if (IsCloudPath(url))
+                return Equals(CallCloudApi(url, "IsFileExists"), true);
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
@@ -341,7 +364,7 @@ namespace CyviVia.ManagementSuite.Data
 
         public static string PkgCloudDownloadUrl(string core, ICredentials credentials, string url, DateTime expires, int protocol)
         {
-            return url;
+            return IsCloudPath(url) ? (string)CallCloudApi(url, "GetDownloadURL", expires, protocol) : url;
         }
 
         /// <summary>
@@ -364,6 +387,8 @@ namespace CyviVia.ManagementSuite.Data
 
         public static bool PkgDownloadFileToLocal(string core, ICredentials credentials, string url, string destination)
         {
+            if (IsCloudPath(url))
+                return Equals(CallCloudApi(url, "DownloadFileToLocal", destination, true), true);
             try
             {
                 using (WebClient client = new WebClient { Credentials = credentials })

@@ -225,7 +225,15 @@ namespace CyviVia.ManagementSuite
             Assembly assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic &&
                 string.Equals(Path.GetFileName(a.Location), assemblyFileName, StringComparison.OrdinalIgnoreCase));
             if (assembly == null)
-                assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(EmbeddedResourceExtractor).Assembly.Location), assemblyFileName));
+            {
+                string file = Path.Combine(Path.GetDirectoryName(typeof(EmbeddedResourceExtractor).Assembly.Location), assemblyFileName);
+                if (!File.Exists(file))
+                {
+                    RollingLog.Log("EmbeddedResourceExtractor: no assembly {0} to extract {1} from", assemblyFileName, ResourceName);
+                    return false;
+                }
+                assembly = Assembly.LoadFrom(file);
+            }
             using (Stream resource = assembly.GetManifestResourceStream(ResourcePath + "." + ResourceName))
             {
                 if (resource == null)

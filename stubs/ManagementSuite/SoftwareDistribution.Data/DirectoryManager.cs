@@ -308,10 +308,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
             try
             {
                 using (DirectoryEntry entry = Entry(url, userName, password))
-                    return entry.NativeObject != null;
+                {
+                    entry.RefreshCache();
+                    return true;
+                }
             }
-            catch (Exception e) when (e is DirectoryServicesCOMException || e is System.Runtime.InteropServices.COMException || e is InvalidOperationException)
+            catch (Exception e)
             {
+                RollingLog.Log("The directory {0} does not answer: {1}", url, e.Message);
                 return false;
             }
         }
@@ -345,11 +349,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         {
             using (DirectoryEntry entry = Entry(root, userName, password))
             using (DirectorySearcher searcher = new DirectorySearcher(entry, query))
-                return searcher.FindAll().Cast<SearchResult>().Select(r =>
-                {
-                    using (DirectoryEntry found = r.GetDirectoryEntry())
-                        return Info(found);
-                }).ToArray();
+                return searcher.FindAll().Cast<SearchResult>().Select(r => Info(r.GetDirectoryEntry())).ToArray();
         }
 
         public bool IsLdapUser(string objectClass)
