@@ -508,7 +508,8 @@ CREATE TABLE Patch (
     URL NVARCHAR(1024),
     Hash NVARCHAR(128),
     CanRunSilent INT DEFAULT 0,
-    State INT DEFAULT 1
+    State INT DEFAULT 1,
+    Guid NVARCHAR(64) COLLATE NOCASE
 );
 
 -- Patch process states the agents report per task and device (016 stores them, 011 lists them).

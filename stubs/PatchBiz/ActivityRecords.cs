@@ -119,7 +119,12 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return DBCache.db.ExecuteNonQueryP("DELETE FROM PatchHistory WHERE PatchHistory_Idn = ?", ID) > 0;
         }
 
-        // Purging a type's history: before a date, of a device, or both.
+        // Purging a type's history: all of it, before a date, of a device, or both.
+        public static void PurgeAll(VulnerabilityType type)
+        {
+            DBCache.db.ExecuteNonQueryP("DELETE FROM PatchHistory WHERE Type = ?", (int)type);
+        }
+
         public static void Purge(VulnerabilityType type, DateTime before)
         {
             DBCache.db.ExecuteNonQueryP("DELETE FROM PatchHistory WHERE Type = ? AND ActionDate < ?", (int)type, before);
@@ -406,7 +411,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         protected override void OnShowListItems(ArrayList items)
         {
-            items.AddRange(Vulnerability.GetVulnerabilities(Vulnerability.Statuses.All, _type, " AND v.Vendor = '" + Text.Replace("'", "''") + "'"));
+            items.AddRange(Vulnerability.GetScopedVulnerabilities(Vulnerability.Statuses.All, _type, " AND v.Vendor = ?", 0, Text));
         }
     }
 }

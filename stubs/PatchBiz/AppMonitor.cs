@@ -64,7 +64,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             List<ReportedVulnerabilityStats> stats = new List<ReportedVulnerabilityStats>();
             foreach (DataRow row in DBCache.db.ExecuteDataTable(sql).Rows)
             {
-                Vulnerability v = Vulnerability.GetVulnerabilities(status, type, " AND v.Vul_ID = '" + Row.Text(row, "Vul_ID").Replace("'", "''") + "' " + (extraWhere ?? "")).FirstOrDefault();
+                Vulnerability v = Vulnerability.GetScopedVulnerabilities(status, type, " AND v.Vul_ID = ? " + (extraWhere ?? ""), 0, Row.Text(row, "Vul_ID")).FirstOrDefault();
                 if (v == null)
                     continue;
                 stats.Add(new ReportedVulnerabilityStats
@@ -188,7 +188,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             List<string> ids = GetReportedBadPatches(reportId).Select(p => p.PatchVulId).ToList();
             if (ids.Count == 0)
                 return new List<Vulnerability>();
-            return GetScopedVulnerabilities(status, type, " AND v.Vul_ID IN (" + string.Join(",", ids.Select(i => "'" + i.Replace("'", "''") + "'")) + ")", scopeIdn);
+            return GetScopedVulnerabilities(status, type, " AND v.Vul_ID IN (" + string.Join(",", ids.Select(i => "?")) + ")", scopeIdn, ids.Cast<object>().ToArray());
         }
 
         /// <summary>The blamed definitions as a list's items.</summary>
@@ -331,10 +331,11 @@ namespace CyviVia.ManagementSuite.PatchBiz.PredictivePatching
                 foreach (ApplicationAtRisk app in machines.SelectMany(m => m.AppsAtRisk))
                 {
                     token.ThrowIfCancellationRequested();
-                    string vulIds = string.Join(",", app.Patches.Select(p => "'" + p.Vul_ID.Replace("'", "''") + "'"));
-                    app.NoOfUnpatchedMachines = vulIds.Length == 0 ? 0 : DBCache.db.ExecuteScalarP("SELECT COUNT(DISTINCT i.Computer_Idn) FROM FileInfo fi, FileInfoInstance i, CVDetected cvd, Vulnerability v"
-                        + " WHERE i.FileInfo_Idn = fi.FileInfo_Idn AND fi.FileName = ? AND cvd.Computer_Idn = i.Computer_Idn AND v.Vulnerability_Idn = cvd.Vulnerability_Idn AND v.Vul_ID IN (" + vulIds + ")",
-                        app.FileName ?? "");
+                    List<object> args = new List<object> { app.FileName ?? "" };
+                    args.AddRange(app.Patches.Select(p => (object)p.Vul_ID));
+                    app.NoOfUnpatchedMachines = args.Count == 1 ? 0 : DBCache.db.ExecuteScalarP("SELECT COUNT(DISTINCT i.Computer_Idn) FROM FileInfo fi, FileInfoInstance i, CVDetected cvd, Vulnerability v"
+                        + " WHERE i.FileInfo_Idn = fi.FileInfo_Idn AND fi.FileName = ? AND cvd.Computer_Idn = i.Computer_Idn AND v.Vulnerability_Idn = cvd.Vulnerability_Idn AND v.Vul_ID IN ("
+                        + string.Join(",", app.Patches.Select(p => "?")) + ")", args.ToArray());
                 }
             }, token);
         }

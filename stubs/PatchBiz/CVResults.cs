@@ -24,13 +24,11 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public int PatchDetected;
         public string Patch;
 
-        /// <summary>When the device last sent results of that type, or null.</summary>
-        public static DateTime? GetLastScanDate(int computerIdn, VulnerabilityType type)
+        /// <summary>When the device last sent scan results, as text; "" when it never did.</summary>
+        public static string GetLastScanDate(int computerIdn)
         {
-            DateDictionaryEntry entry = CVResults.dateEntryMappings.FirstOrDefault(e => e.Type == type);
-            string column = entry == null ? "LastScanDate" : entry.DBColumnName;
-            DataRow row = DBCache.db.ExecuteRowP("SELECT " + column + " AS ScanDate FROM CVResults WHERE Computer_Idn = ?", computerIdn);
-            return row == null || row["ScanDate"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["ScanDate"]);
+            DataRow row = DBCache.db.ExecuteRowP("SELECT LastScanDate FROM CVResults WHERE Computer_Idn = ?", computerIdn);
+            return row == null || row["LastScanDate"] == DBNull.Value ? "" : Convert.ToDateTime(row["LastScanDate"]).ToString();
         }
     }
 

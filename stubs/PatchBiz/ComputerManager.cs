@@ -188,14 +188,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>
-        /// The rule that removes an installed patch: the rule of that name (and definition GUID "lang_vulid", when
-        /// given) with its uninstall information; null when there is none.
+        /// The rule that removes an installed patch: the rule of that name (and of that patch GUID, when given) with
+        /// its uninstall information; null when there is none.
         /// </summary>
         public static WebPatch GetPatchUninstallInfo(int computerIdn, string patchName, string guid)
         {
-            foreach (Patch patch in Patch.GetPatches("(p.UniqueFilename = '" + (patchName ?? "").Replace("'", "''") + "' OR p.Name = '" + (patchName ?? "").Replace("'", "''") + "')"))
+            foreach (Patch patch in Patch.GetPatches("(p.UniqueFilename = ? OR p.Name = ?)", patchName ?? "", patchName ?? ""))
             {
-                if (!string.IsNullOrEmpty(guid) && !string.Equals(guid, patch.Lang + "_" + patch.Vul_ID, StringComparison.OrdinalIgnoreCase))
+                if (!string.IsNullOrEmpty(guid) && !string.Equals(guid, Convert.ToString(patch.Guid), StringComparison.OrdinalIgnoreCase))
                     continue;
                 if (patch.UninstallInfo == null || patch.UninstallInfo.Commands == null || patch.UninstallInfo.Commands.Count == 0)
                     continue;

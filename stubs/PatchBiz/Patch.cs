@@ -45,6 +45,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public Vulnerability.Statuses VulnerabilityStatus;
         public Vulnerability.FixableStatus fixable;
         public States State = States.ENABLED;
+        /// <summary>The patch's identity, given as it is first saved; a removal task hands it to the agent.</summary>
+        public System.Guid? Guid;
         /// <summary>How many devices need the patch (set by the lists that count it).</summary>
         public int DetectedCount;
 
@@ -81,6 +83,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
             URL = rh.GetString("URL");
             UniqueFilename = rh.GetString("UniqueFilename");
             Hash = rh.GetString("Hash");
+            System.Guid guid;
+            Guid = System.Guid.TryParse(rh.GetString("Guid"), out guid) ? guid : (System.Guid?)null;
             Reboot = (RebootEnum)rh.GetInt("Reboot");
             CanRunSilent = (CanRunSilentEnum)rh.GetInt("CanRunSilent");
             State = row.Table.Columns.Contains("State") && row["State"] != DBNull.Value ? (States)rh.GetInt("State") : States.ENABLED;
@@ -101,9 +105,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>The patches the where clause (over the aliases p and v) selects.</summary>
-        internal static List<Patch> GetPatches(string where)
+        internal static List<Patch> GetPatches(string where, params object[] args)
         {
-            return DBCache.db.ExecuteDataTable("SELECT " + Columns + From + " WHERE " + where + " ORDER BY p.Name").Rows
+            return DBCache.db.ExecuteDataTableP("SELECT " + Columns + From + " WHERE " + where + " ORDER BY p.Name", args).Rows
                 .Cast<DataRow>().Select(r => new Patch(r)).ToList();
         }
 
@@ -166,10 +170,19 @@ namespace CyviVia.ManagementSuite.PatchBiz
         {
             if (string.IsNullOrEmpty(UniqueFilename))
                 CalculateUniqueFilename();
+            if (Guid == null)
+                Guid = System.Guid.NewGuid();
             ID = DBCache.db.ExecuteInsert("Patch",
-                new[] { "Vulnerability_Idn", "Name", "URL", "UniqueFilename", "Hash", "Reboot", "CanRunSilent", "State" },
-                Vulnerability_Idn, Name, URL, UniqueFilename, Hash, (int)Reboot, (int)CanRunSilent, (int)State);
+                new[] { "Vulnerability_Idn", "Name", "URL", "UniqueFilename", "Hash", "Reboot", "CanRunSilent", "State", "Guid" },
+                Vulnerability_Idn, Name, URL, UniqueFilename, Hash, (int)Reboot, (int)CanRunSilent, (int)State, Guid.ToString());
             return ID > 0 && SaveBlobData();
+        }
+
+        /// <summary>Whether the device's last scan found this patch installed.</summary>
+        public bool DoesComputerHavePatchInstalled(int computerIdn)
+        {
+            return Convert.ToInt32(DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM CVResultEntry WHERE Computer_Idn = ? AND Patch = ? AND PatchDetected = ?",
+                computerIdn, UniqueFilename, (int)Vulnerability.PatchDetectedEnum.PatchInstalled)) > 0;
         }
 
         public bool RemoveFromDB()

@@ -119,23 +119,41 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public ArrayList GetAssociatedVulnerabilitiesByLanguage(bool enabledOnly, string lang)
         {
-            return GetAssociatedVulnerabilities(" AND v.Lang = '" + lang.Replace("'", "''") + "'" + (enabledOnly ? " AND v.Status = 1" : ""));
+            return GetAssociatedVulnerabilities(" AND v.Lang = ?" + (enabledOnly ? " AND v.Status = 1" : ""), lang);
         }
 
         /// <summary>The platform's definitions in a language whose types are in the comma list of type numbers.</summary>
         public ArrayList GetAssociatedVulnerabilitiesByLanguageAndType(string lang, string types)
         {
-            string where = " AND v.Lang = '" + lang.Replace("'", "''") + "'";
+            string where = " AND v.Lang = ?";
             if (!string.IsNullOrEmpty(types))
                 where += " AND v.Type IN (" + string.Join(",", types.Split(',').Select(t => int.Parse(t.Trim()))) + ")";
-            return GetAssociatedVulnerabilities(where);
+            return GetAssociatedVulnerabilities(where, lang);
         }
 
         /// <summary>The definitions (their data objects) with patches for the platform.</summary>
-        private ArrayList GetAssociatedVulnerabilities(string where)
+        private ArrayList GetAssociatedVulnerabilities(string where, string lang)
         {
-            return Vulnerability.ConvertUIToBiz(new ArrayList(Vulnerability.GetVulnerabilities(Vulnerability.Statuses.All, VulnerabilityType.ALL,
-                " AND v.Vulnerability_Idn IN (SELECT Vulnerability_Idn FROM Patch WHERE Patch_Idn IN (" + PatchesOnPlatform + "))" + where)));
+            return Vulnerability.ConvertUIToBiz(new ArrayList(Vulnerability.GetScopedVulnerabilities(Vulnerability.Statuses.All, VulnerabilityType.ALL,
+                " AND v.Vulnerability_Idn IN (SELECT Vulnerability_Idn FROM Patch WHERE Patch_Idn IN (" + PatchesOnPlatform + "))" + where, 0, lang)));
+        }
+
+        /// <summary>Whether a repair can target each platform (file prefixes): the core has patches for all of them.</summary>
+        public static bool PlatformsAreRepairable(ArrayList filePrefixes)
+        {
+            foreach (object prefix in filePrefixes)
+                if (Convert.ToInt32(DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM Platform pl, PatchToPlatform pp WHERE pp.Platform_Idn = pl.Platform_Idn AND pl.FilePrefix = ?",
+                    Convert.ToString(prefix))) == 0)
+                    return false;
+            return true;
+        }
+
+        /// <summary>Adds a platform for each platform the devices' scans name that the core has none for.</summary>
+        public static void EnsurePredefinedPlatformsExist()
+        {
+            foreach (DataRow row in DBCache.db.ExecuteDataTable("SELECT DISTINCT Platform FROM CVResults WHERE COALESCE(Platform, '') <> ''"
+                + " AND Platform NOT IN (SELECT FilePrefix FROM Platform WHERE FilePrefix IS NOT NULL)").Rows)
+                new Platform(Convert.ToString(row[0]), Convert.ToString(row[0])).Save();
         }
     }
 }
