@@ -9,10 +9,5 @@ namespace Quamenia.ManagementSuite.PatchApiInfrastructure
         public int Idn { get; set; }
 
         public string Name { get; set; }
-
-        /// <summary>
-        /// The console user's rights (ConsoleUser.Rights; -1 holds every right).
-        /// </summary>
-        public int Rights { get; set; }
     }
 }

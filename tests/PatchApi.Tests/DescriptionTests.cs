@@ -29,6 +29,8 @@ namespace PatchApi.Tests
 			Assert.Equal(new[] { "PatchApi.Models.Device", "PatchApi.Models.Group", "Collection(PatchApi.Models.Device)" },
 				metadata.Descendants(edm + "Function").Where(f => (string)f.Attribute("Name") == "Compliance")
 					.Select(f => (string)f.Element(edm + "Parameter").Attribute("Type")));
+			Assert.Equal(new[] { "PatchApi.Models.Compliance", "PatchApi.Models.Compliance", "Collection(PatchApi.Models.Compliance)" },
+				metadata.Descendants(edm + "ReturnType").Select(r => (string)r.Attribute("Type")));
 			Assert.Equal("PatchApi", (string)swagger["info"]["title"]);
 			JToken byTask = swagger["paths"]["/PatchProcessStatusResults/GetByTaskId"]["get"];
 			Assert.Equal("taskID", (string)byTask["parameters"].Single()["name"]);

@@ -53,7 +53,7 @@ namespace PatchApi.App_Start
             builder.EntitySet<Vulnerability>("Vulnerabilities");
             builder.EntityType<Device>().Function("Compliance").Returns<Compliance>();
             builder.EntityType<Group>().Function("Compliance").Returns<Compliance>();
-            builder.EntityType<Device>().Collection.Function("Compliance").Returns<List<Compliance>>();
+            builder.EntityType<Device>().Collection.Function("Compliance").ReturnsCollection<Compliance>();
 
             return builder.GetEdmModel();
         }

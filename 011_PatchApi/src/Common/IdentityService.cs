@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Security.Principal;
 using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using CyviVia.ManagementSuite.UserManagement.Business;
 using Quamenia.ManagementSuite.PatchApiInfrastructure;
 
@@ -23,16 +24,16 @@ namespace PatchApi.Common
                 return null;
             }
             DBConsoleUser user = DBConsoleUser.LoadAll().FirstOrDefault(u => string.Equals(u.UserName, identity.Name, StringComparison.OrdinalIgnoreCase));
-            return user == null ? null : new AuthenticatedUser { Idn = user.ID, Name = user.UserName, Rights = user.Rights };
+            return user == null ? null : new AuthenticatedUser { Idn = user.ID, Name = user.UserName };
         }
 
         /// <summary>
-        /// Whether the user holds the right: a console user whose rights are -1 holds every right; no user holds
+        /// Whether the user holds the right, a patch right (compliance): the console user's patch rights; no user holds
         /// none.
         /// </summary>
         public bool CheckRights(AuthenticatedUser user, DALSALORRights right)
         {
-            return user != null && user.Rights == -1;
+            return user != null && new User(user.Idn).HasPatchRights();
         }
     }
 }

@@ -35,6 +35,7 @@ namespace PatchApi.Controllers
         /// Returns patch compliance status for all devices allowed by the caller's scopes.
         /// </remarks>
         /// <returns>list of patch compliance states for all devices</returns>
+        [HttpGet]
         [ODataRoute("/Devices/Compliance")]
         public IHttpActionResult Compliance(ODataQueryOptions<Device> queryOptions)
         {
@@ -139,6 +140,7 @@ namespace PatchApi.Controllers
         /// </remarks>
         /// <param name="deviceId">ID of the device.</param>
         /// <returns>The compliance stat</returns>
+        [HttpGet]
         [ODataRoute("/Devices({deviceId})/Compliance")]
         public IHttpActionResult Compliance(int deviceId)
         {
@@ -175,6 +177,7 @@ namespace PatchApi.Controllers
         /// <param name="groupId">ID of the group.</param>
         /// <param name="deviceId">ID of the device.</param>
         /// <returns>The compliance stat</returns>
+        [HttpGet]
         [ODataRoute("/Devices({deviceId})/Groups({groupId})/Compliance")]
         public IHttpActionResult Compliance(int deviceId, int groupId)
         {

@@ -17,7 +17,8 @@ using System.Text.RegularExpressions;
 using System.Web.Http;
 using System.Xml;
 using System.Xml.Serialization;
-using Task = CyviVia.ManagementSuite.SoftwareDistribution.Business.Task;
+using Task = CyviVia.ManagementSuite.Data.Task;
+using Package = CyviVia.ManagementSuite.SoftwareDistribution.Business.Package;
 
 namespace PatchApi.Controllers
 {

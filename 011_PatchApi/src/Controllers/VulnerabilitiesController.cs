@@ -27,7 +27,7 @@ namespace PatchApi.Controllers
         [SwaggerResponse(HttpStatusCode.Unauthorized)]
         [ResponseType(typeof(IEnumerable<Vulnerability>))]
         [EnableQuery]
-        public IHttpActionResult GetVulnerabilities(ODataQueryOptions<Group> options)
+        public IHttpActionResult GetVulnerabilities(ODataQueryOptions<Vulnerability> options)
         {
             var vulDefs = new List<Vulnerability> { new Vulnerability { Id = 1, Name = "Vul def 1" }, new Vulnerability { Id = 2, Name = "Vul def 2" } };
 
