@@ -65,11 +65,15 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
         }
 
         /// <summary>
-        /// The options as the Windows agent's command line takes them (/AttemptPeer=True ...).
+        /// The options as the downloader's switches, every one with its value (the task pages read the keys back
+        /// into a client policy's run information): peerdownload (from a peer only), nopeer, noredir (no preferred
+        /// server), nosource.
         /// </summary>
         public string GetWindowsCommandline()
         {
-            return string.Format("/AttemptPeer={0} /AttemptPreferredServer={1} /AllowSource={2}", AttemptPeer, AttemptPreferredServer, AllowSource);
+            bool peerOnly = AttemptPeer && !AttemptPreferredServer && !AllowSource;
+            return string.Format("/peerdownload={0} /nopeer={1} /noredir={2} /nosource={3}",
+                peerOnly, !AttemptPeer, !AttemptPreferredServer, !AllowSource).ToLowerInvariant();
         }
     }
 
