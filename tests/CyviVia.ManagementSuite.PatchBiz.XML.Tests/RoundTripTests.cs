@@ -195,6 +195,69 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
         }
 
         [Fact]
+        public void ApplicationControlAndFirewallSettingsKeepTheirModesRulesAndScopes()
+        {
+            HipsState hips = HipsState.GetNewBehavior();
+            hips.Name = "Lock down";
+            hips.HipsMode = SecurityConfiguration.ProtectionMode.Enforced;
+            hips.AutoLearnDays = 9;
+            hips.defaultRightsForGoodReputationFiles = (ulong)FileRights.RUN;
+            hips.ScriptInterpreters.Add("python.exe");
+            hips.Filewall.Rules.Add(new FileWallRule { ProcessName = "app.exe", TargetName = "C:\\Secret" });
+            hips.SaveToDB();
+            CyviViaFirewall firewall = CyviViaFirewall.GetNewBehavior();
+            firewall.Name = "Office";
+            firewall.FirewallMode = SecurityConfiguration.ProtectionMode.Learn;
+            firewall.TrustClientSubnet = false;
+            firewall.TrustedScopeConditions.Add(new LocationCondition(ConditionType.SUBNET, "10.0.0.0/8"));
+            firewall.Rules.Add(new FirewallRule { Name = "Allow DNS" });
+            firewall.SaveToDB();
+
+            HipsState loadedHips = (HipsState)Exportable.LoadFromDB(typeof(HipsState), hips.ID);
+            Assert.Equal(SecurityConfiguration.ProtectionMode.Enforced, loadedHips.HipsMode);
+            Assert.Equal(9, loadedHips.AutoLearnDays);
+            Assert.Equal((ulong)FileRights.RUN, loadedHips.defaultRightsForGoodReputationFiles);
+            Assert.Contains("python.exe", loadedHips.ScriptInterpreters);
+            Assert.Contains(loadedHips.Filewall.Rules.ToArray(), r => ((FileWallRule)r).TargetName == "C:\\Secret");
+            CyviViaFirewall loadedFirewall = (CyviViaFirewall)Exportable.LoadFromDB(typeof(CyviViaFirewall), firewall.ID);
+            Assert.Equal(SecurityConfiguration.ProtectionMode.Learn, loadedFirewall.FirewallMode);
+            Assert.False(loadedFirewall.TrustClientSubnet);
+            Assert.Equal("10.0.0.0/8", loadedFirewall.TrustedScopeConditions[0].Value);
+            Assert.Equal(ConditionType.SUBNET, loadedFirewall.TrustedScopeConditions[0].Type);
+            Assert.Equal("Allow DNS", ((FirewallRule)loadedFirewall.Rules[0]).Name);
+        }
+
+        [Fact]
+        public void AFrequentScanScheduleWrittenIntoASettingIsReadBackFromIt()
+        {
+            OtherSecurityBehavior setting = OtherSecurityBehavior.GetNewBehavior();
+            setting.Name = "Scan";
+            HighFreqLocalSchedulerItem written = new HighFreqLocalSchedulerItem
+            {
+                SchedulingEnabled = true, SelectedBehavior = "{SCAN}", SelectedGroup = "Critical", AutoFix = true,
+                FrequencyEnabled = true, FrequencyType = WinConsole.Tools.Scripts.LocalSchedulerItem.FrequencyTypeEnum.Hour, FrequencyValue = 4,
+                TimeOfDayEnabled = true, HourOfDayStart = 8, HourOfDayEnd = 18,
+                MachineState = WinConsole.Tools.Scripts.LocalSchedulerItem.MachineLockedStateFlags.MachineLocked,
+                RandomDelayHours = 2,
+            };
+            written.SaveToBehavior(setting);
+            setting.SaveToDB();
+
+            HighFreqLocalSchedulerItem read = new HighFreqLocalSchedulerItem();
+            read.LoadFromBehavior((OtherSecurityBehavior)Exportable.LoadFromDB(typeof(OtherSecurityBehavior), setting.ID));
+            Assert.True(read.SchedulingEnabled);
+            Assert.Equal("{SCAN}", read.SelectedBehavior);
+            Assert.Equal("Critical", read.SelectedGroup);
+            Assert.True(read.AutoFix);
+            Assert.True(read.FrequencyEnabled);
+            Assert.Equal(WinConsole.Tools.Scripts.LocalSchedulerItem.FrequencyTypeEnum.Hour, read.FrequencyType);
+            Assert.Equal(4, read.FrequencyValue);
+            Assert.Equal(18, read.HourOfDayEnd);
+            Assert.Equal(WinConsole.Tools.Scripts.LocalSchedulerItem.MachineLockedStateFlags.MachineLocked, read.MachineState);
+            Assert.Equal(2, read.RandomDelayHours);
+        }
+
+        [Fact]
         public void ADeviceControlSettingKeepsItsExceptionsAndDeviceTable()
         {
             DeviceControl written = DeviceControl.GetNewBehavior();
