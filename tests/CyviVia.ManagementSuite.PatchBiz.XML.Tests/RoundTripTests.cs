@@ -258,6 +258,20 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
         }
 
         [Fact]
+        public void AntivirusSettingsOfWindowsAndMacDevicesComeBackAsTheirOwnKinds()
+        {
+            CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior windows = new CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior { Name = "AV" };
+            windows.SaveToDB();
+            CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior mac = new CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior { Name = "Mac AV" };
+            mac.SaveToDB();
+
+            ArrayList windowsSettings = AgentBehavior.GetBehaviors(AgentBehaviorType.ANTI_VIRUS);
+            ArrayList macSettings = AgentBehavior.GetBehaviors(AgentBehaviorType.ANTI_MAC_VIRUS);
+            Assert.IsType<CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior>(Assert.Single(windowsSettings));
+            Assert.Equal("Mac AV", Assert.IsType<CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior>(Assert.Single(macSettings)).Name);
+        }
+
+        [Fact]
         public void ADeviceControlSettingKeepsItsExceptionsAndDeviceTable()
         {
             DeviceControl written = DeviceControl.GetNewBehavior();

@@ -26,18 +26,18 @@ namespace CyviVia.ManagementSuite.AVBiz.Behaviors
     {
         public AVNewBehavior()
         {
-            BehaviorType = (int)BehaviorTypeEnum.AntiVirusDefNew;
+            BehaviorType = AgentBehaviorType.ANTI_VIRUS;
         }
     }
 
     /// <summary>
-    /// The antivirus settings of Mac devices.
+    /// The antivirus settings of Mac devices: a kind of their own (the console's ANTI_MAC_VIRUS).
     /// </summary>
     public class MacAVNewBehavior : AgentBehavior
     {
         public MacAVNewBehavior()
         {
-            BehaviorType = (int)BehaviorTypeEnum.AntiVirusDefNew;
+            BehaviorType = AgentBehaviorType.ANTI_MAC_VIRUS;
             OSType = "Mac";
         }
     }
