@@ -38,7 +38,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// <param name="mainPatchForm">if set to <see langword="true"/> [main patch form].</param>
         /// <param name="ownerID">The owner ID.</param>
         public AntiVirusNode(bool mainPatchForm, int ownerID)
-			:base(ownerID, (int)NodeType.Antivirus)
+			:base(ownerID, (int)BehaviorTypeEnum.AV)
 		{
 			this.Text = PatchResources.GetString("GroupName.Antivirus");
 			base.ImageIndex = 116;
@@ -58,7 +58,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             // A new antivirus behavior is built and given this node's owner before any form opens,
             // so the editor receives an owned profile.
-            AgentBehavior newBehavior = AgentBehavior.GetNewBehavior((int)AgentBehavior.BehaviorType.Antivirus);
+            AgentBehavior newBehavior = AgentBehavior.GetNewBehavior(AgentBehaviorType.ANTI_VIRUS);
             newBehavior.OwnerID = this.OwnerID;
 
             using (CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusTypeForm antivirusTypeForm = new CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusTypeForm())

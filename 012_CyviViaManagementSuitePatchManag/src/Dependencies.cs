@@ -2,6 +2,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.PanelObjectInterface;
 using CyviVia.ManagementSuite.PatchBiz.XML;
+using Vulnerability = CyviVia.ManagementSuite.PatchBiz.Vulnerability;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using CyviVia.ManagementSuite.StyledForm;
 using CyviVia.ManagementSuite.WinConsole;

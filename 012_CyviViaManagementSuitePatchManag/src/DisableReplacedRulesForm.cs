@@ -264,9 +264,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				//Remove Rule
 				string msg = string.Format(PatchResources.GetString("DisableRules.DisablingRule"), patch.Name, patch.Vul_ID, patch.Lang, patch.SupercededByAsString);
 				ProgressEvent.TriggerEvent(ProgressEventTypes.Progress, msg);
-				if (patch.State != Patch.States.Disabled)
+				if (patch.State != PatchBiz.Patch.States.Disabled)
 				{
-					patch.UpdateState(Patch.States.Disabled, true);
+					patch.UpdateState(PatchBiz.Patch.States.Disabled, true);
 				}
 
 				//Send progress
@@ -382,9 +382,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 					//Remove Rule
 					string msg = "     " + string.Format(PatchResources.GetString("DisableRules.DisablingRule"), p.Name, p.Vul_ID, p.Lang, p.SupercededByAsString);
 					ProgressEvent.TriggerEvent(ProgressEventTypes.Progress, msg);
-					if (p.State != Patch.States.Disabled)
+					if (p.State != PatchBiz.Patch.States.Disabled)
 					{
-						p.UpdateState(Patch.States.Disabled, true);
+						p.UpdateState(PatchBiz.Patch.States.Disabled, true);
 					}
 				}
 
@@ -455,9 +455,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 						//Remove Rule
 						string msg = "     " + string.Format(PatchResources.GetString("DisableRules.DisablingRule"), p.Name, p.Vul_ID, p.Lang, p.SupercededByAsString);
 						ProgressEvent.TriggerEvent(ProgressEventTypes.Progress, msg);
-						if (p.State != Patch.States.Disabled)
+						if (p.State != PatchBiz.Patch.States.Disabled)
 						{
-							p.UpdateState(Patch.States.Disabled, true);
+							p.UpdateState(PatchBiz.Patch.States.Disabled, true);
 						}
 					}
 				}

@@ -33,7 +33,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		}
 
 		public FirewallNode(bool mainPatchForm, int ownerID)
-			: base(ownerID, (int)NodeType.Firewall)
+			: base(ownerID, (int)BehaviorTypeEnum.Firewall)
 		{
 			this.Text = PatchResources.GetString("GroupName.WindowsFirewall");
 			base.ImageIndex = 101;
@@ -52,7 +52,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		protected override void HandleNewMenuClick(object sender, EventArgs e)
 		{
-			AgentBehavior newBehavior = AgentBehavior.GetNewBehavior((int)AgentBehavior.BehaviorType.Firewall);
+			AgentBehavior newBehavior = AgentBehavior.GetNewBehavior(AgentBehaviorType.Firewall);
 			newBehavior.OwnerID = this.OwnerID;
 			using (FirewallTypeForm frmType = new FirewallTypeForm())
 			{
@@ -127,9 +127,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			// The default firewall behavior ID is cleared before the list is filled. This keeps
 			// the default-behavior toolbar button from staying enabled from an earlier view. The
 			// ID is written only when one is already set.
-			string DefBehId = EAgentBehavior.GetDefaultBehaviorID((int)AgentBehavior.BehaviorType.Firewall);
+			string DefBehId = EAgentBehavior.GetDefaultBehaviorID(AgentBehaviorType.Firewall);
 			if (!String.IsNullOrEmpty(DefBehId))
-				EAgentBehavior.SetDefaultBehaviorID((int)AgentBehavior.BehaviorType.Firewall, "");
+				EAgentBehavior.SetDefaultBehaviorID(AgentBehaviorType.Firewall, "");
 
 			// The base population runs after the clear, so the items are shown with no default ID
 			// set.

@@ -77,6 +77,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// as a draft with the default name, and it is returned whether or not the dialog was
 		/// committed.
 		/// </summary>
+		internal static Vulnerability NewPackage(SWDTYPE type, TreeView tv)
+		{
+			return NewPackage(type, 0, 0, tv);
+		}
+
 		internal static Vulnerability NewPackage(SWDTYPE type, int userIdn, int group, TreeView tv)
 		{
             if (userIdn <= 0)
@@ -299,7 +304,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		{
 			Dialog = new ldPropertySheetDialog();
 			Dialog.panelManager = this;
-			Dialog.Text = PackageTypes.PackagePropertiesTitle(v.PackageType);
+			Dialog.Text = PackageTypes.PackagePropertiesTitle((TYPES)v.PackageType);
 			Dialog.LoadXML(PanelXml.GetPanelXml(v.PackageType));
 			Dialog.SheetTitle = L10n.GetString("Label.DistributionPackageProperties");
 

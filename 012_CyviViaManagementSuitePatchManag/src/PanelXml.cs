@@ -207,7 +207,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		<Collection class=""CyviVia.ManagementSuite.PatchManagement.DetectByFilesPanel"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>
 		<Collection class=""CyviVia.ManagementSuite.PatchManagement.DetectByRegPanel"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection> 
    </Collection> 
-   <Collection class=""CyviVia.ManagementSuite.PatchManagement.Shortcut"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>
+   <Collection class=""CyviVia.ManagementSuite.PatchManagement.ShortcutPage"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>
    <Collection class=""CyviVia.ManagementSuite.PatchManagement.RunAsOptions"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>
    <Collection class=""CyviVia.ManagementSuite.PatchManagement.UninstallAssociation"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>
    <Collection class=""CyviVia.ManagementSuite.PatchManagement.AssignReturnCode"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll""></Collection>

@@ -369,6 +369,35 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			}
 		}
 
+		/// <summary>
+		/// Sets the rule's state (saved unless inMemoryOnly) and redraws its icon.
+		/// </summary>
+		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state)
+		{
+			UpdateState(state, false);
+		}
+		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state, bool inMemoryOnly)
+		{
+			this._data.UpdateState(state, inMemoryOnly);
+			this.OnUpdateImage();
+		}
+
+		/// <summary>
+		/// The enabled rules whose definition another definition replaces (the ones "disable
+		/// replaced rules" turns off).
+		/// </summary>
+		internal static ArrayList GetSupercededPatches()
+		{
+			ArrayList result = new ArrayList();
+			foreach (Patch patch in ConvertBizToUI(CyviVia.ManagementSuite.PatchBiz.Patch.GetPatches(
+				CyviVia.ManagementSuite.PatchBiz.Patch.States.ENABLED, VulnerabilityType.ALL_TYPES, null)))
+			{
+				if (!string.IsNullOrEmpty(patch.SupercededByAsString))
+					result.Add(patch);
+			}
+			return result;
+		}
+
 		internal static ArrayList ConvertBizToUI(ArrayList input)
 		{
 			// Null input gives null output rather than an empty list. The output has one item per

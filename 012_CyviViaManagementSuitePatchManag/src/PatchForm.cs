@@ -19,7 +19,6 @@ using CyviVia.ManagementSuite.StyledForm;
 using PatchBiz=CyviVia.ManagementSuite.PatchBiz;
 using VulnerabilityGroup = CyviVia.ManagementSuite.PatchBiz.VulnerabilityGroup;
 using CustomVulnerabilityGroup = CyviVia.ManagementSuite.PatchBiz.CustomVulnerabilityGroup;
-using BLL=CyviVia.ManagementSuite.PatchBiz.BLL;
 using Data = CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.WinConsole.Utility;
@@ -186,9 +185,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             try
             {
-                if (o is PatchBiz.BLL.Patch)
+                if (o is Patch)
                 {
-                    ((PatchBiz.BLL.Patch)o).ListView.UpdateItemColumn((WinCon.TreeListNode)(PatchBiz.BLL.Patch)o, "IsLocalAsString");
+                    ((Patch)o).ListView.UpdateItemColumn((WinCon.TreeListNode)(Patch)o, "IsLocalAsString");
                 }
             }
             catch (Exception ex)
@@ -2714,47 +2713,47 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 	    private void newMSIPackage_Click(object sender, System.EventArgs e)
 	    {
-	        PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.MSI_PACKAGE,  this.TreeView);
+	        PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.MSI_PACKAGE,  this.TreeView);
 	    }
 
 	    private void newGenericExePackage_Click(object sender, System.EventArgs e)
 	    {
-	        PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.GENERIC_EXE,  this.TreeView);
+	        PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.GENERIC_EXE,  this.TreeView);
 	    }
 
 	    private void newESWDPackage_Click(object sender, System.EventArgs e)
 	    {
-	        PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.INSTALLSHIELD_ESWD,  this.TreeView);
+	        PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.INSTALLSHIELD_ESWD,  this.TreeView);
 	    }
 
 	    private void newBatchFilePackage_Click(object sender, System.EventArgs e)
 	    {
-	        PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.BATCH_FILE,  this.TreeView);
+	        PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.BATCH_FILE,  this.TreeView);
 	    }
 
         private void newMacintoshPackage_Click(object sender, System.EventArgs e)
         {
-            PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.MACINTOSH_INSTALLER,  this.TreeView);
+            PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.MACINTOSH_INSTALLER,  this.TreeView);
         }
 
         private void newLinuxPackage_Click(object sender, System.EventArgs e)
         {
-            PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.LINUX_PACKAGE,  this.TreeView);
+            PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.LINUX_PACKAGE,  this.TreeView);
         }
 
         private void newVirtualAppMenuItem_Click(object sender, System.EventArgs e)
         {
-            PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.VirtualApplication, this.TreeView);
+            PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.VirtualApplication, this.TreeView);
         }
 
         private void newWindowsScriptPkgItem_Click(object sender, System.EventArgs e)
         {
-            PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.WINDOWS_SCRIPTING_PACKAGE, this.TreeView);
+            PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.WINDOWS_SCRIPTING_PACKAGE, this.TreeView);
         }
 
         private void newPowerShellPackage_Click(object sender, System.EventArgs e)
         {
-            PatchBiz.Tasks.PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.POWERSHELL_PACKAGE, this.TreeView);
+            PackagePanelManager.NewPackage(CyviVia.ManagementSuite.Data.SWDTYPE.POWERSHELL_PACKAGE, this.TreeView);
         }
 
         #endregion

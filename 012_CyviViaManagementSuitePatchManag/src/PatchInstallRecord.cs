@@ -17,6 +17,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
         /// id set it; the parameterless one does not.
         /// </summary>
         public PatchBiz.PatchInstallRecord _data;
+
+        // Purging a type's history (all of it, before a date, of a device, or both) is the business record's.
+        public static void PurgeAll(VulnerabilityType type) { PatchBiz.PatchInstallRecord.PurgeAll(type); }
+        public static void Purge(VulnerabilityType type, DateTime before) { PatchBiz.PatchInstallRecord.Purge(type, before); }
+        public static void Purge(VulnerabilityType type, int computerIdn) { PatchBiz.PatchInstallRecord.Purge(type, computerIdn); }
+        public static void Purge(VulnerabilityType type, int computerIdn, DateTime before) { PatchBiz.PatchInstallRecord.Purge(type, computerIdn, before); }
         public override int ID
         {
             get { return _data.ID; }

@@ -11,6 +11,7 @@ using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.Win32Api;
 using CyviVia.ManagementSuite.PatchBiz.Utility;
 using CyviVia.ManagementSuite.PatchBiz.XML;
+using VulnerabilityType = CyviVia.ManagementSuite.Data.VulnerabilityType;
 using System.Collections.Generic;
 
 using CyviVia.ManagementSuite.StyledForm;

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using WinConsoleContextMenu = CyviVia.ManagementSuite.WinConsole.WinConsoleContextMenu;
 using PatchResources = CyviVia.ManagementSuite.PatchBiz.PatchResources;
+using Vulnerability = CyviVia.ManagementSuite.PatchBiz.Vulnerability;
 using Telemetry = Quamenia.ManagementSuite.Telemetry.Telemetry;
 using PatchSummaryReport = CyviVia.ManagementSuite.PatchManagement.PatchSummaryReport;
 

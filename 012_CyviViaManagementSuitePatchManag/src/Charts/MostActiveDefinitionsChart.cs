@@ -59,7 +59,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
 						
 						// The dialog is modal, so the restore below runs only after the user
 						// closes it.
-						using ( CyviVia.ManagementSuite.WinConsole.Forms.VulnerabilityPropertyForm dialog = new CyviVia.ManagementSuite.WinConsole.Forms.VulnerabilityPropertyForm( v, null, null ) )
+						using ( VulnerabilityPropertyForm dialog = new VulnerabilityPropertyForm( v, null, null ) )
 						{
 							dialog.SelectRepairHistoryTab();
 							dialog.ShowDialog();

@@ -55,7 +55,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
 					{
 						// The dialog is modal and opens on its repair history tab. The using block
 						// disposes it when it closes.
-						using ( CyviVia.ManagementSuite.WinConsole.Forms.VulnerabilityPropertyForm dialog = new CyviVia.ManagementSuite.WinConsole.Forms.VulnerabilityPropertyForm( v, null, null ) )
+						using ( VulnerabilityPropertyForm dialog = new VulnerabilityPropertyForm( v, null, null ) )
 						{
 							dialog.SelectRepairHistoryTab();
 							dialog.ShowDialog();

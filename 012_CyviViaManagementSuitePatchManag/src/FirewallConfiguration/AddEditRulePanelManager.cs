@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
 
 namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 {

@@ -369,7 +369,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 
 			// The temporary behavior carries the edited setting's ID and type along with the
 			// entered name for the uniqueness check.
-			AgentBehavior ab = (AgentBehavior)EAgentBehavior.New(AgentBehavior.BehaviorType.Firewall);
+			AgentBehavior ab = (AgentBehavior)EAgentBehavior.New(AgentBehaviorType.Firewall);
 			ab.Name = textBoxBehaviorName.Text;
 			ab.ID = _ab.ID;
 			ab.BehaviorType = _ab.BehaviorType;
@@ -465,7 +465,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 		private bool SaveBehavior() {
 			// stash the current settings away for comparison later
 			AgentBehavior origAb = _ab;
-			_ab = (AgentBehavior) EAgentBehavior.New(AgentBehavior.BehaviorType.Firewall);
+			_ab = (AgentBehavior) EAgentBehavior.New(AgentBehaviorType.Firewall);
 			_ab.ID = origAb.ID;
 			_ab.Revision = origAb.Revision;
 			_ab.Name = textBoxBehaviorName.Text;
@@ -547,7 +547,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 					_originalMakeDefault = true;
 					// For an existing default firewall setting, the checkbox is replaced by the
 					// picture and text, so the flag cannot be unchecked.
-					if(_ab.BehaviorType == AgentBehavior.BehaviorType.Firewall && _ab.ID > 0)
+					if(_ab.BehaviorType == AgentBehaviorType.Firewall && _ab.ID > 0)
 					{
 						checkBoxDefault.Checked = true;
 						checkBoxDefault.Visible = false;

@@ -120,7 +120,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
         {
             LoadPortalType();
 
-            CPolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
+            PolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
             CRunInfo runInfo = eTask.ClientPolicy.RunInfo;
             textBoxTitle.Text = policyInfo.PortalInfo.GetSetting("Title");
             textBoxDescription.Text = policyInfo.PortalInfo.GetSetting("Description");
@@ -152,7 +152,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
             // leaves the new mode and fixnow value saved.
             SavePortalType();
 
-            CPolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
+            PolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
             CRunInfo runInfo = eTask.ClientPolicy.RunInfo;
 
             //if the 'required' radio is checked, wipe out stuff
@@ -205,7 +205,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
 
         private void SaveCategory()
         {
-            CPolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
+            PolicyInfo policyInfo = eTask.ClientPolicy.PolicyInfo;
             // The old category is always removed first, so picking "none" or switching to required
             // leaves no category stored.
             policyInfo.PortalInfo.RemoveSetting("Category");
@@ -343,7 +343,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
         {
             bool isRepair = IsRepairTask();
 
-            CPolicyInfo pinfo = eTask.ClientPolicy.PolicyInfo;
+            PolicyInfo pinfo = eTask.ClientPolicy.PolicyInfo;
 
             if (radioButtonRequired.Checked)
             {

@@ -4,6 +4,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
     using CyviVia.ManagementSuite.PatchBiz;
     using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors;
     using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFileList;
+    using TrustedFile = CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFileList.TrustedFile;
     using CyviVia.ManagementSuite.WinConsole.Help;
     using System;
     using System.ComponentModel;

@@ -8,7 +8,6 @@ using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.AgentBehaviors;
 using CyviVia.ManagementSuite.UserManagement.Business;
 using CyviVia.ManagementSuite.WinConsole;
-using PatchDb = CyviVia.ManagementSuite.PatchBiz.PatchDb;
 using CyviVia.ManagementSuite.PatchBiz.Device;
 using CyviVia.ManagementSuite.WinConsole.Tools;
 using CyviVia.ManagementSuite.WinConsole.Tools.CoreSync;
@@ -57,7 +56,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
         { 
         }
 		public HipsNode( bool mainHipsForm, int ownerID)
-            : base(ownerID, (int)ServerBehaviorClassification.Type.Hips)
+            : base(ownerID, (int)BehaviorTypeEnum.Hips)
         {
             this.Text = PatchResources.GetString("Hips.SettingsNodeName");
 			this.ImageIndex = 98;

@@ -7,7 +7,6 @@ using CyviVia.ManagementSuite.ApplicationManager;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.KeyValue;
-using CyviVia.ManagementSuite.CyviViaFirewall;
 using CyviVia.ManagementSuite.PatchBiz;
 using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 using CyviVia.ManagementSuite.PatchManagement.AgentBehaviors;

@@ -5,7 +5,6 @@ using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Charts;
 using CyviVia.ManagementSuite.WinConsole.ViewExtensions;
 using ColumnSettings = CyviVia.ManagementSuite.WinConsole.ColumnSettings;
-using Images = CyviVia.ManagementSuite.WinConsole.Images;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 {

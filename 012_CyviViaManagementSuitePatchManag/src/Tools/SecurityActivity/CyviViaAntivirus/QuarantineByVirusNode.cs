@@ -7,6 +7,7 @@ using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz.Charts;
+using static CyviVia.ManagementSuite.PatchBiz.SecurityActivity;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus
 {

@@ -7,7 +7,6 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business;
-using I = CyviVia.ManagementSuite.WinConsole.Interfaces;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceControl
 {

@@ -65,7 +65,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
                 return new CustomColumnStruct[]
                 {
                     new CustomColumnStruct((CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("ColumnHeader.DateTransferred")), CyviVia.ManagementSuite.PatchBiz.ShadowCopyAction.ActionDateBnf, 0),
-                    new CustomColumnStruct((CyviVia.ManagementSuite.WinConsole.Resources.GetString("ColumnHeader.DeviceName")), Computer.DisplayName, 1),
+                    new CustomColumnStruct((CyviVia.ManagementSuite.WinConsole.Resources.GetString("ColumnHeader.DeviceName")), Database.Bnf.Computer.DisplayName, 1),
                     new CustomColumnStruct((CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("ColumnHeader.User")), CyviVia.ManagementSuite.PatchBiz.ShadowCopyAction.UserNameBnf, 2),
                     new CustomColumnStruct((CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("ColumnHeader.FileName")), CyviVia.ManagementSuite.PatchBiz.ShadowCopyAction.FileNameBnf, 3),
                     new CustomColumnStruct((CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("ColumnHeader.FileSize")), CyviVia.ManagementSuite.PatchBiz.ShadowCopyAction.FileSizeBnf, 4),

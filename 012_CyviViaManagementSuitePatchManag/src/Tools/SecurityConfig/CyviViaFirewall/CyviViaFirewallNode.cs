@@ -34,7 +34,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFi
 
 		public CyviViaFirewallNode (int ownerID) : this(false, ownerID) { }
 
-		public CyviViaFirewallNode (bool mainPatchForm, int ownerID) : base(ownerID, (int)PatchOrchestrator.behaviorsDialogPageEnum.CyviViaFirewall)
+		public CyviViaFirewallNode (bool mainPatchForm, int ownerID) : base(ownerID, (int)BehaviorTypeEnum.CyviViaFirewall)
 		{
 			this.Text = PatchResources.GetString("CyviViaFirewall.SettingsNodeName");
             this.ImageIndex			= (int)PmSecImages.pmsLDFNode;
