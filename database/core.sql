@@ -889,7 +889,14 @@ CREATE TABLE TrendInfo (
     Type INT DEFAULT 100,
     DeviceCount INT,
     ScannedCount INT,
-    VulnerableCount INT
+    VulnerableCount INT,
+    NotScannedSev0 INT DEFAULT 0,
+    NotScannedSev1 INT DEFAULT 0,
+    NotScannedSev2 INT DEFAULT 0,
+    NotScannedSev3 INT DEFAULT 0,
+    NotScannedSev4 INT DEFAULT 0,
+    NotScannedSev5 INT DEFAULT 0,
+    NotScannedSev6 INT DEFAULT 0
 );
 -- CrowdStrike: the clouds (their API base URLs, a setting here) and the core's credentials (PatchBiz).
 CREATE TABLE CrowdStrikeEndpoint (

@@ -202,7 +202,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public object Clone()
         {
             Patch copy = (Patch)MemberwiseClone();
-            copy.ID = -1;
+            copy.CopyContentFrom(this);
             return copy;
         }
 
@@ -385,7 +385,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public ArrayList GetAssociatedPlatforms()
         {
-            return Platform.GetPlatforms("Platform_Idn IN (SELECT Platform_Idn FROM PatchToPlatform WHERE Patch_Idn = " + ID + ")");
+            return Platform.GetPlatformsWhere("Platform_Idn IN (SELECT Platform_Idn FROM PatchToPlatform WHERE Patch_Idn = ?)", ID);
         }
 
         // The rule's detection files, registry keys and products (its definition content).

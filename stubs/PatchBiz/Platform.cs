@@ -58,15 +58,21 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return ID > 0;
         }
 
-        internal static ArrayList GetPlatforms(string where)
+        internal static ArrayList GetPlatformsWhere(string where, params object[] args)
         {
-            return new ArrayList(DBCache.db.ExecuteDataTable("SELECT * FROM Platform" + (string.IsNullOrEmpty(where) ? "" : " WHERE " + where) + " ORDER BY Name")
+            return new ArrayList(DBCache.db.ExecuteDataTableP("SELECT * FROM Platform WHERE " + where + " ORDER BY Name", args)
                 .Rows.Cast<DataRow>().Select(r => new Platform(r)).ToList());
         }
 
         public static ArrayList GetPlatforms()
         {
-            return GetPlatforms(null);
+            return GetPlatformsWhere("1 = 1");
+        }
+
+        /// <summary>The platforms whose file prefix matches the pattern ('*' stands for any text, e.g. "win*").</summary>
+        public static ArrayList GetPlatforms(string pattern)
+        {
+            return GetPlatformsWhere("FilePrefix LIKE ?", (pattern ?? "*").Replace('*', '%'));
         }
 
         public static Platform Find(int id)

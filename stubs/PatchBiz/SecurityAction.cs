@@ -332,10 +332,46 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 file.TrustDate = DateTime.Now;
                 list.AddFile(file);
             }
+            FileRights right = RightFor((int)action.ActionCode);
+            if (right != FileRights.TF_NONE)
+                file.AddRight(right);
             file.Changed = true;
             if (save)
                 list.SaveFromUI();
             return file;
+        }
+
+        /// <summary>
+        /// The right a trusted file needs so that the agent allows what it reported: running the application, ending
+        /// another process, or doing what the protections stopped (all alerts); none for other actions.
+        /// </summary>
+        private static FileRights RightFor(int actionCode)
+        {
+            switch ((SecurityActionCode)actionCode)
+            {
+                case SecurityActionCode.ApplicationBlocked:
+                case SecurityActionCode.ApplicationExecuted:
+                case SecurityActionCode.ScriptBlocked:
+                case SecurityActionCode.ApplicationExceptionRequest:
+                    return FileRights.RUN;
+                case SecurityActionCode.ApplicationTerminated:
+                    return FileRights.TF_TERMINATE;
+                case SecurityActionCode.FileProtectionViolation:
+                case SecurityActionCode.RegistryProtectionViolation:
+                case SecurityActionCode.MemoryProtectionViolation:
+                case SecurityActionCode.ApplicationBehaviorBlocked:
+                case SecurityActionCode.MonitoredFolderModified:
+                    return FileRights.TF_ALL_ALERTS;
+                default:
+                    return FileRights.TF_NONE;
+            }
+        }
+
+        /// <summary>Whether the file's rights already allow the action (so adding it to a list changes nothing).</summary>
+        public static bool AllowAction(ref TrustedFile file, int actionCode)
+        {
+            FileRights right = RightFor(actionCode);
+            return file != null && right != FileRights.TF_NONE && file.HasRight(right);
         }
 
         // Network isolation: the console's requests and the device's reports, newest first.

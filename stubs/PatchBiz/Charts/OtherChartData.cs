@@ -17,6 +17,21 @@ namespace CyviVia.ManagementSuite.PatchBiz.Charts
         public static string MonthAndYear { get { return PatchResources.GetString("MonthAndYear"); } }
         public static string Published_Type_Severity_Filter { get { return PatchResources.GetString("Published_Type_Severity_Filter"); } }
         public static string PublishedWeekOf_Type_Severity_Filter { get { return PatchResources.GetString("PublishedWeekOf_Type_Severity_Filter"); } }
+        public static string ColumnHeader_Today { get { return PatchResources.GetString("ColumnHeader.Today"); } }
+        // The series of the devices missing scan results, one a severity (PatchTrendCompCountsChartData).
+        public static string ColumnHeader_NotScannedSev0 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev0"); } }
+        public static string ColumnHeader_NotScannedSev1 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev1"); } }
+        public static string ColumnHeader_NotScannedSev2 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev2"); } }
+        public static string ColumnHeader_NotScannedSev3 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev3"); } }
+        public static string ColumnHeader_NotScannedSev4 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev4"); } }
+        public static string ColumnHeader_NotScannedSev5 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev5"); } }
+        public static string ColumnHeader_NotScannedSev6 { get { return PatchResources.GetString("ColumnHeader.NotScannedSev6"); } }
+
+        internal static string[] ColumnHeader_NotScannedSev
+        {
+            get { return new[] { ColumnHeader_NotScannedSev0, ColumnHeader_NotScannedSev1, ColumnHeader_NotScannedSev2, ColumnHeader_NotScannedSev3,
+                ColumnHeader_NotScannedSev4, ColumnHeader_NotScannedSev5, ColumnHeader_NotScannedSev6 }; }
+        }
     }
 
     public static class DeviceCountChartData
@@ -93,19 +108,38 @@ namespace CyviVia.ManagementSuite.PatchBiz.Charts
         }
     }
 
-    /// <summary>Devices that sent no scan results of a type, over time (TrendInfo).</summary>
+    /// <summary>
+    /// Devices missing scan results of a type, over time (TrendInfo): a row a recorded date, its label first, then a
+    /// column a severity (0 to 6) named as PBResources.ColumnHeader_NotScannedSev0..6.
+    /// </summary>
     public static class PatchTrendCompCountsChartData
     {
         public static DataTable GetInfoAsTable(int scopeIdn, VulnerabilityType type, int daysBack)
         {
-            return ChartData.Table("SELECT TrendDate AS ItemName, DeviceCount - ScannedCount AS ItemValue FROM TrendInfo WHERE Scope_Idn = ? AND Type = ? ORDER BY TrendDate",
-                scopeIdn, (int)type);
+            return Table(" ORDER BY TrendDate", scopeIdn, (int)type);
         }
 
         public static DataTable GetInfoAsTable_OnlyShowSpecificDaysBack(int scopeIdn, VulnerabilityType type, int daysBack)
         {
-            return ChartData.Table("SELECT TrendDate AS ItemName, DeviceCount - ScannedCount AS ItemValue FROM TrendInfo WHERE Scope_Idn = ? AND Type = ? AND TrendDate >= ? ORDER BY TrendDate",
-                scopeIdn, (int)type, DateTime.Now.Date.AddDays(-daysBack));
+            return Table(" AND TrendDate >= ? ORDER BY TrendDate", scopeIdn, (int)type, DateTime.Now.Date.AddDays(-daysBack));
+        }
+
+        private static DataTable Table(string condition, params object[] args)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("ItemName", typeof(string));
+            string[] names = PBResources.ColumnHeader_NotScannedSev;
+            foreach (string name in names)
+                table.Columns.Add(name, typeof(int));
+            foreach (DataRow source in DBCache.db.ExecuteDataTableP("SELECT * FROM TrendInfo WHERE Scope_Idn = ? AND Type = ?" + condition, args).Rows)
+            {
+                DataRow row = table.NewRow();
+                row[0] = Convert.ToDateTime(source["TrendDate"]).ToShortDateString();
+                for (int severity = 0; severity < names.Length; severity++)
+                    row[severity + 1] = Row.Int(source, "NotScannedSev" + severity);
+                table.Rows.Add(row);
+            }
+            return table;
         }
     }
 

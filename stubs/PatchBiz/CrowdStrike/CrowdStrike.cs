@@ -186,19 +186,23 @@ namespace CyviVia.ManagementSuite.PatchBiz.CrowdStrike
         public string DeviceOwner { get; set; }
         public string SerialNumber { get; set; }
         public string AgentStatus { get; set; }
-        public string CrowdStrikeAgentLastSeen { get; set; }
+        public DateTime? CrowdStrikeAgentLastSeen { get; set; }
         public string VersionReportedByCrowdStrike { get; set; }
         public string VersionReportedByEpm { get; set; }
         public bool HasCrowdStrikeAgentInstalled { get; set; }
         public bool HasEpmAgentInstalled { get; set; }
         public int? ComputerIdn { get; set; }
-        public string SWLastScanDate { get; set; }
+        public DateTime? SWLastScanDate { get; set; }
         public DeviceStatusEnum DeviceStatus { get; set; }
         public string Reason { get; set; }
 
+        private string _deviceStatusLocalized;
+
+        /// <summary>The status as text: as set (a placeholder row while loading), else the status's string.</summary>
         public string DeviceStatusLocalized
         {
-            get { return PatchResources.GetString("CrowdStrike.DeviceStatus." + DeviceStatus); }
+            get { return _deviceStatusLocalized ?? PatchResources.GetString("CrowdStrike.DeviceStatus." + DeviceStatus); }
+            set { _deviceStatusLocalized = value; }
         }
 
         /// <summary>
@@ -206,6 +210,12 @@ namespace CyviVia.ManagementSuite.PatchBiz.CrowdStrike
         /// same name or address (within the scopes, a comma list, "" for all): a device the suite's agent manages is OK,
         /// one it does not is in need of action. An empty list when CrowdStrike is not set up or cannot be reached.
         /// </summary>
+        private static DateTime? LastSeen(string text)
+        {
+            DateTime date;
+            return DateTime.TryParse(text, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal, out date) ? date : (DateTime?)null;
+        }
+
         public static List<CrowdStrikeDevice> GetCrowdStrikeDevices(string scopeList)
         {
             CrowdStrikeConfig config = CrowdStrikeConfig.GetCrowdStrikeConfig();
@@ -239,13 +249,13 @@ namespace CyviVia.ManagementSuite.PatchBiz.CrowdStrike
                     DeviceOwner = host.last_login_user,
                     SerialNumber = host.serial_number,
                     AgentStatus = host.status,
-                    CrowdStrikeAgentLastSeen = host.last_seen,
+                    CrowdStrikeAgentLastSeen = LastSeen(host.last_seen),
                     VersionReportedByCrowdStrike = host.agent_version,
                     VersionReportedByEpm = "",
                     HasCrowdStrikeAgentInstalled = true,
                     HasEpmAgentInstalled = managed,
                     ComputerIdn = computer == null ? (int?)null : Convert.ToInt32(computer["Computer_Idn"]),
-                    SWLastScanDate = computer == null || computer["LastScanDate"] == DBNull.Value ? "" : Convert.ToDateTime(computer["LastScanDate"]).ToString(),
+                    SWLastScanDate = computer == null || computer["LastScanDate"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(computer["LastScanDate"]),
                     DeviceStatus = managed ? DeviceStatusEnum.OK : DeviceStatusEnum.ActionNeeded,
                     Reason = managed ? "" : PatchResources.GetString(computer == null ? "CrowdStrike.Reason.NotInConsole" : "CrowdStrike.Reason.NoAgent"),
                 });

@@ -69,14 +69,23 @@ namespace CyviVia.ManagementSuite.PatchBiz.Repairs
             }
         }
 
+        /// <summary>The chosen settings (null: none); setting it selects them.</summary>
         public AgentBehavior BehaviorSelected
         {
             get { return _behaviors.SelectedItem as AgentBehavior; }
+            set { BehaviorGuid = value == null ? null : value.Guid; }
         }
 
+        private string _behaviorName;
+
+        /// <summary>The chosen settings' name; with none chosen, the name given.</summary>
         public string BehaviorName
         {
-            get { return BehaviorSelected == null ? null : BehaviorSelected.Name; }
+            get { return BehaviorSelected == null ? _behaviorName : BehaviorSelected.Name; }
+            set { _behaviorName = value; }
         }
+
+        /// <summary>What the settings list is loaded for.</summary>
+        public AgentBehavior.TaskSettingsTypeEnum TaskSettingsType { get; set; }
     }
 }
