@@ -997,3 +997,17 @@ CREATE TABLE Script (
     SourceCore NVARCHAR(255),
     SyncEnabled INT DEFAULT 0
 );
+-- The console users' dashboards (data layer EDashboard; 012's security activity): the charts as XML.
+CREATE TABLE Dashboard (
+    Dashboard_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    DefaultTool INT DEFAULT 0,
+    ChartsXML NTEXT,
+    ConsoleUser_Idn INT,
+    Revision INT DEFAULT 0,
+    LastSavedBy NVARCHAR(255),
+    LastSavedDate DATETIME,
+    SourceCore NVARCHAR(255),
+    SyncEnabled INT DEFAULT 0
+);

@@ -31,9 +31,10 @@ namespace CyviVia.ManagementSuite.WinConsole.Charts
     {
     }
 
-    /// <summary>The dashboard a chart sits on: the filter it shows.</summary>
+    /// <summary>The dashboard a chart sits on: the definition kind, filter and scope it shows.</summary>
     public interface IDashboardHelper
     {
+        VulnerabilityType CurrentVulType { get; }
         int CurrentFilterIdn { get; }
         int CurrentScopeIdn { get; }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Tools;
 using Xunit;
@@ -73,6 +74,28 @@ namespace Plugin
             listView.Columns.Add("Text", "Name", 100);
         }
     }
+    // A chart a dashboard keeps: the devices per severity of the dashboard's definition kind.
+    public class SeverityChart : TreeListNode, CyviVia.ManagementSuite.WinConsole.Charts.IChartDataProvider3
+    {
+        public string Title { get { return "Severity " + Settings.GetSetting("Kind"); } }
+        public CyviVia.ManagementSuite.Data.NameValueList Settings { get; set; } = new CyviVia.ManagementSuite.Data.NameValueList();
+        public System.Data.DataTable GetChartData()
+        {
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("Severity", typeof(string));
+            table.Columns.Add("Devices", typeof(int));
+            table.Rows.Add("Critical", (int)DashboardHelper.CurrentVulType);
+            return table;
+        }
+        public System.Windows.Forms.DataVisualization.Charting.SeriesChartType GetChartType() { return System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Column; }
+        public void PutChartType(System.Windows.Forms.DataVisualization.Charting.SeriesChartType chartType) { }
+        public bool GetDisplayOthersValue() { return false; }
+        public void PutDisplayOthersValue(bool displayOthersValue) { }
+        public bool PropertiesDialog() { return false; }
+        public bool DoubleClick(CyviVia.ManagementSuite.Data.RowHelper rh, string columnName) { return false; }
+        public CyviVia.ManagementSuite.WinConsole.Charts.IDashboardHelper DashboardHelper { get; set; }
+        public string ChartID { get; set; }
+    }
 }
 
 namespace CyviVia.ManagementSuite.WinConsole.Tests
@@ -114,6 +137,25 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 main.CloseTool("SecurityConfigForm");
                 Assert.NotSame(config, FormMain.GetTool("SecurityConfigForm"));
             }
+        }
+
+        [Fact]
+        public void ADashboardNodeShowsItsDashboardsChartsForItsDefinitionKind()
+        {
+            var dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Security activity", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
+            var chart = new CyviVia.ManagementSuite.Data.ChartData.DBChart { Assembly = "tests", Classname = typeof(Plugin.SeverityChart).FullName };
+            chart.Settings.AddSetting("Kind", "AV");
+            dashboard.Charts.Add(chart);
+            Assert.NotEqual("", dashboard.SaveToDB());
+
+            // The user's dashboard of that name, found again with its charts.
+            dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Security activity", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
+            DashboardHelperNode node = new DashboardHelperNode(dashboard, CyviVia.ManagementSuite.Data.VulnerabilityType.AV, 0, 0);
+            var charts = node.Panel.Controls.OfType<System.Windows.Forms.GroupBox>().ToList();
+            Assert.Single(charts);
+            Assert.Equal("Severity AV", charts[0].Text);
+            var list = (System.Windows.Forms.ListView)charts[0].Controls[0];
+            Assert.Equal(((int)CyviVia.ManagementSuite.Data.VulnerabilityType.AV).ToString(), list.Items[0].SubItems[1].Text);
         }
 
         [Fact]
