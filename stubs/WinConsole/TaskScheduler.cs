@@ -19,6 +19,7 @@ using CyviVia.ManagementSuite.SoftwareDistribution.Data;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Tools;
 using Task = CyviVia.ManagementSuite.Data.Task;
+using TaskTable = CyviVia.ManagementSuite.SoftwareDistribution.Data.TaskTable;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler
 {
