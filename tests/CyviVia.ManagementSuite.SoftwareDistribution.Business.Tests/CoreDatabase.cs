@@ -15,6 +15,16 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
     {
         readonly string file = Path.Combine(Path.GetTempPath(), "swd-test-" + Guid.NewGuid().ToString("N") + ".db");
 
+        /// <summary>
+        /// The machine's registry (Mono's emulation) is a folder of this process's own in the temp folder.
+        /// </summary>
+        static CoreDatabase()
+        {
+            string registry = Path.Combine(Path.GetTempPath(), "swd-registry-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => { if (Directory.Exists(registry)) Directory.Delete(registry, true); };
+        }
+
         protected CoreDatabase()
         {
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
