@@ -931,6 +931,23 @@ CREATE TABLE CloudStorage (
     Region NVARCHAR(64),
     CloudStorageCredential_Idn INT
 );
+-- Apple volume-purchase tokens (a VPP token's Token is Base64 of its JSON: token, expDate, orgName) and the apps and
+-- assets the core's VPP cache keeps for them (007 AppleVPPUtility).
+CREATE TABLE AppleDepVppTokens (
+    AppleDepVppTokens_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Type NVARCHAR(16) COLLATE NOCASE,
+    Token NTEXT,
+    Alias NVARCHAR(255) COLLATE NOCASE,
+    uId INT
+);
+CREATE TABLE AppleAppStoreApps (
+    AppleAppStoreApps_Idn INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE AppleVppAssets (
+    AppleVppAssets_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    VPPTokenID INT,
+    AppleAppStoreAppsId INT
+);
 
 -- The console users' definition view filters (data layer ViewFilter; 012, PatchBiz): comma lists of platform
 -- result-file prefixes, severities and VulTag ids; an empty list leaves its category open.
