@@ -9,8 +9,8 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 24: a package whose files are kept in cloud storage (the emulators on 127.0.0.1): its folder is listed,
-    /// its file hashed, and a download address made for the devices.
+    /// Jobs 1 and 24: a package whose files are kept in cloud storage (the emulators on 127.0.0.1): its folder is
+    /// listed, its file hashed, the package saved, and a download address made for the devices.
     /// </summary>
     public class CloudTests : CoreDatabase
     {
@@ -67,12 +67,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                 using (Hasherizer hasherizer = new Hasherizer())
                     Assert.Equal(("m421EO9CuO1Uo3EmNv2lWk+M/NVJPiC3SrAM1POXny0=", "rGrV2bmXV8OoePLSdazhmA=="), hasherizer.HasherizeSha256AndMD5Types(folder + "npp.8.6.Installer.exe"));
 
-                string objectPath = null;
-                ICloudPackageApi api = Package.GetCloudApiInstance(folder + "npp.8.6.Installer.exe", ref objectPath);
-                Assert.True(api.IsFileExists(objectPath));
-                Assert.False(api.IsFileExists(objectPath + ".old"));
+                // The package dialog saves the package when its file is there; the devices download it from an address made for them.
+                Func<string, Package> package = file => new Package(Core.ConnectionString)
+                {
+                    Name = "Notepad++ " + file, Description = "", Type = TYPES.GENERIC_EXE, PrimaryFile = folder + file, CommandLine = "/S",
+                    PrereqCommandLine = "", ShortcutName = "", ShortcutStartMenuPath = "", ConsoleUserIdn = 1,
+                };
+                Package editor = package("npp.8.6.Installer.exe");
+                Assert.True(editor.Commit());
+                Assert.Contains("is not valid", Assert.ThrowsAny<Exception>(() => package("npp.8.5.Installer.exe").Commit()).Message);
                 using (WebClient download = new WebClient())
-                    Assert.Equal("MZ", Encoding.UTF8.GetString(download.DownloadData(api.GetDownloadURL(objectPath, DateTime.UtcNow.AddHours(1), 0))));
+                    Assert.Equal("MZ", Encoding.UTF8.GetString(download.DownloadData(Package.GetCloudPkgDownloadURL(new Package(editor.Id).PrimaryFile, DateTime.UtcNow.AddHours(1), 0))));
             }
         }
     }
