@@ -613,6 +613,13 @@ CREATE TABLE AdaptiveSettingsRule (
     RuleXML NTEXT
 );
 
+-- The 802.1X remediation servers and the server devices fall back to (012's 802.1X page lists them; PatchBiz.XML).
+CREATE TABLE RemediationServer (
+    RemediationServer_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    ServerName NVARCHAR(255),
+    BackupServer NVARCHAR(255)
+);
+
 -- Patch and security definitions (PatchBiz): one row per definition and language; Status: 0 do not scan, 1 scan,
 -- 2 unassigned; Type: a VulnerabilityType; Severity: a Vulnerability.SeverityEnum.
 CREATE TABLE Vulnerability (

@@ -272,6 +272,53 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
         }
 
         [Fact]
+        public void TheCoresNetworkAccessConfigurationIsReadFromTheKeyValueStore()
+        {
+            LtaKeyValue none = new LtaKeyValue();
+            Assert.Equal(LTA_802_1x_Status.Disabled, none.Status);
+            Assert.False(none.LtaConfiguredToDisplay);
+
+            none.Status = LTA_802_1x_Status.Standalone;
+            none.EAPType = LTA_802_1x_Type.Tls;
+            none.Save();
+            LtaKeyValue read = new LtaKeyValue();
+            Assert.Equal(LTA_802_1x_Status.Standalone, read.Status);
+            Assert.Equal(LTA_802_1x_Type.Tls, read.EAPType);
+            Assert.True(read.LtaConfiguredToDisplay);
+
+            Lta8021xBehavior setting = Lta8021xBehavior.GetInstance();
+            setting.Name = "NAC";
+            setting.SaveToDB();
+            Assert.Equal("NAC", ((BehaviorType)Assert.Single(Lta8021xBehavior.GetBehaviors())).Name);
+        }
+
+        [Fact]
+        public void DownloadOptionsOfATaskAreWrittenAsEveryKeyItsPagesReadBack()
+        {
+            CRunInfo runInfo = new CRunInfo();
+            runInfo.FromCommandline(new LddwndOptions(false, true, true).GetWindowsCommandline());
+            Assert.True(runInfo.GetSettingBool("nopeer"));
+            Assert.False(runInfo.GetSettingBool("noredir"));
+            Assert.False(runInfo.GetSettingBool("peerdownload"));
+
+            runInfo.FromCommandline(new LddwndOptions(true, false, false).GetWindowsCommandline());
+            Assert.True(runInfo.GetSettingBool("peerdownload"));
+            Assert.False(runInfo.GetSettingBool("nopeer"));
+            Assert.True(runInfo.GetSettingBool("nosource"));
+        }
+
+        [Fact]
+        public void InfectableFileTypesAndTheBiosPasswordAreKeptAsTheSettingsKeepThem()
+        {
+            Assert.Equal("EXE;dll", AVBehavior.MakeExtensionString(new[] { " EXE", ".dll", "", "exe" }));
+            Assert.Contains("EXE", AVBehavior.LDDefaultExtensions);
+            string munged = HPBIOSMunger.MungePassword("p@ss");
+            Assert.NotEqual("p@ss", munged);
+            Assert.Equal("p@ss", HPBIOSMunger.UnMungePassword(munged));
+            Assert.Equal("", HPBIOSMunger.UnMungePassword(HPBIOSMunger.MungePassword("")));
+        }
+
+        [Fact]
         public void ADeviceControlSettingKeepsItsExceptionsAndDeviceTable()
         {
             DeviceControl written = DeviceControl.GetNewBehavior();

@@ -9,7 +9,11 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
 {
     using AgentBehavior = CyviVia.ManagementSuite.Data.AgentBehavior;
 
-    internal static class ScheduleSettings
+    /// <summary>
+    /// A local schedule kept in a setting's pairs under its suffix (the scan, distribution, frequent scan, Linux and pilot
+    /// schedules of a scan and repair setting).
+    /// </summary>
+    public static class ScheduleSettings
     {
         public static void Write(LocalSchedulerItem item, AgentBehavior behavior, string suffix)
         {

@@ -44,10 +44,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return (text ?? "").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
         }
     }
-}
 
-namespace CyviVia.ManagementSuite.PatchBiz.XML
-{
     /// <summary>
     /// Where the agent may fetch a task's files from: a peer, the preferred server, the source itself.
     /// </summary>
@@ -76,7 +73,10 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML
                 peerOnly, !AttemptPeer, !AttemptPreferredServer, !AllowSource).ToLowerInvariant();
         }
     }
+}
 
+namespace CyviVia.ManagementSuite.PatchBiz.XML
+{
     /// <summary>
     /// A software distribution package's detection: the files and registry values that show it is installed.
     /// </summary>
