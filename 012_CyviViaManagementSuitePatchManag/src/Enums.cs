@@ -24,4 +24,17 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		Extension,
 		Folder,
 	}
+
+	/// <summary>
+	/// Where antivirus clients get their definition bases, in the order of the update page's
+	/// choices (its combo box index); Undefined is only the page's "not yet read" value.
+	/// </summary>
+	public enum BasesDownloadOrderEnum
+	{
+		Undefined = -1,
+		CoreOnly,
+		CoreThenInternet,
+		InternetOnly,
+		InternetThenCore,
+	}
 }

@@ -7,7 +7,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchRemediation { }
 namespace CyviVia.ManagementSuite.PatchManagement.Reboot.Localization { }
 namespace CyviVia.ManagementSuite.PatchManagement.Settings { }
 namespace CyviVia.ManagementSuite.PatchManagement.UI { }
-namespace CyviVia.ManagementSuite.PatchManagement.Vulnerabilities { }
 // Outside libraries' namespaces that some files import but take no type from.
 namespace Crownwood.Magic.Collections { }
 namespace MagicLibrary { }

@@ -77,11 +77,6 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// as a draft with the default name, and it is returned whether or not the dialog was
 		/// committed.
 		/// </summary>
-		internal static Vulnerability NewPackage(SWDTYPE type, TreeView tv)
-		{
-			return NewPackage(type, 0, 0, tv);
-		}
-
 		internal static Vulnerability NewPackage(SWDTYPE type, int userIdn, int group, TreeView tv)
 		{
             if (userIdn <= 0)
