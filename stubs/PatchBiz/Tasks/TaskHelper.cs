@@ -11,6 +11,7 @@ using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using CyviVia.ManagementSuite.SoftwareDistribution.Data;
 using Task = CyviVia.ManagementSuite.Data.Task;
+using TaskTable = CyviVia.ManagementSuite.SoftwareDistribution.Data.TaskTable;
 
 namespace CyviVia.ManagementSuite.PatchBiz.Tasks
 {
