@@ -73,33 +73,35 @@ CREATE TABLE AgentBehavior (
     SyncEnabled INT DEFAULT 0
 );
 -- The kinds of agent behavior (012, 016): the switch prefix agents know a kind by, the class its settings are made as
--- (assembly-qualified; none: the plain agent behavior) and the console provider that edits it (assembly, class).
+-- (assembly-qualified; none: the plain agent behavior), the console provider that edits it (assembly, class), and
+-- whether adaptive-settings rules may switch agents to settings of the kind.
 CREATE TABLE BehaviorType (
     BehaviorType INT PRIMARY KEY,
     Name NVARCHAR(255),
     Prefix NVARCHAR(64),
+    CanBeAdaptive BIT DEFAULT 0,
     BehaviorClass NVARCHAR(255),
     ParentBehaviorType INT,
     ProviderAssembly NVARCHAR(255),
     ProviderClass NVARCHAR(255)
 );
-INSERT INTO BehaviorType (BehaviorType, Name, Prefix, BehaviorClass, ParentBehaviorType, ProviderAssembly, ProviderClass) VALUES
-    (0, 'Scan and repair settings', 'AgentBehavior', NULL, NULL, NULL, NULL),
-    (3, 'Compliance settings', 'ComplianceBehavior', NULL, NULL, NULL, NULL),
-    (4, 'Application control settings', 'HipsBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.HipsState, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (5, 'Windows firewall settings', 'FirewallBehavior', NULL, NULL, NULL, NULL),
-    (7, 'Endpoint security', 'EndpointSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
-    (8, 'Device control', 'DeviceControl', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (10, 'Custom variables override settings', 'CustomVariables', NULL, NULL, NULL, NULL),
-    (13, 'Firewall', 'CyviViaFirewall', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (15, 'Trusted file lists', 'TrustedFileList', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (29, 'Reboot settings', 'RebootBehavior', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.RebootBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
+INSERT INTO BehaviorType (BehaviorType, Name, Prefix, CanBeAdaptive, BehaviorClass, ParentBehaviorType, ProviderAssembly, ProviderClass) VALUES
+    (0, 'Scan and repair settings', 'AgentBehavior', 1, NULL, NULL, NULL, NULL),
+    (3, 'Compliance settings', 'ComplianceBehavior', 0, NULL, NULL, NULL, NULL),
+    (4, 'Application control settings', 'HipsBehavior', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.HipsState, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (5, 'Windows firewall settings', 'FirewallBehavior', 0, NULL, NULL, NULL, NULL),
+    (7, 'Endpoint security', 'EndpointSecurity', 1, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (8, 'Device control', 'DeviceControl', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (10, 'Custom variables override settings', 'CustomVariables', 0, NULL, NULL, NULL, NULL),
+    (13, 'Firewall', 'CyviViaFirewall', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (15, 'Trusted file lists', 'TrustedFileList', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
+    (29, 'Reboot settings', 'RebootBehavior', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.RebootBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
         'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Reboot.RebootSettingsProvider'),
-    (30, 'Other security settings', 'OtherSecurity', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.OtherSecurityBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
+    (30, 'Other security settings', 'OtherSecurity', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.OtherSecurityBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,
         'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsProvider'),
-    (51, 'Antivirus settings', 'AVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
-    (52, 'Mac antivirus settings', 'MacAVNewBehavior', 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
-    (55, 'Privilege management settings', 'ApplicationManager', 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.ValroTroBehavior, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL);
+    (51, 'Antivirus settings', 'AVNewBehavior', 1, 'CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (52, 'Mac antivirus settings', 'MacAVNewBehavior', 1, 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
+    (55, 'Privilege management settings', 'ApplicationManager', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.ValroTroBehavior, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL);
 -- The agent (scanner) version on each device (007, 012).
 CREATE TABLE Scanner (
     Computer_Idn INT,
@@ -148,6 +150,7 @@ CREATE TABLE PACKAGE (
     Package_Files_Hash_Idn INT,
     Settings NTEXT,
     AdditionalFiles NTEXT,
+    FileSize BIGINT,
     Revision INT DEFAULT 0, LastSavedBy NVARCHAR(255), LastSavedDate DATETIME, SourceCore NVARCHAR(255), SyncEnabled INT DEFAULT 0
 );
 CREATE TABLE PACKAGE_FILES_HASH (
@@ -270,6 +273,7 @@ CREATE TABLE LD_TASK (
     ClientPolicy NTEXT, Overrides NTEXT,
     LimitByAllowedMachines INT DEFAULT 0,
     RemoteOperationHash NVARCHAR(255), RemoteOperationObject NVARCHAR(255),
+    TemplateType INT DEFAULT 0, IsDefaultTemplate BIT DEFAULT 0, TemplateTargets NTEXT,
     Revision INT DEFAULT 0, LastSavedBy NVARCHAR(255), LastSavedDate DATETIME, SourceCore NVARCHAR(255), SyncEnabled INT DEFAULT 0
 );
 CREATE TABLE LD_TASK_MACHINE (
@@ -1034,4 +1038,16 @@ CREATE TABLE Dashboard (
     LastSavedDate DATETIME,
     SourceCore NVARCHAR(255),
     SyncEnabled INT DEFAULT 0
+);
+-- Members of custom groups of other kinds (queries, dashboards, behaviors: data layer ECustomGroup).
+CREATE TABLE CustomGroupMember (
+    CustomGroup_Idn INT,
+    Member_Idn INT
+);
+-- What devices' agents keep in the core's client data store (data layer CDSClient; 012's FileVault key recovery):
+-- named items, their data Base64 and encrypted with the core's key.
+CREATE TABLE CDSData (
+    DeviceID NVARCHAR(64) COLLATE NOCASE,
+    Name NVARCHAR(255),
+    Data NTEXT
 );

@@ -66,7 +66,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler
         }
 
         /// <summary>The sheet's page of the type, or null.</summary>
-        public T FindPanel<T>() where T : PanelObject
+        public T FindPanel<T>() where T : class
         {
             return _pages.Values.OfType<T>().FirstOrDefault();
         }
@@ -158,7 +158,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler
             get { return Manager == null ? null : Manager.Task._eTask; }
         }
 
-        public T FindPanel<T>() where T : PanelObject
+        public T FindPanel<T>() where T : class
         {
             return Manager == null ? null : Manager.FindPanel<T>();
         }

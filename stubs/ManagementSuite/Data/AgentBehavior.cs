@@ -113,6 +113,11 @@ namespace CyviVia.ManagementSuite.Data
             return list;
         }
 
+        internal static List<AgentBehavior> GetOwnedBy(int ownerId)
+        {
+            return Load("e.ConsoleUser_Idn = ?", ownerId);
+        }
+
         public static AgentBehavior Find(int id)
         {
             return Load("e.AgentBehavior_Idn = ?", id).FirstOrDefault();
@@ -388,6 +393,9 @@ namespace CyviVia.ManagementSuite.Data
 
         public string ProviderClass { get; set; }
 
+        /// <summary>Whether adaptive-settings rules may switch agents to settings of this kind.</summary>
+        public bool CanBeAdaptive { get; set; }
+
         /// <summary>
         /// The kinds by number, read once per database.
         /// </summary>
@@ -405,6 +413,7 @@ namespace CyviVia.ManagementSuite.Data
                         ParentBehaviorType = row["ParentBehaviorType"] is DBNull ? (int?)null : Convert.ToInt32(row["ParentBehaviorType"]),
                         ProviderAssembly = RowHelper.GetString(row, "ProviderAssembly"),
                         ProviderClass = RowHelper.GetString(row, "ProviderClass"),
+                        CanBeAdaptive = RowHelper.GetInt(row, "CanBeAdaptive") != 0,
                     }).ToDictionary(t => t.BehaviorType), 3600);
             }
         }

@@ -335,6 +335,63 @@ namespace CyviVia.ManagementSuite.Data
             Overrides.AddSetting(name, value);
         }
 
+        public bool GetOverrideBool(string name, bool defaultValue)
+        {
+            bool flag;
+            return bool.TryParse(Overrides.GetSetting(name), out flag) ? flag : defaultValue;
+        }
+
+        public void SetOverride(string name, bool value)
+        {
+            Overrides.AddSetting(name, value);
+        }
+
+        /// <summary>
+        /// The id of the task's custom script; setting it gives the task that script.
+        /// </summary>
+        [XmlIgnore]
+        public int Script_Idn
+        {
+            get { return script == null ? 0 : script.ID; }
+            set { script = LoadFromDB(typeof(EScript), value) as EScript; }
+        }
+
+        /// <summary>
+        /// Whether no task (nor template) has the name.
+        /// </summary>
+        public static bool IsNameUnique(string name)
+        {
+            return DBCache.db.ExecuteScalarP("select count(*) from LD_TASK where TASK_NAME = ?", 0, new object[] { name ?? "" }) == 0;
+        }
+
+        /// <summary>
+        /// The name, or the name with " (2)", " (3)" … that no task has yet.
+        /// </summary>
+        public static string MakeNameUnique(string name)
+        {
+            string candidate = name ?? "";
+            for (int n = 2; !IsNameUnique(candidate); n++)
+                candidate = name + " (" + n + ")";
+            return candidate;
+        }
+
+        /// <summary>
+        /// Saves the task; "" when it was saved, else why not.
+        /// </summary>
+        public new string SaveToDB()
+        {
+            try
+            {
+                base.SaveToDB();
+                return "";
+            }
+            catch (Exception e)
+            {
+                RollingLog.Log("Saving task {0} failed: {1}", Name, e);
+                return e.Message;
+            }
+        }
+
         protected override void AddColumnValues(Dictionary<string, object> values)
         {
             values["ClientPolicy"] = ClientPolicy == null ? null : ClientPolicy.ToXml();
@@ -417,6 +474,82 @@ namespace CyviVia.ManagementSuite.Data
         public static bool IsTemplateExists(string guid)
         {
             return GetIDFromGuid(typeof(ETaskTemplate), guid) > 0;
+        }
+
+        /// <summary>The kinds of task a template makes.</summary>
+        public enum TaskTemplateType
+        {
+            SoftwareDistribution = 0,
+        }
+
+        [EColumn]
+        public TaskTemplateType TemplateType;
+
+        /// <summary>The template new tasks of its kind start from.</summary>
+        [EColumn]
+        public bool IsDefaultTemplate;
+
+        /// <summary>The targets tasks made from the template get.</summary>
+        public List<ETargets.Target> Targets = new List<ETargets.Target>();
+
+        protected override void AddColumnValues(Dictionary<string, object> values)
+        {
+            base.AddColumnValues(values);
+            values["TemplateTargets"] = PolicySerialization.ToString(Targets);
+        }
+
+        public override void OnLoadFromDB(RowHelper rh, DBLoadSaveLevel whatToLoad)
+        {
+            base.OnLoadFromDB(rh, whatToLoad);
+            string targets = rh.GetString("TemplateTargets");
+            Targets = string.IsNullOrEmpty(targets) ? new List<ETargets.Target>()
+                : (List<ETargets.Target>)new XmlSerializer(typeof(List<ETargets.Target>)).Deserialize(new System.IO.StringReader(targets));
+        }
+
+        /// <summary>The default template of the kind, or null.</summary>
+        public static ETaskTemplate GetDefaultTemplateByType(TaskTemplateType type)
+        {
+            return LoadFromDBByFilter(typeof(ETaskTemplate), DBLoadSaveLevel.Full, "e.TemplateType = ? and e.IsDefaultTemplate = 1", (int)type)
+                .FirstOrDefault() as ETaskTemplate;
+        }
+
+        public void AddTargets(List<ETargets.Target> targets)
+        {
+            Targets.AddRange(targets);
+        }
+
+        public void AddTarget(string name, int id, string path, string type)
+        {
+            Targets.Add(new ETargets.Target { Name = name, Id = id, Path = path, TypeOfTarget = type });
+        }
+
+        /// <summary>A new (unsaved) task with the template's settings.</summary>
+        public ETask NewETaskFromTemplate()
+        {
+            ETask task = new ETask();
+            foreach (DB.Column column in DB.Columns(typeof(ETask)).Where(c => !c.ReadOnly))
+                column.Set(task, column.Get(this));
+            task.ID = -1;
+            task.Guid = null;
+            task.IsTemplate = false;
+            task.ClientPolicy = ClientPolicy;
+            task.Overrides = Overrides;
+            task.Owner = Owner;
+            task.OwnerID = OwnerID;
+            return task;
+        }
+
+        /// <summary>Gives the task the template's targets: its machines and the queries it targets.</summary>
+        public void CreateTaskTarget(int taskId)
+        {
+            SoftwareDistribution.Data.TaskTable table = new SoftwareDistribution.Data.TaskTable(OwnerIDAsInt);
+            foreach (ETargets.Target target in Targets)
+            {
+                if (target.QueryType == TaskQuery.SourceMachine)
+                    table.AddMachineToTask(taskId, target.Id, TaskQuery.SourceMachine);
+                else
+                    DBCache.db.ExecuteInsert("LD_TASK_QUERY", new[] { "LD_TASK_IDN", "QUERY_IDN", "QUERY_TYPE" }, taskId, target.Id, target.QueryType);
+            }
         }
     }
 

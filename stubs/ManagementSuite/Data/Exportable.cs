@@ -495,6 +495,30 @@ namespace CyviVia.ManagementSuite.Data
     /// </summary>
     public class ExportableContainer : Exportable, IXmlSerializable
     {
+        public ExportableContainer()
+        {
+        }
+
+        /// <summary>
+        /// The agent behaviors the owner has of the kinds named (by class or by the kind's switch prefix; "AgentBehavior"
+        /// names every kind), under the name.
+        /// </summary>
+        public ExportableContainer(string text, int ownerId, string[] types)
+        {
+            Name = text;
+            OwnerID = ownerId;
+            foreach (AgentBehavior behavior in AgentBehavior.GetOwnedBy(ownerId))
+                if (types.Any(t => t == "AgentBehavior" || string.Equals(t, behavior.GetType().Name, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(t, DBBehaviorType.PrefixOf(behavior.BehaviorType), StringComparison.OrdinalIgnoreCase)))
+                    Items.Add(behavior);
+        }
+
+        /// <summary>The kinds of exportable object the data layer keeps, for serializers that meet them.</summary>
+        public static Type[] PossibleExportableTypes
+        {
+            get { return new[] { typeof(ETask), typeof(ETaskTemplate), typeof(EAgentBehavior), typeof(AgentBehavior), typeof(CyviVia.SWD.Package.Data.EPackage), typeof(ECustomGroup) }; }
+        }
+
         public List<Exportable> Items { get; set; } = new List<Exportable>();
 
         public XmlSchema GetSchema()

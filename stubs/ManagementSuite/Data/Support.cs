@@ -129,6 +129,16 @@ namespace CyviVia.ManagementSuite.Data
         /// <summary>
         /// The image in Base64 text of its GZip-compressed bytes.
         /// </summary>
+        public static string ImageToCompressedBase64String(Image image)
+        {
+            using (MemoryStream compressed = new MemoryStream())
+            {
+                using (GZipStream zip = new GZipStream(compressed, CompressionMode.Compress, true))
+                    image.Save(zip, System.Drawing.Imaging.ImageFormat.Png);
+                return Convert.ToBase64String(compressed.ToArray());
+            }
+        }
+
         public static Image ImageFromCompressedBase64String(string text)
         {
             using (MemoryStream compressed = new MemoryStream(Convert.FromBase64String(text)))
@@ -228,6 +238,24 @@ namespace CyviVia.ManagementSuite.Data
     {
         public const string CategoryImageName = "CategoryImage";
 
+        public LinkUserListItem()
+        {
+        }
+
+        public LinkUserListItem(int id, string name, LinkUserListItemType type)
+        {
+            ID = id;
+            Name = name;
+            Type = type;
+        }
+
+        public LinkUserListItemType Type;
+
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public int ID;
         public string Name;
         public NameValueList Settings = new NameValueList();
@@ -275,6 +303,22 @@ namespace CyviVia.ManagementSuite.Data
         public List<LinkUserListItem> UserListItems
         {
             get { return DBCache.db.ExecuteDataTableP("select * from UserList where ItemType = ? order by ListItemName", (int)type).Rows.Cast<DataRow>().Select(FromRow).ToList(); }
+        }
+
+        /// <summary>
+        /// Adds a category of this kind with the name; its id.
+        /// </summary>
+        public int AddCategory(string name)
+        {
+            return DBCache.db.ExecuteInsert("UserList", new[] { "ListItemName", "ItemType", "Settings" }, name, (int)type, PolicySerialization.ToString(new NameValueList()));
+        }
+
+        /// <summary>
+        /// Deletes the category with the id.
+        /// </summary>
+        public void DeleteCategory(int id)
+        {
+            DBCache.db.ExecuteNonQueryP("delete from UserList where UserList_Idn = ? and ItemType = ?", id, (int)type);
         }
 
         /// <summary>
@@ -604,7 +648,7 @@ namespace CyviVia.ManagementSuite.Data
         }
     }
 
-    public static class UnManagedApi
+    public static partial class UnManagedApi
     {
         /// <summary>
         /// Whether the inventory found the machine by discovery only (its scan type says unmanaged).
@@ -737,5 +781,51 @@ namespace CyviVia.ManagementSuite.Data
     public interface ILDCore
     {
         string CoreName { get; }
+    }
+}
+
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>Converts a date for a BNF clause the way the query layer reads dates (sortable, local time).</summary>
+    public static class LanguageHelper
+    {
+        public static string GetLocalizedDateString(DateTime date)
+        {
+            return date.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>A page of a task's property sheet that offers the task in the user portal (how it runs there).</summary>
+    public interface IPortalOptionsPanel
+    {
+        PolicyOperationMode SelectedOperationMode { get; }
+    }
+
+    /// <summary>
+    /// A task's options that override the defaults, as a task's settings are exported and given to new tasks.
+    /// </summary>
+    public class OverridesContainer
+    {
+        public NameValueList Overrides = new NameValueList();
+
+        public ClientPolicy ClientPolicy = new ClientPolicy();
+
+        public string UI;
+
+        public ETask.TaskTypeEnum TaskType;
+    }
+}
+
+namespace CyviVia.ManagementSuite.Validation
+{
+    public static class IPAddress
+    {
+        /// <summary>Whether the text is an IPv4 address in dotted decimal form (four numbers 0-255).</summary>
+        public static bool ValidDottedDecimal(string address)
+        {
+            string[] parts = (address ?? "").Split('.');
+            byte number;
+            return parts.Length == 4 && parts.All(p => p.Length > 0 && p.Length <= 3 && p.All(char.IsDigit) && byte.TryParse(p, out number));
+        }
     }
 }

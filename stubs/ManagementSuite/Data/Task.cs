@@ -103,6 +103,7 @@ namespace CyviVia.ManagementSuite.Data
         public int OwnerId
         {
             get { return _eTask.OwnerIDAsInt; }
+            set { _eTask.OwnerID = value; }
         }
 
         public string Owner
@@ -113,6 +114,20 @@ namespace CyviVia.ManagementSuite.Data
         public int? ScopeUser_Idn
         {
             get { return _eTask.ScopeUser_Idn; }
+            set { _eTask.ScopeUser_Idn = value; }
+        }
+
+        /// <summary>Whether the targets are woken before the task runs.</summary>
+        public WakeupType WakeupMachines
+        {
+            get { return _eTask.wakeMachines; }
+            set { _eTask.wakeMachines = value; }
+        }
+
+        /// <summary>Whether the task delivers a package.</summary>
+        public bool IsSoftwareDistribution
+        {
+            get { return _eTask.packageid > 0; }
         }
 
         public int UserGroupId
@@ -149,9 +164,44 @@ namespace CyviVia.ManagementSuite.Data
             get { return _eTask.ClientPolicy == null ? (PolicyPeriodicInterval?)null : _eTask.ClientPolicy.PolicyInfo.Interval; }
         }
 
+        /// <summary>Whether the task's policy runs on every check-in (repeats always).</summary>
         public bool AlwaysRun
         {
             get { return PolicyInterval == PolicyPeriodicInterval.Always && Recurring; }
+            set
+            {
+                if (_eTask.ClientPolicy == null)
+                    _eTask.ClientPolicy = new ClientPolicy();
+                if (value)
+                    _eTask.ClientPolicy.PolicyInfo.Interval = PolicyPeriodicInterval.Always;
+                _eTask.dayFlags = value ? -1 : 0;
+            }
+        }
+
+        /// <summary>Makes the task repeat at the interval (None: run once); the options go to its week flags.</summary>
+        public void SetOptions(Interval interval, int options)
+        {
+            _eTask.dayFlags = (int)interval;
+            _eTask.weekFlags = options;
+            if (_eTask.ClientPolicy != null && interval != Interval.None)
+                _eTask.ClientPolicy.PolicyInfo.Interval = (PolicyPeriodicInterval)(int)interval;
+        }
+
+        /// <summary>Takes the task off the schedule: it has no start time and does not repeat.</summary>
+        public void SetUnscheduled()
+        {
+            _eTask.initialStart = DateTime.MinValue;
+            _eTask.timeNextStart = DateTime.MinValue;
+            _eTask.DoNow = false;
+            _eTask.dayFlags = 0;
+            _eTask.weekFlags = 0;
+        }
+
+        /// <summary>A new task running the task configuration; its id, or -1 when it could not be saved.</summary>
+        public static int Add(CyviViaDatabase db, TASK_DATA data)
+        {
+            ETask task = new ETask { Name = data.taskName, cfgid = data.cfgid, weekFlags = data.weekFlags, OwnerID = data.consoleuserid, taskStatus = STATUS.PENDING };
+            return task.SaveToDB() == "" ? task.ID : -1;
         }
 
         public bool Hourly
@@ -287,7 +337,7 @@ namespace CyviVia.ManagementSuite.Data
         public void Commit()
         {
             SetTaskData();
-            _eTask.SaveToDB();
+            ((Exportable)_eTask).SaveToDB();
             PostCommit();
         }
 

@@ -15,7 +15,7 @@ namespace CyviVia.ManagementSuite.Data
         bool GetMachineData(int computerId, out MACHINE_DATA machineData);
     }
 
-    public class TaskApi : ITaskApi
+    public partial class TaskApi : ITaskApi
     {
         /// <summary>
         /// A target row with what the inventory knows of its computer.
@@ -151,7 +151,7 @@ namespace CyviVia.ManagementSuite.Data
         }
     }
 
-    public static class TaskMachine
+    public static partial class TaskMachine
     {
         public static MACHINE_DATA[] GetMachines(CyviViaDatabase db, int taskId)
         {

@@ -315,6 +315,38 @@ namespace CyviVia.ManagementSuite.Data.ClientDataStore
     /// <summary>
     /// A client's drive as its agent reports it (disk encryption information).
     /// </summary>
+    /// <summary>
+    /// What a device's agent keeps in the core's client data store (rows of CDSData by device id): named items, their
+    /// data encrypted with the core's key.
+    /// </summary>
+    public class CDSClient
+    {
+        public string DeviceID { get; private set; }
+
+        public List<CDSClientDataItem> ClientData { get; private set; }
+
+        /// <summary>The store of the device, or null when the device keeps nothing there.</summary>
+        public static CDSClient FindUsingDeviceID(string deviceId)
+        {
+            List<CDSClientDataItem> items = DBCache.db.ExecuteDataTableP("select Name, Data from CDSData where DeviceID = ?", deviceId ?? "").Rows.Cast<System.Data.DataRow>()
+                .Select(r => new CDSClientDataItem { Name = Convert.ToString(r["Name"]), Data = Convert.ToString(r["Data"]) }).ToList();
+            return items.Count == 0 ? null : new CDSClient { DeviceID = deviceId, ClientData = items };
+        }
+    }
+
+    public class CDSClientDataItem
+    {
+        public string Name { get; set; }
+
+        /// <summary>The item's bytes as Base64, encrypted with the core's key.</summary>
+        public string Data { get; set; }
+
+        public byte[] DecryptData()
+        {
+            return Convert.FromBase64String(CyviVia.ManagementSuite.Data.CryptoHelper.Decrypt(Data, CyviVia.ManagementSuite.Data.CryptoHelper.Strength.AES256));
+        }
+    }
+
     public class CDSClientData
     {
         public string Drive { get; set; }

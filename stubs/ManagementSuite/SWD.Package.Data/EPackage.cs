@@ -149,6 +149,21 @@ namespace CyviVia.SWD.Package.Data
         [XmlIgnore]
         public List<string> Groups;
 
+        /// <summary>The primary file's size in bytes, when known.</summary>
+        [EColumn]
+        public long? FileSize { get; set; }
+
+        /// <summary>The owner's name without its domain.</summary>
+        [XmlIgnore]
+        public string OwnerShort
+        {
+            get
+            {
+                string owner = Owner ?? (OwnerID.HasValue ? Convert.ToString(DBCache.db.ExecuteScalarP<string>("select UserName from ConsoleUser where ConsoleUser_Idn = ?", null, OwnerID.Value)) : null);
+                return owner == null ? null : owner.Substring(owner.LastIndexOf('\\') + 1);
+            }
+        }
+
         /// <summary>
         /// The ids of the packages this one depends on.
         /// </summary>

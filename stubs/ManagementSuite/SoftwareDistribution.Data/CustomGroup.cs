@@ -73,6 +73,74 @@ namespace CyviVia.ManagementSuite.Data
             return LoadFromDB(typeof(ECustomGroup), groupId) as ECustomGroup;
         }
 
+        public static ECustomGroup Find(string guid)
+        {
+            return LoadFromDB(typeof(ECustomGroup), guid ?? "") as ECustomGroup;
+        }
+
+        /// <summary>Whether the group's members may not be changed here.</summary>
+        [EColumn]
+        public bool ReadOnly;
+
+        /// <summary>The groups right under this one.</summary>
+        public List<ECustomGroup> FindSubGroups()
+        {
+            return LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "e.ParentGroup_Idn = ? and e.Type = ?", ID, Type).Cast<ECustomGroup>().ToList();
+        }
+
+        /// <summary>A new group of the same kind and owner under this one, saved.</summary>
+        public ECustomGroup NewGroup(string name)
+        {
+            if (ID <= 0)
+                SaveToDB();
+            ECustomGroup group = New((GroupMemberType)Type);
+            group.Name = name;
+            group.parentID = ID;
+            group.OwnerID = OwnerID;
+            group.SaveToDB();
+            return group;
+        }
+
+        /// <summary>Adds the member (by id) to the group; false when it is one already.</summary>
+        public bool NewMember(int memberIdn)
+        {
+            string column;
+            string table = CustomGroup.MemberTable(Type, out column);
+            if (DBCache.db.ExecuteScalarP("select count(*) from " + table + " where CustomGroup_Idn = ? and " + column + " = ?", 0, new object[] { ID, memberIdn }) > 0)
+                return false;
+            DBCache.db.ExecuteInsert(table, new[] { "CustomGroup_Idn", column }, ID, memberIdn);
+            members = null;
+            return true;
+        }
+
+        /// <summary>
+        /// The group at the path (names from a top group down, split by \ or /) of the kind, or null; with create,
+        /// the missing groups are made (owned by the console user).
+        /// </summary>
+        public static ECustomGroup FindOrCreateGroup(GroupMemberType type, string path, bool create)
+        {
+            ECustomGroup group = null;
+            foreach (string name in (path ?? "").Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                ECustomGroup found = LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "coalesce(e.ParentGroup_Idn, 0) = ? and e.Type = ? and e.Name = ?",
+                    group == null ? 0 : group.ID, (int)type, name.Trim()).FirstOrDefault() as ECustomGroup;
+                if (found == null)
+                {
+                    if (!create)
+                        return null;
+                    found = group == null ? New(type) : group.NewGroup(name.Trim());
+                    if (group == null)
+                    {
+                        found.Name = name.Trim();
+                        found.OwnerID = DBConsoleUser.CurrentUser.ID;
+                        found.SaveToDB();
+                    }
+                }
+                group = found;
+            }
+            return group;
+        }
+
         /// <summary>
         /// The idn a group is named by: the number itself, or the idn of the group with the Guid (-1 when none).
         /// </summary>
@@ -109,6 +177,11 @@ namespace CyviVia.ManagementSuite.Data
         /// The user's top group of the kind, or null; for a kind of agent behavior, which has no stored groups, an
         /// unsaved group standing for all its behaviors.
         /// </summary>
+        public static ECustomGroup GetRoot(CyviViaDatabase db, GroupMemberType type, int consoleUserId)
+        {
+            return GetRoot(type, consoleUserId);
+        }
+
         public static ECustomGroup GetRoot(GroupMemberType type, int consoleUserId)
         {
             ECustomGroup root = LoadFromDBByFilter(typeof(ECustomGroup), DBLoadSaveLevel.Full, "coalesce(e.ParentGroup_Idn, 0) = 0 and e.Type = ? and e.ConsoleUser_Idn = ?",
@@ -180,10 +253,23 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public int UserId { get; set; }
         public int Type { get; set; }
 
-        static string MemberTable(int type, out string memberColumn)
+        internal static string MemberTable(int type, out string memberColumn)
         {
-            memberColumn = type == (int)GroupMemberType.Computers ? "Computer_Idn" : "Package_Idn";
-            return type == (int)GroupMemberType.Computers ? "CustomGroupComputer" : "CustomGroupPackage";
+            switch ((GroupMemberType)type)
+            {
+                case GroupMemberType.Computers:
+                    memberColumn = "Computer_Idn";
+                    return "CustomGroupComputer";
+                case GroupMemberType.GroupMemberPackage:
+                    memberColumn = "Package_Idn";
+                    return "CustomGroupPackage";
+                case GroupMemberType.Vulnerability:
+                    memberColumn = "Member_Idn";
+                    return "CustomGroupVuln";
+                default:
+                    memberColumn = "Member_Idn";
+                    return "CustomGroupMember";
+            }
         }
 
         internal static List<int> MemberIds(int groupId, int type)

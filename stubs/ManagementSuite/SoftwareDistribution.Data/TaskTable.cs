@@ -104,7 +104,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         int ScheduleScript(string taskName, string scriptName, ETask.TaskTypeEnum type)
         {
             ETask task = new ETask { Name = taskName, TaskType = type, ScriptName = scriptName, OwnerID = ConsoleUserIdn, taskStatus = STATUS.PENDING };
-            task.SaveToDB();
+            ((Exportable)task).SaveToDB();
             return task.ID;
         }
 
