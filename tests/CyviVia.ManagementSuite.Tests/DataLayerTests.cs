@@ -39,6 +39,28 @@ namespace CyviVia.ManagementSuite.Tests
                 .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
         }
 
+        [Fact]
+        public void InventoryConditionsAndColumnsNamedAsBnfPathsRunAsSqlWithinTheUsersScopes()
+        {
+            db.ExecuteInsert("BoundAdapter", new[] { "Computer_Idn", "PhysAddress" }, 2, "00AA11BB22CC");
+            Dal dal = db.IDal;
+            dal.UserID = DBConsoleUser.CurrentUser.ID;
+            object columns = new[] { Bnf.Computer.ID }, names = new[] { "Id", "Name", "MacAddr" };
+            object aliases = new[] { Bnf.Computer.ID, Bnf.Computer.DeviceName, Bnf.Computer.Network.NicAddress };
+
+            DataTable page = db.ExecuteDataTable(dal.GetSQLWithOffsetAndAlias(db.ConnectionString,
+                "\"Computer\".\"Device Name\" = \"PC2\" OR Name LIKE 'PC3%' OR Id <> 1", ref columns, ref names, ref aliases, 0, 0, 1));
+            Assert.Equal("PC2", page.Rows.Cast<DataRow>().Single()["Name"]);
+            Assert.Equal("00AA11BB22CC", page.Rows[0]["MacAddr"]);
+
+            // A user with scopes sees their devices only.
+            db.ExecuteInsert("Scope", new[] { "Scope_Idn", "Name" }, 7, "Lab");
+            db.ExecuteInsert("ScopeComputer", new[] { "Scope_Idn", "Computer_Idn" }, 7, 3);
+            db.ExecuteInsert("ConsoleUserScope", new[] { "ConsoleUser_Idn", "Scope_Idn" }, dal.UserID, 7);
+            object ids = new[] { "" }, unused = new[] { "" }, extra = new[] { "Computer.ID" };
+            Assert.Equal(new[] { 3 }, db.ExecuteDataTable(dal.GetSQL(db.ConnectionString, "", ref ids, ref unused, ref extra, 0)).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
         public class ShieldBehavior : AgentBehavior
         {
             public ShieldBehavior()

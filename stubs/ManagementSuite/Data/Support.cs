@@ -9,6 +9,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
@@ -517,6 +518,14 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
+        /// The BNF condition (to append to another) that keeps the devices of the scope; "" for all devices (0).
+        /// </summary>
+        public static string GetDALScopeFilter(int scopeIdn)
+        {
+            return scopeIdn > 0 ? " AND \"Computer\".\"ID\" IN (SELECT Computer_Idn FROM ScopeComputer WHERE Scope_Idn = " + scopeIdn.ToString(CultureInfo.InvariantCulture) + ")" : "";
+        }
+
+        /// <summary>
         /// Whether the console user sees only the machines of scopes.
         /// </summary>
         public static bool IsCurrentUserScoped()
@@ -826,6 +835,18 @@ namespace CyviVia.ManagementSuite.Validation
             string[] parts = (address ?? "").Split('.');
             byte number;
             return parts.Length == 4 && parts.All(p => p.Length > 0 && p.Length <= 3 && p.All(char.IsDigit) && byte.TryParse(p, out number));
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>Counts of devices by their latest scans (the charts' scan kinds).</summary>
+    public class DeviceCounts
+    {
+        public enum ScanTypeEnum
+        {
+            Inventory = 0, InventoryScan = 1, PatchScan = 2, VULnerabilityScan = 3, VuLScan = 4, Tagging = 5,
         }
     }
 }

@@ -10,8 +10,22 @@ namespace CyviVia.ManagementSuite.Database
         static string openedConnectionString;
         static CyviViaDatabase cached;
 
+        Dal dal;
+
         CyviViaDatabase(string connectionString) : base(connectionString)
         {
+        }
+
+        /// <summary>The database's inventory query layer.</summary>
+        public Dal IDal
+        {
+            get { return dal ?? (dal = new Dal(this)); }
+        }
+
+        /// <summary>The name the console shows for a column of an inventory table (here: the column's own name).</summary>
+        public string GetLocalizedDALAttributeName(string table, string column)
+        {
+            return column;
         }
 
         /// <summary>

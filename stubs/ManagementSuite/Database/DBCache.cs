@@ -21,6 +21,12 @@ namespace CyviVia.ManagementSuite.Database
             get { return CyviViaDatabase.Get(); }
         }
 
+        /// <summary>The core database's inventory query layer.</summary>
+        public static IDALLib.IIDALRecordset IDAL
+        {
+            get { return db.IDal; }
+        }
+
         public static CyviViaDatabase GetFresh()
         {
             return CyviViaDatabase.GetFresh();
