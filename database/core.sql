@@ -1051,3 +1051,12 @@ CREATE TABLE CDSData (
     Name NVARCHAR(255),
     Data NTEXT
 );
+-- Custom variables agents substitute in their settings (data layer Variables; 012's custom variables page).
+CREATE TABLE Variable (
+    Variable_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Description NTEXT,
+    DefaultValue NTEXT,
+    Type INT DEFAULT 0,
+    IsReadOnly BIT DEFAULT 0
+);

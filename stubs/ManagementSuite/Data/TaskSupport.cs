@@ -132,3 +132,47 @@ namespace CyviVia.ManagementSuite.Data
         }
     }
 }
+
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>A query a task targets, as a row of LD_TASK_QUERY, saved with DB.Save.</summary>
+    public class DBScheduledQueries : DBSaveable
+    {
+        public DBScheduledQueries()
+        {
+            ID = -1;
+        }
+
+        public DBScheduledQueries(int taskId, int queryType, int queryId) : this()
+        {
+            TaskId = taskId;
+            QueryType = queryType;
+            QueryId = queryId;
+        }
+
+        public int ID { get; set; }
+
+        [EColumn("LD_TASK_IDN")]
+        public int TaskId { get; set; }
+
+        [EColumn("QUERY_TYPE")]
+        public int QueryType { get; set; }
+
+        [EColumn("QUERY_IDN")]
+        public int QueryId { get; set; }
+
+        public string IDColumnName
+        {
+            get { return "LD_TASK_QUERY_IDN"; }
+        }
+
+        public string TableName
+        {
+            get { return "LD_TASK_QUERY"; }
+        }
+
+        public void OnLoadFromDB(RowHelper rh, DBLoadSaveLevel whatToLoad)
+        {
+        }
+    }
+}
