@@ -381,9 +381,13 @@ namespace CyviVia.ManagementSuite.PatchBiz
     /// <summary>The files a device has run (its file inventory with the files' reputation).</summary>
     public static class ExecutedFile
     {
-        public static List<DBFileInfo> GetFiles(int computerIdn)
+        /// <summary>The files the device has run, with their trust and how many lists hold each.</summary>
+        public static List<TrustedFile> GetFiles(int computerIdn)
         {
-            return DBFileInfo.LoadWithFilter("FileInfo_Idn IN (SELECT FileInfo_Idn FROM FileInfoInstance WHERE Computer_Idn = ?)", new object[] { computerIdn });
+            List<TrustedFile> files = DBFileInfo.LoadWithFilter("fi.FileInfo_Idn IN (SELECT FileInfo_Idn FROM FileInfoInstance WHERE Computer_Idn = ?)", new object[] { computerIdn })
+                .Select(f => new TrustedFile(f)).ToList();
+            TrustedFile.UpdateNumTrustLists(files);
+            return files;
         }
     }
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using CyviVia.ManagementSuite.Data;
@@ -88,11 +89,6 @@ namespace CyviVia.ManagementSuite.PatchBiz
         {
             return new ArrayList(DBCache.db.ExecuteDataTableP("SELECT * FROM InfectedFiles WHERE Computer_Idn = ? ORDER BY Filename", computerIdn)
                 .Rows.Cast<DataRow>().Select(r => new InfectedFile(r)).ToList());
-        }
-
-        public static ArrayList ConvertBizToUI(ArrayList files)
-        {
-            return files;
         }
     }
 
@@ -253,11 +249,6 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return new ArrayList(DBCache.db.ExecuteDataTable("SELECT Virus, COUNT(DISTINCT Computer_Idn) AS NumComputers FROM InfectedFiles GROUP BY Virus ORDER BY Virus")
                 .Rows.Cast<DataRow>().Select(r => new Virus(r)).ToList());
         }
-
-        public static ArrayList ConvertBizToUI(ArrayList viruses)
-        {
-            return viruses;
-        }
     }
 
     /// <summary>A virus whose files the devices quarantined, with how many devices did.</summary>
@@ -338,6 +329,25 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 DBCache.db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "Type", "ActionDate", "ActionTaken", "Application", "ViolationType" },
                     action.ComputerID, action.ActionTaken, (int)SecurityActionType.VIGMODE_REASON_TRIGGER_BY_MALWARE,
                     action.ActionDate == DateTime.MinValue ? DateTime.Now : action.ActionDate, action.Description, action.MalwareType, (int)ViolationType.Malware);
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.PatchBiz.Antivirus
+{
+    /// <summary>File helpers for the antivirus content folders.</summary>
+    public static class AVFileUtils
+    {
+        /// <summary>Clears the read-only attribute of the folder's files (and its subfolders' when recursive), then deletes it.</summary>
+        public static void RemoveReadOnlyAttributesAndDeleteDir(string folder, bool recursive)
+        {
+            DirectoryInfo dir = new DirectoryInfo(folder);
+            if (!dir.Exists)
+                return;
+            foreach (FileSystemInfo entry in dir.GetFileSystemInfos("*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly))
+                entry.Attributes &= ~FileAttributes.ReadOnly;
+            dir.Attributes &= ~FileAttributes.ReadOnly;
+            dir.Delete(recursive);
         }
     }
 }

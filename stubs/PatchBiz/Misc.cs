@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using System.Xml;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.UserManagement.Business;
 using CyviVia.ManagementSuite.WinConsole;
 using Quamenia.ManagementSuite.Telemetry;
 
@@ -276,6 +277,26 @@ namespace CyviVia.ManagementSuite.PatchBiz
         void DeleteUnzipFolder();
         string GetScoreProfileID();
         void CopySourcePkgToPatchFolder();
+    }
+
+    /// <summary>What the core does with a device's uploaded scan results file once processed (setting KeepVulscanResultsFile;
+    /// 016 reads 0 as delete and 1 as keep the compressed file).</summary>
+    public enum VulnerabilityPostProcessSetting
+    {
+        Delete = 0,
+        KeepZip = 1,
+        KeepUnzipped = 2,
+    }
+
+    /// <summary>The console rights that guard the antivirus and firewall settings nodes.</summary>
+    public static class PatchConstants
+    {
+        public static readonly int AntivirusViewRight = (int)DALSALORRights.PatchSecurityView;
+        public static readonly int AntivirusEditRight = (int)DALSALORRights.RIGHTS_MODIFY_ANTIVIRUS;
+        public static readonly int AntivirusDeployRight = (int)DALSALORRights.PatchSecurityDeploy;
+        public static readonly int FirewallViewRight = (int)DALSALORRights.CyviViaFirewall_View;
+        public static readonly int FirewallEditRight = (int)DALSALORRights.CyviViaFirewall_Edit;
+        public static readonly int FirewallDeployRight = (int)DALSALORRights.CyviViaFirewall_Deploy;
     }
 
     /// <summary>The definitions tree's folder of patch settings (download, agent and core settings).</summary>

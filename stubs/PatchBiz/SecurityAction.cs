@@ -368,9 +368,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>Whether the file's rights already allow the action (so adding it to a list changes nothing).</summary>
-        public static bool AllowAction(ref TrustedFile file, int actionCode)
+        public static bool AllowAction(ref TrustedFile file, SecurityActionCode actionCode)
         {
-            FileRights right = RightFor(actionCode);
+            FileRights right = RightFor((int)actionCode);
             return file != null && right != FileRights.TF_NONE && file.HasRight(right);
         }
 
