@@ -56,5 +56,31 @@ namespace CyviVia.ManagementSuite.PatchBiz.Tests
             Assert.Equal(1, Row(ChartData.ScanAndComplianceSummaryRowType.NeverScanned));
             Assert.Equal(1, Row(ChartData.ScanAndComplianceSummaryRowType.Vulnerable));
         }
+        [Fact]
+        public void A_clicked_chart_row_becomes_a_saved_query_of_the_devices_behind_it()
+        {
+            int recent = AddComputer("Recent"), old = AddComputer("Old"), never = AddComputer("Never");
+            int critical = AddDefinition("C-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical);
+            AddDefinition("L-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Low);
+            string types = ((int)VulnerabilityType.VULNERABILITY).ToString();
+            CVResults.ProcessScanResults(recent, "WIN10", "INTL", DateTime.Now.AddDays(-1), types, new[] { Result("C-1", true, ""), Result("L-1", false, "") });
+            CVResults.ProcessScanResults(old, "WIN10", "INTL", DateTime.Now.AddDays(-30), types, new[] { Result("L-1", true, "") });
+            int[] Devices(EQuery query)
+            {
+                var run = new Queries.Query(Core.ConnectionString, query.ID);
+                run.DoQuery(0, new[] { "Computer.ID" });
+                return run.Items.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Computer_Idn"])).OrderBy(i => i).ToArray();
+            }
+
+            EQuery bySeverity = ChartDALQueries.CreateDALQueryForVulnerableComputersBySeverity("Vulnerable", "Critical", VulnerabilityType.ALL, (int)Vulnerability.SeverityEnum.Critical, null, 0);
+            EQuery again = ChartDALQueries.CreateDALQueryForVulnerableComputersBySeverity("Vulnerable", "Critical", VulnerabilityType.ALL, (int)Vulnerability.SeverityEnum.Critical, null, 0);
+
+            Assert.Equal(new[] { recent }, Devices(bySeverity));
+            Assert.Equal(bySeverity.ID, again.ID);
+            Assert.Equal(new[] { never }, Devices(ChartDALQueries.CreateDALQueryForRecentScan("Scans", PatchResources.GetString("Chart.Never"), DeviceCounts.ScanTypeEnum.VuLScan, 0)));
+            Assert.Equal(new[] { old }, Devices(ChartDALQueries.CreateDALQueryForRecentScan("Scans", PatchResources.GetString("Chart.OutOfDate"), DeviceCounts.ScanTypeEnum.VuLScan, 0)));
+            Assert.Equal(new[] { old, never }, Devices(ChartDALQueries.CreateDALQueryForNotScanned("Missing", VulnerabilityType.VULNERABILITY, (int)Vulnerability.SeverityEnum.Critical, 0)));
+            Assert.Equal(new[] { recent }, Devices(ChartDALQueries.CreateDALQueryForAffectedComputers("Affected", "C-1", critical, 0)));
+        }
     }
 }
