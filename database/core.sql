@@ -221,7 +221,8 @@ CREATE TABLE Query (
     Name NVARCHAR(255) COLLATE NOCASE,
     ConsoleUser_Idn INT,
     Filter NTEXT,
-    LastResolvedDate DATETIME
+    LastResolvedDate DATETIME,
+    QueryType INT DEFAULT 0
 );
 CREATE TABLE QueryResult (
     Query_Idn INT,
@@ -1059,4 +1060,17 @@ CREATE TABLE Variable (
     DefaultValue NTEXT,
     Type INT DEFAULT 0,
     IsReadOnly BIT DEFAULT 0
+);
+-- Agent configurations (011's agent push): the settings as UTF-8 XML bytes and the platform.
+CREATE TABLE ClientConfig (
+    ClientConfig_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255) COLLATE NOCASE,
+    Settings IMAGE,
+    OsType INT
+);
+-- Where the outcome of a task started by a web API call is to be reported (011): the caller's two reply values.
+CREATE TABLE LD_ASYNC_REPLY (
+    LD_TASK_IDN INT,
+    ReplyTo NVARCHAR(1024),
+    ReplyData NVARCHAR(1024)
 );
