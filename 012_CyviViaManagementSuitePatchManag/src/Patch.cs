@@ -372,10 +372,6 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// <summary>
 		/// Sets the rule's state (saved unless inMemoryOnly) and redraws its icon.
 		/// </summary>
-		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state)
-		{
-			UpdateState(state, false);
-		}
 		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state, bool inMemoryOnly)
 		{
 			this._data.UpdateState(state, inMemoryOnly);

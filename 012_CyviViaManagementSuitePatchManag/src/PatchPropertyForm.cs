@@ -35,6 +35,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		private Patch cloneParent = null;
 
 		public bool ChangedSomething	= false;
+		// The button a changed rule state enables so the change can be saved (the form saves on OK).
+		internal Button btnApply { get { return buttonOK; } }
 		public bool Editable;
 
 		internal const string IllegalChars = @"\/:*?""<>|";

@@ -45,7 +45,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 						
 			// Narrows the base query to actions within the selected date range, applied against
 			// the A1 alias.
-			sql = AddActionFilter( sql, DateFilter.ActionDateFilter( "A1" ) );
+			sql = InvisibleTreeListNodeWithDalColumnSelector.AddActionFilter( sql, DateFilter.ActionDateFilter( "A1" ) );
 
 			return sql;
 		}

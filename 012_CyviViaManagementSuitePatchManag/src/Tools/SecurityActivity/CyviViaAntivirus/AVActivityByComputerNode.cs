@@ -73,7 +73,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             string sql = base.GetSQL();
             // The patch history date filter is added after the base query is built, using "ph" as
             // the table alias it expects.
-            sql = AddPatchHistoryFilterToDalQuery(sql, DateFilter.PatchHistoryDateFilter("ph"));
+            sql = InvisibleTreeListNodeWithDalColumnSelector.AddPatchHistoryFilterToDalQuery(sql, DateFilter.PatchHistoryDateFilter("ph"));
             return sql;
 		}
 
