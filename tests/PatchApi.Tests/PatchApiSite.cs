@@ -25,6 +25,9 @@ namespace PatchApi.Tests
 	public sealed class PatchApiSite : IDisposable
 	{
 		private readonly string root = Path.Combine(Path.GetTempPath(), "patchapi-" + Guid.NewGuid().ToString("N"));
+
+		/// <summary>The site's folder, the core's install folder (its scripts are in Scripts/).</summary>
+		public readonly string SitePath;
 		private readonly RSA signingKey;
 		private readonly X509Certificate2 certificate;
 		private readonly AspNetServer server;
@@ -32,13 +35,15 @@ namespace PatchApi.Tests
 
 		public PatchApiSite()
 		{
-			string site = Path.Combine(root, "site");
+			string site = SitePath = Path.Combine(root, "site");
 			string source = AppDomain.CurrentDomain.BaseDirectory;
 			while (!File.Exists(Path.Combine(source, "Security.slnx")))
 			{
 				source = Path.GetDirectoryName(source.TrimEnd(Path.DirectorySeparatorChar));
 			}
 			Copy(Path.Combine(source, "011_PatchApi", "site"), site);
+			Directory.CreateDirectory(Path.Combine(site, "Scripts"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
 
 			// The signing key and its certificate, made by openssl (this framework has no certificate builder).
 			string pfx = Path.Combine(root, "signer.pfx");
@@ -98,7 +103,13 @@ namespace PatchApi.Tests
 		/// <summary>The answer's body; the request, made as the administrator, must succeed.</summary>
 		public string Get(string path)
 		{
-			HttpResponseMessage response = Send(HttpMethod.Get, path, AdminToken);
+			return Call(HttpMethod.Get, path);
+		}
+
+		/// <summary>The answer's body; the request, made as the administrator, must succeed.</summary>
+		public string Call(HttpMethod method, string path)
+		{
+			HttpResponseMessage response = Send(method, path, AdminToken);
 			string body = response.Content.ReadAsStringAsync().Result;
 			Assert.True(response.StatusCode == HttpStatusCode.OK, path + ": " + response.StatusCode + "\n" + body);
 			return body;

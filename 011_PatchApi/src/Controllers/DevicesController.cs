@@ -158,7 +158,7 @@ namespace PatchApi.Controllers
             // An empty scope list means no scope restriction; otherwise the request is refused
             // when the device is in none of the user's scopes.
             if (CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs != "" &&
-                CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs.All(scope => !scopeApi.IsMachineInScope(Convert.ToInt32(scope), deviceId)))
+                CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs.Split(',').All(scope => !scopeApi.IsMachineInScope(Convert.ToInt32(scope), deviceId)))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
             }
@@ -193,7 +193,7 @@ namespace PatchApi.Controllers
             CyviVia.ManagementSuite.Database.ScopeApi scopeApi = new CyviVia.ManagementSuite.Database.ScopeApi();
 
             if (CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs != "" &&
-                CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs.All(scope => !scopeApi.IsMachineInScope(Convert.ToInt32(scope), deviceId)))
+                CyviVia.ManagementSuite.Database.DBCache.db.IDal.UserScopeIDs.Split(',').All(scope => !scopeApi.IsMachineInScope(Convert.ToInt32(scope), deviceId)))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
             }
