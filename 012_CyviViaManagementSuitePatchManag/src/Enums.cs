@@ -37,4 +37,17 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		InternetOnly,
 		InternetThenCore,
 	}
+
+	/// <summary>
+	/// The registry value types of a rule's registry command, in the order of the command page's
+	/// type list (its index is the value).
+	/// </summary>
+	public enum RegDataTypeIndexEnum
+	{
+		REG_DWORD,
+		REG_SZ,
+		REG_EXPAND_SZ,
+		REG_MULTI_SZ,
+		REG_BINARY,
+	}
 }

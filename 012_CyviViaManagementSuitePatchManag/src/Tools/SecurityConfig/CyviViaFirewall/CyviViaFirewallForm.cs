@@ -92,10 +92,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFi
 				//setup a new dictionary and track the event
 				var Values = new Dictionary<string, string>();
 				Values.Add("Quamenia Firewall Settings Name", _panelManager.agentBehavior.Name);
-				Values.Add(currentPanel, Telemetry.Telemetry.FunctionalityAction.SelectedTab.ToString());
-				Telemetry.Telemetry.TrackEvent(Telemetry.Telemetry.Component.WinConsole,
-					Telemetry.Telemetry.Functionality.Properties,
-					Telemetry.Telemetry.FunctionalityAction.SelectedTab,
+				Values.Add(currentPanel, Telemetry.FunctionalityAction.SelectedTab.ToString());
+				Telemetry.TrackEvent(Telemetry.Component.WinConsole,
+					Telemetry.Functionality.Properties,
+					Telemetry.FunctionalityAction.SelectedTab,
 					Values);
 			}
 			catch
