@@ -126,6 +126,22 @@ CREATE TABLE DeviceCommand (
     Issued DATETIME
 );
 
+-- The console users' column sets (console host stand-in; 012's device lists): the inventory (BNF) columns of each,
+-- in order.
+CREATE TABLE ColumnSet (
+    ColumnSet_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Name NVARCHAR(255),
+    ConsoleUser_Idn INT
+);
+CREATE TABLE ColumnSetColumn (
+    ColumnSetColumn_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    ColumnSet_Idn INT,
+    Position INT,
+    Bnf NVARCHAR(1024),
+    Header NVARCHAR(255),
+    Qualifier NVARCHAR(255)
+);
+
 -- Software distribution (007): packages, their files, hashes, dependencies, detection rules and RPM libraries.
 CREATE TABLE PACKAGE (
     PACKAGE_IDN INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -31,7 +31,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         public static event AddComputerContextMenusHandler AddShutdownRebootMenus;
 
         /// <summary>Column paths every computer list shows, for the commands that act on computers.</summary>
-        public static readonly string[] RequiredColumns = { "Computer.Display Name", "Computer.Device ID" };
+        public static readonly string[] RequiredColumns = { Bnf.Computer.DisplayName, Bnf.Computer.DeviceID };
 
         private const string DisplayNameColumn = "Computer.Display Name";
         private const string DeviceIdColumn = "Computer.Device ID";
@@ -115,6 +115,16 @@ namespace CyviVia.ManagementSuite.WinConsole
             Text = DisplayName;
         }
 
+        /// <summary>Takes the inventory of the core database's computer with that ID, then shows it.</summary>
+        public void Initialize(int id)
+        {
+            _id = id;
+            DataRow row = DBCache.db.ExecuteRowP("select * from Computer where Computer_Idn = ?", id);
+            if (row != null)
+                FromRow(row);
+            Initialize();
+        }
+
         /// <summary>Sets the node's text and image from the inventory.</summary>
         public void Initialize()
         {
@@ -133,7 +143,11 @@ namespace CyviVia.ManagementSuite.WinConsole
             set { _id = value; }
         }
 
-        public string DisplayName { get { return Value(DisplayNameColumn); } }
+        public string DisplayName
+        {
+            get { return Value(DisplayNameColumn); }
+            set { AddToInventory(DisplayNameColumn, value); Text = value; }
+        }
         public string DeviceID { get { return Value(DeviceIdColumn); } }
         public string HostName { get { return Value(DisplayNameColumn); } }
         public string IpAddress { get { return Value(IpColumn); } }

@@ -51,13 +51,22 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>The devices of the core, shown beside the tools once the console user has signed in.</summary>
         public NetworkView NetworkView { get; private set; }
 
-        /// <summary>Signs the user who runs the console in and shows the core's devices.</summary>
+        /// <summary>Signs the user who runs the console in, takes over the user's saved layout and shows the core's devices.</summary>
         public void SignIn()
         {
             User = User.SignIn();
+            LayoutSettings layout = LayoutSettings.Deserialize(User.ID, LayoutName);
+            if (layout != null)
+                Global.SetColumnWidths(layout.columnSettings);
             NetworkView = new NetworkView();
             NetworkView.Dock = DockStyle.Fill;
             _split.Panel1.Controls.Add(NetworkView);
+        }
+
+        /// <summary>The name the console keeps the user's layout (the lists' settings) under.</summary>
+        private static string LayoutName
+        {
+            get { return Resources.GetString("Default.LayoutName"); }
         }
 
         /// <summary>The Windows account the console runs as.</summary>
@@ -223,6 +232,8 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             foreach (ToolForm tool in _openTools.Values.ToList())
                 tool.OnSaveSettings();
+            if (User != null)
+                LayoutSettings.FromConsole().Serialize(User.ID, LayoutName);
             base.OnFormClosing(e);
         }
     }

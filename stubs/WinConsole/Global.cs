@@ -67,8 +67,17 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         public static Bitmaps Bitmaps { get; } = new Bitmaps();
 
-        /// <summary>The computer columns of the network view.</summary>
-        public static ColumnsInfo Columns { get; set; } = new ColumnsInfo();
+        /// <summary>The console's device columns: name, type, operating system and IP address.</summary>
+        public static ColumnsInfo Columns { get; set; } = new ColumnsInfo
+        {
+            Collection =
+            {
+                new CustomColumn(Resources.GetString("ColumnHeader.DeviceName"), Database.Bnf.Computer.DisplayName),
+                new CustomColumn(Resources.GetString("ColumnHeader.Type"), Database.Bnf.Computer.Type),
+                new CustomColumn(Resources.GetString("ColumnHeader.OsName"), Database.Bnf.Computer.OperatingSystem.Name),
+                new CustomColumn(Resources.GetString("ColumnHeader.IPAddress"), Database.Bnf.Computer.Network.TcpIp.Address),
+            }
+        };
         public static ArrayList ColumnQualifiers { get; set; }
 
         /// <summary>Saved list settings: for each list, its column widths by column text and its "ColumnOrder".</summary>
@@ -78,6 +87,13 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             if (settings != null)
                 ColumnWidths[settings.Name] = settings.Widths;
+        }
+
+        /// <summary>Takes over the lists' saved settings of a layout.</summary>
+        public static void SetColumnWidths(List<ColumnSettings> settings)
+        {
+            foreach (ColumnSettings list in settings)
+                SetColumnWidths(list);
         }
 
         /// <summary>A named table of settings kept for the console user.</summary>

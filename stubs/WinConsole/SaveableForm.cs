@@ -31,5 +31,18 @@ namespace CyviVia.ManagementSuite.WinConsole
                 Global.ColumnWidths[Key] = Bounds;
             base.OnFormClosed(e);
         }
+
+        /// <summary>Puts OK and Cancel buttons at the bottom of a dialog; the OK button.</summary>
+        internal static Button AddOkCancel(Form dialog)
+        {
+            Button ok = new Button { Text = Resources.GetString("ButtonText.OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            Button cancel = new Button { Text = Resources.GetString("ButtonText.Cancel"), DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
+            buttons.Controls.AddRange(new Control[] { ok, cancel });
+            dialog.Controls.Add(buttons);
+            dialog.AcceptButton = ok;
+            dialog.CancelButton = cancel;
+            return ok;
+        }
     }
 }

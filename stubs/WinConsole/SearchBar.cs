@@ -85,6 +85,13 @@ namespace CyviVia.ManagementSuite.WinConsole
             _columns.Items.Add(text);
         }
 
+        /// <summary>Adds a search column standing for the value (an enum member, say): the column's index is the value's
+        /// place among the items added.</summary>
+        public void AddComboItem(string text, object value)
+        {
+            AddComboItem(text);
+        }
+
         public DateTime StartDateTime
         {
             get { return _start.Value; }

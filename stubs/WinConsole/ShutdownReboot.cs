@@ -20,7 +20,8 @@ namespace CyviVia.ManagementSuite.WinConsole
             LDAV,
             DoLDAVCommand,
             CyviViaAVScanNow,
-            Quarantine2
+            Quarantine2,
+            VulnerabilityScan
         }
     }
 

@@ -54,6 +54,8 @@ namespace CyviVia.ManagementSuite.WinConsole
             _treeView.MouseUp += TreeView_MouseUp;
             _listView.MouseUp += ListView_MouseUp;
             _listView.DoubleClick += ListView_DoubleClick;
+            _treeView.KeyDown += CutCopyPaste;
+            _listView.KeyDown += CutCopyPaste;
             _searchBar.Search += SearchBar_Search;
         }
 
@@ -127,8 +129,13 @@ namespace CyviVia.ManagementSuite.WinConsole
                 return;
             node.ShowTreeNodes();
             foreach (TreeNode child in node.Nodes)
-                if (child is TreeListNode)
-                    ((TreeListNode)child).ShowTreeNodes();
+            {
+                TreeListNode listNode = child as TreeListNode;
+                if (listNode != null && listNode.ShowOnExpand)
+                    listNode.ShowExpandBox();
+                else if (listNode != null)
+                    listNode.ShowTreeNodes();
+            }
         }
 
         private void TreeView_AfterSelect(object sender, TreeViewEventArgs e)
@@ -179,6 +186,19 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             _searchBar.SearchText = text;
             _searchBar.SearchColumnIndex = column;
+        }
+
+        /// <summary>Sets the search text and the column (by its field or header text) it is matched against.</summary>
+        public void SetSearchTextAndColumn(string text, string column)
+        {
+            int index = 0;
+            for (int i = 0; i < _listView.Columns.Count; i++)
+            {
+                WinConsoleColumnHeader header = _listView.Columns[i];
+                if (header != null && ((header.Fields != null && header.Fields[0] == column) || header.Text == column))
+                    index = i;
+            }
+            SetSearchTextAndColumn(text, index);
         }
 
         /// <summary>The context menu of the selected nodes: the commands of the first node, only those that apply
@@ -252,6 +272,33 @@ namespace CyviVia.ManagementSuite.WinConsole
                 _treeView.SelectedNode = nodes[0];
             else if (nodes[0].CanProperties)
                 ExecuteCommand("MenuItem.Properties");
+        }
+
+        /// <summary>Ctrl+C and Ctrl+X keep the selected nodes (when they all allow it) for a paste; Ctrl+V hands them to
+        /// the selected tree node, when it accepts a paste.</summary>
+        private void CutCopyPaste(object sender, KeyEventArgs e)
+        {
+            if (!e.Control)
+                return;
+            TreeListNodeCollection nodes = SelectedNodes;
+            if ((e.KeyCode == Keys.C || e.KeyCode == Keys.X) && nodes.Count > 0)
+            {
+                bool cut = e.KeyCode == Keys.X;
+                foreach (TreeListNode node in nodes)
+                    if (cut ? !node.CanItemCut : !node.CanItemCopy)
+                        return;
+                TreeListNode.CutCopyNodes = nodes;
+                TreeListNode.CutCopyIsCut = cut;
+            }
+            else if (e.KeyCode == Keys.V && TreeListNode.CutCopyNodes != null)
+            {
+                TreeListNode target = _treeView.SelectedNode;
+                if (target == null || !target.CanAcceptPaste)
+                    return;
+                target.Paste(TreeListNode.CutCopyIsCut, TreeListNode.CutCopyNodes);
+                if (TreeListNode.CutCopyIsCut)
+                    TreeListNode.CutCopyNodes = null;
+            }
         }
 
         public void SaveExpandedNodes()

@@ -2,7 +2,10 @@
 // offers its context-menu commands and describes the list's columns.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace CyviVia.ManagementSuite.WinConsole
@@ -78,7 +81,10 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>The saved item the node stands for, for export and copying to other cores.</summary>
         public virtual Data.Exportable ExportableItem { get { return null; } }
         public virtual Data.Exportable ExportableItemNoChildrenNeeded { get { return ExportableItem; } }
-        public virtual bool CanDelete { get { return false; } }
+        private bool _canDelete;
+
+        /// <summary>Whether the node offers Delete; false unless set or overridden.</summary>
+        public virtual bool CanDelete { get { return _canDelete; } set { _canDelete = value; } }
         public virtual bool CanRename { get { return false; } }
         public virtual bool CanExport { get { return false; } }
         public virtual bool CanImport { get { return false; } }
@@ -126,17 +132,85 @@ namespace CyviVia.ManagementSuite.WinConsole
             }
         }
 
+        /// <summary>The children are asked for only when the node is expanded (until then it shows that it has some).</summary>
+        public bool ShowOnExpand { get; set; }
+
+        private static readonly string ExpandPlaceholder = "\u2026";
+
+        /// <summary>Gives a node whose children come on expansion the expand box they will need.</summary>
+        internal void ShowExpandBox()
+        {
+            if (!_treeNodesShown && Nodes.Count == 0)
+                Nodes.Add(new TreeNode(ExpandPlaceholder));
+        }
+
+        /// <summary>The nodes last cut or copied in a console tree or list, which a paste hands on.</summary>
+        public static TreeListNodeCollection CutCopyNodes { get; set; }
+
+        /// <summary>Whether CutCopyNodes were cut (they move) rather than copied.</summary>
+        public static bool CutCopyIsCut { get; set; }
+
+        internal void Paste(bool cutting, TreeListNodeCollection nodes)
+        {
+            ItemPaste(cutting, nodes);
+        }
+
         /// <summary>Fills Nodes with the children once, the first time the node is expanded or selected.</summary>
         public void ShowTreeNodes()
         {
             if (_treeNodesShown)
                 return;
             _treeNodesShown = true;
+            if (Nodes.Count == 1 && !(Nodes[0] is TreeListNode) && Nodes[0].Text == ExpandPlaceholder)
+                Nodes.Clear();
             OnShowTreeNodes();
             if (SortChildren)
                 SortNodes();
         }
 
+        /// <summary>The devices' query, kept to those with patch history rows (alias ph) meeting the condition.</summary>
+        public static string AddPatchHistoryFilterToDalQuery(string sql, string filter)
+        {
+            return AddCondition(sql, "EXISTS (SELECT 1 FROM PatchHistory ph WHERE ph.Computer_Idn = {0}.Computer_Idn AND (" + filter.Replace("{", "{{").Replace("}", "}}") + "))");
+        }
+
+        /// <summary>The query with the condition (on the query's own tables) added.</summary>
+        public static string AddActionFilter(string sql, string filter)
+        {
+            return string.IsNullOrEmpty(filter) ? sql : AddCondition(sql, filter.Replace("{", "{{").Replace("}", "}}"));
+        }
+
+        /// <summary>The devices' query, kept to those with shadow copies of files.</summary>
+        public static string AddShadowCopyActionFilterToDalQuery(string sql)
+        {
+            return AddCondition(sql, "EXISTS (SELECT 1 FROM ShadowCopyAction sca WHERE sca.Computer_Idn = {0}.Computer_Idn)");
+        }
+
+        /// <summary>The devices' query, kept to those with device control actions of the kind (a security action code).</summary>
+        public static string AddDeviceControlActionFilterToDalQuery(string sql, int searchType)
+        {
+            return AddCondition(sql, "EXISTS (SELECT 1 FROM DeviceControlAction dca WHERE dca.Computer_Idn = {0}.Computer_Idn AND dca.ActionCode = " + searchType + ")");
+        }
+
+        private static readonly Regex FromComputer = new Regex(@"\sfrom\s+Computer(?:\s+(?!where\b|order\b|group\b|inner\b|left\b|join\b)(\w+))?", RegexOptions.IgnoreCase);
+
+        /// <summary>Adds the condition ({0}: the devices' table alias) to the outer WHERE of the query.</summary>
+        private static string AddCondition(string sql, string condition)
+        {
+            if (string.IsNullOrEmpty(sql))
+                return sql;
+            Match from = FromComputer.Match(sql);
+            if (!from.Success)
+                return sql;
+            condition = string.Format(condition, from.Groups[1].Success ? from.Groups[1].Value : "Computer");
+            int after = from.Index + from.Length;
+            Match where = new Regex(@"\swhere\s", RegexOptions.IgnoreCase).Match(sql, after);
+            if (where.Success)
+                return sql.Substring(0, where.Index + where.Length) + "(" + condition + ") AND " + sql.Substring(where.Index + where.Length);
+            Match tail = new Regex(@"\s(order|group)\s+by\s", RegexOptions.IgnoreCase).Match(sql, after);
+            int at = tail.Success ? tail.Index : sql.Length;
+            return sql.Substring(0, at) + " WHERE (" + condition + ")" + sql.Substring(at);
+        }
         /// <summary>Drops the children so that the next expansion asks for them again.</summary>
         public virtual void Refresh()
         {
@@ -145,6 +219,32 @@ namespace CyviVia.ManagementSuite.WinConsole
             ShowTreeNodes();
             if (TreeView != null && TreeView.SelectedNode == this)
                 ShowListItems();
+        }
+
+        /// <summary>Refreshes the node; all refreshes the rows it shows in the list as well, selected or not.</summary>
+        public void Refresh(bool all)
+        {
+            Refresh();
+            if (all && ListView != null && ListView.SelectedTreeNode == this && (TreeView == null || TreeView.SelectedNode != this))
+                ShowListItems();
+        }
+
+        /// <summary>What tells apart the context menus of nodes of one kind (the console keeps a menu per kind).</summary>
+        public virtual string ContextMenuUniqueIdentifier
+        {
+            get { return GetType().FullName; }
+        }
+
+        /// <summary>The console's column chooser for the node's list: the columns it shows and their order.</summary>
+        protected void HandleConfigColsClick(object sender, EventArgs e)
+        {
+            using (Tools.ColumnsForm form = new Tools.ColumnsForm(this))
+            {
+                if (form.ShowDialog() != DialogResult.OK || ListView == null)
+                    return;
+                if (ListView.SelectedTreeNode == this)
+                    ShowListItems();
+            }
         }
 
         /// <summary>Shows this node's items in the list view of its control.</summary>
@@ -190,6 +290,17 @@ namespace CyviVia.ManagementSuite.WinConsole
                 if (node is TreeListNode && ((TreeListNode)node).ID == id)
                     return (TreeListNode)node;
             return null;
+        }
+
+        /// <summary>The children of this node of the given type (or a type derived from it) with the given ID.</summary>
+        public List<TreeListNode> FindChild(Type type, int id)
+        {
+            ShowTreeNodes();
+            List<TreeListNode> found = new List<TreeListNode>();
+            foreach (TreeNode node in Nodes)
+                if (type.IsInstanceOfType(node) && ((TreeListNode)node).ID == id)
+                    found.Add((TreeListNode)node);
+            return found;
         }
 
         /// <summary>Child of this node with the given text, or null.</summary>
@@ -245,6 +356,9 @@ namespace CyviVia.ManagementSuite.WinConsole
                 order[i++] = column.Text;
             }
             widths["ColumnOrder"] = string.Join("|", order);
+            Hashtable saved = Global.ColumnWidths[ColumnWidthsName] as Hashtable;
+            if (saved != null && saved["HiddenColumns"] != null)
+                widths["HiddenColumns"] = saved["HiddenColumns"];
             Global.ColumnWidths[ColumnWidthsName] = widths;
         }
 
@@ -260,12 +374,23 @@ namespace CyviVia.ManagementSuite.WinConsole
                 RestoreColumns(ListView);
         }
 
-        /// <summary>Gives the list's columns the widths kept under ColumnWidthsName.</summary>
+        /// <summary>Shows the list's columns in the order kept under ColumnWidthsName (by header text; the hidden ones
+        /// left out, new ones last), with the widths kept there.</summary>
         public void RestoreColumns(WinConsoleListView listView)
         {
             Hashtable widths = Global.ColumnWidths[ColumnWidthsName] as Hashtable;
             if (widths == null)
                 return;
+            string order = widths["ColumnOrder"] as string;
+            if (!string.IsNullOrEmpty(order))
+            {
+                List<string> texts = order.Split('|').ToList();
+                List<string> hidden = ((widths["HiddenColumns"] as string) ?? "").Split('|').ToList();
+                List<ColumnHeader> columns = listView.Columns.Cast<ColumnHeader>().Where(c => !hidden.Contains(c.Text)).ToList();
+                listView.Columns.Clear();
+                foreach (ColumnHeader column in columns.OrderBy(c => texts.Contains(c.Text) ? texts.IndexOf(c.Text) : texts.Count))
+                    listView.Columns.Add(column);
+            }
             foreach (ColumnHeader column in listView.Columns)
                 if (widths[column.Text] is int)
                     column.Width = (int)widths[column.Text];
@@ -296,7 +421,7 @@ namespace CyviVia.ManagementSuite.WinConsole
             TreeListNodeCollection nodes = args != null && args.Nodes != null ? args.Nodes : new TreeListNodeCollection(this);
             if (args != null && !args.bFirstHandler)
                 return;
-            if (nodes.Count > 1 ? !OnAskDeleteMultiple(nodes) : !OnAskDelete())
+            if (nodes.Count > 1 ? !OnAskDeleteMultiple(nodes) : !OnAskDeleteSingle())
                 return;
             foreach (TreeListNode node in nodes)
             {
@@ -324,7 +449,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         }
 
         /// <summary>Asks before this single node is deleted.</summary>
-        protected virtual bool OnAskDelete()
+        public virtual bool OnAskDeleteSingle()
         {
             return DialogResult.Yes == MessageBox.Show(string.Format(Resources.GetString("AskDelete"), Text), Resources.GetString("Delete"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
         }
@@ -361,7 +486,9 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>All columns the node's list can show, for the column chooser.</summary>
         public virtual WinConsoleColumnHeaderCollection GetAllColumnHeaders()
         {
-            return ListView == null ? null : ListView.Columns;
+            WinConsoleListView scratch = new WinConsoleListView();
+            OnInitializeColumns(scratch);
+            return scratch.Columns;
         }
 
         protected virtual void HandleViewAsReportMenuClick(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 // Stand-in for the console's users: a console user is a row of the core's ConsoleUser table (the data layer's
-// DBConsoleUser); the user who runs the console signs in as its own row. Scopes stand in for sign-in too: the
-// console user sees all devices.
+// DBConsoleUser); the user who runs the console signs in as its own row. A user's scopes (ConsoleUserScope) limit
+// the devices the user sees; a user with none sees all.
+using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.UserManagement.Business;
 
@@ -9,7 +10,10 @@ namespace CyviVia.ManagementSuite.WinConsole.Users
     /// <summary>A node of the console's users tree.</summary>
     public class TreeListNodeEx : TreeListNode
     {
-        public virtual Scope Scopes { get; } = new Scope();
+        public virtual Scope Scopes
+        {
+            get { return new Scope(ID); }
+        }
         public virtual bool IsAdmin { get { return false; } }
     }
 
@@ -68,19 +72,52 @@ namespace CyviVia.ManagementSuite.WinConsole.Users
         }
     }
 
-    /// <summary>The devices a console user may see.</summary>
+    /// <summary>The devices a console user may see: those of the user's scopes, or all for a user with none.</summary>
     public class Scope
     {
-        /// <summary>The user's scope holds every device.</summary>
+        private readonly int _userId;
+
+        public Scope(int userId)
+        {
+            _userId = userId;
+        }
+
+        /// <summary>The user's scopes, comma-separated; "" when the user has none.</summary>
+        public string CSVScopeList
+        {
+            get { return Scope2.GetUserScopeIDs(_userId); }
+        }
+
+        /// <summary>The user sees every device.</summary>
         public bool HasAll
         {
-            get { return true; }
+            get { return CSVScopeList == ""; }
         }
 
         /// <summary>SQL that limits Scope_Idn to the user's scopes ("IN (...)").</summary>
         public string InScopeClause
         {
-            get { return "IN (SELECT Scope_Idn FROM ScopeComputer)"; }
+            get { return HasAll ? "IN (SELECT Scope_Idn FROM ScopeComputer)" : "IN (" + CSVScopeList + ")"; }
+        }
+
+        /// <summary>The inventory (BNF) condition, limited to the devices of the user's scopes.</summary>
+        public string Filter(string filter)
+        {
+            if (HasAll)
+                return filter;
+            string scopes = "\"Computer\".\"ID\" IN (SELECT Computer_Idn FROM ScopeComputer WHERE Scope_Idn IN (" + CSVScopeList + "))";
+            return string.IsNullOrEmpty(filter) ? scopes : "(" + filter + ") AND " + scopes;
+        }
+
+        /// <summary>Fills the combo box with the scopes the console user may pick (Scope2 items), all devices first
+        /// for a user with no scopes.</summary>
+        public static void LoadScopesIntoComboBox(ComboBox comboBox)
+        {
+            comboBox.Items.Clear();
+            if (!Scope2.IsCurrentUserScoped())
+                comboBox.Items.Add(Scope2.CreateDummyAllUsersScope());
+            foreach (Scope2 scope in Scope2.GetUserAllowedScopes(true))
+                comboBox.Items.Add(scope);
         }
     }
 }

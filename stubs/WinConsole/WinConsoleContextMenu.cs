@@ -91,7 +91,7 @@ namespace CyviVia.ManagementSuite.WinConsole
             return Add(name, null, true, true);
         }
 
-        public WinConsoleMenuItem Add(string name, WinConsoleMenuItem[] items)
+        public WinConsoleMenuItem Add(string name, MenuItem[] items)
         {
             return Add(new WinConsoleMenuItem(name, items));
         }

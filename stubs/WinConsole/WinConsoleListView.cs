@@ -18,7 +18,7 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         private readonly List<WinConsoleListViewItem> _allItems = new List<WinConsoleListViewItem>();
         private readonly List<WinConsoleListViewItem> _shownItems = new List<WinConsoleListViewItem>();
-        private readonly WinConsoleColumnHeaderCollection _columns;
+        protected readonly WinConsoleColumnHeaderCollection _columns;
         private object _dataSource;
 
         public WinConsoleListView()
@@ -145,20 +145,29 @@ namespace CyviVia.ManagementSuite.WinConsole
                 item.Text = item.TreeNode != null ? item.TreeNode.Text : Convert.ToString(data);
         }
 
-        /// <summary>Text of a cell: the named column of a data row, or the named property or field of an object.</summary>
+        /// <summary>Text of a cell: the named value of a dictionary (a BNF path with or without its quotes), the named
+        /// column of a data row, or the named property or field of an object (of a computer, else its inventory value).</summary>
         internal static string CellText(object data, string[] fields)
         {
             if (data == null || fields == null || fields.Length == 0 || string.IsNullOrEmpty(fields[0]))
                 return null;
             string field = fields[0];
+            IDictionary values = data as IDictionary;
+            if (values != null)
+                return Convert.ToString(values.Contains(field) ? values[field] : values[field.Replace("\"", "")]);
             DataRow row = data is DataRowView ? ((DataRowView)data).Row : data as DataRow;
             if (row != null)
-                return row.Table.Columns.Contains(field) ? Convert.ToString(row[field]) : null;
+            {
+                string column = row.Table.Columns.Contains(field) ? field : field.Replace("\"", "");
+                return row.Table.Columns.Contains(column) ? Convert.ToString(row[column]) : null;
+            }
             PropertyInfo property = data.GetType().GetProperty(field, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             if (property != null && property.GetIndexParameters().Length == 0)
                 return Convert.ToString(property.GetValue(data, null));
             FieldInfo fieldInfo = data.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-            return fieldInfo == null ? null : Convert.ToString(fieldInfo.GetValue(data));
+            if (fieldInfo != null)
+                return Convert.ToString(fieldInfo.GetValue(data));
+            return data is Computer ? CellText(((Computer)data).Inventory, fields) : null;
         }
 
         /// <summary>Fills the control with the items that pass the search, in sort order.</summary>
@@ -201,11 +210,19 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         private int Compare(WinConsoleListViewItem a, WinConsoleListViewItem b)
         {
-            string x = SortColumn < a.SubItems.Count ? a.SubItems[SortColumn].Text : string.Empty;
-            string y = SortColumn < b.SubItems.Count ? b.SubItems[SortColumn].Text : string.Empty;
+            string x = SortText(a), y = SortText(b);
             double dx, dy;
             int result = double.TryParse(x, out dx) && double.TryParse(y, out dy) ? dx.CompareTo(dy) : string.Compare(x, y, StringComparison.CurrentCultureIgnoreCase);
             return SortAscending ? result : -result;
+        }
+
+        /// <summary>What a row is sorted by: the column's sort field when it names one, else the cell's text.</summary>
+        private string SortText(WinConsoleListViewItem item)
+        {
+            WinConsoleColumnHeader column = SortColumn < Columns.Count ? Columns[SortColumn] : null;
+            if (column != null && column.SortFields != null)
+                return CellText(item.TreeNode != null ? item.TreeNode.ListViewData : item.Data, column.SortFields) ?? string.Empty;
+            return SortColumn < item.SubItems.Count ? item.SubItems[SortColumn].Text : string.Empty;
         }
 
         /// <summary>Runs the search on the rows with the current criteria.</summary>
@@ -294,10 +311,26 @@ namespace CyviVia.ManagementSuite.WinConsole
             get
             {
                 List<WinConsoleListViewItem> selected = new List<WinConsoleListViewItem>();
+                if (!VirtualMode)
+                {
+                    foreach (ListViewItem item in base.SelectedItems)
+                        if (item is WinConsoleListViewItem)
+                            selected.Add((WinConsoleListViewItem)item);
+                    return selected;
+                }
                 foreach (int index in SelectedIndices)
                     if (index < _shownItems.Count)
                         selected.Add(_shownItems[index]);
                 return selected;
+            }
+        }
+
+        /// <summary>The selected rows, in virtual mode as in normal mode.</summary>
+        public new WinConsoleSelectedItems SelectedItems
+        {
+            get
+            {
+                return new WinConsoleSelectedItems(this, VirtualMode ? (ICollection)SelectedItems_VirtualOrNot : base.SelectedItems);
             }
         }
 
@@ -314,32 +347,62 @@ namespace CyviVia.ManagementSuite.WinConsole
             }
         }
 
-        public WinConsoleListViewItem AddItem(TreeListNode node)
+        /// <summary>Adds a row for the node or object; select makes it the only selected row.</summary>
+        public WinConsoleListViewItem AddItem(object data, bool select)
         {
-            WinConsoleListViewItem item = NewItem(node);
+            WinConsoleListViewItem item = NewItem(data);
             _allItems.Add(item);
             Fill();
+            if (select)
+                SelectItem(data, true);
             return item;
         }
 
-        public void RemoveItem(TreeListNode node)
+        public WinConsoleListViewItem AddItem(TreeListNode node)
         {
-            WinConsoleListViewItem item = Find(node);
+            return AddItem(node, false);
+        }
+
+        public void RemoveItem(object data)
+        {
+            WinConsoleListViewItem item = Find(data);
             if (item == null)
                 return;
             _allItems.Remove(item);
             Fill();
         }
 
-        /// <summary>Shows the node's row again with its current values.</summary>
-        public void UpdateItem(TreeListNode node)
+        /// <summary>Shows the row of the node or object again with its current values; resort puts it in sort order
+        /// and search again.</summary>
+        public void UpdateItem(object data, bool resort)
+        {
+            WinConsoleListViewItem item = Find(data);
+            if (item == null)
+                return;
+            SetTexts(item);
+            if (item.TreeNode != null)
+                item.ImageIndex = item.TreeNode.ImageIndex;
+            if (resort)
+                Fill();
+            else
+                Invalidate();
+        }
+
+        public void UpdateItem(object data)
+        {
+            UpdateItem(data, true);
+        }
+
+        /// <summary>Shows the one column (by its field) of the node's row again.</summary>
+        public void UpdateItemColumn(TreeListNode node, string field)
         {
             WinConsoleListViewItem item = Find(node);
             if (item == null)
                 return;
-            SetTexts(item);
-            item.ImageIndex = node.ImageIndex;
-            Fill();
+            for (int i = 0; i < Columns.Count && i < item.SubItems.Count; i++)
+                if (Columns[i] != null && Columns[i].Fields != null && Columns[i].Fields[0] == field)
+                    item.SubItems[i].Text = CellText(node.ListViewData, Columns[i].Fields) ?? string.Empty;
+            Invalidate();
         }
 
         /// <summary>Puts a new node in the place of an old one's row.</summary>
@@ -352,10 +415,11 @@ namespace CyviVia.ManagementSuite.WinConsole
             Fill();
         }
 
-        public WinConsoleListViewItem Find(TreeListNode node)
+        /// <summary>The row of the node or object, or null.</summary>
+        public WinConsoleListViewItem Find(object data)
         {
             foreach (WinConsoleListViewItem item in _allItems)
-                if (item.TreeNode == node)
+                if (item.Data == data)
                     return item;
             return null;
         }
@@ -366,12 +430,19 @@ namespace CyviVia.ManagementSuite.WinConsole
                 SelectItem(_shownItems[0].TreeNode);
         }
 
-        public void SelectItem(TreeListNode node)
+        public void SelectItem(object data)
         {
-            SelectedIndices.Clear();
+            SelectItem(data, true);
+        }
+
+        /// <summary>Selects the row of the node or object; only keeps it the only selected row.</summary>
+        public void SelectItem(object data, bool only)
+        {
+            if (only)
+                SelectedIndices.Clear();
             for (int i = 0; i < _shownItems.Count; i++)
             {
-                if (_shownItems[i].TreeNode != node)
+                if (_shownItems[i].Data != data)
                     continue;
                 SelectedIndices.Add(i);
                 FocusedItem = _shownItems[i];
@@ -426,6 +497,29 @@ namespace CyviVia.ManagementSuite.WinConsole
             {
                 Database.RollingLog.Log("Report written to " + path + ": " + e.Message);
             }
+        }
+    }
+
+    /// <summary>The selected rows of a console list view; an index gives the row as the console's item.</summary>
+    public class WinConsoleSelectedItems : ArrayList
+    {
+        private readonly WinConsoleListView _listView;
+
+        internal WinConsoleSelectedItems(WinConsoleListView listView, ICollection items) : base(items)
+        {
+            _listView = listView;
+        }
+
+        public new WinConsoleListViewItem this[int index]
+        {
+            get { return base[index] as WinConsoleListViewItem; }
+        }
+
+        /// <summary>Unselects every row.</summary>
+        public override void Clear()
+        {
+            base.Clear();
+            _listView.SelectedIndices.Clear();
         }
     }
 
@@ -486,9 +580,61 @@ namespace CyviVia.ManagementSuite.WinConsole
             get { return _columns[index] as WinConsoleColumnHeader; }
         }
 
+        /// <summary>The column that shows the named field, or null.</summary>
+        public WinConsoleColumnHeader this[string field]
+        {
+            get
+            {
+                foreach (object column in _columns)
+                {
+                    WinConsoleColumnHeader header = column as WinConsoleColumnHeader;
+                    if (header != null && header.Fields != null && header.Fields.Length > 0 && header.Fields[0] == field)
+                        return header;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>Adds a column showing the field; its index.</summary>
+        public int Add(string field, string text)
+        {
+            Add(field, text, 100);
+            return _columns.Count - 1;
+        }
+
         public WinConsoleColumnHeader Add(string field, string text, int width)
         {
             return Add(new string[] { field }, text, width);
+        }
+
+        public WinConsoleColumnHeader Add(string field, string text, int width, HorizontalAlignment alignment)
+        {
+            WinConsoleColumnHeader column = Add(field, text, width);
+            column.TextAlign = alignment;
+            return column;
+        }
+
+        /// <summary>A column showing one field and sorted by another.</summary>
+        public WinConsoleColumnHeader Add(string field, string sortField, string text, int width)
+        {
+            WinConsoleColumnHeader column = Add(field, text, width);
+            column.SortFields = new string[] { sortField };
+            return column;
+        }
+
+        public WinConsoleColumnHeader Add(string field, string sortField, string text, int width, HorizontalAlignment alignment)
+        {
+            WinConsoleColumnHeader column = Add(field, sortField, text, width);
+            column.TextAlign = alignment;
+            return column;
+        }
+
+        /// <summary>A column showing the first of the fields, sorted by the first of the sort fields.</summary>
+        public WinConsoleColumnHeader Add(string[] fields, string[] sortFields, string text, int width)
+        {
+            WinConsoleColumnHeader column = Add(fields, text, width);
+            column.SortFields = sortFields;
+            return column;
         }
 
         public WinConsoleColumnHeader Add(string[] fields, string text, int width)
