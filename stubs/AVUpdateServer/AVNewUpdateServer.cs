@@ -1,7 +1,9 @@
 // Stand-in for the antivirus update (relay) server's management library: no vendor's update server runs here; its
-// settings (proxy, mirror folder, update frequency, validation) are kept in ldlogon/avclientbd/updateserver/settings.json.
+// settings (proxy, mirror folder, update frequency, validation) are kept in ldlogon/avclientbd/updateserver/settings.json;
+// its last update is the newest file in the mirror folder.
 using System;
 using System.IO;
+using System.Linq;
 using CyviVia.ManagementSuite.Data;
 using Newtonsoft.Json;
 
@@ -63,6 +65,38 @@ namespace CyviVia.ManagementSuite.PatchBiz.Antivirus
 					settings = null;
 					return false;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Has the update server read its settings file again (after the console changed it).
+		/// </summary>
+		public static bool RefreshSettingsRemotely(ref string errorMessage)
+		{
+			if (Init())
+				return true;
+			errorMessage = "The update server's settings could not be read.";
+			return false;
+		}
+
+		/// <summary>
+		/// When the mirror was last updated: the newest file in the mirror folder, as DateTime ticks.
+		/// </summary>
+		public static bool GetLastUpdateTime(ref long ticks, ref string errorMessage)
+		{
+			lock (sync)
+			{
+				if (settings == null && !Init())
+				{
+					errorMessage = "The update server is not initialized.";
+					return false;
+				}
+				DirectoryInfo mirror = new DirectoryInfo(settings.MirrorFolder);
+				FileInfo[] files = mirror.Exists ? mirror.GetFiles("*", SearchOption.AllDirectories) : new FileInfo[0];
+				if (files.Length == 0)
+					return false;
+				ticks = files.Max(f => f.LastWriteTime).Ticks;
+				return true;
 			}
 		}
 

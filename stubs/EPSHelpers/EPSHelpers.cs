@@ -1,9 +1,11 @@
 // Stand-in for the core's endpoint-security helpers: the products a device's detected vulnerabilities concern, which its
-// endpoint security is told of, kept for ten minutes per device.
+// endpoint security is told of, kept for ten minutes per device; and the commands the core sends a device's endpoint
+// security (isolate or recover, remote actions), which no agent receives here: they are recorded in DeviceCommand.
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 
 namespace CyviVia.ManagementSuite.PatchBiz
@@ -37,6 +39,50 @@ namespace CyviVia.ManagementSuite.PatchBiz
 				products.Sort(StringComparer.OrdinalIgnoreCase);
 				cache[computerIdn] = Tuple.Create(DateTime.Now, products);
 				return products;
+			}
+		}
+	
+		/// <summary>
+		/// Tells the device to cut itself off the network (or to come back); true when the command was recorded.
+		/// </summary>
+		public static bool IsolateOrRecoverDevice(int computerIdn, string displayName, bool isolate)
+		{
+			return Send(computerIdn, displayName, isolate ? "IsolateDevice" : "RecoverDevice", string.Empty);
+		}
+
+		public static class Remote
+		{
+			public enum Action
+			{
+				ZipAndCopyRootCauseFiles
+			}
+
+			/// <summary>
+			/// Runs an endpoint-security action on the device; true when the command was recorded.
+			/// </summary>
+			public static bool Execute(int computerIdn, Action action)
+			{
+				return Send(computerIdn, null, "EndpointSecurity", action.ToString());
+			}
+		}
+
+		private static bool Send(int computerIdn, string deviceName, string command, string arguments)
+		{
+			try
+			{
+				if (deviceName == null)
+				{
+					DataRow device = DBCache.db.ExecuteRowP("SELECT DeviceName FROM Computer WHERE Computer_Idn = ?", computerIdn);
+					deviceName = device == null ? string.Empty : Convert.ToString(device["DeviceName"]);
+				}
+				DBCache.db.ExecuteInsert("DeviceCommand", new[] { "Computer_Idn", "DeviceName", "CommandType", "Arguments", "ConsoleUser_Idn", "Issued" },
+					computerIdn, deviceName, command, arguments, DBConsoleUser.CurrentUser.ID, DBCache.db.GetDate());
+				return true;
+			}
+			catch (Exception ex)
+			{
+				RollingLog.Log("EPSHelpers.{0} for device {1}: {2}", command, computerIdn, ex.Message);
+				return false;
 			}
 		}
 	}
