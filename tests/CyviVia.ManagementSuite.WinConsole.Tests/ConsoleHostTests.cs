@@ -159,6 +159,34 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
         }
 
         [Fact]
+        public void ADeviceListShowsTheColumnSetChosenForIt_KeptToTheDevicesTheFilterAdds()
+        {
+            Database.CyviViaDatabase db = Database.DBCache.db;
+            db.ExecuteNonQuery("insert into Computer (DeviceName, DisplayName, DeviceID, Type) values ('PC1', 'PC1', '{1}', 'Workstation')");
+            db.ExecuteNonQuery("insert into Computer (DeviceName, DisplayName, DeviceID, Type) values ('PC2', 'PC2', '{2}', 'Server')");
+            db.ExecuteNonQuery("insert into DeviceControlAction (Computer_Idn, ActionCode) values (2, 115)");
+            db.ExecuteNonQuery("insert into DeviceControlAction (Computer_Idn, ActionCode) values (1, 114)");
+            Tools.ColumnSets.ColumnSet set = new Tools.ColumnSets.ColumnSet(0) { Text = "Names and types" };
+            set.Save(new[] { new Groups.CustomColumn("Name", Database.Bnf.Computer.DisplayName), new Groups.CustomColumn("Type", Database.Bnf.Computer.Type) });
+            Data.PatchSettings.SetIntValue("BlockedDevices" + Data.DBConsoleUser.CurrentUser.ID, set.ID);
+
+            WinConsoleListView list = new WinConsoleListView();
+            InvisibleTreeListNodeWithDalColumnSelector node = null;
+            node = new InvisibleTreeListNodeWithDalColumnSelector("BlockedDevices", list, items =>
+            {
+                string sql = TreeListNode.AddDeviceControlActionFilterToDalQuery(node.GetSql(""), 115);
+                foreach (System.Data.DataRow row in db.ExecuteDataTable(sql).Rows)
+                    items.Add(new ComputerWithNoGroupMenuOptions(row, node.ColumnBnfs));
+            });
+            node.Refresh();
+
+            Assert.Equal(new[] { "Name", "Type" }, list.Columns.Cast<System.Windows.Forms.ColumnHeader>().Select(c => c.Text));
+            Assert.Single(list.Items.Cast<System.Windows.Forms.ListViewItem>());
+            Assert.Equal("PC2", list.Items[0].Text);
+            Assert.Equal("Server", list.Items[0].SubItems[1].Text);
+        }
+
+        [Fact]
         public void ExecuteCommand_CallsTheHandlerOfEachSelectedNode_TheFirstOneToldSo()
         {
             using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
