@@ -53,6 +53,15 @@ namespace CyviVia.ManagementSuite.Tests
             Assert.Equal("PC2", page.Rows.Cast<DataRow>().Single()["Name"]);
             Assert.Equal("00AA11BB22CC", page.Rows[0]["MacAddr"]);
 
+            // A condition on another table holds when any of the device's rows meets it; Exists asks for a value.
+            foreach (int vulnerability in new[] { 5, 9 })
+                db.ExecuteInsert("CVDetected", new[] { "Computer_Idn", "Vulnerability_Idn" }, 2, vulnerability);
+            object none = new string[0], idColumn = new[] { "Computer.ID" };
+            Func<string, int[]> devices = where => db.ExecuteDataTable(dal.GetSQL(db.ConnectionString, where, ref none, ref none, ref idColumn, 0))
+                .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
+            Assert.Equal(new[] { 2 }, devices("\"Computer\".\"Detected Patch and Compliance Definitions\".\"Idn\" = \"9\""));
+            Assert.Equal(new[] { 2 }, devices(Bnf.Computer.Network.NicAddress + " Exists"));
+
             // A user with scopes sees their devices only.
             db.ExecuteInsert("Scope", new[] { "Scope_Idn", "Name" }, 7, "Lab");
             db.ExecuteInsert("ScopeComputer", new[] { "Scope_Idn", "Computer_Idn" }, 7, 3);

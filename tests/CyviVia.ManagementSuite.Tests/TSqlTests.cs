@@ -30,9 +30,10 @@ namespace CyviVia.ManagementSuite.Tests
         }
 
         [Fact]
-        public void WithNoLockIsDropped()
+        public void WithNoLockIsDroppedAndOdbcDateLiteralsAreText()
         {
             Assert.Equal("DELTA", db.ExecuteRowP("select DeviceName from Computer WITH(NOLOCK) where Computer_Idn = ?", 3)[0]);
+            Assert.Equal(1, db.ExecuteScalar("select count(*) from Computer where Computer_Idn = 1 and {ts '2020-05-01 10:00:00'} between {ts '2020-01-01 00:00:00'} and '2020-12-31'"));
         }
 
         [Fact]

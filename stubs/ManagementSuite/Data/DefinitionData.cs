@@ -382,12 +382,18 @@ namespace CyviVia.ManagementSuite.Data
         Begin, Progress, ProgressBar, End, Done, OTHER, ptMessage, ptError, ptCancelled,
     }
 
-    /// <summary>Progress of a long console operation: each step is written to the log.</summary>
+    /// <summary>Progress of a long console operation: each step is written to the log and told to the listeners.</summary>
     public static class ProgressEvent
     {
+        /// <summary>Raised on the caller's thread for each step.</summary>
+        public static event Action<ProgressEventTypes, string> Triggered;
+
         public static void TriggerEvent(ProgressEventTypes type, string message)
         {
             RollingLog.Log("{0}: {1}", type, message);
+            Action<ProgressEventTypes, string> listeners = Triggered;
+            if (listeners != null)
+                listeners(type, message);
         }
     }
 }

@@ -26,9 +26,9 @@ namespace CyviVia.ManagementSuite.Data
 
         public enum TaskTypeEnum
         {
-            Unknown = 0, Push = 1, Policy = 3, PolicySupportedByPush = 4, Pull = Policy, Local = Push, Note = PolicySupportedByPush,
-            Auto = PolicySupportedByPush, Download = 8, DataDeletion = 9, DesktopTask = Push, CustJob = 11, Custom = 12, Snapin = 13, Standard = 14,
-            Published = 15, Update = 16, WakeUp = 17, Shutdown = 18, Alert = 19, Audit = 20, CMUpdate = 21, Patch = 22,
+            Unknown = 0, WakeUp = 1, Shutdown = 2, Custom = 3, PolicySupportedByPush = 4, Push = 40, Policy = 41, Pull = Policy,
+            Local = Push, Note = PolicySupportedByPush, Auto = PolicySupportedByPush, Download = 8, DataDeletion = 9, DesktopTask = Push,
+            CustJob = 11, Snapin = 13, Standard = 14, Published = 15, Update = 16, Alert = 19, Audit = 20, CMUpdate = 21, Patch = 22,
             PatchMissing = 23, PatchRemove = 24, BulkPatchRemove = 25, BulkPatchRepair = 26, Vulscan = 27, VSCAN = 28,
             VULSCAN_TASK = 29, VULSCAN_AV_INSTALL = 30, CHG_SETTINGS = 31, MACHINE_POLICY = 32,
             INSTALL_EPS_SECURITY_COMPONENT = 33, INSTALL_SECURITY_COMPONENT_POLICY = 34,

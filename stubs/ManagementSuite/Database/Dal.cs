@@ -67,6 +67,11 @@ namespace CyviVia.ManagementSuite.Database
             { "Computer.Network.TCPIP.Host Name", new[] { "TCP", "HostName" } },
             { "Computer.OS.Name", new[] { "Operating_System", "OSType" } },
             { "Computer.OS.Version", new[] { "Operating_System", "Version" } },
+            { "Computer.Detected Patch and Compliance Definitions.Idn", new[] { "CVDetected", "Vulnerability_Idn" } },
+            { "Computer.Detected Patch and Compliance Definitions.Patch Required", new[] { "CVDetected", "Patch" } },
+            { "Computer.Detected Patch and Compliance Definitions.Reason", new[] { "CVDetected", "Reason" } },
+            { "Computer.Detected Patch and Compliance Definitions.Expected", new[] { "CVDetected", "Expected" } },
+            { "Computer.Detected Patch and Compliance Definitions.Found", new[] { "CVDetected", "Found" } },
         };
 
         /// <summary>Bare attribute names a condition may use for the device's own columns.</summary>
@@ -80,6 +85,7 @@ namespace CyviVia.ManagementSuite.Database
         public Dal(CyviViaDatabase database)
         {
             this.database = database;
+            UserID = CyviVia.ManagementSuite.Data.DBConsoleUser.CurrentUser.ID;
         }
 
         /// <summary>The console user the SQL is built for: a user with scopes sees their devices only.</summary>
@@ -138,26 +144,58 @@ namespace CyviVia.ManagementSuite.Database
 
         /// <summary>
         /// The BNF condition as SQL: paths become their columns, "text" a literal, bare device attributes (Id, Name,
-        /// DeviceId) their columns; operators, numbers, lists and SQL words stay.
+        /// DeviceId) their columns, "path Exists" a value being there; a comparison on another table's column holds when
+        /// any of the device's rows of that table meets it. Operators, numbers, lists and SQL words stay.
         /// </summary>
         public string TranslateCondition(string where)
         {
-            StringBuilder sql = new StringBuilder();
-            foreach (Match token in Token.Matches(where ?? ""))
+            List<string> tokens = Token.Matches(where ?? "").Cast<Match>().Select(m => m.Value).ToList();
+            List<string> sql = new List<string>();
+            for (int i = 0; i < tokens.Count; i++)
             {
-                string text = token.Value;
+                string text = tokens[i];
                 string bare;
-                if (text.StartsWith("\"") && text.Contains("\".\""))
+                bool path = (text.StartsWith("\"") && text.Contains("\".\"")) || text.StartsWith("Computer.", StringComparison.OrdinalIgnoreCase);
+                if (path)
+                {
+                    string[] column = Resolve(text);
+                    string next = i + 1 < tokens.Count ? tokens[i + 1] : "";
+                    int operatorLength = string.Equals(next, "not", StringComparison.OrdinalIgnoreCase) && i + 2 < tokens.Count
+                        && string.Equals(tokens[i + 2], "like", StringComparison.OrdinalIgnoreCase) ? 2 : IsComparison(next) ? 1 : 0;
+                    bool exists = string.Equals(next, "exists", StringComparison.OrdinalIgnoreCase);
+                    if (column[0] != "Computer" && (exists || (operatorLength > 0 && i + operatorLength + 1 < tokens.Count)))
+                    {
+                        string condition = exists ? "x." + column[1] + " is not null"
+                            : "x." + column[1] + " " + string.Join(" ", tokens.Skip(i + 1).Take(operatorLength)) + " " + Value(tokens[i + operatorLength + 1]);
+                        sql.Add("exists (select 1 from " + column[0] + " x where x.Computer_Idn = Computer.Computer_Idn and " + condition + ")");
+                        i += exists ? 1 : operatorLength + 1;
+                        continue;
+                    }
                     text = Expression(text);
+                    if (exists)
+                    {
+                        text += " is not null";
+                        i++;
+                    }
+                }
                 else if (text.StartsWith("\""))
-                    text = "'" + text.Trim('"').Replace("'", "''") + "'";
+                    text = Value(text);
                 else if (BareNames.TryGetValue(text, out bare))
                     text = bare;
-                else if (text.StartsWith("Computer.", StringComparison.OrdinalIgnoreCase))
-                    text = Expression(text);
-                sql.Append(sql.Length > 0 ? " " : "").Append(text);
+                sql.Add(text);
             }
-            return sql.ToString();
+            return string.Join(" ", sql);
+        }
+
+        static bool IsComparison(string token)
+        {
+            return new[] { "=", "<>", "!=", "<", "<=", ">", ">=" }.Contains(token) || string.Equals(token, "like", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>A value of a condition as SQL: "text" as a literal; numbers and 'literals' as they are.</summary>
+        static string Value(string token)
+        {
+            return token.StartsWith("\"") ? "'" + token.Trim('"').Replace("'", "''") + "'" : token;
         }
 
         string Where(string bnfWhere)

@@ -19,10 +19,12 @@ namespace CyviVia.ManagementSuite.Database
         static readonly Regex IsNull = new Regex(@"\bisnull\s*\(", Options);
         static readonly Regex Len = new Regex(@"\blen\s*\(", Options);
         static readonly Regex Marker = new Regex(@"\?", Options);
+        static readonly Regex OdbcLiteral = new Regex(@"\{\s*(?:ts|d|t)\s+(\u0001\d+\u0001)\s*\}", Options);
 
         /// <summary>
         /// Rewrites T-SQL for SQLite: WITH(NOLOCK) goes, SELECT TOP n becomes LIMIT n at the end of that select,
-        /// DELETE gets its FROM, isnull and len become ifnull and length, dateadd's date part becomes text, and the
+        /// DELETE gets its FROM, isnull and len become ifnull and length, dateadd's date part becomes text, ODBC date
+        /// literals ({ts '…'}) their text, and the
         /// ? markers become the parameters @p0, @p1 … in order. String literals are left as they are.
         /// </summary>
         public static string ToSqlite(string sql)
@@ -34,6 +36,7 @@ namespace CyviVia.ManagementSuite.Database
                 return "\u0001" + (literals.Count - 1) + "\u0001";
             });
 
+            text = OdbcLiteral.Replace(text, "$1");
             text = NoLock.Replace(text, "");
             text = DeleteWithoutFrom.Replace(text, "$1$2 from ");
             text = DateAddPart.Replace(text, "dateadd('$1',");

@@ -29,6 +29,14 @@ namespace CyviVia.ManagementSuite.Data
         [EColumn]
         public DateTime? LastResolvedDate { get; set; }
 
+        /// <summary>
+        /// The query's SQL: the devices that meet it.
+        /// </summary>
+        public string GetSQL()
+        {
+            return "select Computer.Computer_Idn from Computer" + (string.IsNullOrWhiteSpace(Filter) ? "" : " where " + Filter);
+        }
+
         public static void UpdateLastResolvedDate(int queryIdn)
         {
             DBCache.db.ExecuteNonQueryP("update Query set LastResolvedDate = ? where Query_Idn = ?", DBCache.db.GetDate(), queryIdn);

@@ -114,10 +114,10 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// The group at the path (names from a top group down, split by \ or /) of the kind, or null; with create,
-        /// the missing groups are made (owned by the console user).
+        /// The group at the path (names from a top group down, split by \ or /) of the kind; the missing groups are made
+        /// (owned by the console user) whatever the flag says.
         /// </summary>
-        public static ECustomGroup FindOrCreateGroup(GroupMemberType type, string path, bool create)
+        public static ECustomGroup FindOrCreateGroup(GroupMemberType type, string path, bool flag)
         {
             ECustomGroup group = null;
             foreach (string name in (path ?? "").Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
@@ -126,8 +126,6 @@ namespace CyviVia.ManagementSuite.Data
                     group == null ? 0 : group.ID, (int)type, name.Trim()).FirstOrDefault() as ECustomGroup;
                 if (found == null)
                 {
-                    if (!create)
-                        return null;
                     found = group == null ? New(type) : group.NewGroup(name.Trim());
                     if (group == null)
                     {
@@ -174,8 +172,8 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// The user's top group of the kind, or null; for a kind of agent behavior, which has no stored groups, an
-        /// unsaved group standing for all its behaviors.
+        /// The user's top group of the kind, made when first asked; for a kind of agent behavior, which has no stored
+        /// groups, an unsaved group standing for all its behaviors.
         /// </summary>
         public static ECustomGroup GetRoot(CyviViaDatabase db, GroupMemberType type, int consoleUserId)
         {
@@ -188,6 +186,13 @@ namespace CyviVia.ManagementSuite.Data
                 (int)type, consoleUserId).FirstOrDefault() as ECustomGroup;
             if (root == null && (int)type >= BehaviorGroupBase)
                 root = new ECustomGroup { Type = (int)type, OwnerID = consoleUserId, Name = ((BehaviorTypeEnum)((int)type - BehaviorGroupBase)).ToString() };
+            else if (root == null)
+            {
+                root = New(type);
+                root.Name = "My groups";
+                root.OwnerID = consoleUserId;
+                root.SaveToDB();
+            }
             return root;
         }
 
