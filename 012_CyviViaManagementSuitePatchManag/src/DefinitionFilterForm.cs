@@ -153,7 +153,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             // Read-only mode is applied after loading. The autofix and status boxes are then
             // enabled again from their own rights checks below.
-            CoreSync.MakeReadOnly.ApplyReadOnlyMode(this, null, !PatchForm.HasPatchEditRight);
+            WinConsole.Tools.CoreSync.MakeReadOnly.ApplyReadOnlyMode(this, null, !PatchForm.HasPatchEditRight);
 
 			// Scoped users and users without the deploy right can see the autofix setting but
 			// cannot change it.

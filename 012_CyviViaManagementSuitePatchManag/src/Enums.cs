@@ -50,4 +50,21 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		REG_MULTI_SZ,
 		REG_BINARY,
 	}
+
+	/// <summary>Refreshes the Patch and Compliance tree (the SCAP import hands it to the tool's thread).</summary>
+	public delegate void RefreshTreeHandler();
+
+	/// <summary>Runs a download (the SCAP import starts the scanner's download through it).</summary>
+	public delegate void DownloadHandler();
+
+	/// <summary>
+	/// Lengths of time in seconds, as the agent settings pages store their timeouts.
+	/// </summary>
+	internal static class AppConstants
+	{
+		public const int ONE_MINUTE_IN_SECONDS = 60;
+		public const int TEN_MINUTES_IN_SECONDS = 10 * ONE_MINUTE_IN_SECONDS;
+		public const int ONE_HOUR_IN_SECONDS = 60 * ONE_MINUTE_IN_SECONDS;
+		public const int ONE_DAY_IN_SECONDS = 24 * ONE_HOUR_IN_SECONDS;
+	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.Data;
 
 namespace CyviVia.ManagementSuite.PatchManagement
 {

@@ -42,7 +42,6 @@ namespace CyviVia.ManagementSuite.Data.Variables { }
 namespace CyviVia.ManagementSuite.Data.Views { }
 namespace CyviVia.ManagementSuite.Data.Workflow { }
 namespace CyviVia.ManagementSuite.DataServices { }
-namespace CyviVia.ManagementSuite.Database.Bnf { }
 namespace CyviVia.ManagementSuite.Database.Profiler { }
 namespace CyviVia.ManagementSuite.Diagnostics.Logging { }
 namespace CyviVia.ManagementSuite.DistributionServices { }

@@ -358,6 +358,18 @@ namespace CyviVia.ManagementSuite.PatchManagement
             CyviVia.ManagementSuite.Database.RollingLog.Log("NetworkForm: LeaveLoad");
         }
 
+        /// <summary>
+        /// Fills the tree with its one root, the trusted access node, and expands it so its
+        /// children show on first load.
+        /// </summary>
+        private void CreateTree()
+        {
+            this.treeListControl.TreeView.Nodes.Clear();
+            LtaTrustedAccessNode rootNode = new LtaTrustedAccessNode();
+            treeListControl.SetRootTreeNodes(new CyviVia.ManagementSuite.WinConsole.TreeListNode[] { rootNode });
+            rootNode.Expand();
+        }
+
         private bool LtaSupportedNodeAreSelected()
         {
             // An empty or missing selection returns false, so Delete stays disabled.

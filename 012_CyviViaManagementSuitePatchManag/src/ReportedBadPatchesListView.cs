@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
 
 namespace CyviVia.ManagementSuite.PatchManagement
 {

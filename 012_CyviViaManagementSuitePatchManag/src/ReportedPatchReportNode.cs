@@ -74,7 +74,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             _patchReport = patchIssueReport;
             ID = patchIssueReport.ID;
-            ImageIndex = SelectedImageIndex = (int)WinConsoleImageList.Icons.PatchIssueDashBoard;
+            ImageIndex = SelectedImageIndex = (int)PatchManagementImages.PatchIssueReport;
             AffectedMachines = affectedMachines;
             _isDetailedReport = isDetailedReport;
             _patchVulId = patchVulId;

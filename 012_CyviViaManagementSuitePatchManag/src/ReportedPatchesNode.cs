@@ -24,7 +24,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // instance replaces the earlier one.
             PatchForm.CurrentInstance.ReportedPatchesNode = this;
             _type = type;
-            this.ImageIndex = this.SelectedImageIndex = (int)IconInfo.ImageIndex.A_Wrench;
+            this.ImageIndex = this.SelectedImageIndex = (int)PatchManagementImages.ReportedPatches;
 
             //if filter is applied, name the node differently
             this.Text = GlobalBiz.CurrentFilterIdn > 0 ? PatchResources.GetString("ReportedPatchesNodeFiltered") : PatchResources.GetString("ReportedPatchesRootNode");

@@ -285,11 +285,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
             }
         }
 
-        private IEnumerable<Platform> GetPlatforms()
+        private IEnumerable<PatchBiz.Platform> GetPlatforms()
         {
-            var pfs = Platform.GetPlatforms("win*");
-            var pfList = new List<Platform>();
-            pfList.AddRange(pfs.Cast<Platform>());
+            var pfs = PatchBiz.Platform.GetPlatforms("win*");
+            var pfList = new List<PatchBiz.Platform>();
+            pfList.AddRange(pfs.Cast<PatchBiz.Platform>());
             var xmlDoc = new System.Xml.XmlDocument();
             try
             {
@@ -298,7 +298,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 if (nodes == null) return null;
                 foreach (System.Xml.XmlNode node in nodes)
                 {
-                    var pf = new Platform
+                    var pf = new PatchBiz.Platform
                     {
                         Name = node.Attributes["Name"].Value,
                         FilePrefix = node.Attributes["Prefix"].Value

@@ -676,7 +676,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 							Id = id,
 							machineIconType = machineIcon,
 							Name = name,
-							TypeOfTarget = TargetType.machine.ToString()
+							TypeOfTarget = TargetType.Machine.ToString()
 						});
 					});
 				});

@@ -6,6 +6,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchBiz.Charts;
 using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Charts

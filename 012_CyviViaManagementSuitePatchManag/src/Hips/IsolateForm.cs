@@ -170,5 +170,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
             if (tool != null) tool.Refresh();
         }
 
+        /// <summary>
+        /// Fills the package combo: a "do nothing" first entry, then the user's packages by name;
+        /// ids holds their IDs in the same order, one place behind the combo.
+        /// </summary>
+        internal static void FillPackages(ComboBox combo, List<int> ids)
+        {
+            ids.Clear();
+            combo.Items.Clear();
+            combo.Sorted = false;
+            combo.Items.Add("<" + CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("PatchMessage.DoNothing") + ">");
+            IPackage[] list = Package.GetAllPackagesByName(string.Empty, ((TreeListNode)Global.MainForm.User).ID);
+            foreach (IPackage ipackage in list)
+            {
+                Package package = (Package)ipackage;
+                ids.Add(package.Id);
+                combo.Items.Add(package.Name);
+            }
+            combo.SelectedIndex = 0;
+        }
+
+        private void LoadPackages()
+        {
+            FillPackages(comboBoxSWDPackages, _lstPackageId);
+        }
     }
 }

@@ -342,5 +342,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
             }
         }
 
+        private void LoadPackages()
+        {
+            IsolateForm.FillPackages(comboBoxSWDPackages, _lstPackageId);
+        }
     }
 }

@@ -90,7 +90,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
             Data.Task globalTask = new Data.Task(((WinConsole.TreeListNode)WinConsole.Global.MainForm.User).ID);
             patchImpactAnalysisViewModel.TargetedObjects.AddRange(globalTask.GetSingleTargetMachinesForConsoleDisplay());
             patchImpactAnalysisViewModel.TargetedObjects.AddRange(globalTask.GetLdapSingleTargetMachinesForConsoleDisplay());
-            patchImpactAnalysisViewModel.TargetedQueries.AddRange(globalTask.TargetedQueries());
+            patchImpactAnalysisViewModel.TargetedQueries.AddRange(globalTask.TargetedQueries().Select(q => new TaskQuery(q.Name, q.Type, q.Id)));
         }
 
         private void InitControls()

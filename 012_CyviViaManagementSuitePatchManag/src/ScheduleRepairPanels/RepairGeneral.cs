@@ -281,7 +281,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
 			{
 				ETaskTemplate task = this.eTask as ETaskTemplate;
 				task.AddTarget(this._affectedComputersQuery.Name, this._affectedComputersQuery.ID,
-					String.Empty, TargetType.ComputerQuery.ToString());
+					String.Empty, TargetType.DbQuery.ToString());
 				task.SaveToDB();
 			}
 			else

@@ -46,8 +46,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings
             : base(ownerID, (int)BehaviorTypeEnum.DeviceControl)
         {
             this.Text = CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("DeviceControl.SettingsNodeName");
-            ImageIndex = (int)PatchManagementNode.PatchIconIndex.DeviceControl;
-            SelectedImageIndex = (int)PatchManagementNode.PatchIconIndex.DeviceControl;
+            ImageIndex = (int)PmSecImages.DeviceControl;
+            SelectedImageIndex = (int)PmSecImages.DeviceControl;
 
             if (mainPatchForm)
             {

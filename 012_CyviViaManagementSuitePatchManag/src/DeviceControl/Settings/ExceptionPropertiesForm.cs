@@ -76,7 +76,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings
 		/// A shadow copy exception for the file a device copied: matched by the copied file, with
 		/// the copied file's name as its value unless the node already has one.
 		/// </summary>
-		public static ExceptionPropertiesForm GetNewShadowCopyExceptionForm(DeviceExceptionNode exception, ShadowCopyAction action)
+		public static ExceptionPropertiesForm GetNewShadowCopyExceptionForm(DeviceExceptionNode exception, Tools.SecurityActivity.DeviceControl.ShadowCopyAction action)
 		{
 			if (string.IsNullOrEmpty(exception.Value) && action != null)
 				exception.Value = action.FileName;

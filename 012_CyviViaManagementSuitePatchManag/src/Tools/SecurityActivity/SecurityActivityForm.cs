@@ -577,6 +577,18 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
             CustomizeToolStrip();
         }
 
+        /// <summary>
+        /// Fills the tree with its one root, the security activity dashboard, and expands it so
+        /// its children show on first load.
+        /// </summary>
+        private void LoadTree()
+        {
+            treeListControl1.TreeView.Nodes.Clear();
+            SecurityActivityRootNode rootNode = new SecurityActivityRootNode();
+            treeListControl1.SetRootTreeNodes(new TreeListNode[] { rootNode });
+            rootNode.Expand();
+        }
+
         private void CustomizeToolStrip()
         {
             ToolStripItem[] items = new ToolStripItem[]

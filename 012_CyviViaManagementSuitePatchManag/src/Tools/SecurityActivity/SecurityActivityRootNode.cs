@@ -5,6 +5,7 @@ using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Charts;
 using CyviVia.ManagementSuite.WinConsole.ViewExtensions;
 using ColumnSettings = CyviVia.ManagementSuite.WinConsole.ColumnSettings;
+using ChartData = CyviVia.ManagementSuite.Data.ChartData;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 {

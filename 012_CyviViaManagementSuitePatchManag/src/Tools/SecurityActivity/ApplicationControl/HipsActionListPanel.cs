@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig;
 

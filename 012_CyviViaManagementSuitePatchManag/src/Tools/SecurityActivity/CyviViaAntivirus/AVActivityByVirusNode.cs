@@ -21,7 +21,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 		{
 			this.Type = PatchBiz.SecurityActivity.SecurityActivityType.AntiVirus;
 			this.Text = PatchResources.GetString("TreeNode.RecentAVActivityByVirus");
-			this.ImageIndex = (int)Image.AntiVirus;
+			this.ImageIndex = (int)PatchManagementImages.AntiVirus;
 			this.SelectedImageIndex = this.ImageIndex;
 		}
 		#endregion

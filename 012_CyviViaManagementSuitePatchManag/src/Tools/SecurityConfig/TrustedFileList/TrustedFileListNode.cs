@@ -42,7 +42,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
 			TrustedFileListForm f = new TrustedFileListForm(this, fileList);
 			if (!HasEditRights)
 			{
-				MakeReadOnly.ApplyReadOnlyMode(f, null, !HasEditRights);
+				WinConsole.Tools.CoreSync.MakeReadOnly.ApplyReadOnlyMode(f, null, !HasEditRights);
 			}
 			return f.ShowDialog();
 		}
