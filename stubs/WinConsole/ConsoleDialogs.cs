@@ -439,3 +439,52 @@ namespace CyviVia.ManagementSuite
         }
     }
 }
+
+namespace CyviVia.ManagementSuite.WinConsole
+{
+    /// <summary>The console's owner fields of saved items.</summary>
+    public static class InfoForm
+    {
+        /// <summary>Fills the combo box with the console's users (Users.User items, PUBLIC first), selects the owner,
+        /// and lets the user change it only when allowed.</summary>
+        public static void LoadOwnerComboBox(ComboBox combo, int ownerIdn, bool canChange)
+        {
+            combo.Items.Clear();
+            combo.DisplayMember = "Text";
+            foreach (DBConsoleUser user in DBConsoleUser.LoadAll().OrderBy(u => u.UserName == "PUBLIC" ? "" : u.UserName))
+                combo.Items.Add(new Users.User(user));
+            combo.SelectedItem = combo.Items.Cast<Users.User>().FirstOrDefault(u => u.ID == ownerIdn);
+            combo.Enabled = canChange;
+        }
+    }
+}
+
+namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.Errors
+{
+    /// <summary>The distribution UI's error dialog: the message, and the exception's details on request.</summary>
+    public class ErrorForm : StyledForm.StyledForm
+    {
+        public ErrorForm(Exception e, string message)
+        {
+            Text = Resources.GetString("ErrorForm.Title");
+            ClientSize = new Size(440, 140);
+            TextBox details = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Text = e == null ? "" : e.ToString(), Visible = false };
+            Button show = new Button { Text = Resources.GetString("ErrorForm.Details"), Dock = DockStyle.Left, Enabled = e != null };
+            Button ok = new Button { Text = Resources.GetString("ButtonText.OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
+            buttons.Controls.AddRange(new Control[] { show, ok });
+            Controls.Add(details);
+            Controls.Add(new Label { Dock = DockStyle.Top, Height = 60, Text = message });
+            Controls.Add(buttons);
+            AcceptButton = CancelButton = ok;
+            show.Click += (s, a) => { details.Visible = true; ClientSize = new Size(560, 360); };
+        }
+
+        public static void ShowError(Exception e, string message)
+        {
+            RollingLog.Log("{0}: {1}", message, e);
+            using (ErrorForm form = new ErrorForm(e, message))
+                form.ShowDialog(Global.MainForm);
+        }
+    }
+}

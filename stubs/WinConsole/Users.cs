@@ -26,7 +26,7 @@ namespace CyviVia.ManagementSuite.WinConsole.Users
         {
         }
 
-        private User(DBConsoleUser user)
+        internal User(DBConsoleUser user)
         {
             _user = user;
             Text = user.UserName;

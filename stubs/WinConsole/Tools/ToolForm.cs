@@ -22,6 +22,12 @@ namespace CyviVia.ManagementSuite.WinConsole.Tools
 
         public WinConsoleControl ConsoleControl { get; private set; }
 
+        /// <summary>The window that shows the tool: its tab in the console's window, else the tool itself.</summary>
+        public Control Content
+        {
+            get { return Parent as TabPage ?? (Control)this; }
+        }
+
         /// <summary>Text the console shows in its status bar while this tool is active.</summary>
         public string StatusBarText
         {
