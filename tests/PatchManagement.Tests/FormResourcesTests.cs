@@ -14,6 +14,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tests
     {
         static readonly Assembly Plugin = Assembly.Load("PatchManagement");
 
+        // Forms that read the core database at construction read a new one of this run's own.
+        static FormResourcesTests()
+        {
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PatchManagement.Tests." + Guid.NewGuid().ToString("N") + ".db"));
+        }
+
         // Every form and control of the plug-in builds its layout, texts and images from its resources
         // (ComponentResourceManager) in InitializeComponent; none may fail for want of a resource.
         [Fact]
