@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Net.Http;
 using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using CyviVia.SWD.Package.Data;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -44,6 +45,39 @@ namespace PatchApi.Tests
 		}
 
 		[Fact]
+		public void ADistributionTaskIsMadeStartedAndFollowed()
+		{
+			EPackage package = new EPackage { Name = tag + "pkg" };
+			package.SaveToDB();
+			DeliveryMethod wakeUp = new DeliveryMethod(DBCache.db.ConnectionString) { Name = tag, Type = DELIVERY_METHODS.DM_CIRA, ConsoleUserIdn = 1 };
+			Assert.True(wakeUp.Commit());
+			string agentGuid = Guid.NewGuid().ToString();
+			int agent = DBCache.db.ExecuteInsert("AgentBehavior", new[] { "Guid", "Name", "BehaviorType" }, agentGuid, tag, 0);
+			string deviceId = "{" + Guid.NewGuid() + "}";
+			int device = DBCache.db.ExecuteInsert("Computer", new[] { "DeviceName", "DeviceID" }, tag + "PC", deviceId);
+
+			JObject made = JObject.Parse(site.Call(HttpMethod.Post, "MBSDK/CreateNewTask?taskType=1&taskName=" + tag + "&packageName=" + tag + "PKG&agentSetting=" + agent +
+				"&rebootSetting=0&runSetting=2&owner=4&wakeupMachines=true&alwaysRun=false&async=3,4"));
+			int id = (int)made["TaskID"];
+			Assert.True(id > 0, made.ToString());
+			DBCache.db.ExecuteInsert("LD_TASK_MACHINE", new[] { "LD_TASK_IDN", "Computer_Idn", "MAC_STATUS" }, id, device, 0);
+			string started = site.Call(HttpMethod.Post, "MBSDK/StartTaskNow?taskId=" + id + "&rescheduleType=ALL");
+			JObject status = JObject.Parse(site.Get("MBSDK/GetTaskMachineStatus?TaskID=" + id));
+
+			DataRow task = Task(id);
+			Assert.Equal(package.ID, Convert.ToInt32(task["PACKAGE_IDN"]));
+			Assert.Equal(wakeUp.Id, Convert.ToInt32(task["DELIVERYMETHOD_IDN"]));
+			Assert.Equal(4, Convert.ToInt32(task["ConsoleUser_Idn"]));
+			Assert.Contains(agentGuid, Convert.ToString(task["ClientPolicy"]));
+			Assert.Equal("true", started);
+			Assert.True(Convert.ToBoolean(Task(id)["DoNow"]));
+			Assert.Equal(tag, (string)status["TaskInfo"]["TaskName"]);
+			Assert.Equal(tag + "pkg", (string)status["TaskInfo"]["PackageName"]);
+			Assert.Equal(1, (int)status["DeviceCount"]);
+			Assert.Equal(deviceId, (string)status["DeviceData"][0]["GUID"]);
+		}
+
+		[Fact]
 		public void TheAgentIsPushedToAnUnmanagedDevice()
 		{
 			int config = DBCache.db.ExecuteInsert("ClientConfig", new[] { "Name", "OsType" }, tag, 1);
@@ -51,7 +85,7 @@ namespace PatchApi.Tests
 
 			int id = int.Parse(site.Call(HttpMethod.Post, "MBSDK/PushClientToUnmanaged?unmanagedDeviceId=" + node + "&clientConfigName=" + tag + "&taskName=" + tag + "&reserved=5,6"));
 
-			Assert.True(id > 2, id.ToString());
+			Assert.Equal(DBCache.db.ExecuteScalarP("select LD_TASK_IDN from LD_TASK where TASK_NAME = ?", tag), id);
 			Assert.True(Convert.ToBoolean(Task(id)["DoNow"]));
 			Assert.Equal(tag + "NODE", DBCache.db.ExecuteRowP("select c.DeviceName from LD_TASK_MACHINE m, Computer c where m.Computer_Idn = c.Computer_Idn and m.LD_TASK_IDN = ?", id)[0]);
 			Assert.Contains("AgentConfig " + config, (string)DBCache.db.ExecuteRowP("select c.* from LD_TASK t, LD_TASK_CONFIG c where t.LD_Task_Config_Idn = c.LD_TASK_CONFIG_IDN and t.LD_TASK_IDN = ?", id)["CFG_NAME"]);

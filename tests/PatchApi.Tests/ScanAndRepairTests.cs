@@ -71,6 +71,21 @@ namespace PatchApi.Tests
 		}
 
 		[Fact]
+		public void ARepairOfADefinitionStartsAtOnceOnTheListedDevices()
+		{
+			JObject scheduled = Post("CreateRepairTaskForVulnerability?VulId=" + tag + "V1&Filter=" +
+				Uri.EscapeDataString("<MACHINES><DEVICE>" + deviceId + "</DEVICE></MACHINES>"));
+			JObject unknown = JObject.Parse(site.Call(HttpMethod.Post, "MBSDK/CreateRepairTaskForVulnerability?VulId=" + tag + "V9&Filter=x"));
+
+			DataRow task = Task(scheduled);
+			Assert.Equal(new[] { device }, Targets(scheduled));
+			Assert.True(Convert.ToBoolean(task["DoNow"]));
+			Assert.Contains(tag + "V1", Convert.ToString(task["ClientPolicy"]));
+			Assert.EndsWith(" + MBSDK", (string)DBCache.db.ExecuteRowP("select Name from CustomGroup where CustomGroup_Idn = ?", task["UserGroup_Idn"])["Name"]);
+			Assert.Equal("Vulnerability Not found", (string)unknown["Msg"]);
+		}
+
+		[Fact]
 		public void APatchIsAppliedToTheDevicesOfASavedQuery()
 		{
 			DBCache.db.ExecuteInsert("Query", new[] { "Name", "QueryType", "ConsoleUser_Idn", "Filter" }, tag + "Q", 0, 1, "");
