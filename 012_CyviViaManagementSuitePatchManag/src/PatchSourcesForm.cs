@@ -151,6 +151,21 @@ namespace CyviVia.ManagementSuite.PatchManagement {
         private Label labelOffice365ProxyNote;
         private Button buttonApplyBackup;
 
+        /// <summary>
+        /// Opens on the given tab; the form closes when the patch tool closes.
+        /// </summary>
+        public PatchSourcesForm(int tabIndexToSelect) {
+            InitializeComponent();
+            _winBases = new AVDefWinBases();
+            _winPre97Bases = new AVDefWinPre97Bases();
+            _macKES8Bases = new AVDefMacKES8Bases();
+            _winSDKBases = new AVDefWinSDKBases();
+            _macKES10Bases = new AVDefMacKES10Bases();
+            myClosingHook = new PatchForm.ClosingDelegate(PatchFormClosingEventHandler);
+            PatchForm.closingHook += myClosingHook;
+            tabControl1.SelectedIndex = tabIndexToSelect;
+        }
+
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PatchSourcesForm));
@@ -2662,8 +2677,6 @@ namespace CyviVia.ManagementSuite.PatchManagement {
 
         public void buttonApprovePilotDefinitions_Click_Internal( bool bRunAsUnitTest)
         {
-            // These fields are never assigned in this class. This method relies on them being set
-            // before it runs.
             if (!_winBases.PilotDataExists &&
                 !_winPre97Bases.PilotDataExists &&
                 !_macKES8Bases.PilotDataExists &&

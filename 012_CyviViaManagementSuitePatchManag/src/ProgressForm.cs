@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -22,6 +23,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		/// <summary>The definition update that is running, so the download settings bring it up instead of opening again.</summary>
 		public static ProgressForm UpdateVulnerabilitiesForm;
+
+		/// <summary>The steps of the last logged job (the definition update) in this console, which the download settings' log view shows.</summary>
+		internal static readonly List<string> LastLog = new List<string>();
 
 		/// <summary>The items the caller gets back with the result (the rows to redraw).</summary>
 		public ArrayList Data;
@@ -74,6 +78,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			if (data != null)
 				Data = data;
 			UpdateVulnerabilitiesForm = this;
+			if (!string.IsNullOrEmpty(_eventLoggerName))
+				lock (LastLog)
+					LastLog.Clear();
 			Run(() =>
 			{
 				int stored = PatchSourceIO.UpdateVulnerabilities(what, AddEvent, () => _cancelled);
@@ -189,7 +196,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				return;
 			}
 			if (!string.IsNullOrEmpty(_eventLoggerName))
+			{
 				RollingLog.Log("{0}: {1}", _eventLoggerName, text);
+				lock (LastLog)
+					LastLog.Add(text);
+			}
 			listBoxEvents.Items.Add(text);
 			listBoxEvents.TopIndex = listBoxEvents.Items.Count - 1;
 		}
