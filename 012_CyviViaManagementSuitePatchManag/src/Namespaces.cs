@@ -2,7 +2,6 @@
 namespace CyviVia.ManagementSuite.PatchManagement.Base { }
 namespace CyviVia.ManagementSuite.PatchManagement.Charts.Trending { }
 namespace CyviVia.ManagementSuite.PatchManagement.PatchConfiguration { }
-namespace CyviVia.ManagementSuite.PatchManagement.PatchFiltering { }
 namespace CyviVia.ManagementSuite.PatchManagement.PatchRemediation { }
 namespace CyviVia.ManagementSuite.PatchManagement.Reboot.Localization { }
 namespace CyviVia.ManagementSuite.PatchManagement.Settings { }
