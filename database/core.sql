@@ -142,6 +142,19 @@ CREATE TABLE ColumnSetColumn (
     Qualifier NVARCHAR(255)
 );
 
+-- Saved items the console copied to other cores (console host stand-in; 012's download settings): the core that would
+-- send them is not rebuilt, so each copy waits here with the item's XML.
+CREATE TABLE CoreSyncQueue (
+    CoreSyncQueue_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    TargetCore NVARCHAR(255),
+    ItemType NVARCHAR(255),
+    ItemGuid NVARCHAR(64),
+    ItemName NVARCHAR(255),
+    ItemXml NTEXT,
+    ConsoleUser_Idn INT,
+    Queued DATETIME
+);
+
 -- Software distribution (007): packages, their files, hashes, dependencies, detection rules and RPM libraries.
 CREATE TABLE PACKAGE (
     PACKAGE_IDN INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -488,3 +488,34 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.Errors
         }
     }
 }
+
+namespace CyviVia.ManagementSuite.WinConsole.Console.CopyToCores
+{
+    /// <summary>Copies saved items to other cores. The core that would send them is not rebuilt: each copy is queued,
+    /// as the item's XML, in the core database's CoreSyncQueue for the target core.</summary>
+    public class CopyToCoreManager
+    {
+        /// <summary>Asks the target cores (names, separated by commas) and queues the item for each.</summary>
+        public void CopyToCores(Exportable item)
+        {
+            using (Form form = new SaveableForm { Text = Resources.GetString("CopyToCores.Title"), ClientSize = new Size(360, 90) })
+            {
+                TextBox cores = new TextBox { Dock = DockStyle.Top };
+                form.Controls.Add(cores);
+                form.Controls.Add(new Label { Dock = DockStyle.Top, Text = Resources.GetString("CopyToCores.TargetCores") });
+                SaveableForm.AddOkCancel(form);
+                if (form.ShowDialog(Global.MainForm) == DialogResult.OK)
+                    Queue(item, cores.Text.Split(',').Select(c => c.Trim()).Where(c => c.Length > 0));
+            }
+        }
+
+        /// <summary>Queues the item for each target core.</summary>
+        public void Queue(Exportable item, IEnumerable<string> cores)
+        {
+            string xml = System.Text.Encoding.UTF8.GetString(item.ExportToByteArray());
+            foreach (string core in cores)
+                DBCache.db.ExecuteNonQueryP("insert into CoreSyncQueue (TargetCore, ItemType, ItemGuid, ItemName, ItemXml, ConsoleUser_Idn, Queued) values (?, ?, ?, ?, ?, ?, ?)",
+                    core, item.GetType().FullName, item.Guid, item.Name, xml, DBConsoleUser.CurrentUser.ID, DateTime.Now);
+        }
+    }
+}

@@ -62,6 +62,8 @@ namespace CyviVia.ManagementSuite.WinConsole.Controls
             Controls.Add(_log);
             Controls.Add(_status);
             Controls.Add(_bar);
+            ProgressEvent.Triggered += Triggered;
+            Disposed += (s, e) => ProgressEvent.Triggered -= Triggered;
         }
 
         /// <summary>Raised on the UI thread after each report.</summary>
@@ -83,6 +85,12 @@ namespace CyviVia.ManagementSuite.WinConsole.Controls
         public void RegisterForProgressEvents(Thread thread)
         {
             _thread = thread;
+        }
+
+        private void Triggered(ProgressEventTypes type, string message)
+        {
+            if (_thread != null && Thread.CurrentThread == _thread)
+                ProgressEventHandler(type, message);
         }
 
         /// <summary>Shows one report (from any thread): ProgressBar carries a percentage, the others a message.</summary>

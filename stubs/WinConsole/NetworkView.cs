@@ -58,7 +58,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         }
 
         /// <summary>A saved query: the devices that meet it, found each time it is shown.</summary>
-        private class QueryNode : TreeListNode
+        internal class QueryNode : TreeListNode
         {
             private readonly CyviVia.ManagementSuite.Queries.Query _query;
 
