@@ -19,6 +19,12 @@ namespace CyviVia.ManagementSuite.StyledForm
         protected vButton minimizeButton;
         protected vButton maximizeButton;
 
+        /// <summary>
+        /// The title bar strip, which derived designers style; the form draws its caption itself, so the strip only
+        /// holds the settings it is given.
+        /// </summary>
+        protected Panel titleBarPanel = new Panel { Name = "titleBarPanel", Height = CaptionHeight, Dock = DockStyle.Top };
+
         private bool _fixedSized;
         private bool _allowMaximize = true;
         private VIBLEND_THEME _theme = VIBLEND_THEME.OFFICE2013;

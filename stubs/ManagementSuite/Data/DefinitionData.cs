@@ -156,16 +156,19 @@ namespace CyviVia.ManagementSuite.Data
             get { return ConsoleUser_Idn > 0 ? ConsoleUser_Idn : DBConsoleUser.CurrentUser.ID; }
         }
 
-        /// <summary>Saves the filter (a new one gets its ID), owned by the console user unless it has an owner.</summary>
-        public void Save()
+        /// <summary>
+        /// Saves the filter (a new one gets its ID), owned by the console user unless it has an owner; false when it
+        /// could not be saved.
+        /// </summary>
+        public bool Save()
         {
             ConsoleUser_Idn = OwnerIdn;
             object[] values = { Name ?? "", ConsoleUser_Idn, string.Join(",", IncludedPlatforms), Numbers(IncludedSeverities), Numbers(Tags) };
             string[] columns = { "Name", "ConsoleUser_Idn", "Platforms", "Severities", "Tags" };
             if (ID > 0)
-                DBCache.db.ExecuteUpdate("ViewFilter", columns, values, ID, "ViewFilter_Idn");
-            else
-                ID = DBCache.db.ExecuteInsert("ViewFilter", columns, values);
+                return DBCache.db.ExecuteUpdate("ViewFilter", columns, values, ID, "ViewFilter_Idn") > 0;
+            ID = DBCache.db.ExecuteInsert("ViewFilter", columns, values);
+            return ID > 0;
         }
 
         public void Delete()

@@ -87,6 +87,15 @@ namespace CyviVia.ManagementSuite.Data
         [EColumn]
         public SyncEnabledEnum SyncEnabled { get; set; }
 
+        /// <summary>
+        /// Whether the object came from another core (by core synchronization) and may not be changed here.
+        /// </summary>
+        [XmlIgnore]
+        public bool ExportableReadOnly
+        {
+            get { return !string.IsNullOrEmpty(SourceCore) && !string.Equals(SourceCore, DBCache.db.CoreName, StringComparison.OrdinalIgnoreCase); }
+        }
+
         public string SyncEnabledAsString
         {
             get { return GetSyncEnabledAsString(SyncEnabled); }

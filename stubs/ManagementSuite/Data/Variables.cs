@@ -111,3 +111,23 @@ namespace CyviVia.ManagementSuite.Data.Variables
         }
     }
 }
+
+namespace CyviVia.ManagementSuite.Data
+{
+    /// <summary>The check of the custom variables agent settings use, run when the security tools open.</summary>
+    public static class VariableAgentSettingsChecker
+    {
+        /// <summary>
+        /// Logs each variable a custom-variables behavior overrides that the core does not have (the override is not
+        /// given to agents).
+        /// </summary>
+        public static void CheckCannedVariables()
+        {
+            Variables.Variables variables = new Variables.Variables();
+            foreach (AgentBehavior behavior in AgentBehavior.GetBehaviors((int)BehaviorTypeEnum.CustomVariablesOverride))
+                foreach (string name in Variables.Variables.GetOverridesFromAgentBehavior(behavior).Keys)
+                    if (variables.GetVariable(name) == null)
+                        Database.RollingLog.Log("Custom variables {0} override the variable {1}, which does not exist", behavior.Name, name);
+        }
+    }
+}
