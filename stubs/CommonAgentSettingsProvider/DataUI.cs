@@ -1,6 +1,6 @@
 // Stand-ins for the data layer's few WinForms pieces the consoles use (kept with the agent-settings UI bases): the
-// window message the consoles post to their own controls (carried out on the control itself), the user-list editor
-// and a menu item that carries its object.
+// window message the consoles post to their own controls (carried out on the control itself), the user-list editor,
+// a menu item that carries its object, and the alert settings dialog.
 using System;
 using System.Windows.Forms;
 
@@ -93,5 +93,37 @@ namespace CyviVia.ManagementSuite.Database
         }
 
         public object UserData { get; set; }
+    }
+}
+
+namespace CyviVia.ManagementSuite.Database
+{
+    /// <summary>
+    /// The console's alert settings (stand-in: the core's alerting is not rebuilt): whether the console user is shown
+    /// the security alerts when the console starts, kept in PatchSettings as ShowAlertAtLogin:&lt;user&gt;.
+    /// </summary>
+    public class AlertSettings : Form
+    {
+        private readonly CheckBox _showAtLogin = new CheckBox { Text = "Show security alerts when the console starts", AutoSize = true, Location = new System.Drawing.Point(12, 12) };
+
+        public AlertSettings()
+        {
+            Text = "Alert settings";
+            Size = new System.Drawing.Size(380, 130);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(196, 56) };
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(280, 56) };
+            ok.Click += (s, e) => Data.PatchSettings.SetIntValue(SettingName, _showAtLogin.Checked ? 1 : 0);
+            Controls.AddRange(new Control[] { _showAtLogin, ok, cancel });
+            AcceptButton = ok;
+            CancelButton = cancel;
+            _showAtLogin.Checked = Data.PatchSettings.GetIntValue(SettingName, 1) != 0;
+        }
+
+        private static string SettingName
+        {
+            get { return "ShowAlertAtLogin:" + Data.DBConsoleUser.CurrentUser.UserName; }
+        }
     }
 }
