@@ -78,6 +78,19 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return row == null ? null : FromRow(row);
         }
 
+        /// <summary>Every rule, in the order they were made.</summary>
+        public static List<DefinitionFilter> GetDefinitionFilters()
+        {
+            return DBCache.db.ExecuteDataTable("SELECT * FROM DefinitionFilter ORDER BY DefinitionFilter_Idn").Rows.Cast<DataRow>().Select(FromRow).ToList();
+        }
+
+        /// <summary>Removes the rule.</summary>
+        public void Delete()
+        {
+            DBCache.db.ExecuteNonQueryP("DELETE FROM DefinitionFilter WHERE DefinitionFilter_Idn = ?", ID);
+            ID = -1;
+        }
+
         /// <summary>Inserts or updates the rule; false when it could not.</summary>
         public bool Save()
         {

@@ -129,7 +129,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public delegate bool CanAcceptPasteDelegate();
         public delegate bool CanDeleteChildDelegate(TreeListNode child);
         public delegate void ItemPasteDelegate(bool cutting, TreeListNodeCollection nodes);
-        public delegate void OnDeleteChildrenDelegate(TreeListNodeCollection nodes);
+        public delegate bool OnDeleteChildrenDelegate(TreeListNodeCollection nodes);
 
         public event CanAcceptPasteDelegate CanAcceptPasteEvent;
         public event CanDeleteChildDelegate CanDeleteChildEvent;
@@ -155,10 +155,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public override bool OnAskDeleteMultiple(TreeListNodeCollection nodes)
         {
-            if (OnDeleteChildrenEvent == null)
-                return false;
-            OnDeleteChildrenEvent(nodes);
-            return true;
+            return OnDeleteChildrenEvent != null && OnDeleteChildrenEvent(nodes);
         }
     }
 
