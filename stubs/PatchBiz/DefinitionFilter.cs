@@ -91,6 +91,43 @@ namespace CyviVia.ManagementSuite.PatchBiz
             ID = -1;
         }
 
+        /// <summary>Whether the rule is for the definition (a row of Vulnerability): its type and severity, and the compared text when the rule has one.</summary>
+        private bool Matches(DataRow definition)
+        {
+            if (!Vulnerability.IsAllTypes(Type) && Row.Int(definition, "Type") != (int)Type)
+                return false;
+            if (Severity != Vulnerability.SeverityEnum.Any && Row.Int(definition, "Severity") != (int)Severity)
+                return false;
+            if (string.IsNullOrEmpty(CompareValue))
+                return true;
+            string text = Row.Text(definition, Comparison == ComparisonProperty.VulID ? "Vul_ID" : Comparison.ToString());
+            return CompareVerb == ContainsOrEquals.Equals ? string.Equals(text, CompareValue, StringComparison.OrdinalIgnoreCase)
+                : text.IndexOf(CompareValue, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// Applies the rules that are for a newly downloaded definition: its scan status, autofix, custom groups and tags.
+        /// </summary>
+        internal static void ApplyRules(int vulnerabilityIdn)
+        {
+            DataRow definition = DBCache.db.ExecuteRowP("SELECT * FROM Vulnerability WHERE Vulnerability_Idn = ?", vulnerabilityIdn);
+            if (definition == null)
+                return;
+            foreach (DefinitionFilter rule in GetDefinitionFilters().Where(r => r.Matches(definition)))
+            {
+                if ((int)rule.TargetStatus >= 0)
+                    DBCache.db.ExecuteNonQueryP("UPDATE Vulnerability SET Status = ? WHERE Vulnerability_Idn = ?", (int)rule.TargetStatus, vulnerabilityIdn);
+                if (rule.TargetAutofix)
+                    DBCache.db.ExecuteNonQueryP("UPDATE Vulnerability SET AutoFix = 1 WHERE Vulnerability_Idn = ?", vulnerabilityIdn);
+                foreach (int group in rule.TargetCustomGroupIdns)
+                    if (DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM CustomGroupVuln WHERE CustomGroup_Idn = ? AND Member_Idn = ?", group, vulnerabilityIdn) == 0)
+                        DBCache.db.ExecuteNonQueryP("INSERT INTO CustomGroupVuln (CustomGroup_Idn, Member_Idn) VALUES (?, ?)", group, vulnerabilityIdn);
+                foreach (int tag in rule.TagIdns)
+                    if (DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM VulToTag WHERE VulTag_Idn = ? AND Vulnerability_Idn = ?", tag, vulnerabilityIdn) == 0)
+                        DBCache.db.ExecuteNonQueryP("INSERT INTO VulToTag (VulTag_Idn, Vulnerability_Idn) VALUES (?, ?)", tag, vulnerabilityIdn);
+            }
+        }
+
         /// <summary>Inserts or updates the rule; false when it could not.</summary>
         public bool Save()
         {

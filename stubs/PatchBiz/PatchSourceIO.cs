@@ -122,7 +122,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         /// <summary>
         /// Stores the document's definitions in the enabled languages (INTL always): a known one keeps its status, a new
-        /// one takes the settings' status for new definitions.
+        /// one takes the settings' status for new definitions, then what the definition rules for it set.
         /// </summary>
         static int ImportDefinitions(string xml, PatchSources sources, Action<string> status, Func<bool> cancelled)
         {
@@ -143,6 +143,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 definition.Status = stored == null ? sources.AutoStatus : stored.Status;
                 if (definition.SaveToDB(stored == null ? -1 : stored.ID, null))
                 {
+                    if (stored == null)
+                        DefinitionFilter.ApplyRules(VulnerabilityInfo.Find(definition.Vul_ID, definition.Lang).ID);
                     imported++;
                     Report(status, definition.Vul_ID);
                 }
