@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 
 using CyviVia.ManagementSuite.Database;
-using CyviVia.ManagementSuite.Database.Bnf;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.Data;

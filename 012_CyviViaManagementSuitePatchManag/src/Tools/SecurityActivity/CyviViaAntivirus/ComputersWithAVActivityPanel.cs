@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CyviVia.ManagementSuite.ControlPanel;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.Database;
-using CyviVia.ManagementSuite.Database.Bnf;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.Data;
 using System.Data;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Tools;
-using CyviVia.ManagementSuite.Database.Bnf;
 
 using PatchBiz = CyviVia.ManagementSuite.PatchBiz;
 using Data = CyviVia.ManagementSuite.Data;

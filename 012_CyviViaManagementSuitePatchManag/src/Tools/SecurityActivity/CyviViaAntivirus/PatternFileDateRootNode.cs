@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using CyviVia.ManagementSuite.Data;
-using CyviVia.ManagementSuite.Database.Bnf;
 using Database = CyviVia.ManagementSuite.Database;
 using PatchBiz = CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole.Tools;

@@ -7,7 +7,6 @@ using CyviVia.ManagementSuite.SoftwareDistribution.Business;
 using System.Collections;
 using System.Data;
 using CyviVia.ManagementSuite.SoftwareDistribution;
-using CyviVia.ManagementSuite.Database.Bnf;
 
 namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceControl
 {
