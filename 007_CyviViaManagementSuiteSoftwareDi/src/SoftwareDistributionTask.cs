@@ -121,6 +121,28 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			return tsk;
 		}
 
+		/// <summary>
+		/// The computers picked one by one as the task's targets, as the console lists them.
+		/// </summary>
+		public List<Target> GetSingleTargetMachinesForConsoleDisplay()
+		{
+			return TargetMachinesFrom(TaskQuery.SourceMachine);
+		}
+
+		/// <summary>
+		/// The computers the task targets as directory (LDAP) objects, as the console lists them.
+		/// </summary>
+		public List<Target> GetLdapSingleTargetMachinesForConsoleDisplay()
+		{
+			return TargetMachinesFrom(TaskQuery.SourceUser);
+		}
+
+		List<Target> TargetMachinesFrom(int sourceType)
+		{
+			return TaskMachine.GetMachines(Database.DBCache.db, Id).Where(m => m.sourceType == sourceType)
+				.Select(m => (Target)new TargetMachine(m, false, 0, "")).ToList();
+		}
+
 		public override Task LoadSameTaskFromDb()
 		{
 			return new SoftwareDistributionTask(Id, _taskTable.ConnectionString, _taskTable.ConsoleUserIdn);

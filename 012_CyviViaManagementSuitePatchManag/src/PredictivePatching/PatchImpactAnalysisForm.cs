@@ -87,7 +87,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
         {
             patchImpactAnalysisViewModel = new PatchImpactAnalysisViewModel(vulList);
             // The initial targets come from the task tied to the console's current user node.
-            Data.Task globalTask = new Data.Task(((WinConsole.TreeListNode)WinConsole.Global.MainForm.User).ID);
+            SoftwareDistributionTask globalTask = new SoftwareDistributionTask(((WinConsole.TreeListNode)WinConsole.Global.MainForm.User).ID);
             patchImpactAnalysisViewModel.TargetedObjects.AddRange(globalTask.GetSingleTargetMachinesForConsoleDisplay());
             patchImpactAnalysisViewModel.TargetedObjects.AddRange(globalTask.GetLdapSingleTargetMachinesForConsoleDisplay());
             patchImpactAnalysisViewModel.TargetedQueries.AddRange(globalTask.TargetedQueries().Select(q => new TaskQuery(q.Name, q.Type, q.Id)));

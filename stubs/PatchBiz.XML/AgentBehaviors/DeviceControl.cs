@@ -131,6 +131,18 @@ namespace CyviVia.ManagementSuite.PatchBiz.AgentBehaviors
         List<DeviceEntry> _deviceTable;
         List<InterfaceEntry> _interfaceTable;
 
+        /// <summary>
+        /// USB vendor IDs (four hex digits, any case) and their vendors' names, for the device lists; an ID not here
+        /// is shown as it is.
+        /// </summary>
+        public static readonly Dictionary<string, string> VendorDict = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "045E", "Microsoft" }, { "046D", "Logitech" }, { "03F0", "HP" }, { "413C", "Dell" }, { "17EF", "Lenovo" },
+            { "05AC", "Apple" }, { "04E8", "Samsung" }, { "0781", "SanDisk" }, { "0951", "Kingston" }, { "0930", "Toshiba" },
+            { "1058", "Western Digital" }, { "0BC2", "Seagate" }, { "8564", "Transcend" }, { "054C", "Sony" }, { "04A9", "Canon" },
+            { "04B8", "Seiko Epson" }, { "04F9", "Brother" }, { "8087", "Intel" }, { "0BDA", "Realtek" }, { "1050", "Yubico" },
+        };
+
         public DeviceControl()
         {
             BehaviorType = (int)BehaviorTypeEnum.DeviceControl;
