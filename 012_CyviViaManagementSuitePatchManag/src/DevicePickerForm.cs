@@ -107,7 +107,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         /// Images load once, when the type is first used. A missing file in the launch folder makes
         /// that first use fail.
         /// </summary>
-        private static string _pngPath = Global.LaunchFolder + @"\resources\patch\bmps\";
+        private static string _pngPath = Global.LaunchFolder + "/resources/patch/bmps/";
 
         private static Image _imageUncheck = Image.FromFile(_pngPath + "devicePickerUncheck.png");
 
