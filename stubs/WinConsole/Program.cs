@@ -14,6 +14,17 @@ namespace CyviVia.ManagementSuite.WinConsole
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // A plug-in's own libraries lie beside it.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                foreach (string arg in args)
+                {
+                    string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(arg)), new AssemblyName(e.Name).Name + ".dll");
+                    if (arg.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) && File.Exists(path))
+                        return Assembly.LoadFrom(path);
+                }
+                return null;
+            };
             FormMain main = new FormMain();
             main.SignIn();
             bool pluginNamed = false;
