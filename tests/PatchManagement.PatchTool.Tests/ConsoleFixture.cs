@@ -1,0 +1,181 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.WinConsole;
+using Xunit;
+
+// One core database and one console per process: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    /// <summary>
+    /// The console start for each test: a new core database in the temp folder (database/core.sql) with the
+    /// test's own rows, the console window with 012 loaded as a plug-in, the Patch and Compliance tool opened by name.
+    /// </summary>
+    public abstract class ConsoleTest : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "patchtool-test-" + Guid.NewGuid().ToString("N") + ".db");
+        protected readonly FormMain Main;
+
+        protected ConsoleTest()
+        {
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
+            PatchSources.Sources = null;
+            Main = new FormMain();
+            Main.SignIn();
+            FormMain.AddPlugin(typeof(PatchForm).Assembly);
+            Main.Show();
+        }
+
+        protected static CyviViaDatabase Core
+        {
+            get { return DBCache.db; }
+        }
+
+        /// <summary>The tool as the console's Tools menu opens it, loaded.</summary>
+        protected PatchForm OpenPatchTool()
+        {
+            PatchForm tool = (PatchForm)FormMain.GetTool("PatchForm");
+            Application.DoEvents();
+            return tool;
+        }
+
+        /// <summary>A private field of a form or control (its designer's controls).</summary>
+        protected static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new ArgumentException("no field " + name);
+        }
+
+        /// <summary>A toolbar item of a form, found by its name among its tool strips and their drop-downs.</summary>
+        protected static ToolStripItem ToolItem(Control form, string name)
+        {
+            foreach (ToolStrip strip in All(form).OfType<ToolStrip>())
+                foreach (ToolStripItem item in Items(strip.Items))
+                    if (item.Name == name)
+                        return item;
+            throw new ArgumentException("no tool strip item " + name);
+        }
+
+        static System.Collections.Generic.IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                if (item is ToolStripDropDownItem)
+                    foreach (ToolStripItem sub in Items(((ToolStripDropDownItem)item).DropDownItems))
+                        yield return sub;
+            }
+        }
+
+        protected static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in All(child))
+                    yield return grandchild;
+            }
+        }
+
+        /// <summary>The texts of the rows the tool's list shows.</summary>
+        protected static string[] ListTexts(PatchForm tool)
+        {
+            ListView list = tool.ListView;
+            return Enumerable.Range(0, list.VirtualMode ? list.VirtualListSize : list.Items.Count).Select(i => list.Items[i].Text).ToArray();
+        }
+
+        /// <summary>Selects the tree node at that path of texts below the root.</summary>
+        protected static TreeNode Select(PatchForm tool, params string[] path)
+        {
+            TreeNode node = tool.TreeView.Nodes[0];
+            foreach (string text in path)
+                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+            tool.TreeView.SelectedNode = (TreeListNode)node;
+            Application.DoEvents();
+            return node;
+        }
+
+        protected static int AddDefinition(string vulId, VulnerabilityType type, Vulnerability.SeverityEnum severity, Vulnerability.Statuses status)
+        {
+            return Core.ExecuteInsert("Vulnerability", new[] { "Vul_ID", "Lang", "Title", "Type", "Severity", "Status", "Fixable" },
+                vulId, "INTL", vulId + " title", (int)type, (int)severity, (int)status, 1);
+        }
+
+        protected static int AddComputer(string name)
+        {
+            return Core.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID", "Type" }, name, name, "{" + Guid.NewGuid().ToString().ToUpper() + "}", "Workstation");
+        }
+
+        /// <summary>Lets the console run until the condition holds; fails the test if it does not within the time.</summary>
+        protected static void RunUntil(Func<bool> condition, string what, int seconds = 30)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < deadline, "timed out waiting for " + what);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Runs the action once a modal dialog of that type shows; fails the test (closing it) if none shows within the time.</summary>
+        protected static void WhenShown<T>(Action<T> action, int seconds = 20) where T : Form
+        {
+            WhenShown(f => f is T, f => action((T)f), seconds);
+        }
+
+        /// <summary>Answers the next file dialog with the path (its OK button).</summary>
+        protected static void AnswerFileDialog(string path)
+        {
+            WhenShown(f => f.GetType().Name == "DialogForm", f =>
+            {
+                FileDialog dialog = Field<FileDialog>(f, "owner");
+                Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Field<Button>(dialog, "openSaveButton").PerformClick();
+            });
+        }
+
+        static void WhenShown(Func<Form, bool> which, Action<Form> action, int seconds = 20)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            bool done = false;
+            EventHandler onIdle = null;
+            onIdle = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && which(f));
+                if (form != null && !done)
+                {
+                    done = true;
+                    Application.Idle -= onIdle;
+                    action(form);
+                }
+                else if (DateTime.Now > deadline)
+                {
+                    Application.Idle -= onIdle;
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        open.Close();
+                }
+            };
+            Application.Idle += onIdle;
+        }
+
+        public virtual void Dispose()
+        {
+            Main.Close();
+            Main.Dispose();
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", null);
+            try { File.Delete(file); } catch (IOException) { }
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.Data.ChartData;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Charts;
+using CyviVia.ManagementSuite.WinConsole;
+using CyviVia.ManagementSuite.WinConsole.Charts;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class DashboardTests : ConsoleTest
+    {
+        static string[][] Rows(Control tool, string title)
+        {
+            GroupBox chart = All(tool).OfType<GroupBox>().Single(b => b.Text == title);
+            return ((ListView)chart.Controls[0]).Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
+        }
+
+        // Jobs 20-21: a chart of the user's security dashboard, shown by the console's Security activity tool, counts the
+        // core's vulnerable devices per severity once its properties dialog gives it a title and a definition type.
+        [Fact]
+        public void ADashboardChartCountsTheCoresDevices_ForTheTitleAndTypeItsPropertiesDialogSets()
+        {
+            int pc1 = AddComputer("PC1"), pc2 = AddComputer("PC2");
+            int critical = AddDefinition("CVE-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            int low = AddDefinition("CVE-2", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            foreach (int[] detection in new[] { new[] { pc1, critical }, new[] { pc2, critical }, new[] { pc2, low } })
+                Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn) VALUES (?, ?)", detection[0], detection[1]);
+            EDashboard dashboard = EDashboard.FindOrCreateDefaultDashboard(PatchResources2.SecurityActivityDashboard, ChartCategoryEnum.Patch);
+            dashboard.Charts.Add(new DBChart { Assembly = "PatchManagement", Classname = typeof(VulnerableDeviceCountBySeverityChart).FullName });
+            dashboard.SaveToDB();
+
+            ToolForm tool = FormMain.GetTool("SecurityActivityForm");
+            TreeListControl tree = All(tool).OfType<TreeListControl>().First();
+            DashboardHelperNode root = (DashboardHelperNode)tree.TreeView.Nodes[0];
+            tree.TreeView.SelectedNode = root;
+            Application.DoEvents();
+            // The dashboard counts its own kind (security protection) at first: no detected definition is of it.
+            Assert.Empty(Rows(tool, PatchResources.GetString("ChartTitle.VulnerableDeviceCountBySeverity")));
+
+            IChartDataProvider3 chart = root.ChartProviders().OfType<VulnerableDeviceCountBySeverityChart>().Single();
+            WhenShown<VulnerableDeviceCountBySeverityChartPropertiesForm>(form =>
+            {
+                ChartTitleAndFilterControl titleAndFilter = Field<ChartTitleAndFilterControl>(form, "chartTitleAndFilterControl");
+                Field<TextBox>(titleAndFilter, "textBoxTitle").Text = "Vulnerable devices";
+                ChartVulTypeAndFilterControl typeAndFilter = Field<ChartVulTypeAndFilterControl>(titleAndFilter, "typeAndFilter");
+                Field<RadioButton>(typeAndFilter, "radioButtonUseCustom").Checked = true;
+                Field<VulTypeSelectorDropDownButton>(typeAndFilter, "buttonDefinitionTypes").DropDownItems.Cast<ToolStripItem>()
+                    .Single(i => (VulnerabilityType)i.Tag == VulnerabilityType.VULNERABILITY).PerformClick();
+                Field<Button>(form, "buttonOK").PerformClick();
+            });
+            Assert.True(chart.PropertiesDialog());
+
+            root.CurrentScopeIdn = 0;
+            string[][] rows = Rows(tool, "Vulnerable devices");
+            Assert.Equal("2", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Critical))[1]);
+            Assert.Equal("1", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Low))[1]);
+        }
+    }
+}

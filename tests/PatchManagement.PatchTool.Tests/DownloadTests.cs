@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchBiz.XML;
+using DownloadSite;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class DownloadTests : ConsoleTest
+    {
+        readonly string site = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "patchtool-site-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        // Job 2: the tool's Download updates button opens the download settings; Update now fetches the chosen
+        // sources' definitions from the site (a local HTTP server) into the core.
+        [Fact]
+        public void DownloadUpdates_FetchesTheSourcesDefinitionsFromTheSiteIntoTheCore()
+        {
+            File.WriteAllText(Path.Combine(site, "defs.xml"), "<Vulnerabilities><Vulnerability Lang=\"INTL\" Vul_ID=\"D-1\"><Title>Browser fix</Title><Severity>1</Severity><Type>VULNERABILITY</Type></Vulnerability></Vulnerabilities>");
+            int port = FreePort();
+            PatchSources sources = new PatchSources();
+            sources.VulnerabilitySites.Add(new PatchSite { Name = "local", URL = "http://127.0.0.1:" + port + "/", Enabled = true });
+            sources.VulnerabilityInfoRelativePathsPreLicenseCheck.Add(new PatchSource { Description = "Vulnerabilities", URL = "defs.xml", Enabled = true });
+            sources.Save();
+            PatchSources.Sources = null;
+            PatchForm tool = OpenPatchTool();
+
+            using (new DownloadServer(site, port))
+            {
+                ToolItem(tool, "toolBarButtonUpdate2").PerformClick();
+                PatchSourcesForm settings = Application.OpenForms.OfType<PatchSourcesForm>().Single();
+                Field<TextBox>(settings, "UNCPath").Text = @"\\127.0.0.1\patches";
+                Field<Button>(settings, "buttonUpdate").PerformClick();
+                RunUntil(() => ProgressForm.UpdateVulnerabilitiesForm == null, "the definitions update");
+            }
+
+            Assert.Equal("Browser fix", Core.ExecuteScalarP<string>("SELECT Title FROM Vulnerability WHERE Vul_ID = ?", null, "D-1"));
+            Assert.Equal(@"\\127.0.0.1\patches", PatchSources.Sources.PatchDir);
+        }
+
+        public override void Dispose()
+        {
+            foreach (Form form in Application.OpenForms.OfType<ProgressForm>().ToList())
+                form.Close();
+            base.Dispose();
+            Directory.Delete(site, true);
+        }
+    }
+}
