@@ -78,10 +78,10 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public static int CurrentScopeIdn { get; set; }
         public static VulnerabilityType CurrentVulType { get; set; } = VulnerabilityType.ALL;
 
-        /// <summary>The definition filter chosen (CurrentFilterIdn), or null when none.</summary>
+        /// <summary>The definition filter chosen (CurrentFilterIdn), or the "all items" entry when none.</summary>
         public static ViewFilter CurrentActiveFilter
         {
-            get { return CurrentFilterIdn > 0 ? ViewFilter.Load(CurrentFilterIdn) : null; }
+            get { return (CurrentFilterIdn > 0 ? ViewFilter.Load(CurrentFilterIdn) : null) ?? ViewFilter.AllItems; }
         }
 
         public static string LDLogon
