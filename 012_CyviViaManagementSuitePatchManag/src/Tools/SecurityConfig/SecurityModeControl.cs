@@ -472,6 +472,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
             listView.Columns.Add("Name", CyviVia.ManagementSuite.PatchBiz.PatchResources.GetString("ColumnHeader.Name"), 240);
             listView.Columns.Add("SyncEnabledAsString", CyviVia.ManagementSuite.WinConsole.Resources.GetString("ColumnHeader.SyncEnabled"), 80);
         }
+
+        protected override void OnShowTreeNodes()
+        {
+            if (Nodes.Count > 0)
+                return;
+            Nodes.Add(new ScanAndRepairNode(true, OwnerID));
+            Nodes.Add(new AgentBehaviors.ComplianceNode(true, OwnerID));
+            Nodes.Add(new AgentBehaviors.CustomVariablesOverrideNode(true, OwnerID));
+            Nodes.Add(new AntiVirusNode(true, OwnerID));
+            Nodes.Add(new FirewallNode(true, OwnerID));
+            Nodes.Add(new Hips.HipsBehaviors.HipsNode(true, OwnerID));
+            Nodes.Add(new DeviceControl.Settings.DeviceControlNode(true, OwnerID));
+            Nodes.Add(new CyviViaFirewall.CyviViaFirewallNode(true, OwnerID));
+            Nodes.Add(new EndpointSecurity.EndpointSecurityNode(true, OwnerID));
+            Nodes.Add(new TrustedFileList.TrustedFileListNode(true, OwnerID));
+            foreach (var provider in AgentBehaviors.AgentSettingsFactory.GetProviders())
+                Nodes.Add(new DynamicSettingsChildNode(true, OwnerID, provider));
+        }
     }
 
     class SecuritySettingsRootNode : TreeListNode
