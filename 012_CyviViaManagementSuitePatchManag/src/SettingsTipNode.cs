@@ -7,7 +7,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 {
 	/// <summary>
 	/// One stored configuration (agent behavior) as a row of the settings lists: its columns are
-	/// the behavior's own values, and opening it edits the behavior with its type's editor.
+	/// the behavior's own values, and opening it edits the behavior with its type's editor, and it can be copied to another owner's folder.
 	/// </summary>
 	public class SettingsTipNode : TreeListNode
 	{
@@ -43,10 +43,19 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			get { return true; }
 		}
 
+		public override bool CanItemCopy
+		{
+			get { return true; }
+		}
+
+		protected override void OnShowContextMenu(WinConsoleContextMenu menu)
+		{
+			menu.Add(PatchBiz.PatchResources.GetMenuString("PatchMenuItem.EditTip"), (s, e) => OnProperties(), false, true);
+		}
+
 		protected override void OnProperties()
 		{
-			IAgentSettingsProvider provider = AgentSettingsFactory.GetProvider(MyAgentBehavior.BehaviorType);
-			if (provider != null && provider.EditBehavior(MyAgentBehavior))
+			if (System.Windows.Forms.DialogResult.OK == ManageAgentBehaviors.EditBehavior(ListView == null ? null : ListView.SelectedTreeNode as SettingsChildNode, MyAgentBehavior, AgentBehaviorForm.Panels.General))
 			{
 				Text = MyAgentBehavior.Name;
 				if (ListView != null)

@@ -639,7 +639,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 		/// no list to refresh. Types that edit through a node create a temporary node with -1
 		/// instead.
 		/// </summary>
-		private static DialogResult EditBehavior(SettingsChildNode alternateTreeViewParent, BehaviorType behaviorType, AgentBehaviorForm.Panels startPanel)
+		internal static DialogResult EditBehavior(SettingsChildNode alternateTreeViewParent, BehaviorType behaviorType, AgentBehaviorForm.Panels startPanel)
 		{
 			AgentBehavior ab = (AgentBehavior)behaviorType;
 			DialogResult result = DialogResult.OK;
