@@ -41,14 +41,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.CSVImporter
             };
             dataGridCSV.DataSource = bSource;
 
-            // Sorting is disabled because the grid uses full-column selection, and column headers
-            // need to select a column rather than sort it.
-            foreach (DataGridViewColumn c in dataGridCSV.Columns)
-            {
-                c.SortMode = DataGridViewColumnSortMode.NotSortable;
-            }
-
-            dataGridCSV.SelectionMode = DataGridViewSelectionMode.FullColumnSelect;
             // Telemetry tracking for the CVE import
             Telemetry.TrackEvent(Telemetry.Component.Vulnerabilities, Telemetry.Functionality.VulnerabilityCustomGroupMgmt, Telemetry.FunctionalityAction.ScanVulns);
         }
@@ -57,6 +49,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.CSVImporter
         {
             // Call Base
             base.OnLoad(e);
+
+            // Sorting is disabled because the grid uses full-column selection, and column headers
+            // need to select a column rather than sort it. Mono binds the grid's columns only once its handle
+            // is created, so this runs here, where the columns exist on both runtimes.
+            foreach (DataGridViewColumn c in dataGridCSV.Columns)
+            {
+                c.SortMode = DataGridViewColumnSortMode.NotSortable;
+            }
+
+            dataGridCSV.SelectionMode = DataGridViewSelectionMode.FullColumnSelect;
 
             // Runs in OnLoad instead of the constructor because column selection only works once
             // the grid is created.
