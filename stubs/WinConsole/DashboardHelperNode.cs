@@ -39,7 +39,7 @@ namespace CyviVia.ManagementSuite.WinConsole
             {
                 _scopeIdn = value;
                 if (_panel != null)
-                    DrawCharts();
+                    DrawCharts(_panel, ChartProviders());
             }
         }
 
@@ -56,13 +56,36 @@ namespace CyviVia.ManagementSuite.WinConsole
             {
                 if (_panel == null)
                     _panel = new FlowLayoutPanel { AutoScroll = true, BackColor = Color.White };
-                DrawCharts();
+                DrawCharts(_panel, ChartProviders());
                 return _panel;
             }
         }
 
+        public override void ShowContextMenu(WinConsoleContextMenu menu)
+        {
+            base.ShowContextMenu(menu);
+            if (_dashboard != null)
+                menu.Add("@" + Resources.GetString("MenuItemAddCharts"), (s, e) => AddCharts(), false, true);
+        }
+
+        /// <summary>Lets the user pick chart classes of the loaded plug-ins; each one picked is added to the dashboard,
+        /// which is saved, and the charts are drawn again.</summary>
+        private void AddCharts()
+        {
+            using (AddChartsForm form = new AddChartsForm())
+            {
+                if (form.ShowDialog(Global.MainForm) != DialogResult.OK)
+                    return;
+                foreach (Type type in form.SelectedChartTypes)
+                    _dashboard.Charts.Add(new DBChart { Assembly = type.Assembly.GetName().Name, Classname = type.FullName });
+            }
+            _dashboard.SaveToDB();
+            if (_panel != null)
+                DrawCharts(_panel, ChartProviders());
+        }
+
         /// <summary>The dashboard's charts, then the charts this node and its children provide.</summary>
-        public List<IChartDataProvider3> ChartProviders()
+        public override List<IChartDataProvider3> ChartProviders()
         {
             List<IChartDataProvider3> providers = new List<IChartDataProvider3>();
             if (_dashboard != null)
@@ -94,22 +117,30 @@ namespace CyviVia.ManagementSuite.WinConsole
             return providers;
         }
 
-        private void DrawCharts()
+        /// <summary>A panel of the given charts, as a dashboard shows them.</summary>
+        public static FlowLayoutPanel ChartsPanel(IEnumerable<IChartDataProvider3> providers)
         {
-            _panel.SuspendLayout();
-            _panel.Controls.Clear();
-            foreach (IChartDataProvider3 provider in ChartProviders())
+            FlowLayoutPanel panel = new FlowLayoutPanel { AutoScroll = true, BackColor = Color.White, Dock = DockStyle.Fill };
+            DrawCharts(panel, providers);
+            return panel;
+        }
+
+        private static void DrawCharts(FlowLayoutPanel panel, IEnumerable<IChartDataProvider3> providers)
+        {
+            panel.SuspendLayout();
+            panel.Controls.Clear();
+            foreach (IChartDataProvider3 provider in providers)
             {
                 try
                 {
-                    _panel.Controls.Add(DrawChart(provider));
+                    panel.Controls.Add(DrawChart(provider));
                 }
                 catch (Exception e)
                 {
                     RollingLog.Log("Dashboard chart {0} failed: {1}", provider.Title, e.Message);
                 }
             }
-            _panel.ResumeLayout();
+            panel.ResumeLayout();
         }
 
         /// <summary>
@@ -132,6 +163,62 @@ namespace CyviVia.ManagementSuite.WinConsole
             };
             box.Controls.Add(list);
             return box;
+        }
+    }
+
+    /// <summary>The console's chart picker: the chart classes of the loaded plug-ins, by their titles.</summary>
+    public class AddChartsForm : Form
+    {
+        private readonly CheckedListBox _charts = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
+
+        public AddChartsForm()
+        {
+            Text = Resources.GetString("MenuItemAddCharts");
+            Width = 400;
+            Height = 400;
+            StartPosition = FormStartPosition.CenterParent;
+            foreach (Type type in FormMain.PluginTypes(typeof(IChartDataProvider3)))
+                _charts.Items.Add(new ChartChoice(type));
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            Button cancel = new Button { Text = Resources.GetString("ButtonText.Cancel"), DialogResult = DialogResult.Cancel };
+            Button ok = new Button { Text = Resources.GetString("ButtonText.OK"), DialogResult = DialogResult.OK };
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            Controls.Add(_charts);
+            Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        public IEnumerable<Type> SelectedChartTypes
+        {
+            get { return _charts.CheckedItems.Cast<ChartChoice>().Select(c => c.Type); }
+        }
+
+        private class ChartChoice
+        {
+            public readonly Type Type;
+            private readonly string _title;
+
+            public ChartChoice(Type type)
+            {
+                Type = type;
+                try
+                {
+                    _title = ((IChartDataProvider3)Activator.CreateInstance(type)).Title;
+                }
+                catch (Exception e)
+                {
+                    RollingLog.Log("Chart {0} has no title: {1}", type.FullName, e.Message);
+                }
+                if (string.IsNullOrEmpty(_title))
+                    _title = type.Name;
+            }
+
+            public override string ToString()
+            {
+                return _title;
+            }
         }
     }
 }

@@ -110,23 +110,26 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>The tool classes of the loaded plug-ins.</summary>
         public static IEnumerable<Type> ToolTypes
         {
-            get
+            get { return PluginTypes(typeof(ToolForm)); }
+        }
+
+        /// <summary>The classes of the loaded plug-ins (and the console) of that kind that can be made without arguments.</summary>
+        public static IEnumerable<Type> PluginTypes(Type kind)
+        {
+            foreach (Assembly assembly in _plugins.Concat(new[] { typeof(FormMain).Assembly }).Distinct())
             {
-                foreach (Assembly assembly in _plugins.Concat(new[] { typeof(FormMain).Assembly }).Distinct())
+                Type[] types;
+                try
                 {
-                    Type[] types;
-                    try
-                    {
-                        types = assembly.GetTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        types = e.Types.Where(t => t != null).ToArray();
-                    }
-                    foreach (Type type in types)
-                        if (typeof(ToolForm).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
-                            yield return type;
+                    types = assembly.GetTypes();
                 }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types.Where(t => t != null).ToArray();
+                }
+                foreach (Type type in types)
+                    if (kind.IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                        yield return type;
             }
         }
 

@@ -407,7 +407,23 @@ namespace CyviVia.ManagementSuite.WinConsole
                 menu.Add("MenuItem.Rename", new EventHandler(HandleRenameMenuClick), false, true);
             if (CanViewAsReport)
                 menu.Add("MenuItem.ViewAsReport", new EventHandler(HandleViewAsReportMenuClick), false, true);
+            if (this is DashboardHelperNode || GetChartDataProviders().Count > 0)
+                menu.Add("@" + Resources.GetString("MenuItemDisplayDashboard"), new EventHandler(HandleDisplayDashboardMenuClick), false, true);
             OnShowContextMenu(menu);
+        }
+
+        /// <summary>The charts the node's dashboard shows: its chart providers.</summary>
+        public virtual List<Charts.IChartDataProvider3> ChartProviders()
+        {
+            return GetChartDataProviders().OfType<Charts.IChartDataProvider3>().ToList();
+        }
+
+        /// <summary>Shows the node's charts in a dashboard window of the console.</summary>
+        private void HandleDisplayDashboardMenuClick(object sender, EventArgs e)
+        {
+            Form window = new Form { Text = Text, Width = 1000, Height = 600 };
+            window.Controls.Add(DashboardHelperNode.ChartsPanel(ChartProviders()));
+            window.Show(Global.MainForm);
         }
 
         private void HandlePropertiesMenuClick(object sender, EventArgs e)

@@ -159,6 +159,45 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
         }
 
         [Fact]
+        public void AddCharts_PutsTheChartClassPickedInTheDashboardNodesDashboard()
+        {
+            using (FormMain main = new FormMain())
+            using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+            {
+                FormMain.AddPlugin(typeof(Plugin.SeverityChart).Assembly);
+                TreeListControl control = new TreeListControl();
+                form.Controls.Add(control);
+                form.Show();
+                var dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Patch", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
+                DashboardHelperNode node = new DashboardHelperNode(dashboard, CyviVia.ManagementSuite.Data.VulnerabilityType.AV, 0, 0);
+                control.SetRootTreeNodes(new TreeListNode[] { node });
+                control.TreeView.SelectedNode = node;
+
+                // The user checks the plug-in's chart in the console's chart picker and presses OK (cancelled if it never shows it).
+                int ticks = 0;
+                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+                user.Tick += (s, e) =>
+                {
+                    AddChartsForm picker = System.Windows.Forms.Application.OpenForms.OfType<AddChartsForm>().FirstOrDefault();
+                    if (picker == null)
+                        return;
+                    var charts = picker.Controls.OfType<System.Windows.Forms.CheckedListBox>().Single();
+                    for (int i = 0; i < charts.Items.Count; i++)
+                        charts.SetItemChecked(i, charts.Items[i].ToString().StartsWith("Severity"));
+                    picker.DialogResult = ++ticks < 50 && charts.CheckedItems.Count == 1 ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
+                };
+                user.Start();
+                Assert.True(control.IsMenuItemEnabled(control.PopupContextMenu(), "@MenuItemAddCharts"));
+                control.ExecuteCommand("@MenuItemAddCharts");
+                user.Stop();
+
+                Assert.Equal("Severity ", ((System.Windows.Forms.GroupBox)node.Panel.Controls[0]).Text);
+                dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Patch", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
+                Assert.Equal(typeof(Plugin.SeverityChart).FullName, dashboard.Charts.Single().Classname);
+            }
+        }
+
+        [Fact]
         public void ADeviceListShowsTheColumnSetChosenForIt_KeptToTheDevicesTheFilterAdds()
         {
             Database.CyviViaDatabase db = Database.DBCache.db;
