@@ -81,6 +81,31 @@ namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
         }
 
         [Fact]
+        public void ADefinitionExportedFromItsListAndImportedBackIsTheSameDefinition()
+        {
+            VulnerabilityXML written = VulnerabilityXML.Deserialize(PackageDefinition);
+            written.Title = "App";
+            Assert.True(written.SaveToDB(-1, null));
+            string export = Path.Combine(Path.GetTempPath(), "definitions-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                // The Patch tool's export writes the selected list rows' items; its import saves a file's items.
+                WinConsole.Console.CopyToCores.ImportExportForm.ExportToFile(Vulnerability.Find("SWD-7", "INTL").ExportableItem, export);
+                Assert.True(Vulnerability.Find("SWD-7", "INTL").RemoveFromDB());
+                Assert.Null(VulnerabilityInfo.Find("SWD-7", "INTL"));
+
+                Assert.True(WinConsole.Console.CopyToCores.ImportExportForm.ImportFromFile(export));
+                // The same definition, saved anew (when is its own).
+                Func<VulnerabilityXML, string> content = v => System.Text.RegularExpressions.Regex.Replace(v.Serialize(), "<LastSerialized>[^<]*</LastSerialized>", "");
+                Assert.Equal(content(written), content(new VulnerabilityXML(VulnerabilityInfo.Find("SWD-7", "INTL"))));
+            }
+            finally
+            {
+                File.Delete(export);
+            }
+        }
+
+        [Fact]
         public void AProductOverwrittenOnImportOnlyWhenTheCallbackAgrees()
         {
             PatchProductXML product = new PatchProductXML { Prod_ID = "APP-1", Name = "App", Vendor = "Maker", Version = "1" };
