@@ -29,6 +29,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels
 			buttonManage = new Button();
 			SuspendLayout();
 			groupBox.Dock = DockStyle.Fill;
+			groupBox.Size = new Size(370, 52);
 			groupBox.Text = BehaviorName;
 			comboBoxBehaviors.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			comboBoxBehaviors.DropDownStyle = ComboBoxStyle.DropDownList;
