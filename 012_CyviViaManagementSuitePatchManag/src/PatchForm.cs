@@ -2910,8 +2910,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			Data.Scope2 scope = (e.ClickedItem as ToolStripMenuItemEx).UserData as Data.Scope2;
 			this.SelectScope(scope.ID);
 
-			// Keeps the SecurityActivity tool on the same scope.
-			CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.SecurityActivityForm.CurrentInstance.SelectScope( scope.ID );
+			// Keeps the SecurityActivity tool, when open, on the same scope.
+			CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.SecurityActivityForm.CurrentInstance?.SelectScope( scope.ID );
 		}
 
 		private void buttonScopes_DropDownOpening(object sender, EventArgs e)

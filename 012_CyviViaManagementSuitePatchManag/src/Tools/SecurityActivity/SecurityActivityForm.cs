@@ -1006,8 +1006,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
             // Every item in the menu is built from a Scope2, so UserData always holds one here.
             Scope2 scope = menu.UserData as Scope2;
             SelectScope(scope.ID);
-            // The patch form is kept on the same scope.
-            PatchForm.CurrentInstance.SelectScope(scope.ID);
+            // The patch form, when open, is kept on the same scope.
+            PatchForm.CurrentInstance?.SelectScope(scope.ID);
 
         }
 
