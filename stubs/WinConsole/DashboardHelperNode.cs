@@ -39,7 +39,7 @@ namespace CyviVia.ManagementSuite.WinConsole
             {
                 _scopeIdn = value;
                 if (_panel != null)
-                    DrawCharts(_panel, ChartProviders());
+                    DrawCharts(_panel, this);
             }
         }
 
@@ -55,8 +55,9 @@ namespace CyviVia.ManagementSuite.WinConsole
             get
             {
                 if (_panel == null)
-                    _panel = new FlowLayoutPanel { AutoScroll = true, BackColor = Color.White };
-                DrawCharts(_panel, ChartProviders());
+                    _panel = ChartsPanel(this);
+                else
+                    DrawCharts(_panel, this);
                 return _panel;
             }
         }
@@ -81,13 +82,26 @@ namespace CyviVia.ManagementSuite.WinConsole
             }
             _dashboard.SaveToDB();
             if (_panel != null)
-                DrawCharts(_panel, ChartProviders());
+                DrawCharts(_panel, this);
+        }
+
+        private readonly Dictionary<IChartDataProvider3, DBChart> _dbCharts = new Dictionary<IChartDataProvider3, DBChart>();
+
+        /// <summary>A chart of the dashboard keeps its edited settings in the dashboard, which is saved.</summary>
+        protected internal override void OnChartEdited(IChartDataProvider3 chart)
+        {
+            DBChart dbChart;
+            if (!_dbCharts.TryGetValue(chart, out dbChart))
+                return;
+            dbChart.Settings = chart.Settings;
+            _dashboard.SaveToDB();
         }
 
         /// <summary>The dashboard's charts, then the charts this node and its children provide.</summary>
         public override List<IChartDataProvider3> ChartProviders()
         {
             List<IChartDataProvider3> providers = new List<IChartDataProvider3>();
+            _dbCharts.Clear();
             if (_dashboard != null)
             {
                 foreach (DBChart chart in _dashboard.Charts)
@@ -101,6 +115,7 @@ namespace CyviVia.ManagementSuite.WinConsole
                     }
                     provider.Settings = chart.Settings;
                     providers.Add(provider);
+                    _dbCharts[provider] = chart;
                 }
             }
             ShowTreeNodes();
@@ -117,23 +132,28 @@ namespace CyviVia.ManagementSuite.WinConsole
             return providers;
         }
 
-        /// <summary>A panel of the given charts, as a dashboard shows them.</summary>
-        public static FlowLayoutPanel ChartsPanel(IEnumerable<IChartDataProvider3> providers)
+        /// <summary>A panel of a node's charts, as a dashboard shows them.</summary>
+        public static FlowLayoutPanel ChartsPanel(TreeListNode node)
         {
             FlowLayoutPanel panel = new FlowLayoutPanel { AutoScroll = true, BackColor = Color.White, Dock = DockStyle.Fill };
-            DrawCharts(panel, providers);
+            DrawCharts(panel, node);
             return panel;
         }
 
-        private static void DrawCharts(FlowLayoutPanel panel, IEnumerable<IChartDataProvider3> providers)
+        private static void DrawCharts(FlowLayoutPanel panel, TreeListNode node)
         {
             panel.SuspendLayout();
             panel.Controls.Clear();
-            foreach (IChartDataProvider3 provider in providers)
+            foreach (IChartDataProvider3 provider in node.ChartProviders())
             {
+                IChartDataProvider3 chart = provider;
                 try
                 {
-                    panel.Controls.Add(DrawChart(provider));
+                    panel.Controls.Add(DrawChart(chart, () =>
+                    {
+                        node.OnChartEdited(chart);
+                        DrawCharts(panel, node);
+                    }));
                 }
                 catch (Exception e)
                 {
@@ -145,9 +165,9 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         /// <summary>
         /// A chart as a box titled with the provider's title, listing its table (Mono's chart control draws nothing);
-        /// double-clicking a row hands it to the provider.
+        /// double-clicking a row hands it to the provider; its Properties command opens the provider's dialog.
         /// </summary>
-        private static Control DrawChart(IChartDataProvider3 provider)
+        private static Control DrawChart(IChartDataProvider3 provider, Action edited)
         {
             DataTable table = provider.GetChartData() ?? new DataTable();
             GroupBox box = new GroupBox { Text = provider.Title, Width = provider is IChartDataProvider_DoubleWide ? 640 : 320, Height = 240 };
@@ -161,6 +181,14 @@ namespace CyviVia.ManagementSuite.WinConsole
                 if (list.SelectedItems.Count > 0 && table.Columns.Count > 1)
                     provider.DoubleClick(new RowHelper((DataRow)list.SelectedItems[0].Tag), table.Columns[1].ColumnName);
             };
+            list.ContextMenu = new ContextMenu(new[]
+            {
+                new MenuItem(Resources.GetString("MenuItem.Properties"), (s, e) =>
+                {
+                    if (provider.PropertiesDialog())
+                        edited();
+                }),
+            });
             box.Controls.Add(list);
             return box;
         }

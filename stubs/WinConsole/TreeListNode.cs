@@ -422,9 +422,12 @@ namespace CyviVia.ManagementSuite.WinConsole
         private void HandleDisplayDashboardMenuClick(object sender, EventArgs e)
         {
             Form window = new Form { Text = Text, Width = 1000, Height = 600 };
-            window.Controls.Add(DashboardHelperNode.ChartsPanel(ChartProviders()));
+            window.Controls.Add(DashboardHelperNode.ChartsPanel(this));
             window.Show(Global.MainForm);
         }
+
+        /// <summary>Keeps what a chart's properties dialog changed in one of the node's charts.</summary>
+        protected internal virtual void OnChartEdited(Charts.IChartDataProvider3 chart) { }
 
         private void HandlePropertiesMenuClick(object sender, EventArgs e)
         {

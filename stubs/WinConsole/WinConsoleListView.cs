@@ -117,12 +117,26 @@ namespace CyviVia.ManagementSuite.WinConsole
             Fill();
         }
 
+        /// <summary>Removes the rows and the columns, in virtual mode too (where Mono's ListView.Clear refuses).</summary>
+        public new void Clear()
+        {
+            if (!VirtualMode)
+            {
+                base.Clear();
+                return;
+            }
+            ClearItems();
+            base.Columns.Clear();
+        }
+
         private WinConsoleListViewItem NewItem(object row)
         {
             WinConsoleListViewItem item = new WinConsoleListViewItem(row);
             if (item.TreeNode != null)
             {
                 item.TreeNode.ListView = this;
+                if (item.TreeNode.Parent == null)
+                    item.TreeNode.Parent = SelectedTreeNode;
                 item.ImageIndex = item.TreeNode.ImageIndex;
             }
             SetTexts(item);

@@ -91,7 +91,7 @@ namespace Plugin
         public void PutChartType(System.Windows.Forms.DataVisualization.Charting.SeriesChartType chartType) { }
         public bool GetDisplayOthersValue() { return false; }
         public void PutDisplayOthersValue(bool displayOthersValue) { }
-        public bool PropertiesDialog() { return false; }
+        public bool PropertiesDialog() { Settings.AddSetting("Kind", "Patch"); return true; }
         public bool DoubleClick(CyviVia.ManagementSuite.Data.RowHelper rh, string columnName) { return false; }
         public CyviVia.ManagementSuite.WinConsole.Charts.IDashboardHelper DashboardHelper { get; set; }
         public string ChartID { get; set; }
@@ -159,7 +159,7 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
         }
 
         [Fact]
-        public void AddCharts_PutsTheChartClassPickedInTheDashboardNodesDashboard()
+        public void AddCharts_PutsTheChartClassPickedInTheDashboardNodesDashboard_WhichKeepsItsEditedSettings()
         {
             using (FormMain main = new FormMain())
             using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
@@ -191,9 +191,16 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 control.ExecuteCommand("@MenuItemAddCharts");
                 user.Stop();
 
-                Assert.Equal("Severity ", ((System.Windows.Forms.GroupBox)node.Panel.Controls[0]).Text);
+                var box = (System.Windows.Forms.GroupBox)node.Panel.Controls[0];
+                Assert.Equal("Severity ", box.Text);
                 dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Patch", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
                 Assert.Equal(typeof(Plugin.SeverityChart).FullName, dashboard.Charts.Single().Classname);
+
+                // The chart's Properties: what its dialog set is kept in the dashboard, and the chart is drawn again.
+                box.Controls[0].ContextMenu.MenuItems[0].PerformClick();
+                Assert.Equal("Severity Patch", node.Panel.Controls[0].Text);
+                dashboard = CyviVia.ManagementSuite.Data.ChartData.EDashboard.FindOrCreateDefaultDashboard("Patch", CyviVia.ManagementSuite.Data.ChartData.ChartCategoryEnum.Patch);
+                Assert.Equal("Patch", dashboard.Charts.Single().Settings.GetSetting("Kind"));
             }
         }
 
@@ -247,6 +254,7 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 Assert.False(control.IsMenuItemEnabled(menu, "@Repair"));
 
                 control.ExecuteCommand("@Scan now");
+                Assert.Same(folder, first.Parent);
                 Assert.True(first.Calls[0].bFirstHandler);
                 Assert.False(second.Calls[0].bFirstHandler);
                 Assert.Equal(2, first.Calls[0].Nodes.Count);
