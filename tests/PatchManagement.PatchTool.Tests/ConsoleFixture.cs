@@ -21,11 +21,19 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
     {
         readonly string file = Path.Combine(Path.GetTempPath(), "patchtool-test-" + Guid.NewGuid().ToString("N") + ".db");
         protected readonly FormMain Main;
+        // What the console's message loop caught while the test ran (a handler's failure fails the test).
+        static readonly System.Collections.Generic.List<Exception> caught = new System.Collections.Generic.List<Exception>();
+
+        static ConsoleTest()
+        {
+            Application.ThreadException += (s, e) => caught.Add(e.Exception);
+        }
 
         protected ConsoleTest()
         {
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
             PatchSources.Sources = null;
+            caught.Clear();
             Main = new FormMain();
             Main.SignIn();
             FormMain.AddPlugin(typeof(PatchForm).Assembly);
@@ -176,6 +184,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Main.Dispose();
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", null);
             try { File.Delete(file); } catch (IOException) { }
+            Assert.True(caught.Count == 0, string.Join(Environment.NewLine, caught));
         }
     }
 }

@@ -1,0 +1,55 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class DefinitionTests : ConsoleTest
+    {
+        static Button ButtonOf(Control form, string textKey)
+        {
+            return All(form).OfType<Button>().First(b => b.Text == PatchResources.GetString(textKey));
+        }
+
+        // Job 6: the tool's New button edits a new custom definition; a detection rule added in the rule sheet is
+        // saved with it in the core.
+        [Fact]
+        public void NewCustomDefinition_IsSavedWithTheDetectionRuleItsRuleSheetAdds()
+        {
+            PatchForm tool = OpenPatchTool();
+            bool ruleSheetShown = false;
+            WhenShown<VulnerabilityPropertyForm>(definition =>
+            {
+                Field<TextBox>(definition, "textBoxVulID").Text = "MY-1";
+                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
+                Field<TextBox>(definition, "textBoxCVE").Text = "CVE-2024-1234";
+                WhenShown<PatchPropertyForm>(rule =>
+                {
+                    ruleSheetShown = true;
+                    Panel pages = Field<Panel>(rule, "controlPanel");
+                    Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent 1.2";
+                    PatchInformationControl file = pages.Controls.OfType<PatchInformationControl>().Single();
+                    Field<TextBox>(file, "textBoxUniqueFilename").Text = "agent12.exe";
+                    Field<TextBox>(file, "textBoxURL").Text = "http://127.0.0.1/agent12.exe";
+                    Field<TextBox>(file, "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                    Field<Button>(rule, "buttonOK").PerformClick();
+                });
+                Field<TabControl>(definition, "tabControl").SelectedIndex = 1;
+                ButtonOf(definition, "ButtonText.Add").PerformClick();
+                ButtonOf(definition, "ButtonText.OK").PerformClick();
+            });
+            Select(tool);
+            ToolItem(tool, "toolBarButtonNewVulnerability2").PerformClick();
+
+            Assert.True(ruleSheetShown);
+            Vulnerability saved = Vulnerability.Find("MY-1", "INTL");
+            Assert.Equal("In-house agent fix", saved.Title);
+            Assert.Equal(VulnerabilityType.CUSTOM, saved.Type);
+            Assert.Equal("agent12.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ? AND Name = ?", null, saved.ID, "Agent 1.2"));
+        }
+    }
+}

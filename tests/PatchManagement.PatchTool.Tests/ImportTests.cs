@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.CSVImporter;
+using CyviVia.ManagementSuite.PatchManagement.Vulnerabilities;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class ImportTests : ConsoleTest
+    {
+        readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "patchtool-import-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        // Job 4 (CVE import): the tool's Import CVE button reads a CSV, finds its CVE column, looks up the definitions
+        // that name those CVEs and saves them as a new custom group.
+        [Fact]
+        public void ImportCVE_PutsTheDefinitionsNamingTheCsvsCvesIntoANewCustomGroup()
+        {
+            int first = AddDefinition("MS-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            int second = AddDefinition("MS-2", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.High, Vulnerability.Statuses.Enabled);
+            AddDefinition("MS-3", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET CVE_ID = ? WHERE Vulnerability_Idn = ?", "CVE-2020-1111,CVE-2020-2222", first);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET CVE_ID = ? WHERE Vulnerability_Idn = ?", "CVE-2021-33333", second);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET CVE_ID = ? WHERE Title = ?", "CVE-2019-4444", "MS-3 title");
+            string csv = Path.Combine(folder, "cves.csv");
+            File.WriteAllLines(csv, new[] { "host,finding,note", "pc1,CVE-2020-1111,\"open, since May\"", "pc2,CVE-2021-33333,", "pc3,CVE-2020-1111,x", "pc4,CVE-2022-05555,y" });
+            PatchForm tool = OpenPatchTool();
+
+            AnswerFileDialog(csv);
+            ToolItem(tool, "ImportCVE").PerformClick();
+            CVEImportForm import = Application.OpenForms.OfType<CVEImportForm>().Single();
+            RunUntil(() => import.Visible, "the CVE import form");
+            // The import button answers the mouse (MouseClick), as a user clicks it.
+            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(Field<Button>(import, "buttonImport"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            RunUntil(() => Application.OpenForms.OfType<CVEVulnerabilitiesForm>().Any(), "the definitions found");
+            CVEVulnerabilitiesForm found = Application.OpenForms.OfType<CVEVulnerabilitiesForm>().Single();
+            Field<TextBox>(found, "textBoxGroupName").Text = "From scanner";
+            Field<Button>(found, "buttonSaveToGroup").PerformClick();
+
+            int group = Core.ExecuteScalarP("SELECT CustomGroup_Idn FROM CustomGroup WHERE Name = ?", 0, new object[] { "From scanner" });
+            Assert.Equal(new[] { first, second }, CustomVulnerabilityGroup.GetVulIdnsInGroup(group).OrderBy(i => i));
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(folder, true);
+        }
+    }
+}
