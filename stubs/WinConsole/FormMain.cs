@@ -55,6 +55,9 @@ namespace CyviVia.ManagementSuite.WinConsole
         public void SignIn()
         {
             User = User.SignIn();
+            string lastLogin = "ConsoleLastLogin" + User.ID;
+            PreviousLogin = Data.PatchSettings.GetDateValue(lastLogin);
+            Data.PatchSettings.SetStringValue(lastLogin, DateTime.Now.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
             LayoutSettings layout = LayoutSettings.Deserialize(User.ID, LayoutName);
             if (layout != null)
                 Global.SetColumnWidths(layout.columnSettings);
@@ -72,7 +75,7 @@ namespace CyviVia.ManagementSuite.WinConsole
         /// <summary>The Windows account the console runs as.</summary>
         public NTUser NTUser { get; } = new NTUser();
 
-        /// <summary>When the console user signed in last before this start; MinValue the first time.</summary>
+        /// <summary>When the console user signed in last before this start (kept in the core database); MinValue the first time.</summary>
         public DateTime PreviousLogin { get; set; } = DateTime.MinValue;
 
         /// <summary>Name of the core server the console is connected to.</summary>
@@ -229,6 +232,25 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             base.OnLoad(e);
             _split.SplitterDistance = ClientSize.Width / 3;
+        }
+
+        /// <summary>Once the window shows, the plug-ins' logon alerts that have something to tell are shown.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            foreach (Type type in PluginTypes(typeof(IAlert)))
+            {
+                try
+                {
+                    IAlert alert = (IAlert)Activator.CreateInstance(type);
+                    if (alert.CanShow)
+                        alert.Show(this);
+                }
+                catch (Exception ex)
+                {
+                    RollingLog.Log("Alert {0} failed: {1}", type.FullName, ex.Message);
+                }
+            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -41,6 +41,14 @@ namespace Plugin
         }
     }
 
+    // A logon alert that has something to tell once the console user signed in before.
+    public class LoginAlert : IAlert
+    {
+        public static int Shown;
+        public bool CanShow { get { return Global.MainForm.PreviousLogin != DateTime.MinValue; } }
+        public void Show(System.Windows.Forms.Form owner) { Shown++; }
+    }
+
     // A node with a command that applies to several selected nodes at once.
     public class ScanNode : TreeListNode
     {
@@ -137,6 +145,25 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 main.CloseTool("SecurityConfigForm");
                 Assert.NotSame(config, FormMain.GetTool("SecurityConfigForm"));
             }
+        }
+
+        [Fact]
+        public void APluginsLogonAlertShowsWhenTheConsoleUserHadSignedInBefore()
+        {
+            FormMain.AddPlugin(typeof(Plugin.LoginAlert).Assembly);
+            Plugin.LoginAlert.Shown = 0;
+            using (FormMain first = new FormMain())
+            {
+                first.SignIn();
+                first.Show();
+            }
+            Assert.Equal(0, Plugin.LoginAlert.Shown);
+            using (FormMain second = new FormMain())
+            {
+                second.SignIn();
+                second.Show();
+            }
+            Assert.Equal(1, Plugin.LoginAlert.Shown);
         }
 
         [Fact]
