@@ -107,6 +107,17 @@ CREATE TABLE Scanner (
     Computer_Idn INT,
     Version NVARCHAR(64)
 );
+-- The files found on each device with their versions (012 reads the remote-control agent's).
+CREATE TABLE RC_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
+-- The cores of this database (012 names the core by its row 0, which the stand-in adds when it makes the database).
+CREATE TABLE METASYSTEMS (
+    SYSTEM_IDN INT PRIMARY KEY,
+    CORESERVER NVARCHAR(255)
+);
 -- What each replicator last reported about its replication behavior (007).
 CREATE TABLE BehaviorInfo (
     ReplicationBehaviorID NVARCHAR(64) COLLATE NOCASE,
@@ -835,6 +846,17 @@ CREATE TABLE ShadowCopyAction (
     InstancePath NVARCHAR(1024),
     UserName NVARCHAR(255),
     VolumeSerial NVARCHAR(64)
+);
+-- What privilege management on the devices did (012's privilege management events).
+CREATE TABLE PrivilegeManagementAction (
+    PrivilegeManagementAction_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    Computer_Idn INT,
+    ActionDate DATETIME,
+    UserName NVARCHAR(255),
+    ActionCode INT,
+    Description NVARCHAR(1024),
+    Machine NVARCHAR(255),
+    RawEventData NTEXT
 );
 -- The devices' antivirus: its state, infected, quarantined and backed-up files, trusted items (PatchBiz, 012, 016).
 CREATE TABLE AntiVirus (

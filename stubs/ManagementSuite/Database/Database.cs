@@ -423,6 +423,9 @@ namespace CyviVia.ManagementSuite.Database
                     {
                         command.CommandText = File.ReadAllText(SchemaFile());
                         command.ExecuteNonQuery();
+                        command.CommandText = "INSERT INTO METASYSTEMS (SYSTEM_IDN, CORESERVER) VALUES (0, $core)";
+                        command.Parameters.AddWithValue("$core", CoreName);
+                        command.ExecuteNonQuery();
                     }
                 }
             }
