@@ -238,7 +238,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             }
             else
             {
-                ECustomGroup eCustomGroup = (ECustomGroup)parent.Tag;
+                // The node's Tag is the console's group node; its data-layer group is had through
+                // the group's conversion.
+                ECustomGroup eCustomGroup = (ECustomGroup)(CustomVulnerabilityGroup)parent.Tag;
                 list = eCustomGroup.FindSubGroups();
                 // Under a writable parent, read-only subgroups are filtered out so predefined
                 // groups appear only beneath the read-only folder.
