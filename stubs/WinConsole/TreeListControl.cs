@@ -13,9 +13,14 @@ namespace CyviVia.ManagementSuite.WinConsole
         public bool HandleCutCopyPasteHotkeys { get; set; }
         public bool SuckMyKeys { get; set; }
 
+        /// <summary>The selected node; null once it has left the tree (Mono keeps a removed node selected).</summary>
         public new TreeListNode SelectedNode
         {
-            get { return base.SelectedNode as TreeListNode; }
+            get
+            {
+                TreeListNode node = base.SelectedNode as TreeListNode;
+                return node != null && node.TreeView == this ? node : null;
+            }
             set { base.SelectedNode = value; }
         }
     }
