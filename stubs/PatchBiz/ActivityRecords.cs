@@ -368,14 +368,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public static void Purge(int computerIdn, DateTime before) { Purging.Purge("SecurityAction", Purging.Codes(SecurityActivity.EndpointSecurityActionsCodes), " AND Computer_Idn = ? AND ActionDate < ?", computerIdn, before); }
     }
 
-    /// <summary>Privilege management's actions.</summary>
+    /// <summary>Privilege management's events (table PrivilegeManagementAction, where 012 lists them).</summary>
     public class ApplicationManagerAction : SecurityActionKind
     {
         private static string Codes { get { return string.Join(",", SecurityActivity.ApplicationManagerCodes.Keys); } }
-        public static void PurgeAll() { Purging.Purge("SecurityAction", Codes, ""); }
-        public static void Purge(DateTime before) { Purging.Purge("SecurityAction", Codes, " AND ActionDate < ?", before); }
-        public static void Purge(int computerIdn) { Purging.Purge("SecurityAction", Codes, " AND Computer_Idn = ?", computerIdn); }
-        public static void Purge(int computerIdn, DateTime before) { Purging.Purge("SecurityAction", Codes, " AND Computer_Idn = ? AND ActionDate < ?", computerIdn, before); }
+        public static void PurgeAll() { Purging.Purge("PrivilegeManagementAction", Codes, ""); }
+        public static void Purge(DateTime before) { Purging.Purge("PrivilegeManagementAction", Codes, " AND ActionDate < ?", before); }
+        public static void Purge(int computerIdn) { Purging.Purge("PrivilegeManagementAction", Codes, " AND Computer_Idn = ?", computerIdn); }
+        public static void Purge(int computerIdn, DateTime before) { Purging.Purge("PrivilegeManagementAction", Codes, " AND Computer_Idn = ? AND ActionDate < ?", computerIdn, before); }
     }
 
     /// <summary>The files a device has run (its file inventory with the files' reputation).</summary>
