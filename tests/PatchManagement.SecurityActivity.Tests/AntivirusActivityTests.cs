@@ -1,0 +1,47 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity;
+using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus;
+using CyviVia.ManagementSuite.WinConsole;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
+{
+    [Collection("console")]
+    public class AntivirusActivityTests
+    {
+        static int AddComputer(string name)
+        {
+            int id = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID", "Type" }, name, name, "{" + name + "}", "Workstation");
+            Console.Db.ExecuteInsert("AntiVirus", new[] { "Computer_Idn", "ProductName" }, id, "CyviVia Antivirus");
+            return id;
+        }
+
+        [Fact]
+        public void QuarantineByVirus_ListsTheVirus_ItsComputersBelow_ClearingItSendsTheirAgentsTheCommand()
+        {
+            Console.NewDatabase();
+            int pc = AddComputer("AV-Q1");
+            AddComputer("AV-CLEAN");
+            Console.Db.ExecuteInsert("QuarantinedFiles", new[] { "Computer_Idn", "Filename", "GUIDFilename", "OriginalLocation", "Virus", "QuarantineDate", "Status" },
+                pc, "evil.exe", "{G1}", @"C:\Downloads", "EICAR-Q", DateTime.Now.AddDays(-1), "Quarantined");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<QuarantineByVirusNode>(tree);
+
+                Assert.Equal(new[] { "EICAR-Q" }, Console.Texts(tree.ListView));
+                Console.SelectRow(tree.ListView, "EICAR-Q");
+                var computers = Console.Find<WinConsoleListView>(Console.Find<ComputersWithQuarantinePanel>(tool));
+                Assert.Equal(new[] { "AV-Q1" }, Console.Texts(computers));
+                tree.ExecuteCommand(PatchResources.GetMenuString("Quarantin_MenuTiem.ClearInAllComp"));
+
+                Assert.Equal("/deleteQuarantine={G1}", Console.Db.ExecuteRowP("select Arguments from DeviceCommand where Computer_Idn = ?", pc)["Arguments"]);
+            });
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.WinConsole;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
+{
+    /// <summary>The console start as the tests use it: a new core database of this run, the console window signed in with
+    /// the plug-in loaded, the test's body on its UI thread; a dialog the body opens is answered by the test, or fails it.</summary>
+    static class Console
+    {
+        /// <summary>Points the console at a new core database (made from database/core.sql) for the test's own rows.</summary>
+        public static Database.CyviViaDatabase NewDatabase()
+        {
+            Environment.SetEnvironmentVariable("SECURITY_CORE_DB", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SecurityActivity.Tests." + Guid.NewGuid().ToString("N") + ".db"));
+            return Database.DBCache.db;
+        }
+
+        public static Database.CyviViaDatabase Db
+        {
+            get { return Database.DBCache.db; }
+        }
+
+        /// <summary>Runs the body in the console; fails the test after the time given.</summary>
+        public static void Run(Action<FormMain> body, int seconds = 120)
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    using (FormMain main = new FormMain())
+                    {
+                        main.SignIn();
+                        FormMain.AddPlugin(typeof(PatchForm).Assembly);
+                        main.Show();
+                        Application.DoEvents();
+                        body(main);
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(seconds)), "the console still runs after " + seconds + " s (a dialog waits?)");
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
+        /// <summary>Does the action that opens a modal dialog; answer gets each dialog shown and closes it. A dialog not closed
+        /// within the time fails the test.</summary>
+        public static List<Form> Answering(Action opens, Action<Form> answer, int seconds = 30)
+        {
+            var seen = new List<Form>();
+            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    if (DateTime.Now > deadline)
+                    {
+                        form.DialogResult = DialogResult.Abort;
+                        continue;
+                    }
+                    if (seen.Contains(form))
+                        continue;
+                    seen.Add(form);
+                    answer(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                opens();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            Assert.True(DateTime.Now <= deadline, "a dialog stayed open: " + string.Join(", ", seen.Select(f => f.GetType().Name)));
+            return seen;
+        }
+
+        /// <summary>The first column of the rows a list shows (a list in virtual mode too).</summary>
+        public static string[] Texts(ListView list)
+        {
+            int count = list.VirtualMode ? list.VirtualListSize : list.Items.Count;
+            return Enumerable.Range(0, count).Select(i => list.Items[i].Text).ToArray();
+        }
+
+        /// <summary>Selects the row of a list that shows the text.</summary>
+        public static void SelectRow(ListView list, string text)
+        {
+            int row = Array.IndexOf(Texts(list), text);
+            Assert.True(row >= 0, text + " is not in the list");
+            list.SelectedIndices.Clear();
+            list.SelectedIndices.Add(row);
+            list.Items[row].Focused = true;
+            Application.DoEvents();
+        }
+
+        /// <summary>Opens the tool from the console with the patch layer's licence server granting the modules named (the
+        /// test's own grant); its tree and list.</summary>
+        public static TreeListControl Open(string name, out CyviVia.ManagementSuite.WinConsole.Tools.ToolForm tool, params string[] licensed)
+        {
+            var licences = new LicenseManager();
+            foreach (string module in licensed)
+                licences.GrantForTest(module);
+            PatchBiz.GlobalBiz.SetLicenseManager(licences);
+            tool = FormMain.GetTool(name);
+            Assert.True(tool != null, name + " did not open");
+            return Find<TreeListControl>(tool);
+        }
+
+        /// <summary>The first control of the type below the parent.</summary>
+        public static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T)
+                    return (T)child;
+                T found = Find<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>Clicks the tool's toolbar button (or menu item) of that name.</summary>
+        public static void Click(Form tool, string name)
+        {
+            ToolStripItem item = tool.Controls.OfType<ToolStrip>().SelectMany(s => Items(s.Items)).FirstOrDefault(i => i.Name == name);
+            Assert.True(item != null, name + " is not on the toolbar");
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                if (item is ToolStripDropDownItem)
+                    foreach (ToolStripItem child in Items(((ToolStripDropDownItem)item).DropDownItems))
+                        yield return child;
+            }
+        }
+
+        /// <summary>Selects the tree node of that type under the tool's tree, expanding on the way.</summary>
+        public static T Select<T>(TreeListControl tree) where T : TreeListNode
+        {
+            T node = FindNode<T>(tree.TreeView.Nodes);
+            Assert.True(node != null, typeof(T).Name + " is not in the tree");
+            tree.TreeView.SelectedNode = node;
+            Application.DoEvents();
+            return node;
+        }
+
+        static T FindNode<T>(TreeNodeCollection nodes) where T : TreeListNode
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node is T)
+                    return (T)node;
+                node.Expand();
+                T found = FindNode<T>(node.Nodes);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+    }
+}

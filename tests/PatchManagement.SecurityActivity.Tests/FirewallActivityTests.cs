@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaFirewall;
+using CyviVia.ManagementSuite.WinConsole;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
+{
+    [Collection("console")]
+    public class FirewallActivityTests
+    {
+        [Fact]
+        public void FirewallActionsByAction_CountTheComputersReporting_WithinTheDatesOfTheSearchBar()
+        {
+            Console.NewDatabase();
+            int pc1 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "FW-1", "FW-1");
+            int pc2 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "FW-2", "FW-2");
+            foreach (object[] row in new[] { new object[] { pc1, 102, DateTime.Today.AddDays(-1) }, new object[] { pc2, 102, DateTime.Today.AddDays(-20) }, new object[] { pc2, 103, DateTime.Today.AddDays(-2) } })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application" }, row[0], row[1], row[2], "app.exe");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaFirewall");
+                Console.Select<LDFActionsByActionNode>(tree);
+                // The last seven days: FW-1 blocked, FW-2 allowed.
+                Assert.Equal(2, Console.Texts(tree.ListView).Length);
+                Assert.Equal(new[] { "1", "1" }, Column(tree.ListView, 2));
+
+                tree.SearchBar.StartDateTime = DateTime.Today.AddDays(-30);
+                Console.Click(tool, "btnRefresh");
+                Assert.Equal(new[] { "2", "1" }, Column(tree.ListView, 2));
+
+                tree.SearchBar.StartDateTime = DateTime.Today.AddDays(-25);
+                tree.SearchBar.EndDateTime = DateTime.Today.AddDays(-10);
+                Console.Click(tool, "btnRefresh");
+                Assert.Equal(new[] { "1" }, Column(tree.ListView, 2));
+            });
+        }
+
+        static string[] Column(ListView list, int column)
+        {
+            return Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i].SubItems[column].Text).ToArray();
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity;
+using CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaFirewall;
+using CyviVia.ManagementSuite.WinConsole;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
+{
+    [Collection("console")]
+    public class SecurityActivityWindowTests
+    {
+        // Without a security licence the window holds only the CrowdStrike view; its toolbar keeps the settings menu (CrowdStrike), refresh and help.
+        [Fact]
+        public void WithoutLicences_TheTreeShowsCrowdStrikeAlone_TheToolbarSettingsRefreshAndHelp()
+        {
+            Console.NewDatabase();
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool);
+                Assert.IsType<SecurityActivityForm>(tool);
+                var root = (SecurityActivityRootNode)tree.TreeView.Nodes[0];
+                Assert.Equal(new[] { "CrowdStrikeRootNode" }, root.Nodes.Cast<TreeNode>().Select(n => n.GetType().Name));
+                ToolStrip toolbar = tool.Controls.OfType<ToolStrip>().Single();
+                Assert.Equal(new[] { "btnSettings", "btnRefresh", "btnHelp" }, toolbar.Items.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Name));
+            });
+        }
+
+        // The scope chosen on the toolbar keeps the views to the scope's computers.
+        [Fact]
+        public void TheScopeChosen_KeepsTheViewsToItsComputers()
+        {
+            Console.NewDatabase();
+            int inScope = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "SC-IN", "SC-IN");
+            int outside = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "SC-OUT", "SC-OUT");
+            int scope = Console.Db.ExecuteInsert("Scope", new[] { "Name" }, "Lab");
+            Console.Db.ExecuteInsert("ScopeComputer", new[] { "Scope_Idn", "Computer_Idn" }, scope, inScope);
+            foreach (int pc in new[] { inScope, outside })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application" }, pc, 102, DateTime.Today, "scoped.exe");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaFirewall");
+                Console.Select<LDFActionsByActionNode>(tree);
+                Assert.Equal("2", tree.ListView.Items[0].SubItems[2].Text);
+
+                Console.Click(tool, "btnScope");
+                ToolStripItem lab = tool.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripDropDownButton>().First(b => b.Name == "btnScope")
+                    .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Lab");
+                lab.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(scope, GlobalBiz.CurrentScopeIdn);
+                Assert.Equal("1", tree.ListView.Items[0].SubItems[2].Text);
+            });
+        }
+
+        // Purge from the firewall view: its kind is chosen, the records before the date go, the others stay.
+        [Fact]
+        public void Purge_DeletesTheChosenKindsRecordsBeforeTheDate()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "PG-1", "PG-1");
+            foreach (object[] row in new[] { new object[] { 102, -20 }, new object[] { 102, -1 }, new object[] { 104, -20 } })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate" }, pc, row[0], DateTime.Today.AddDays((int)row[1]));
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaFirewall");
+                Console.Select<LDFActionsByActionNode>(tree);
+                Console.Answering(() => Console.Click(tool, "btnPurge"), dialog =>
+                {
+                    Assert.IsType<PurgeActivityForm>(dialog);
+                    Assert.True(((CheckBox)dialog.Controls.Find("checkBoxCyviViaFirewall", true)[0]).Checked);
+                    ((RadioButton)dialog.Controls.Find("rbBeforeDate", true)[0]).Checked = true;
+                    ((DateTimePicker)dialog.Controls.Find("dateTimePicker", true)[0]).Value = DateTime.Today.AddDays(-10);
+                    ((Button)dialog.Controls.Find("buttonPurge", true)[0]).PerformClick();
+                });
+            });
+            Assert.Equal(new[] { "102 -1", "104 -20" }, Console.Db.ExecuteDataTable("select ActionCode, ActionDate from SecurityAction order by ActionCode").Rows.Cast<System.Data.DataRow>()
+                .Select(r => r[0] + " " + (Convert.ToDateTime(r[1]) - DateTime.Today).Days));
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.WinConsole;
+using CyviVia.ManagementSuite.WinConsole.Console.Property;
+using CyviVia.ManagementSuite.WinConsole.Tools;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
+{
+    [Collection("console")]
+    public class TrustedAccessTests
+    {
+        // The trusted access tool lists the core's 802.1X RADIUS proxy install configurations; one deleted from the list
+        // leaves the core. Publishing waits for the TrustedAccess licence, which the licence server refuses.
+        [Fact]
+        public void The8021xConfigurationsAreListed_OneDeletedLeavesTheCore_PublishingIsRefused()
+        {
+            Console.NewDatabase();
+            if (Directory.Exists(RadiusProxyInstallBuilder.Folder))
+                Directory.Delete(RadiusProxyInstallBuilder.Folder, true);
+            RadiusProxyInstallBuilder.Save(new RadiusProxySettings { FileName = "Building A", ServerIP = "127.0.0.1" });
+            RadiusProxyInstallBuilder.Save(new RadiusProxySettings { FileName = "Building B", ServerIP = "127.0.0.1" });
+            Global.EnableLta = true;
+            Console.Run(main =>
+            {
+                ToolForm tool = FormMain.GetTool("NetworkForm");
+                Assert.IsType<NetworkForm>(tool);
+                ToolBar toolbar = Console.Find<ToolBar>(tool);
+                Assert.False(toolbar.Buttons.Cast<ToolBarButton>().Single(b => b.Name == "toolBarButtonPublishTrustedAccessSettings").Enabled);
+
+                TreeListControl tree = tool.Controls.OfType<TreeListControl>().Single();
+                Console.Select<Lta8021xRootNode>(tree);
+                Assert.Equal(new[] { "Building A", "Building B" }, Console.Texts(tree.ListView));
+                Console.SelectRow(tree.ListView, "Building A");
+                Console.Answering(() => tree.ExecuteCommand("MenuItem.Delete"), confirm => confirm.DialogResult = DialogResult.Yes);
+                Assert.Equal(new[] { "Building B" }, RadiusProxyInstallBuilder.GetInstallFileNames().Cast<string>());
+                Assert.Equal(new[] { "Building B" }, Console.Texts(tree.ListView));
+            });
+        }
+    }
+}
