@@ -296,7 +296,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
 
 		private void EnableHelp()
 		{
-			String FilePath = System.Windows.Forms.Application.StartupPath + "\\resources\\alerting\\bmps\\";
+			String FilePath = System.Windows.Forms.Application.StartupPath + "/resources/alerting/bmps/";
 			imageList1.ColorDepth			=	System.Windows.Forms.ColorDepth.Depth32Bit;
 			imageList1.TransparentColor		=	System.Drawing.Color.Fuchsia;
 			imageList1.ImageSize			=	new Size(18, 18);
