@@ -43,5 +43,34 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal("/deleteQuarantine={G1}", Console.Db.ExecuteRowP("select Arguments from DeviceCommand where Computer_Idn = ?", pc)["Arguments"]);
             });
         }
+
+        // Backup by computer: the computers with backed-up files of the antivirus; a file deleted from the lower list is
+        // deleted by the computer's agent.
+        [Fact(Skip = "waits for the data layer's query SQL (needs/ManagementSuite.md, j23)")]
+        public void BackupByComputer_ListsTheComputersOfTheAntivirus_DeletingAFileBelowSendsTheAgentTheCommand()
+        {
+            Console.NewDatabase();
+            int pc = AddComputer("AV-B1");
+            AddComputer("AV-NOBACKUP");
+            int other = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID", "Type" }, "OTHER-AV", "OTHER-AV", "{O}", "Workstation");
+            Console.Db.ExecuteInsert("AntiVirus", new[] { "Computer_Idn", "ProductName" }, other, "Another Antivirus");
+            foreach (int id in new[] { pc, other })
+                Console.Db.ExecuteInsert("BackupFiles", new[] { "Computer_Idn", "Filename", "GUIDFilename", "OriginalLocation", "Virus", "BackupDate", "Status" },
+                    id, "cured.doc", "{B" + id + "}", @"C:\Docs", "EICAR-B", DateTime.Now.AddDays(-1), "Backed up");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<BackupByComputerNode>(tree);
+                Assert.Equal(new[] { "AV-B1" }, Console.Texts(tree.ListView));
+                Console.SelectRow(tree.ListView, "AV-B1");
+                var files = Console.Find<WinConsoleListView>(Console.Find<BackupListPanel>(tool));
+                Assert.Equal(new[] { "cured.doc" }, Console.Texts(files));
+                files.Items[0].Selected = true;
+                files.ExecuteCommand(PatchResources.GetMenuString("Backup_MenuTiem.ClearInSelComp"));
+
+                Assert.Equal("/kesItemAction /deleteBackup={B" + pc + "}", Console.Db.ExecuteRowP("select Arguments from DeviceCommand where Computer_Idn = ?", pc)["Arguments"]);
+            });
+        }
     }
 }
