@@ -580,6 +580,8 @@ CREATE TABLE LdavTableData (
 CREATE TABLE SecurityExceptionRequest (
     SecurityExceptionRequest_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
     SecurityAction_Idn INT,
+    Computer_Idn INT,
+    Description NTEXT,
     ExceptReqStatus INT,
     CommentToClient NTEXT
 );

@@ -62,6 +62,14 @@ namespace CyviVia.ManagementSuite.Tests
             Assert.Equal(new[] { 2 }, devices("\"Computer\".\"Detected Patch and Compliance Definitions\".\"Idn\" = \"9\""));
             Assert.Equal(new[] { 2 }, devices(Bnf.Computer.Network.NicAddress + " Exists"));
 
+            // Columns of a table the device has many rows of (its actions) give a row each, kept to those the condition holds
+            // for; "Endpoint Security" names the actions' table.
+            foreach (int code in new[] { 10, 11, 99 })
+                db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "Application" }, 1, code, code + ".exe");
+            object application = new[] { "Computer.SecurityAction.Application" };
+            Assert.Equal(new[] { "10.exe", "11.exe" }, db.ExecuteDataTable(dal.GetSQL(db.ConnectionString, "\"Computer\".\"Security\".\"Endpoint Security\".\"Action Code\" in (10, 11)",
+                ref application, ref none, ref none, 0)).Rows.Cast<DataRow>().Select(r => (string)r[1]));
+
             // A user with scopes sees their devices only.
             db.ExecuteInsert("Scope", new[] { "Scope_Idn", "Name" }, 7, "Lab");
             db.ExecuteInsert("ScopeComputer", new[] { "Scope_Idn", "Computer_Idn" }, 7, 3);

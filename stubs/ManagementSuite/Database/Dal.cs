@@ -72,12 +72,19 @@ namespace CyviVia.ManagementSuite.Database
             { "Computer.Detected Patch and Compliance Definitions.Reason", new[] { "CVDetected", "Reason" } },
             { "Computer.Detected Patch and Compliance Definitions.Expected", new[] { "CVDetected", "Expected" } },
             { "Computer.Detected Patch and Compliance Definitions.Found", new[] { "CVDetected", "Found" } },
+            { "Computer.Last Antivirus Updates Scan Date", new[] { "CVResults", "AVScanDate" } },
+        };
+
+        /// <summary>The folders of paths that name a table by another name.</summary>
+        static readonly Dictionary<string, string> TableNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "EndpointSecurity", "SecurityAction" }, { "DeviceControl", "DeviceControlAction" },
         };
 
         /// <summary>Bare attribute names a condition may use for the device's own columns.</summary>
         static readonly Dictionary<string, string> BareNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "Id", "Computer.Computer_Idn" }, { "Name", "Computer.DeviceName" }, { "DeviceId", "Computer.DeviceID" },
+            { "Id", "A0.Computer_Idn" }, { "Name", "A0.DeviceName" }, { "DeviceId", "A0.DeviceID" },
         };
 
         readonly CyviViaDatabase database;
@@ -113,6 +120,9 @@ namespace CyviVia.ManagementSuite.Database
                 return known;
             string column = parts.Last().Replace(" ", "");
             string table = parts.Length > 2 ? parts[parts.Length - 2].Replace(" ", "") : "Computer";
+            string named;
+            if (TableNames.TryGetValue(table, out named))
+                table = named;
             return HasTable(table) ? new[] { table, column } : new[] { "Computer", column };
         }
 
@@ -121,13 +131,32 @@ namespace CyviVia.ManagementSuite.Database
             return database.ExecuteScalarP("select count(*) from sqlite_master where type = 'table' and name = ? collate nocase", 0, new object[] { table }) > 0;
         }
 
-        /// <summary>The SQL expression of a path's value for the device (another table's: its first row of the device).</summary>
-        string Expression(string path)
+        /// <summary>
+        /// The SQL expression of a path's value: a column of the device (alias A0), of a table the query joins (its
+        /// alias; with join, a table not joined yet is joined), else of the device's first row of the table.
+        /// </summary>
+        string Expression(string path, Dictionary<string, string> joins, bool join)
         {
             string[] column = Resolve(path);
             if (column[0] == "Computer")
-                return "Computer." + column[1];
-            return "(select x." + column[1] + " from " + column[0] + " x where x.Computer_Idn = Computer.Computer_Idn limit 1)";
+                return "A0." + column[1];
+            string alias;
+            if (!joins.TryGetValue(column[0], out alias) && join)
+                joins[column[0]] = alias = "A" + (joins.Count + 1).ToString(CultureInfo.InvariantCulture);
+            if (alias != null)
+                return alias + "." + column[1];
+            return "(select x." + column[1] + " from " + column[0] + " x where x.Computer_Idn = A0.Computer_Idn limit 1)";
+        }
+
+        /// <summary>
+        /// The joins of the device's rows of each table, a table that holds another's key (its rows belong to that
+        /// table's) after that table.
+        /// </summary>
+        string From(Dictionary<string, string> joins)
+        {
+            Func<string, bool> isChild = table => joins.Keys.Any(other => other != table && database.DoesColumnExist(table, other + "_Idn"));
+            return "FROM Computer A0" + string.Join("", joins.OrderBy(j => isChild(j.Key) ? 1 : 0)
+                .Select(j => " LEFT OUTER JOIN " + j.Key + " " + j.Value + " ON A0.Computer_Idn = " + j.Value + ".Computer_Idn"));
         }
 
         static string[] Strings(object list)
@@ -144,10 +173,11 @@ namespace CyviVia.ManagementSuite.Database
 
         /// <summary>
         /// The BNF condition as SQL: paths become their columns, "text" a literal, bare device attributes (Id, Name,
-        /// DeviceId) their columns, "path Exists" a value being there; a comparison on another table's column holds when
-        /// any of the device's rows of that table meets it. Operators, numbers, lists and SQL words stay.
+        /// DeviceId) their columns, "path Exists" a value being there and "path Not Exists" none of the device's rows
+        /// having one. With join, another table's column is joined and a comparison (or IN list) holds for that row;
+        /// without, when any of the device's rows of that table meets it. Operators, numbers, lists and SQL words stay.
         /// </summary>
-        public string TranslateCondition(string where)
+        string TranslateCondition(string where, Dictionary<string, string> joins, bool join)
         {
             List<string> tokens = Token.Matches(where ?? "").Cast<Match>().Select(m => m.Value).ToList();
             List<string> sql = new List<string>();
@@ -160,22 +190,27 @@ namespace CyviVia.ManagementSuite.Database
                 {
                     string[] column = Resolve(text);
                     string next = i + 1 < tokens.Count ? tokens[i + 1] : "";
-                    int operatorLength = string.Equals(next, "not", StringComparison.OrdinalIgnoreCase) && i + 2 < tokens.Count
-                        && string.Equals(tokens[i + 2], "like", StringComparison.OrdinalIgnoreCase) ? 2 : IsComparison(next) ? 1 : 0;
-                    bool exists = string.Equals(next, "exists", StringComparison.OrdinalIgnoreCase);
-                    if (column[0] != "Computer" && (exists || (operatorLength > 0 && i + operatorLength + 1 < tokens.Count)))
+                    bool not = string.Equals(next, "not", StringComparison.OrdinalIgnoreCase) && i + 2 < tokens.Count;
+                    string word = not ? tokens[i + 2] : next;
+                    bool exists = string.Equals(word, "exists", StringComparison.OrdinalIgnoreCase);
+                    bool compares = string.Equals(word, not ? "like" : word, StringComparison.OrdinalIgnoreCase) && IsComparison(word)
+                        || string.Equals(word, "in", StringComparison.OrdinalIgnoreCase);
+                    int operatorLength = compares ? (not ? 2 : 1) : 0;
+                    List<string> operand = compares ? Operand(tokens, i + operatorLength + 1) : new List<string>();
+                    bool condition = exists || operand.Count > 0;
+                    if (column[0] != "Computer" && (!join || exists && not) && !joins.ContainsKey(column[0]) && condition)
                     {
-                        string condition = exists ? "x." + column[1] + " is not null"
-                            : "x." + column[1] + " " + string.Join(" ", tokens.Skip(i + 1).Take(operatorLength)) + " " + Value(tokens[i + operatorLength + 1]);
-                        sql.Add("exists (select 1 from " + column[0] + " x where x.Computer_Idn = Computer.Computer_Idn and " + condition + ")");
-                        i += exists ? 1 : operatorLength + 1;
+                        string test = exists ? "x." + column[1] + " is not null"
+                            : "x." + column[1] + " " + string.Join(" ", tokens.Skip(i + 1).Take(operatorLength)) + " " + string.Join(" ", operand);
+                        sql.Add((exists && not ? "not " : "") + "exists (select 1 from " + column[0] + " x where x.Computer_Idn = A0.Computer_Idn and " + test + ")");
+                        i += exists ? (not ? 2 : 1) : operatorLength + CountTokens(tokens, i + operatorLength + 1);
                         continue;
                     }
-                    text = Expression(text);
+                    text = Expression(text, joins, join);
                     if (exists)
                     {
-                        text += " is not null";
-                        i++;
+                        text += not ? " is null" : " is not null";
+                        i += not ? 2 : 1;
                     }
                 }
                 else if (text.StartsWith("\""))
@@ -185,6 +220,29 @@ namespace CyviVia.ManagementSuite.Database
                 sql.Add(text);
             }
             return string.Join(" ", sql);
+        }
+
+        /// <summary>The value a condition compares with, from the token at start: one value, or a parenthesized list.</summary>
+        static List<string> Operand(List<string> tokens, int start)
+        {
+            int count = CountTokens(tokens, start);
+            return tokens.Skip(start).Take(count).Select(t => t.StartsWith("\"") ? Value(t) : t).ToList();
+        }
+
+        static int CountTokens(List<string> tokens, int start)
+        {
+            if (start >= tokens.Count)
+                return 0;
+            if (tokens[start] != "(")
+                return 1;
+            int depth = 0;
+            for (int i = start; i < tokens.Count; i++)
+            {
+                depth += tokens[i] == "(" ? 1 : tokens[i] == ")" ? -1 : 0;
+                if (depth == 0)
+                    return i - start + 1;
+            }
+            return tokens.Count - start;
         }
 
         static bool IsComparison(string token)
@@ -198,15 +256,15 @@ namespace CyviVia.ManagementSuite.Database
             return token.StartsWith("\"") ? "'" + token.Trim('"').Replace("'", "''") + "'" : token;
         }
 
-        string Where(string bnfWhere)
+        string Where(string bnfWhere, Dictionary<string, string> joins, bool join)
         {
             List<string> conditions = new List<string>();
             if (!string.IsNullOrWhiteSpace(bnfWhere))
-                conditions.Add("(" + TranslateCondition(bnfWhere) + ")");
+                conditions.Add("(" + TranslateCondition(bnfWhere, joins, join) + ")");
             string scopes = UserScopeIDs;
             if (scopes != "")
-                conditions.Add("Computer.Computer_Idn in (select Computer_Idn from ScopeComputer where Scope_Idn in (" + scopes + "))");
-            return conditions.Count == 0 ? "" : " where " + string.Join(" and ", conditions);
+                conditions.Add("A0.Computer_Idn IN (SELECT Computer_Idn FROM ScopeComputer WHERE Scope_Idn IN (" + scopes + "))");
+            return conditions.Count == 0 ? "" : " WHERE " + string.Join(" AND ", conditions);
         }
 
         #endregion
@@ -215,15 +273,18 @@ namespace CyviVia.ManagementSuite.Database
 
         /// <summary>
         /// The devices meeting the condition: Computer_Idn, then each asked-for column (the first list that names any)
-        /// under its BNF name.
+        /// under its BNF name. The tables the columns and conditions name are joined: a device has a distinct row for
+        /// each of its rows of them (each of its actions, for example), and conditions on them hold for that row.
         /// </summary>
         public string GetSQL(string connectionString, string where, ref object columns, ref object joins, ref object qualifiers, int flags)
         {
             string[] asked = Strings(columns).Where(c => c != "").ToArray();
             if (asked.Length == 0)
                 asked = Strings(qualifiers).Where(c => c != "").ToArray();
-            string select = string.Join("", asked.Select(c => ", " + Expression(c) + " as \"" + c.Replace("\"", "") + "\""));
-            return "select Computer.Computer_Idn" + select + " from Computer" + Where(where) + " order by Computer.Computer_Idn";
+            Dictionary<string, string> tables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            string select = string.Join("", asked.Select(c => ", " + Expression(c, tables, true) + " AS \"" + c.Replace("\"", "") + "\""));
+            string condition = Where(where, tables, true);
+            return "SELECT DISTINCT A0.Computer_Idn" + select + " " + From(tables) + condition + " ORDER BY A0.Computer_Idn";
         }
 
         /// <summary>The devices meeting the condition, each path of aliases under the name at the same place of names.</summary>
@@ -231,8 +292,9 @@ namespace CyviVia.ManagementSuite.Database
         {
             string[] paths = Strings(aliases);
             string[] labels = Strings(names);
-            string select = string.Join(", ", paths.Select((p, i) => Expression(p) + " as \"" + (i < labels.Length ? labels[i] : p.Replace("\"", "")) + "\""));
-            return "select " + select + " from Computer" + Where(where) + " order by Computer.Computer_Idn";
+            Dictionary<string, string> tables = new Dictionary<string, string>();
+            string select = string.Join(", ", paths.Select((p, i) => Expression(p, tables, false) + " AS \"" + (i < labels.Length ? labels[i] : p.Replace("\"", "")) + "\""));
+            return "SELECT " + select + " FROM Computer A0" + Where(where, tables, false) + " ORDER BY A0.Computer_Idn";
         }
 
         /// <summary>As GetSQLWithAlias, a page of pageSize devices from the offset.</summary>
