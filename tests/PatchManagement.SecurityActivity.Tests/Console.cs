@@ -123,11 +123,22 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         /// <summary>The first control of the type below the parent.</summary>
         public static T Find<T>(Control parent) where T : Control
         {
+            return (T)Find(parent, c => c is T);
+        }
+
+        /// <summary>The first control below the parent whose type has that name (the plug-in's internal ones too).</summary>
+        public static Control Find(Control parent, string typeName)
+        {
+            return Find(parent, c => c.GetType().Name == typeName);
+        }
+
+        static Control Find(Control parent, Func<Control, bool> match)
+        {
             foreach (Control child in parent.Controls)
             {
-                if (child is T)
-                    return (T)child;
-                T found = Find<T>(child);
+                if (match(child))
+                    return child;
+                Control found = Find(child, match);
                 if (found != null)
                     return found;
             }
@@ -157,21 +168,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         /// <summary>Selects the tree node of that type under the tool's tree, expanding on the way.</summary>
         public static T Select<T>(TreeListControl tree) where T : TreeListNode
         {
-            T node = FindNode<T>(tree.TreeView.Nodes);
-            Assert.True(node != null, typeof(T).Name + " is not in the tree");
+            return (T)Select(tree, typeof(T).Name);
+        }
+
+        /// <summary>Selects the tree node of the type of that name (the plug-in's internal ones too).</summary>
+        public static TreeListNode Select(TreeListControl tree, string typeName)
+        {
+            TreeListNode node = FindNode(tree.TreeView.Nodes, typeName);
+            Assert.True(node != null, typeName + " is not in the tree");
             tree.TreeView.SelectedNode = node;
             Application.DoEvents();
             return node;
         }
 
-        static T FindNode<T>(TreeNodeCollection nodes) where T : TreeListNode
+        static TreeListNode FindNode(TreeNodeCollection nodes, string typeName)
         {
             foreach (TreeNode node in nodes)
             {
-                if (node is T)
-                    return (T)node;
+                if (node.GetType().Name == typeName)
+                    return (TreeListNode)node;
                 node.Expand();
-                T found = FindNode<T>(node.Nodes);
+                TreeListNode found = FindNode(node.Nodes, typeName);
                 if (found != null)
                     return found;
             }

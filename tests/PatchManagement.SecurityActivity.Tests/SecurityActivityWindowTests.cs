@@ -13,9 +13,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
     [Collection("console")]
     public class SecurityActivityWindowTests
     {
-        // Without a security licence the window holds only the CrowdStrike view; its toolbar keeps the settings menu (CrowdStrike), refresh and help.
+        // Without a security licence the window holds only the CrowdStrike view.
         [Fact]
-        public void WithoutLicences_TheTreeShowsCrowdStrikeAlone_TheToolbarSettingsRefreshAndHelp()
+        public void WithoutLicences_TheTreeShowsCrowdStrikeAlone()
         {
             Console.NewDatabase();
             Console.Run(main =>
@@ -25,8 +25,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.IsType<SecurityActivityForm>(tool);
                 var root = (SecurityActivityRootNode)tree.TreeView.Nodes[0];
                 Assert.Equal(new[] { "CrowdStrikeRootNode" }, root.Nodes.Cast<TreeNode>().Select(n => n.GetType().Name));
-                ToolStrip toolbar = tool.Controls.OfType<ToolStrip>().Single();
-                Assert.Equal(new[] { "btnSettings", "btnRefresh", "btnHelp" }, toolbar.Items.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Name));
             });
         }
 
@@ -82,6 +80,39 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
             Assert.Equal(new[] { "102 -1", "104 -20" }, Console.Db.ExecuteDataTable("select ActionCode, ActionDate from SecurityAction order by ActionCode").Rows.Cast<System.Data.DataRow>()
                 .Select(r => r[0] + " " + (Convert.ToDateTime(r[1]) - DateTime.Today).Days));
+        }
+
+        // The logon alert as the console shows it at sign-in: the activity since the user's previous sign-in, once a
+        // security licence is granted (the licence server refuses, and the window's toolbar keeps only settings, refresh
+        // and help).
+        [Fact]
+        public void TheLogonAlert_ShowsTheActivitySinceThePreviousSignIn_OnceLicensed()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "AL-1", "AL-1");
+            Console.Run(main => { });
+            System.Threading.Thread.Sleep(50);
+            Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate" }, pc, 102, DateTime.Now);
+            Console.Run(main =>
+            {
+                Assert.Empty(Application.OpenForms.OfType<AlertForm>());
+                ToolForm tool;
+                Console.Open("SecurityActivityForm", out tool);
+                Assert.Equal(new[] { "btnSettings", "btnRefresh", "btnHelp" },
+                    tool.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Name));
+            });
+            System.Threading.Thread.Sleep(50);
+            foreach (int code in new[] { 102, 104, 104 })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate" }, pc, code, DateTime.Now);
+            Global.LicenseManager.GrantForTest("CyviViaFirewall");
+            Console.Run(main =>
+            {
+                AlertForm alert = Application.OpenForms.OfType<AlertForm>().Single();
+                Assert.Same(main, alert.Owner);
+                ListView numbers = Console.Find<ListView>(alert);
+                Assert.Equal(new[] { "0", "2", "1", "0" }, Enumerable.Range(0, numbers.Items.Count).Select(i => numbers.Items[i].SubItems[1].Text));
+                alert.Close();
+            });
         }
     }
 }
