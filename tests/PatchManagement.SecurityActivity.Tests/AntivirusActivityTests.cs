@@ -46,7 +46,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // Backup by computer: the computers with backed-up files of the antivirus; a file deleted from the lower list is
         // deleted by the computer's agent.
-        [Fact(Skip = "waits for the data layer's query SQL (needs/ManagementSuite.md, j23)")]
+        [Fact]
         public void BackupByComputer_ListsTheComputersOfTheAntivirus_DeletingAFileBelowSendsTheAgentTheCommand()
         {
             Console.NewDatabase();
