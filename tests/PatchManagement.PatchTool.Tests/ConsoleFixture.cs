@@ -29,10 +29,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Application.ThreadException += (s, e) => caught.Add(e.Exception);
         }
 
+        // Closes, after a minute, every dialog still waiting (a test never hangs; the failure names the dialog).
+        readonly Timer watchdog = new Timer { Interval = 1000 };
+        readonly DateTime started = DateTime.Now;
+
         protected ConsoleTest()
         {
+            watchdog.Tick += (s, e) =>
+            {
+                if (DateTime.Now - started < TimeSpan.FromMinutes(1))
+                    return;
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    caught.Add(new TimeoutException("a dialog waited: " + open.GetType().Name + " " + open.Text + " " + string.Join(" ", All(open).OfType<Label>().Select(l => l.Text))));
+                    open.Close();
+                }
+            };
+            watchdog.Start();
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
+            // What a console start begins with: no download settings read yet, all definition types shown.
             PatchSources.Sources = null;
+            GlobalBiz.CurrentVulType = VulnerabilityType.ALL;
             caught.Clear();
             Main = new FormMain();
             Main.SignIn();
@@ -154,6 +171,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             });
         }
 
+        /// <summary>Answers the next message box with the button of that result.</summary>
+        protected static void AnswerMessageBox(DialogResult answer)
+        {
+            WhenShown(f => f.GetType().Name == "MessageForm", f => f.DialogResult = answer);
+        }
+
         static void WhenShown(Func<Form, bool> which, Action<Form> action, int seconds = 20)
         {
             DateTime deadline = DateTime.Now.AddSeconds(seconds);
@@ -180,6 +203,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 
         public virtual void Dispose()
         {
+            watchdog.Dispose();
             Main.Close();
             Main.Dispose();
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", null);

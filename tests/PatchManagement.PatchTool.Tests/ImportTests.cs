@@ -45,6 +45,30 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { first, second }, CustomVulnerabilityGroup.GetVulIdnsInGroup(group).OrderBy(i => i));
         }
 
+        // Job 3: a definition the tool exports to an XML file comes back whole, rule included, when the tool imports
+        // that file into a core that lost it.
+        [Fact]
+        public void ExportedDefinitions_ComeBackWithTheirRules_WhenTheFileIsImported()
+        {
+            int definition = AddDefinition("MY-7", VulnerabilityType.CUSTOM, Vulnerability.SeverityEnum.High, Vulnerability.Statuses.Enabled);
+            Core.ExecuteInsert("Patch", new[] { "Vulnerability_Idn", "Name", "UniqueFilename", "URL", "State" }, definition, "Tool 7", "tool7.exe", "http://127.0.0.1/tool7.exe", (int)CyviVia.ManagementSuite.PatchBiz.Patch.States.ENABLED);
+            string file = Path.Combine(folder, "definitions.xml");
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("VulnerabilityGroup.All"), PatchResources.GetString("VulnerabilityGroup.Enabled"));
+            tool.ListView.Items[0].Selected = true;
+
+            AnswerFileDialog(file);
+            ToolItem(tool, "toolBarButtonExport2").PerformClick();
+            Assert.True(File.Exists(file));
+            Vulnerability.Find(definition).RemoveFromDB();
+            AnswerFileDialog(file);
+            ToolItem(tool, "toolBarButtonImport2").PerformClick();
+
+            Vulnerability imported = Vulnerability.Find("MY-7", "INTL");
+            Assert.Equal("MY-7 title", imported.Title);
+            Assert.Equal("tool7.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ?", null, imported.ID));
+        }
+
         public override void Dispose()
         {
             base.Dispose();
