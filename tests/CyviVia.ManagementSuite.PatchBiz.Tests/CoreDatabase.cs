@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
 using Xunit;
@@ -45,6 +47,16 @@ namespace CyviVia.ManagementSuite.PatchBiz.Tests
         protected static VulScanResult Result(string vulId, bool detected, string patch)
         {
             return new VulScanResult { Vul_ID = vulId, Lang = "INTL", Detected = detected, Patch = patch, Reason = detected ? "missing" : "", Expected = "1.1", Found = detected ? "1.0" : "1.1" };
+        }
+
+        /// <summary>A port of 127.0.0.1 that no one listens on, for a test's site.</summary>
+        protected static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public virtual void Dispose()

@@ -1,6 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz.XML;
 using DownloadSite;
@@ -33,10 +31,7 @@ namespace CyviVia.ManagementSuite.PatchBiz.Tests
                 CompareVerb = DefinitionFilter.ContainsOrEquals.Contains, CompareValue = "browser", TargetStatus = Vulnerability.Statuses.Disabled, TargetAutofix = true,
                 TargetCustomGroupIdns = { group }, TagIdns = { tag },
             }.Save();
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             PatchSources sources = new PatchSources();
             sources.VulnerabilitySites.Add(new PatchSite { Name = "local", URL = "http://127.0.0.1:" + port + "/", Enabled = true });
             sources.VulnerabilityInfoRelativePathsPreLicenseCheck.Add(new PatchSource { Description = "Vulnerabilities", URL = "defs.xml", Enabled = true });
