@@ -80,7 +80,8 @@ namespace CyviVia.ManagementSuite.WinConsole
                     if (row.Table.Columns.Count > i + 1 && !Inventory.ContainsKey(columns[i]))
                         AddToInventory(Convert.ToString(columns[i]), row[i + 1]);
             dataRowHashCode = row.GetHashCode();
-            Initialize();
+            // The status image is set where the row is shown, once a derived row has its own data.
+            UpdateInventory();
         }
 
         private void FromRow(DataRow row)

@@ -137,6 +137,8 @@ namespace CyviVia.ManagementSuite.WinConsole
                 item.TreeNode.ListView = this;
                 if (item.TreeNode.Parent == null)
                     item.TreeNode.Parent = SelectedTreeNode;
+                if (item.TreeNode is Computer)
+                    ((Computer)item.TreeNode).SetComputerIndexFromStatus();
                 item.ImageIndex = item.TreeNode.ImageIndex;
             }
             SetTexts(item);
