@@ -27,6 +27,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
             ETask newtask = new ETask();
             DefaultTaskOptions.SettingsToETask(newtask);
             newtask.OwnerID = DBConsoleUser.CurrentUser.ID;
+            // The kind of task the repair page (the reboot task's first page) makes the package for.
+            newtask.TaskType = ETask.TaskTypeEnum.Patch;
             newtask.taskStatus = STATUS.STATUS_NOTACTIVE_NEW;
             // The item type and UI file select the patch reboot policy and its properties page.
             newtask.ClientPolicy.PolicyInfo.ItemType = PolicyItemType.PolicyItemType_LDPatchReboot;

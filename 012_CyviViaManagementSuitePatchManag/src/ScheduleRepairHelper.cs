@@ -993,6 +993,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		{
 			var eTask = new ETask();
 			DefaultTaskOptions.SettingsToETask(eTask);
+			// The kind of task the repair page makes the package for.
+			eTask.TaskType = ETask.TaskTypeEnum.Patch;
 			eTask.OwnerID = DBConsoleUser.CurrentUser.ID;
 			eTask.taskStatus = STATUS.STATUS_ENABLED;
 
