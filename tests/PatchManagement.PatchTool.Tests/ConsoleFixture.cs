@@ -50,6 +50,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             // What a console start begins with: no download settings read yet, all definition types shown.
             PatchSources.Sources = null;
             GlobalBiz.CurrentVulType = VulnerabilityType.ALL;
+            GlobalBiz.SetLicenseManager(Global.LicenseManager);
             caught.Clear();
             Main = new FormMain();
             Main.SignIn();
@@ -174,7 +175,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         /// <summary>Answers the next message box with the button of that result.</summary>
         protected static void AnswerMessageBox(DialogResult answer)
         {
-            WhenShown(f => f.GetType().Name == "MessageForm", f => f.DialogResult = answer);
+            WhenShown(f => f.GetType().Name == "MessageForm" || f.GetType().Name == "MessageBoxForm", f => f.DialogResult = answer);
         }
 
         static void WhenShown(Func<Form, bool> which, Action<Form> action, int seconds = 20)

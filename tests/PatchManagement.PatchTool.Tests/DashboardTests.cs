@@ -21,7 +21,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         }
 
         // Jobs 20-21: a chart of the user's security dashboard, shown by the console's Security activity tool, counts the
-        // core's vulnerable devices per severity once its properties dialog gives it a title and a definition type.
+        // core's vulnerable devices per severity once its Properties dialog gives it a title and a definition type, which
+        // the dashboard keeps in the core.
         [Fact]
         public void ADashboardChartCountsTheCoresDevices_ForTheTitleAndTypeItsPropertiesDialogSets()
         {
@@ -42,7 +43,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             // The dashboard counts its own kind (security protection) at first: no detected definition is of it.
             Assert.Empty(Rows(tool, PatchResources.GetString("ChartTitle.VulnerableDeviceCountBySeverity")));
 
-            IChartDataProvider3 chart = root.ChartProviders().OfType<VulnerableDeviceCountBySeverityChart>().Single();
             WhenShown<VulnerableDeviceCountBySeverityChartPropertiesForm>(form =>
             {
                 ChartTitleAndFilterControl titleAndFilter = Field<ChartTitleAndFilterControl>(form, "chartTitleAndFilterControl");
@@ -53,9 +53,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                     .Single(i => (VulnerabilityType)i.Tag == VulnerabilityType.VULNERABILITY).PerformClick();
                 Field<Button>(form, "buttonOK").PerformClick();
             });
-            Assert.True(chart.PropertiesDialog());
+            ListView chart = (ListView)All(tool).OfType<GroupBox>().Single(b => b.Text == PatchResources.GetString("ChartTitle.VulnerableDeviceCountBySeverity")).Controls[0];
+            chart.ContextMenu.MenuItems.Cast<MenuItem>().Single(i => i.Text == Resources.GetString("MenuItem.Properties")).PerformClick();
 
-            root.CurrentScopeIdn = 0;
+            Assert.Equal("Vulnerable devices", EDashboard.FindOrCreateDefaultDashboard(PatchResources2.SecurityActivityDashboard, ChartCategoryEnum.Patch).Charts.Single().Settings.GetSetting("CustomTitle"));
             string[][] rows = Rows(tool, "Vulnerable devices");
             Assert.Equal("2", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Critical))[1]);
             Assert.Equal("1", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Low))[1]);

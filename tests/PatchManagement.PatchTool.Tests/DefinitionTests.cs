@@ -51,5 +51,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(VulnerabilityType.CUSTOM, saved.Type);
             Assert.Equal("agent12.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ? AND Name = ?", null, saved.ID, "Agent 1.2"));
         }
+
+        // Job 7 (delete): the tool's Delete button removes a selected custom definition from the core once the user
+        // confirms; a downloaded (not custom) definition offers no delete.
+        [Fact]
+        public void Delete_RemovesTheSelectedCustomDefinition_OnceConfirmed()
+        {
+            int custom = AddDefinition("MY-2", VulnerabilityType.CUSTOM, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            AddDefinition("CVE-5", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("VulnerabilityGroup.All"), PatchResources.GetString("VulnerabilityGroup.Enabled"));
+            int customRow = Array.IndexOf(ListTexts(tool), "MY-2 title");
+            tool.ListView.Items[1 - customRow].Selected = true;
+            Application.DoEvents();
+            Assert.False(ToolItem(tool, "toolBarDelete2").Enabled);
+
+            tool.ListView.Items[1 - customRow].Selected = false;
+            tool.ListView.Items[customRow].Selected = true;
+            Application.DoEvents();
+            AnswerMessageBox(DialogResult.Yes);
+            ToolItem(tool, "toolBarDelete2").PerformClick();
+
+            Assert.Null(Vulnerability.Find(custom));
+            Assert.Equal(new[] { "CVE-5 title" }, ListTexts(tool));
+        }
     }
 }
