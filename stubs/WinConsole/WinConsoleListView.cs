@@ -571,7 +571,7 @@ namespace CyviVia.ManagementSuite.WinConsole
     }
 
     /// <summary>List columns: those of a list view, or a free-standing set of columns.</summary>
-    public class WinConsoleColumnHeaderCollection : IEnumerable
+    public class WinConsoleColumnHeaderCollection : ICollection
     {
         private readonly IList _columns;
 
@@ -689,6 +689,21 @@ namespace CyviVia.ManagementSuite.WinConsole
         public IEnumerator GetEnumerator()
         {
             return _columns.GetEnumerator();
+        }
+
+        public void CopyTo(Array array, int index)
+        {
+            _columns.CopyTo(array, index);
+        }
+
+        public bool IsSynchronized
+        {
+            get { return _columns.IsSynchronized; }
+        }
+
+        public object SyncRoot
+        {
+            get { return _columns.SyncRoot; }
         }
     }
 }
