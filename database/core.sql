@@ -812,6 +812,14 @@ CREATE TABLE SecurityAction (
     MonitoredDir NVARCHAR(1024),
     MonitoredDirModifiedInfo NTEXT
 );
+-- The changes to monitored folders that endpoint security actions reported (012's monitored folders view).
+CREATE TABLE SAMonitoredDirModi (
+    SAMonitoredDirModi_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    SecurityAction_Idn INT,
+    Computer_Idn INT,
+    MonitoredDir NVARCHAR(1024),
+    MonitoredDirModifiedInfo NTEXT
+);
 -- Devices device control blocked, and files shadow-copied from removable devices (PatchBiz, 012).
 CREATE TABLE DeviceControlAction (
     DeviceControlAction_Idn INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -148,15 +148,10 @@ namespace CyviVia.ManagementSuite.Database
             return "(select x." + column[1] + " from " + column[0] + " x where x.Computer_Idn = A0.Computer_Idn limit 1)";
         }
 
-        /// <summary>
-        /// The joins of the device's rows of each table, a table that holds another's key (its rows belong to that
-        /// table's) after that table.
-        /// </summary>
-        string From(Dictionary<string, string> joins)
+        /// <summary>The joins of the device's rows of each table, in the order the tables were named.</summary>
+        static string From(Dictionary<string, string> joins)
         {
-            Func<string, bool> isChild = table => joins.Keys.Any(other => other != table && database.DoesColumnExist(table, other + "_Idn"));
-            return "FROM Computer A0" + string.Join("", joins.OrderBy(j => isChild(j.Key) ? 1 : 0)
-                .Select(j => " LEFT OUTER JOIN " + j.Key + " " + j.Value + " ON A0.Computer_Idn = " + j.Value + ".Computer_Idn"));
+            return "FROM Computer A0" + string.Join("", joins.Select(j => " LEFT OUTER JOIN " + j.Key + " " + j.Value + " ON A0.Computer_Idn = " + j.Value + ".Computer_Idn"));
         }
 
         static string[] Strings(object list)
@@ -281,9 +276,10 @@ namespace CyviVia.ManagementSuite.Database
             string[] asked = Strings(columns).Where(c => c != "").ToArray();
             if (asked.Length == 0)
                 asked = Strings(qualifiers).Where(c => c != "").ToArray();
+            // The conditions' tables are named first (A1 ...), then the columns'.
             Dictionary<string, string> tables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            string select = string.Join("", asked.Select(c => ", " + Expression(c, tables, true) + " AS \"" + c.Replace("\"", "") + "\""));
             string condition = Where(where, tables, true);
+            string select = string.Join("", asked.Select(c => ", " + Expression(c, tables, true) + " AS \"" + c.Replace("\"", "") + "\""));
             return "SELECT DISTINCT A0.Computer_Idn" + select + " " + From(tables) + condition + " ORDER BY A0.Computer_Idn";
         }
 
