@@ -101,8 +101,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public const string ProductNameBnf = "Computer.SecurityAction.ProductName";
         public const string ProductVersionBnf = "Computer.SecurityAction.ProductVersion";
         public const string UserNameBnf = "Computer.SecurityAction.UserName";
-        public const string MonitoredDirBnf = "Computer.SecurityAction.MonitoredDir";
-        public const string MonitoredDirModifiedInfoBnf = "Computer.SecurityAction.MonitoredDirModifiedInfo";
+        public const string MonitoredDirBnf = "Computer.SAMonitoredDirModi.MonitoredDir";
+        public const string MonitoredDirModifiedInfoBnf = "Computer.SAMonitoredDirModi.MonitoredDirModifiedInfo";
         public const string ExceptionRequest = "Computer.SecurityExceptionRequest.ExceptReqStatus";
         public const string ExceptReqDescript = "Computer.SecurityExceptionRequest.Description";
 
