@@ -231,7 +231,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler
                 ListViewItem item = new ListViewItem(new[]
                 {
                     task.Name, task.Owner ?? Convert.ToString(task.OwnerID), task.TaskType.ToString(), ((STATUS)task.taskStatus).ToString(),
-                    start.HasValue ? start.Value.ToString("g") : "", targets.ToString(),
+                    start.HasValue && start.Value > DateTime.MinValue ? start.Value.ToString("g") : "", targets.ToString(),
                 });
                 item.Tag = task.ID;
                 _tasks.Items.Add(item);
