@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.ldPropertySheet;
+using CyviVia.ManagementSuite.PatchBiz;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class TaskTests : ConsoleTest
+    {
+        /// <summary>Accepts the task's property sheet (the console's task scheduler shows it) once it shows.</summary>
+        static void AcceptTaskSheet(Action<ldPropertySheetDialog> choose = null)
+        {
+            WhenShown<ldPropertySheetDialog>(sheet =>
+            {
+                if (choose != null)
+                    choose(sheet);
+                // The patch files are not downloaded yet: the repair goes on without them.
+                AnswerMessageBox(DialogResult.Yes);
+                sheet.okButton.PerformClick();
+            });
+        }
+
+        // Job 12 (reboot): Schedule > Reboot saves a reboot task through the console's task scheduler.
+        [Fact]
+        public void ScheduleReboot_SavesARebootTask()
+        {
+            PatchForm tool = OpenPatchTool();
+            AcceptTaskSheet();
+            ToolItem(tool, "menuItemReboot").PerformClick();
+
+            Assert.Equal(1, Core.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources.GetString("Patch.Reboot") + "%" }));
+        }
+
+        // Job 12 (repair): Schedule > Repair on the compliance group saves a repair task of its definitions' patches,
+        // targeting the devices that detect them.
+        [Fact]
+        public void ScheduleRepair_OfTheComplianceGroup_SavesATaskForTheDetectingDevices()
+        {
+            int pc = AddComputer("PC1");
+            AddComputer("PC2");
+            int definition = AddDefinition("CVE-9", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET Compliance = 1 WHERE Vulnerability_Idn = ?", definition);
+            Core.ExecuteInsert("Patch", new[] { "Vulnerability_Idn", "Name", "UniqueFilename", "URL", "State" }, definition, "Fix 9", "fix9.exe", "http://127.0.0.1/fix9.exe", (int)CyviVia.ManagementSuite.PatchBiz.Patch.States.ENABLED);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn, Patch) VALUES (?, ?, ?)", pc, definition, "fix9.exe");
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("Vulnerability.Compliance"));
+
+            // The repair targets the devices that detect the group's definitions.
+            AcceptTaskSheet(sheet => Field<ComboBox>(All(sheet).OfType<ScheduleRepairPanels.RepairGeneral>().Single(), "comboBoxTargets").SelectedIndex = 2);
+            ToolItem(tool, "repairToolStripMenuItem").PerformClick();
+
+            int task = Core.ExecuteScalar("SELECT MAX(LD_TASK_IDN) FROM LD_TASK");
+            Assert.True(task > 0, "no task saved");
+            Assert.True(Core.ExecuteScalarP("SELECT PACKAGE_IDN FROM LD_TASK WHERE LD_TASK_IDN = ?", 0, new object[] { task }) > 0, "the repair task has no package");
+            Assert.Equal(new[] { pc }, Core.ExecuteDataTableP("SELECT Computer_Idn FROM LD_TASK_MACHINE WHERE LD_TASK_IDN = ?", task).Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+    }
+}
