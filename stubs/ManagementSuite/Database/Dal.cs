@@ -174,11 +174,15 @@ namespace CyviVia.ManagementSuite.Database
         /// </summary>
         string TranslateCondition(string where, Dictionary<string, string> joins, bool join)
         {
-            List<string> tokens = Token.Matches(where ?? "").Cast<Match>().Select(m => m.Value).ToList();
-            List<string> sql = new List<string>();
+            where = where ?? "";
+            List<Match> matches = Token.Matches(where).Cast<Match>().ToList();
+            List<string> tokens = matches.Select(m => m.Value).ToList();
+            StringBuilder sql = new StringBuilder();
+            int written = 0;
             for (int i = 0; i < tokens.Count; i++)
             {
                 string text = tokens[i];
+                int last = i;
                 string bare;
                 bool path = (text.StartsWith("\"") && text.Contains("\".\"")) || text.StartsWith("Computer.", StringComparison.OrdinalIgnoreCase);
                 if (path)
@@ -191,37 +195,41 @@ namespace CyviVia.ManagementSuite.Database
                     bool compares = string.Equals(word, not ? "like" : word, StringComparison.OrdinalIgnoreCase) && IsComparison(word)
                         || string.Equals(word, "in", StringComparison.OrdinalIgnoreCase);
                     int operatorLength = compares ? (not ? 2 : 1) : 0;
-                    List<string> operand = compares ? Operand(tokens, i + operatorLength + 1) : new List<string>();
-                    bool condition = exists || operand.Count > 0;
-                    if (column[0] != "Computer" && (!join || exists && not) && !joins.ContainsKey(column[0]) && condition)
-                    {
-                        string test = exists ? "x." + column[1] + " is not null"
-                            : "x." + column[1] + " " + string.Join(" ", tokens.Skip(i + 1).Take(operatorLength)) + " " + string.Join(" ", operand);
-                        sql.Add((exists && not ? "not " : "") + "exists (select 1 from " + column[0] + " x where x.Computer_Idn = A0.Computer_Idn and " + test + ")");
-                        i += exists ? (not ? 2 : 1) : operatorLength + CountTokens(tokens, i + operatorLength + 1);
-                        continue;
-                    }
-                    text = Expression(text, joins, join);
+                    int operandLength = compares ? CountTokens(tokens, i + operatorLength + 1) : 0;
                     if (exists)
+                        last = i + (not ? 2 : 1);
+                    if (column[0] != "Computer" && (!join || exists && not) && !joins.ContainsKey(column[0]) && (exists || operandLength > 0))
                     {
-                        text += not ? " is null" : " is not null";
-                        i += not ? 2 : 1;
+                        if (!exists)
+                            last = i + operatorLength + operandLength;
+                        string test = "x." + column[1] + (exists ? " is not null" : " " + Span(where, matches, i + 1, last));
+                        text = (exists && not ? "not " : "") + "exists (select 1 from " + column[0] + " x where x.Computer_Idn = A0.Computer_Idn and " + test + ")";
                     }
+                    else
+                        text = Expression(text, joins, join) + (!exists ? "" : not ? " is null" : " is not null");
                 }
                 else if (text.StartsWith("\""))
                     text = Value(text);
                 else if (BareNames.TryGetValue(text, out bare))
                     text = bare;
-                sql.Add(text);
+                sql.Append(where, written, matches[i].Index - written).Append(text);
+                written = matches[last].Index + matches[last].Length;
+                i = last;
             }
-            return string.Join(" ", sql);
+            return sql.Append(where.Substring(written)).ToString();
         }
 
-        /// <summary>The value a condition compares with, from the token at start: one value, or a parenthesized list.</summary>
-        static List<string> Operand(List<string> tokens, int start)
+        /// <summary>The condition's tokens first to last as written, their "text" values as literals.</summary>
+        static string Span(string where, List<Match> matches, int first, int last)
         {
-            int count = CountTokens(tokens, start);
-            return tokens.Skip(start).Take(count).Select(t => t.StartsWith("\"") ? Value(t) : t).ToList();
+            StringBuilder text = new StringBuilder();
+            for (int k = first; k <= last; k++)
+            {
+                if (k > first)
+                    text.Append(where, matches[k - 1].Index + matches[k - 1].Length, matches[k].Index - matches[k - 1].Index - matches[k - 1].Length);
+                text.Append(matches[k].Value.StartsWith("\"") ? Value(matches[k].Value) : matches[k].Value);
+            }
+            return text.ToString();
         }
 
         static int CountTokens(List<string> tokens, int start)

@@ -144,9 +144,10 @@ namespace CyviVia.ManagementSuite.Database
             return DateTime.Now;
         }
 
+        /// <summary>A date as text in the form the database stores dates (callers quote it in a condition).</summary>
         public string PrepToString(DateTime value)
         {
-            return PrepDateTime(value, IsOracle, IsUnicode);
+            return TSql.FormatDate(value);
         }
 
         /// <summary>
