@@ -303,9 +303,22 @@ namespace CyviVia.ManagementSuite.WinConsole
             return found;
         }
 
-        /// <summary>Child of this node with the given text, or null.</summary>
+        /// <summary>Child of this node with the given text, or null; a path (parts joined by the tree's path separator,
+        /// the first part this node's own text or a child's) is followed down part by part.</summary>
         public TreeListNode FindChild(string text)
         {
+            string separator = TreeView != null ? TreeView.PathSeparator : "\\";
+            if (text != null && text.Contains(separator))
+            {
+                List<string> parts = text.Split(new[] { separator }, StringSplitOptions.None).ToList();
+                if (string.Equals(parts[0], Text, StringComparison.OrdinalIgnoreCase))
+                    parts.RemoveAt(0);
+                TreeListNode node = this;
+                foreach (string part in parts)
+                    if (node != null)
+                        node = node.FindChild(part);
+                return node;
+            }
             ShowTreeNodes();
             foreach (TreeNode node in Nodes)
                 if (node is TreeListNode && string.Equals(node.Text, text, StringComparison.OrdinalIgnoreCase))
