@@ -6,6 +6,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchManagement.CSVImporter;
 using CyviVia.ManagementSuite.PatchManagement.Vulnerabilities;
+using CyviVia.ManagementSuite.WinConsole;
 using Xunit;
 
 namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
@@ -67,6 +68,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Vulnerability imported = Vulnerability.Find("MY-7", "INTL");
             Assert.Equal("MY-7 title", imported.Title);
             Assert.Equal("tool7.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ?", null, imported.ID));
+        }
+
+        // Job 5: SCAP import is refused without its licence (no button); once the test grants it, the button opens the
+        // SCAP content dialog.
+        [Fact]
+        public void ScapImport_OnlyOnceItsLicenceIsGranted()
+        {
+            PatchForm tool = OpenPatchTool();
+            Assert.False(ToolItem(tool, "toolBarBtnSCAPImport").Visible);
+
+            LicenseManager licences = new LicenseManager();
+            licences.GrantForTest("FDCC");
+            GlobalBiz.SetLicenseManager(licences);
+            tool.EnableButtons();
+            // No patch folder is set: the dialog says its scanner option is off.
+            AnswerMessageBox(DialogResult.OK);
+            ToolItem(tool, "toolBarBtnSCAPImport").PerformClick();
+            Application.DoEvents();
+
+            Assert.Single(Application.OpenForms.OfType<SCAPContentForm>());
+            SCAPContentForm.Instance.Close();
         }
 
         public override void Dispose()
