@@ -72,5 +72,36 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal("/kesItemAction /deleteBackup={B" + pc + "}", Console.Db.ExecuteRowP("select Arguments from DeviceCommand where Computer_Idn = ?", pc)["Arguments"]);
             });
         }
+
+        // Definitions older than the threshold's days are out of date; the thresholds dialog changes the days, and the
+        // view follows.
+        [Fact(Skip = "waits for the data layer's PrepToString (needs/ManagementSuite.md, j23)")]
+        public void PatternFilesOutOfDate_FollowTheThresholdSet()
+        {
+            Console.NewDatabase();
+            foreach (object[] pc in new[] { new object[] { "AV-FRESH", -2 }, new object[] { "AV-STALE", -10 } })
+            {
+                int id = AddComputer((string)pc[0]);
+                Console.Db.ExecuteNonQueryP("update AntiVirus set DefinitionPublishDate = ? where Computer_Idn = ?", DateTime.Today.AddDays((int)pc[1]), id);
+            }
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<PatternFileDateOutOfDateNode>(tree);
+                Assert.Equal(new[] { "AV-STALE" }, Console.DeviceNames(tree.ListView));
+
+                Console.Answering(() => Console.Click(tool, "menuThresholdSettings"), dialog =>
+                {
+                    Assert.IsType<SettingsForm>(dialog);
+                    var days = dialog.Controls.OfType<NumericUpDown>().ToList();
+                    Assert.Equal(7, days[1].Value);
+                    days[1].Value = 1;
+                    dialog.Controls.OfType<Button>().First().PerformClick();
+                });
+                Assert.Equal(new[] { "AV-FRESH", "AV-STALE" }, Console.DeviceNames(tree.ListView).OrderBy(n => n));
+            });
+        }
+
     }
 }

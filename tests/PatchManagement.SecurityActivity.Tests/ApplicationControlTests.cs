@@ -33,5 +33,40 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal(new[] { "AC-1", "AC-2" }, Console.Texts(computers));
             });
         }
+
+        // An application's exception request, approved with a comment to the client (the comment form) and the rights
+        // the file is trusted with: the request is approved, the comment kept for the client.
+        [Fact(Skip = "waits for the console's computer rows (needs/WinConsole.md, j23)")]
+        public void AnExceptionRequestApproved_KeepsTheCommentForTheClient()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "ER-1", "ER-1", "{E1}");
+            int action = Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application", "SHA1Hash" },
+                pc, 129, DateTime.Now, @"C:\tools\tool.exe", "sha1-tool");
+            Console.Db.ExecuteInsert("SecurityExceptionRequest", new[] { "SecurityAction_Idn", "Computer_Idn", "ExceptReqStatus", "Description" }, action, pc, 0, "Needed for builds");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "HIPS");
+                Console.Select<HipsExceptionRequestsNode>(tree);
+                Assert.Single(Console.Texts(tree.ListView));
+                tree.ListView.SelectedIndices.Add(0);
+                Application.DoEvents();
+                var dialogs = Console.Answering(() => tree.ExecuteCommand(PatchBiz.PatchResources.GetMenuString("HIPS_MenuItem.ApproveExceptRequest")), dialog =>
+                {
+                    if (dialog is Tools.SecurityActivity.RequestCommentForm)
+                    {
+                        dialog.Controls.Find("tbxComment", true)[0].Text = "Allowed for the build team";
+                        ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+                    }
+                    else
+                        ((Button)dialog.AcceptButton).PerformClick();
+                });
+                Assert.Equal(new[] { "RequestCommentForm", "TrustedFileForm" }, dialogs.Select(d => d.GetType().Name));
+            });
+            System.Data.DataRow request = Console.Db.ExecuteRowP("select ExceptReqStatus, CommentToClient from SecurityExceptionRequest where SecurityAction_Idn = ?", action);
+            Assert.Equal("Allowed for the build team", request["CommentToClient"]);
+            Assert.NotEqual(0, Convert.ToInt32(request["ExceptReqStatus"]));
+        }
     }
 }

@@ -59,13 +59,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         public static List<Form> Answering(Action opens, Action<Form> answer, int seconds = 30)
         {
             var seen = new List<Form>();
+            Exception failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(seconds);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                 {
-                    if (DateTime.Now > deadline)
+                    if (DateTime.Now > deadline || failure != null)
                     {
                         form.DialogResult = DialogResult.Abort;
                         continue;
@@ -73,7 +74,20 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                     if (seen.Contains(form))
                         continue;
                     seen.Add(form);
-                    answer(form);
+                    // Answered after the tick, so that a dialog the answer opens is answered by a later tick.
+                    Form dialog = form;
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            answer(dialog);
+                        }
+                        catch (Exception x)
+                        {
+                            failure = failure ?? x;
+                            dialog.DialogResult = DialogResult.Abort;
+                        }
+                    }));
                 }
             };
             timer.Start();
@@ -85,6 +99,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             {
                 timer.Stop();
             }
+            if (failure != null)
+                throw new Exception("answering " + seen.Last().GetType().Name + ": " + failure.Message, failure);
             Assert.True(DateTime.Now <= deadline, "a dialog stayed open: " + string.Join(", ", seen.Select(f => f.GetType().Name)));
             return seen;
         }
@@ -94,6 +110,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         {
             int count = list.VirtualMode ? list.VirtualListSize : list.Items.Count;
             return Enumerable.Range(0, count).Select(i => list.Items[i].Text).ToArray();
+        }
+
+        // The device names of a by-computer list (its column of display names).
+        public static string[] DeviceNames(ListView list)
+        {
+            int column = list.Columns.Cast<ColumnHeader>().ToList().FindIndex(c => ((WinConsoleColumnHeader)c).Fields[0] == CyviVia.ManagementSuite.Database.Bnf.Computer.DisplayName);
+            return Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i].SubItems[column].Text).ToArray();
         }
 
         /// <summary>Selects the row of a list that shows the text.</summary>
