@@ -199,24 +199,25 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public DeviceControlAction(DataRow row)
         {
-            ID = Row.Int(row, "DeviceControlAction_Idn");
-            Computer_Idn = Row.Int(row, "Computer_Idn");
+            Func<string, string> c = column => Row.Column(row, "DeviceControlAction", column);
+            ID = Row.Int(row, c("DeviceControlAction_Idn"));
+            Computer_Idn = Row.Int(row, c("Computer_Idn"));
             ComputerName = Row.Text(row, "DisplayName");
-            ActionCode = (SecurityActionCode)Row.Int(row, "ActionCode");
-            ActionDate = Row.Date(row, "ActionDate");
-            ActionType = (SecurityActionType)Row.Int(row, "ActionType");
-            ConfigGUID = Row.Text(row, "ConfigGUID");
-            Description = Row.Text(row, "Description");
-            DeviceClass = Row.Text(row, "DeviceClass");
-            DeviceID = Row.Text(row, "DeviceID");
-            Enumerator = Row.Text(row, "Enumerator");
-            HardwareID = Row.Text(row, "HardwareID");
-            InstancePath = Row.Text(row, "InstancePath");
-            LocationID = Row.Text(row, "LocationID");
-            Service = Row.Text(row, "Service");
-            UserName = Row.Text(row, "UserName");
-            VendorID = Row.Text(row, "VendorID");
-            VolumeSerial = Row.Text(row, "VolumeSerial");
+            ActionCode = (SecurityActionCode)Row.Int(row, c("ActionCode"));
+            ActionDate = Row.Date(row, c("ActionDate"));
+            ActionType = (SecurityActionType)Row.Int(row, c("ActionType"));
+            ConfigGUID = Row.Text(row, c("ConfigGUID"));
+            Description = Row.Text(row, c("Description"));
+            DeviceClass = Row.Text(row, c("DeviceClass"));
+            DeviceID = Row.Text(row, c("DeviceID"));
+            Enumerator = Row.Text(row, c("Enumerator"));
+            HardwareID = Row.Text(row, c("HardwareID"));
+            InstancePath = Row.Text(row, c("InstancePath"));
+            LocationID = Row.Text(row, c("LocationID"));
+            Service = Row.Text(row, c("Service"));
+            UserName = Row.Text(row, c("UserName"));
+            VendorID = Row.Text(row, c("VendorID"));
+            VolumeSerial = Row.Text(row, c("VolumeSerial"));
         }
 
         /// <summary>The devices blocked with the code (in the scopes and the date filter over the alias dca), newest first.</summary>
@@ -267,21 +268,22 @@ namespace CyviVia.ManagementSuite.PatchBiz
 
         public ShadowCopyAction(DataRow row)
         {
-            ID = Row.Int(row, "ShadowCopyAction_Idn");
-            Computer_Idn = Row.Int(row, "Computer_Idn");
+            Func<string, string> c = column => Row.Column(row, "ShadowCopyAction", column);
+            ID = Row.Int(row, c("ShadowCopyAction_Idn"));
+            Computer_Idn = Row.Int(row, c("Computer_Idn"));
             ComputerName = Row.Text(row, "DisplayName");
-            ActionCode = (SecurityActionCode)Row.Int(row, "ActionCode");
-            ActionDate = Row.Date(row, "ActionDate");
-            ActionType = (SecurityActionType)Row.Int(row, "ActionType");
-            CachedFileName = Row.Text(row, "CachedFileName");
-            DeviceDescription = Row.Text(row, "DeviceDescription");
-            DeviceLabel = Row.Text(row, "DeviceLabel");
-            FileDate = Row.Date(row, "FileDate");
-            FileName = Row.Text(row, "FileName");
-            FileSize = Row.Long(row, "FileSize");
-            InstancePath = Row.Text(row, "InstancePath");
-            UserName = Row.Text(row, "UserName");
-            VolumeSerial = Row.Text(row, "VolumeSerial");
+            ActionCode = (SecurityActionCode)Row.Int(row, c("ActionCode"));
+            ActionDate = Row.Date(row, c("ActionDate"));
+            ActionType = (SecurityActionType)Row.Int(row, c("ActionType"));
+            CachedFileName = Row.Text(row, c("CachedFileName"));
+            DeviceDescription = Row.Text(row, c("DeviceDescription"));
+            DeviceLabel = Row.Text(row, c("DeviceLabel"));
+            FileDate = Row.Date(row, c("FileDate"));
+            FileName = Row.Text(row, c("FileName"));
+            FileSize = Row.Long(row, c("FileSize"));
+            InstancePath = Row.Text(row, c("InstancePath"));
+            UserName = Row.Text(row, c("UserName"));
+            VolumeSerial = Row.Text(row, c("VolumeSerial"));
         }
 
         /// <summary>The shadow copies (in the scopes and the date filter over the alias sca), newest first.</summary>

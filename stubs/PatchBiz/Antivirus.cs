@@ -16,6 +16,12 @@ namespace CyviVia.ManagementSuite.PatchBiz
     /// <summary>Reads a row's column as text, number or date when the row has it.</summary>
     internal static class Row
     {
+        /// <summary>The column, or when the row lacks it the same column under its BNF name, as the query layer's lists name it.</summary>
+        public static string Column(DataRow row, string table, string column)
+        {
+            return row.Table.Columns.Contains(column) ? column : "Computer." + table + "." + column;
+        }
+
         public static string Text(DataRow row, string column)
         {
             return row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? Convert.ToString(row[column]) : "";

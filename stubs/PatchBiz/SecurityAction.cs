@@ -33,9 +33,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
         ApplicationBehaviorBlocked = 112,
         ApplicationExecuted = 113,
         DeviceControlSecondaryActionDenyAccess = 114,
-        DeviceControlSecondaryActionDeviceBlockedCDROM = 115,
-        DeviceControlSecondaryActionDenySharingExecution = 116,
-        DEVICE_CLASS_ACTION_CODE = 117,
+        DeviceControlSecondaryActionDenySharingExecution = 115,
+        DEVICE_CLASS_ACTION_CODE = 116,
+        DeviceControlSecondaryActionDeviceBlockedCDROM = 117,
         ENUMERATOR_ACTION_CODE = 118,
         DECOY_DEVICE_CODE = 119,
         SecurityDeviceFileCopied = 120,
@@ -104,6 +104,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public const string MonitoredDirBnf = "Computer.SAMonitoredDirModi.MonitoredDir";
         public const string MonitoredDirModifiedInfoBnf = "Computer.SAMonitoredDirModi.MonitoredDirModifiedInfo";
         public const string ExceptionRequest = "Computer.SecurityExceptionRequest.ExceptReqStatus";
+        private const string PrivilegeManagementColumns = "Computer.Security.Privilege Management Action.";
         public const string ExceptReqDescript = "Computer.SecurityExceptionRequest.Description";
 
         /// <summary>The columns the security activity lists show, in their order.</summary>
@@ -175,6 +176,10 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 return row[column];
             if (bnf != null && row.Table.Columns.Contains(bnf) && row[bnf] != DBNull.Value)
                 return row[bnf];
+            // Privilege management's list names its columns by their display names ("Raw Event Data").
+            string privilegeManagement = PrivilegeManagementColumns + System.Text.RegularExpressions.Regex.Replace(column, "(?<=[a-z])(?=[A-Z])", " ");
+            if (row.Table.Columns.Contains(privilegeManagement) && row[privilegeManagement] != DBNull.Value)
+                return row[privilegeManagement];
             return null;
         }
 
