@@ -47,9 +47,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             };
             watchdog.Start();
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", file);
-            // What a console start begins with: no download settings read yet, all definition types shown.
+            // What a console start begins with: no download settings read yet, all definition types shown, no filter or
+            // scope chosen, the licence server's refusals.
             PatchSources.Sources = null;
             GlobalBiz.CurrentVulType = VulnerabilityType.ALL;
+            GlobalBiz.CurrentFilterIdn = 0;
+            GlobalBiz.CurrentScopeIdn = 0;
             GlobalBiz.SetLicenseManager(Global.LicenseManager);
             caught.Clear();
             Main = new FormMain();
@@ -155,10 +158,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             }
         }
 
-        /// <summary>Runs the action once a modal dialog of that type shows; fails the test (closing it) if none shows within the time.</summary>
-        protected static void WhenShown<T>(Action<T> action, int seconds = 20) where T : Form
+        /// <summary>Runs the action once a dialog of that type shows (the watchdog closes what keeps waiting).</summary>
+        protected static void WhenShown<T>(Action<T> action) where T : Form
         {
-            WhenShown(f => f is T, f => action((T)f), seconds);
+            WhenShown(f => f is T, f => action((T)f));
         }
 
         /// <summary>Answers the next file dialog with the path (its OK button).</summary>
@@ -172,39 +175,42 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             });
         }
 
-        /// <summary>Answers the next message box with the button of that result.</summary>
-        protected static void AnswerMessageBox(DialogResult answer)
+        /// <summary>Answers the next message boxes, in turn, with the buttons of those results.</summary>
+        protected static void AnswerMessageBox(params DialogResult[] answers)
         {
-            WhenShown(f => f.GetType().Name == "MessageForm" || f.GetType().Name == "MessageBoxForm", f => f.DialogResult = answer);
+            if (answers.Length == 0)
+                return;
+            WhenShown(f => (f.GetType().Name == "MessageForm" || f.GetType().Name == "MessageBoxForm") && f.DialogResult == DialogResult.None, f =>
+            {
+                AnswerMessageBox(answers.Skip(1).ToArray());
+                f.DialogResult = answers[0];
+            });
         }
 
-        static void WhenShown(Func<Form, bool> which, Action<Form> action, int seconds = 20)
+        // The answers still waiting for their dialog; a test's leftovers are dropped when it ends.
+        static readonly System.Collections.Generic.List<EventHandler> waiting = new System.Collections.Generic.List<EventHandler>();
+
+        static void WhenShown(Func<Form, bool> which, Action<Form> action)
         {
-            DateTime deadline = DateTime.Now.AddSeconds(seconds);
-            bool done = false;
             EventHandler onIdle = null;
             onIdle = (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && which(f));
-                if (form != null && !done)
-                {
-                    done = true;
-                    Application.Idle -= onIdle;
-                    action(form);
-                }
-                else if (DateTime.Now > deadline)
-                {
-                    Application.Idle -= onIdle;
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                        open.Close();
-                }
+                if (form == null || !waiting.Remove(onIdle))
+                    return;
+                Application.Idle -= onIdle;
+                action(form);
             };
+            waiting.Add(onIdle);
             Application.Idle += onIdle;
         }
 
         public virtual void Dispose()
         {
             watchdog.Dispose();
+            foreach (EventHandler onIdle in waiting)
+                Application.Idle -= onIdle;
+            waiting.Clear();
             Main.Close();
             Main.Dispose();
             Environment.SetEnvironmentVariable("SECURITY_CORE_DB", null);
