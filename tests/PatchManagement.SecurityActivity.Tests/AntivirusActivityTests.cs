@@ -75,7 +75,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // Definitions older than the threshold's days are out of date; the thresholds dialog changes the days, and the
         // view follows.
-        [Fact(Skip = "waits for the data layer's PrepToString (needs/ManagementSuite.md, j23)")]
+        [Fact]
         public void PatternFilesOutOfDate_FollowTheThresholdSet()
         {
             Console.NewDatabase();
@@ -97,8 +97,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                     var days = dialog.Controls.OfType<NumericUpDown>().ToList();
                     Assert.Equal(7, days[1].Value);
                     days[1].Value = 1;
-                    dialog.Controls.OfType<Button>().First().PerformClick();
+                    ((Button)dialog.AcceptButton).PerformClick();
                 });
+                // The tree is made again with the new counts; the out-of-date node, selected again, lists both.
+                Console.Select<PatternFileDateOutOfDateNode>(tree);
                 Assert.Equal(new[] { "AV-FRESH", "AV-STALE" }, Console.DeviceNames(tree.ListView).OrderBy(n => n));
             });
         }

@@ -56,7 +56,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // The scan summary chart of the Patch tool's dashboard: a double click on its "never scanned" row opens the scan
         // information window on the computers never scanned (ScanInformationForm.Go_NeverScanned).
-        [Fact(Skip = "waits for the data layer's query SQL (needs/ManagementSuite.md, j23)")]
+        [Fact]
         public void ScanSummaryChart_NeverScannedRow_OpensScanInformationOnTheComputersNeverScanned()
         {
             Console.NewDatabase();
