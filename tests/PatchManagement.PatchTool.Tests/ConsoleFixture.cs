@@ -86,6 +86,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             throw new ArgumentException("no field " + name);
         }
 
+        /// <summary>Clicks the button as a user does: its tab pages brought to the front first.</summary>
+        protected static void Click(Button button)
+        {
+            for (Control c = button; c != null; c = c.Parent)
+                if (c is TabPage)
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            button.PerformClick();
+        }
+
         /// <summary>A toolbar item of a form, found by its name among its tool strips and their drop-downs.</summary>
         protected static ToolStripItem ToolItem(Control form, string name)
         {
@@ -190,7 +199,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         // The answers still waiting for their dialog; a test's leftovers are dropped when it ends.
         static readonly System.Collections.Generic.List<EventHandler> waiting = new System.Collections.Generic.List<EventHandler>();
 
-        static void WhenShown(Func<Form, bool> which, Action<Form> action)
+        protected static void WhenShown(Func<Form, bool> which, Action<Form> action)
         {
             EventHandler onIdle = null;
             onIdle = (s, e) =>

@@ -25,6 +25,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return port;
         }
 
+        /// <summary>The core's download settings: the definitions of the site on 127.0.0.1 at that port.</summary>
+        static void SaveSite(int port)
+        {
+            PatchSources sources = new PatchSources();
+            sources.VulnerabilitySites.Add(new PatchSite { Name = "local", URL = "http://127.0.0.1:" + port + "/", Enabled = true });
+            sources.VulnerabilityInfoRelativePathsPreLicenseCheck.Add(new PatchSource { Description = "Vulnerabilities", URL = "defs.xml", Enabled = true });
+            sources.Save();
+            PatchSources.Sources = null;
+        }
+
         // Job 2: the tool's Download updates button opens the download settings; Update now fetches the chosen
         // sources' definitions from the site (a local HTTP server) into the core.
         [Fact]
@@ -32,11 +42,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         {
             File.WriteAllText(Path.Combine(site, "defs.xml"), "<Vulnerabilities><Vulnerability Lang=\"INTL\" Vul_ID=\"D-1\"><Title>Browser fix</Title><Severity>1</Severity><Type>VULNERABILITY</Type></Vulnerability></Vulnerabilities>");
             int port = FreePort();
-            PatchSources sources = new PatchSources();
-            sources.VulnerabilitySites.Add(new PatchSite { Name = "local", URL = "http://127.0.0.1:" + port + "/", Enabled = true });
-            sources.VulnerabilityInfoRelativePathsPreLicenseCheck.Add(new PatchSource { Description = "Vulnerabilities", URL = "defs.xml", Enabled = true });
-            sources.Save();
-            PatchSources.Sources = null;
+            SaveSite(port);
             PatchForm tool = OpenPatchTool();
 
             using (new DownloadServer(site, port))
@@ -50,6 +56,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 
             Assert.Equal("Browser fix", Core.ExecuteScalarP<string>("SELECT Title FROM Vulnerability WHERE Vul_ID = ?", null, "D-1"));
             Assert.Equal(@"\\127.0.0.1\patches", PatchSources.Sources.PatchDir);
+        }
+
+        // Job 2 (scheduled download): Schedule download in the download settings saves a content-update task of the
+        // name given, which the console's task window schedules.
+        [Fact]
+        public void ScheduleDownload_SavesAContentUpdateTaskTheTaskWindowSchedules()
+        {
+            SaveSite(FreePort());
+            PatchForm tool = OpenPatchTool();
+            ToolItem(tool, "toolBarButtonUpdate2").PerformClick();
+            PatchSourcesForm settings = Application.OpenForms.OfType<PatchSourcesForm>().Single();
+            Field<TextBox>(settings, "UNCPath").Text = @"\\127.0.0.1\patches";
+            WhenShown<VaMinerTaskNameForm>(name =>
+            {
+                Field<TextBox>(name, "textBoxTaskName").Text = "Nightly content";
+                WhenShown(f => f.Text == "Schedule task", schedule => schedule.DialogResult = DialogResult.OK);
+                name.DialogResult = DialogResult.OK;
+            });
+            Click(Field<Button>(settings, "buttonScheduleUpdate"));
+
+            int task = Core.ExecuteScalarP("SELECT LD_TASK_IDN FROM LD_TASK WHERE TASK_NAME = ?", 0, new object[] { "Nightly content" });
+            Assert.True(task > 0, "no content update task");
+            Assert.NotNull(Core.ExecuteScalarP<string>("SELECT Next_Start FROM LD_TASK WHERE LD_TASK_IDN = ?", null, task));
         }
 
         public override void Dispose()

@@ -34,6 +34,20 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(1, Core.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources.GetString("Patch.Reboot") + "%" }));
         }
 
+        // Job 12 (security scan): Schedule > Security scan saves a scan task with the scanner's package.
+        [Fact]
+        public void ScheduleSecurityScan_SavesAScanTaskWithTheScannersPackage()
+        {
+            PatchForm tool = OpenPatchTool();
+            AcceptTaskSheet();
+            ToolItem(tool, "securityScanToolStripMenuItem").PerformClick();
+
+            int task = Core.ExecuteScalar("SELECT MAX(LD_TASK_IDN) FROM LD_TASK");
+            Assert.True(task > 0, "no task saved");
+            int package = Core.ExecuteScalarP("SELECT PACKAGE_IDN FROM LD_TASK WHERE LD_TASK_IDN = ?", 0, new object[] { task });
+            Assert.Contains("vulscan", Core.ExecuteScalarP<string>("SELECT Command_Line FROM PACKAGE WHERE PACKAGE_IDN = ?", "", package), StringComparison.OrdinalIgnoreCase);
+        }
+
         // Job 12 (repair): Schedule > Repair on the compliance group saves a repair task of its definitions' patches,
         // targeting the devices that detect them.
         [Fact]
