@@ -21,7 +21,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "DC-2", "DC-2", "{D2}");
             Console.Db.ExecuteInsert("AgentBehavior", new[] { "Guid", "Name", "BehaviorType", "BehaviorXML" }, "{DCCONF}", "USB policy", 8, "<DeviceControl/>");
             Console.Db.ExecuteInsert("DeviceControlAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "ConfigGUID", "Description", "DeviceClass", "HardwareID", "VendorID", "VolumeSerial" },
-                pc, 116, DateTime.Now, "{DCCONF}", "USB stick", "DiskDrive", @"USBSTOR\DISK&VEN_TEST", "VID_1234", "ABCD-0001");
+                pc, 115, DateTime.Now, "{DCCONF}", "USB stick", "DiskDrive", @"USBSTOR\DISK&VEN_TEST", "VID_1234", "ABCD-0001");
             Console.Run(main =>
             {
                 ToolForm tool;
@@ -39,7 +39,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // The files copied to a device are shadow-copied: the view lists each copy with its computer, and an exception
         // made from a row goes into the default device control configuration.
-        [Fact(Skip = "waits for PatchBiz's shadow copy rows (needs/PatchBiz.md, j23)")]
+        [Fact]
         public void ShadowCopies_ListTheFilesCopied_AnExceptionFromARowGoesIntoTheDefaultConfiguration()
         {
             Console.NewDatabase();

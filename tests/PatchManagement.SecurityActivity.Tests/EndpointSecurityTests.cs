@@ -31,7 +31,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // Privilege management's events (application manager): each event of the computers within the dates, its
         // details below.
-        [Fact(Skip = "waits for PatchBiz's privilege management rows (needs/PatchBiz.md, j23)")]
+        [Fact]
         public void PrivilegeManagementEvents_ListTheEventsWithinTheDates_TheirDetailsBelow()
         {
             Console.NewDatabase();
