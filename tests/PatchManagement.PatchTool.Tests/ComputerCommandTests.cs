@@ -62,5 +62,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             string avScan = Commands(pc).Single(c => c.StartsWith("CyviViaAVScanNow"));
             Assert.Contains("/AVScheduledScanType=1", avScan);
         }
+    
+        // Job 16: a device's vulnerabilities window (Show vulnerabilities) lists the device's patch install history.
+        [Fact]
+        public void ADevicesPatchInstallHistory_ListsItsInstalls()
+        {
+            int pc = AddComputer("PC1"), other = AddComputer("PC2");
+            Core.ExecuteInsert("PatchHistory", new[] { "Computer_Idn", "Patch", "ActionCode", "ActionDate" }, pc, "fix1.exe", 1, DateTime.Now.AddDays(-1));
+            Core.ExecuteInsert("PatchHistory", new[] { "Computer_Idn", "Patch", "ActionCode", "ActionDate" }, other, "fix2.exe", 1, DateTime.Now.AddDays(-1));
+            OpenPatchTool();
+            TreeListControl network = SelectDevice("PC1");
+            network.ExecuteCommand(Menu("PatchMenuItem.ShowVulnerabilities"));
+            Application.DoEvents();
+
+            SingleComputerVulnerabilitiesForm window = Application.OpenForms.OfType<SingleComputerVulnerabilitiesForm>().Single();
+            TreeListControl tree = All(window).OfType<TreeListControl>().First();
+            tree.TreeView.SelectedNode = tree.TreeView.Nodes.Cast<TreeListNode>().Single(n => n.Text == PatchResources.GetString("Patch.PatchInstallHistory"));
+            Application.DoEvents();
+            ListView list = tree.ListView;
+            string[] rows = Enumerable.Range(0, list.VirtualMode ? list.VirtualListSize : list.Items.Count)
+                .Select(i => string.Join("|", list.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray();
+            window.Close();
+            Assert.Single(rows);
+            Assert.Contains("fix1.exe", rows[0]);
+        }
     }
 }

@@ -27,5 +27,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("https://rollup1/incomingdata/postcgi.exe?prefix=vulscanresults\\", Data.PatchSettings.GetStringValue("RollupURL"));
             Assert.Equal(3, GlobalBiz.GetMaxAutofixTries());
         }
+    
+        // Job 13: Configure > Agent settings opens the console's security configurations tool (its agent settings).
+        [Fact]
+        public void AgentSettings_OpensTheSecurityConfigurationsTool()
+        {
+            PatchForm tool = OpenPatchTool();
+            ToolItem(tool, "toolStripMenuItemAgentSettings").PerformClick();
+            Application.DoEvents();
+
+            Assert.IsType<Tools.SecurityConfig.SecurityConfigForm>(Main.ActiveTool);
+        }
     }
 }
