@@ -271,7 +271,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
         void LoadToolbarImageList()
         {
-            string resourcePath = System.Windows.Forms.Application.StartupPath + "\\resources\\patch\\bmps\\";
+            string resourcePath = System.Windows.Forms.Application.StartupPath + "/resources/patch/bmps/";
             // This overrides the designer's 8-bit depth; changing ColorDepth or ImageSize empties
             // the list, so these settings come before the images are added.
             _toolbarImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;

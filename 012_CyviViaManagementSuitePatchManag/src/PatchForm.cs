@@ -1103,7 +1103,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             viewImageList.TransparentColor = Color.Fuchsia;
             // Every image, including the resized resource images, must match this 24x18 size.
             viewImageList.ImageSize = new System.Drawing.Size(24, 18);
-            string imagesPath = Path.Combine(CyviVia.ManagementSuite.Data.DB.SetupPath, @"resources\patch\bmps\");
+            string imagesPath = Path.Combine(CyviVia.ManagementSuite.Data.DB.SetupPath, @"resources/patch/bmps/");
 
             foreach (string fileName in bitmaps)
             {

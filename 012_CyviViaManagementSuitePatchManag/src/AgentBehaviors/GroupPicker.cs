@@ -170,7 +170,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             list.ColorDepth = ColorDepth.Depth32Bit;
             list.TransparentColor = Color.Fuchsia;
             list.ImageSize = new Size(24, 18);
-            string str = Application.StartupPath + "\\resources\\patch\\bmps\\";
+            string str = Application.StartupPath + "/resources/patch/bmps/";
             // A missing bitmap is only logged, leaving the image list empty so nodes show without
             // an icon instead of the dialog failing.
             try

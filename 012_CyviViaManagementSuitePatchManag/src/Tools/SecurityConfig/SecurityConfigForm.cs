@@ -531,8 +531,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
 
 		private void LoadHIPSImageListImages()
 		{
-			string toolsSubdirectory = CyviVia.ManagementSuite.WinConsole.Global.MainForm.LaunchFolder + @"\resources\Tools\bmps\" ;
-			string patchSubdirectory = CyviVia.ManagementSuite.WinConsole.Global.MainForm.LaunchFolder + @"\resources\patch\bmps\" ;
+			string toolsSubdirectory = CyviVia.ManagementSuite.WinConsole.Global.MainForm.LaunchFolder + @"/resources/Tools/bmps/" ;
+			string patchSubdirectory = CyviVia.ManagementSuite.WinConsole.Global.MainForm.LaunchFolder + @"/resources/patch/bmps/" ;
 
 			// The order of the images here defines their indexes in the list.
 			SafeImageAdd(_viewHIPSImageList, toolsSubdirectory + @"NetSec.bmp");
@@ -564,7 +564,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
         
         private void LoadToolbarImageList()
         {
-            string launchFolder = Application.StartupPath + "\\resources\\patch\\bmps\\";
+            string launchFolder = Application.StartupPath + "/resources/patch/bmps/";
 
             // Depth, transparency and size must be set before images are added. Changing them
             // afterwards can clear an ImageList's images.

@@ -204,7 +204,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 			if (imageListCology.Images.Count == 0)
 			{
 				string ToolbarImagePath = System.Windows.Forms.Application.StartupPath
-					+ @"\resources\patch\bmps\";
+					+ @"/resources/patch/bmps/";
 
 				imageListCology.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
 				imageListCology.TransparentColor = System.Drawing.Color.Fuchsia;

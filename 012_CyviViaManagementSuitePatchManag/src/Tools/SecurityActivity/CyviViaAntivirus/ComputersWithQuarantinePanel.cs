@@ -210,7 +210,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             System.Windows.Forms.ImageList imageList = new System.Windows.Forms.ImageList();
             if (imageList.Images.Count == 0)
             {
-                string s = System.Windows.Forms.Application.StartupPath + "\\resources\\patch\\bmps\\";
+                string s = System.Windows.Forms.Application.StartupPath + "/resources/patch/bmps/";
 
                 imageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
                 imageList.TransparentColor = System.Drawing.Color.Fuchsia;

@@ -241,7 +241,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             ImageList normalImageList = new ImageList();
             if( normalImageList.Images.Count == 0 )
             {
-                string imagePath = System.Windows.Forms.Application.StartupPath + "\\resources\\patch\\bmps\\";
+                string imagePath = System.Windows.Forms.Application.StartupPath + "/resources/patch/bmps/";
 
                 normalImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
                 normalImageList.TransparentColor = Color.Fuchsia;
