@@ -499,7 +499,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// </summary>
 		bool VerifyPlatforms( ArrayList platforms )
 		{
-			foreach( Platform p in platforms )
+			foreach( PatchBiz.Platform p in platforms )
 			{
 				foreach( TreeNode node in platformList.Nodes )
 				{
