@@ -105,5 +105,25 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+
+        // Computers whose antivirus has not scanned within the recent days, or never has.
+        [Fact]
+        public void NotRecentlyScanned_ListsTheComputersWithNoAntivirusScanWithinTheRecentDays()
+        {
+            Console.NewDatabase();
+            foreach (object[] pc in new[] { new object[] { "NS-RECENT", -1 }, new object[] { "NS-OLD", -40 }, new object[] { "NS-NEVER", null } })
+            {
+                int id = AddComputer((string)pc[0]);
+                if (pc[1] != null)
+                    Console.Db.ExecuteInsert("CVResults", new[] { "Computer_Idn", "AVScanDate" }, id, DateTime.Now.AddDays((int)pc[1]));
+            }
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<Tools.SecurityActivity.CyviViaAntivirus.NotRecentlyScannedNode>(tree);
+                Assert.Equal(new[] { "NS-NEVER", "NS-OLD" }, Console.DeviceNames(tree.ListView).OrderBy(n => n));
+            });
+        }
     }
 }

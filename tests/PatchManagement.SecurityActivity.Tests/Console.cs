@@ -191,27 +191,32 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         /// <summary>Selects the tree node of that type under the tool's tree, expanding on the way.</summary>
         public static T Select<T>(TreeListControl tree) where T : TreeListNode
         {
-            return (T)Select(tree, typeof(T).Name);
+            return (T)Select(tree, typeof(T).Name, node => node is T);
         }
 
         /// <summary>Selects the tree node of the type of that name (the plug-in's internal ones too).</summary>
         public static TreeListNode Select(TreeListControl tree, string typeName)
         {
-            TreeListNode node = FindNode(tree.TreeView.Nodes, typeName);
+            return Select(tree, typeName, node => node.GetType().Name == typeName);
+        }
+
+        static TreeListNode Select(TreeListControl tree, string typeName, Func<TreeNode, bool> match)
+        {
+            TreeListNode node = FindNode(tree.TreeView.Nodes, match);
             Assert.True(node != null, typeName + " is not in the tree");
             tree.TreeView.SelectedNode = node;
             Application.DoEvents();
             return node;
         }
 
-        static TreeListNode FindNode(TreeNodeCollection nodes, string typeName)
+        static TreeListNode FindNode(TreeNodeCollection nodes, Func<TreeNode, bool> match)
         {
             foreach (TreeNode node in nodes)
             {
-                if (node.GetType().Name == typeName)
+                if (match(node))
                     return (TreeListNode)node;
                 node.Expand();
-                TreeListNode found = FindNode(node.Nodes, typeName);
+                TreeListNode found = FindNode(node.Nodes, match);
                 if (found != null)
                     return found;
             }
