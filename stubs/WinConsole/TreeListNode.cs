@@ -343,13 +343,20 @@ namespace CyviVia.ManagementSuite.WinConsole
                 tree.SelectedNode = this;
         }
 
+        /// <summary>Puts the children in alphabetical order, keeping the tree's selection (Mono moves it off a removed node).</summary>
         private void SortNodes()
         {
             TreeNode[] nodes = new TreeNode[Nodes.Count];
             Nodes.CopyTo(nodes, 0);
-            Array.Sort(nodes, (a, b) => string.Compare(a.Text, b.Text, StringComparison.CurrentCultureIgnoreCase));
+            TreeNode[] sorted = nodes.OrderBy(n => n.Text, StringComparer.CurrentCultureIgnoreCase).ToArray();
+            if (sorted.SequenceEqual(nodes))
+                return;
+            TreeView tree = TreeView;
+            TreeNode selected = tree == null ? null : tree.SelectedNode;
             Nodes.Clear();
-            Nodes.AddRange(nodes);
+            Nodes.AddRange(sorted);
+            if (tree != null && selected != null && selected.TreeView == tree)
+                tree.SelectedNode = selected;
         }
 
         public void UpdateImage()

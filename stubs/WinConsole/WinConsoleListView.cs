@@ -102,10 +102,14 @@ namespace CyviVia.ManagementSuite.WinConsole
             return new object[0];
         }
 
+        /// <summary>The tree node whose items the list shows (its columns may have set SelectedTreeNode aside).</summary>
+        private TreeListNode _itemsOf;
+
         /// <summary>Shows the items of a node, with the columns it asks for.</summary>
         internal void ShowItemsOf(TreeListNode node)
         {
             SelectedTreeNode = node;
+            _itemsOf = node;
             node.InitializeColumns(this);
             DataSource = node.ListItems;
         }
@@ -136,7 +140,7 @@ namespace CyviVia.ManagementSuite.WinConsole
             {
                 item.TreeNode.ListView = this;
                 if (item.TreeNode.Parent == null)
-                    item.TreeNode.Parent = SelectedTreeNode;
+                    item.TreeNode.Parent = SelectedTreeNode ?? _itemsOf;
                 if (item.TreeNode is Computer)
                     ((Computer)item.TreeNode).SetComputerIndexFromStatus();
                 item.ImageIndex = item.TreeNode.ImageIndex;
