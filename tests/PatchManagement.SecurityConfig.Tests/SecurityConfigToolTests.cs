@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.ldPropertySheet;
+using CyviVia.ManagementSuite.PatchManagement.Reboot;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
+{
+    [Collection("console")]
+    public class SecurityConfigToolTests
+    {
+        // Job 22: the tool lists a stored configuration under its owner's folder; copied (Ctrl+C, Ctrl+V) into the
+        // public folder it is stored again for that owner, and deleted there it leaves the core.
+        [Fact]
+        public void SettingsTree_ListsStoredConfigurations_CopiesThemToAnotherFolder_AndDeletes()
+        {
+            using (Console console = new Console())
+            {
+                AgentBehavior stored = AgentBehavior.GetNewBehavior((int)BehaviorTypeEnum.AgentRebootBehavior);
+                stored.Name = "Night reboot";
+                stored.OwnerID = console.Main.User.ID;
+                Assert.True(stored.Save());
+
+                console.Select(Console.Public, "Reboot settings");
+                Assert.DoesNotContain("Night reboot", console.Rows);
+                console.Select(Console.My, "Reboot settings");
+                Assert.Equal(new[] { "Night reboot" }, console.Rows);
+
+                console.SelectRow("Night reboot");
+                console.Press(console.Tool.treeListControl.ListView, Keys.Control | Keys.C);
+                console.Select(Console.Public, "Reboot settings");
+                console.Press(console.Tree, Keys.Control | Keys.V);
+                Assert.Contains("Night reboot", console.Rows);
+                Assert.Equal(new[] { console.Main.User.ID, 1 }, AgentBehavior.GetBehaviors((int)BehaviorTypeEnum.AgentRebootBehavior).Cast<AgentBehavior>().Where(b => b.Name == "Night reboot").Select(b => b.OwnerIDAsInt).OrderByDescending(id => id));
+
+                console.SelectRow("Night reboot");
+                Dialogs.Answer(() => console.Click("toolStripButtonDelete"), Dialogs.Yes);
+                Assert.DoesNotContain("Night reboot", console.Rows);
+                Assert.Equal(new[] { console.Main.User.ID }, AgentBehavior.GetBehaviors((int)BehaviorTypeEnum.AgentRebootBehavior).Cast<AgentBehavior>().Where(b => b.Name == "Night reboot").Select(b => b.OwnerIDAsInt));
+            }
+        }
+
+        // Job 32 (and the tool's New and Properties buttons): a reboot configuration made in its sheet lists, read
+        // again from the core, under the user's folder, and its sheet opened again shows what the pages set.
+        [Fact]
+        public void Reboot_NewConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+            {
+                console.Select(Console.My, "Reboot settings");
+                Dialogs.Answer(() => console.Click("toolStripButtonNew"), form =>
+                {
+                    ldPropertySheetDialog sheet = Assert.IsType<RebootSettingsForm>(form);
+                    Control general = sheet.Page(typeof(GeneralPanel));
+                    general.Named<ConfigurationName>("configurationName").BehaviorName = "Weekend reboot";
+                    general.Named<RadioButton>("rbAlways").Checked = true;
+                    general.Named<CheckBox>("checkBoxSuppressWURebootMsg").Checked = true;
+                    sheet.okButton.PerformClick();
+                }, Dialogs.Yes); // the prompt's message is empty: take the default one
+                console.Click("toolStripButtonRefresh");
+                Assert.Equal(new[] { "Weekend reboot" }, console.Rows);
+
+                console.SelectRow("Weekend reboot");
+                Dialogs.Answer<RebootSettingsForm>(() => console.Click("toolStripButtonProperties"), sheet =>
+                {
+                    Control general = sheet.Page(typeof(GeneralPanel));
+                    Assert.True(general.Named<RadioButton>("rbAlways").Checked);
+                    Assert.True(general.Named<CheckBox>("checkBoxSuppressWURebootMsg").Checked);
+                    sheet.cancelButton.PerformClick();
+                });
+            }
+        }
+    }
+}
