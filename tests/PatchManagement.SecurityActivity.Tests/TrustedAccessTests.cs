@@ -13,9 +13,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
     public class TrustedAccessTests
     {
         // The trusted access tool lists the core's 802.1X RADIUS proxy install configurations; one deleted from the list
-        // leaves the core. Publishing waits for the TrustedAccess licence, which the licence server refuses.
+        // leaves the core. Publishing waits for the TrustedAccess licence: refused by the licence server, granted by the test.
         [Fact]
-        public void The8021xConfigurationsAreListed_OneDeletedLeavesTheCore_PublishingIsRefused()
+        public void The8021xConfigurationsAreListed_OneDeletedLeavesTheCore_PublishingWaitsForTheLicence()
         {
             Console.NewDatabase();
             if (Directory.Exists(RadiusProxyInstallBuilder.Folder))
@@ -38,6 +38,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal(new[] { "Building B" }, RadiusProxyInstallBuilder.GetInstallFileNames().Cast<string>());
                 Assert.Equal(new[] { "Building B" }, Console.Texts(tree.ListView));
             });
+
+            // The try behind the refusal: with the licence the test grants, the core may publish.
+            Global.LicenseManager.GrantForTest("TrustedAccess");
+            Console.Run(main => Assert.True(Console.Find<ToolBar>(FormMain.GetTool("NetworkForm")).Buttons.Cast<ToolBarButton>()
+                .Single(b => b.Name == "toolBarButtonPublishTrustedAccessSettings").Enabled));
         }
     }
 }
