@@ -36,7 +36,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // An application's exception request, approved with a comment to the client (the comment form) and the rights
         // the file is trusted with: the request is approved, the comment kept for the client.
-        [Fact(Skip = "waits for the console's list rows to know their node (needs/WinConsole.md, j23)")]
+        [Fact(Skip = "waits for PatchBiz's exception request save (needs/PatchBiz.md, j23)")]
         public void AnExceptionRequestApproved_KeepsTheCommentForTheClient()
         {
             Console.NewDatabase();

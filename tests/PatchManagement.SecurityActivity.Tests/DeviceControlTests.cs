@@ -13,7 +13,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
     {
         // A storage device blocked on a computer is listed; an exception made from its row is added to the device
         // control configuration the computer reported.
-        [Fact(Skip = "waits for PatchBiz's device control codes (needs/PatchBiz.md, j23)")]
+        [Fact]
         public void ABlockedStorageDevice_IsListed_AnExceptionFromItsRowGoesIntoItsConfiguration()
         {
             Console.NewDatabase();
