@@ -209,8 +209,12 @@ namespace CyviVia.ManagementSuite.WinConsole
         {
             _openTools.Remove(tool.GetType());
             TabPage page = tool.Parent as TabPage;
-            if (page != null)
-                _tabs.TabPages.Remove(page);
+            if (page == null)
+                return;
+            // Mono's tab control, entered again once its last page is gone, asks for the page it had selected.
+            if (_tabs.TabPages.Count == 1)
+                _tabs.SelectedIndex = -1;
+            _tabs.TabPages.Remove(page);
         }
 
         /// <summary>Closes the open tool of that name.</summary>
