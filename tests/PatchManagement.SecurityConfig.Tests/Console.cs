@@ -63,6 +63,31 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             Application.DoEvents();
         }
 
+        // A configuration made with the kind's New button in its sheet (named, one check box of a page flipped, OK), read
+        // again from the core, then opened with Properties: the sheet shows the check box as it was saved. Returns the
+        // value saved.
+        public bool RoundTrip<TSheet>(string kind, Type page, string checkBox, string name) where TSheet : ldPropertySheet.ldPropertySheetDialog
+        {
+            bool saved = false;
+            Select(My, kind);
+            Dialogs.Answer<TSheet>(() => Click("toolStripButtonNew"), sheet =>
+            {
+                foreach (Control control in sheet.Controls.Find("configurationName", true))
+                    ((ConfigurationName)control).BehaviorName = name;
+                CheckBox box = sheet.Page(page).Named<CheckBox>(checkBox);
+                box.Checked = saved = !box.Checked;
+                sheet.okButton.PerformClick();
+            });
+            Click("toolStripButtonRefresh");
+            SelectRow(name);
+            Dialogs.Answer<TSheet>(() => Click("toolStripButtonProperties"), sheet =>
+            {
+                Xunit.Assert.Equal(saved, sheet.Page(page).Named<CheckBox>(checkBox).Checked);
+                sheet.cancelButton.PerformClick();
+            });
+            return saved;
+        }
+
         // A key pressed in the tool's tree or list.
         public void Press(Control target, Keys keys)
         {

@@ -72,5 +72,32 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 });
             }
         }
+    
+        // Job 25: product firewall (general page's file sharing in trusted scopes).
+        [Fact]
+        public void ProductFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallForm>("CyviViaFirewall.SettingsNodeName", typeof(Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.GeneralSettingsPanel), "checkBoxAllowFileSharingTrusted", "Office firewall");
+        }
+
+        // Job 27: device control (storage page's low-level disk access).
+        [Fact]
+        public void DeviceControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<DeviceControl.Settings.DeviceControlSettingsForm>("DeviceControl.SettingsNodeName", typeof(DeviceControl.Settings.StorageDevicesPanel), "checkBoxProtectLowLevelDiskAccess", "Office devices");
+        }
+
+        // Job 31: other security settings (the spyware page, which saves once the test has licensed spyware).
+        [Fact]
+        public void OtherSecurity_SpywareLicensed_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+            {
+                WinConsole.Global.LicenseManager.GrantForTest("Spyware");
+                console.RoundTrip<Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsForm>("Other security settings", typeof(Tools.SecurityConfig.OtherSecurity.SpywarePanel), "checkBoxEnableSpyware", "Office other security");
+            }
+        }
     }
 }
