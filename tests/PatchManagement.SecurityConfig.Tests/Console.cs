@@ -63,29 +63,43 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             Application.DoEvents();
         }
 
-        // A configuration made with the kind's New button in its sheet (named, one check box of a page flipped, OK), read
-        // again from the core, then opened with Properties: the sheet shows the check box as it was saved. Returns the
-        // value saved.
-        public bool RoundTrip<TSheet>(string kind, Type page, string checkBox, string name) where TSheet : ldPropertySheet.ldPropertySheetDialog
+        // A configuration made with the kind's New button in its editor (after the dialogs before it are answered): named,
+        // one check box of a page flipped, OK; read again from the core, then opened with Properties: the editor shows the
+        // check box as it was saved.
+        public void RoundTrip<TForm>(string kind, Func<TForm, Control> page, string checkBox, string name, params Action<Form>[] before) where TForm : Form
         {
             bool saved = false;
             Select(My, kind);
-            Dialogs.Answer<TSheet>(() => Click("toolStripButtonNew"), sheet =>
+            Dialogs.Answer(() => Click("toolStripButtonNew"), before.Concat(new Action<Form>[] { form =>
             {
-                foreach (Control control in sheet.Controls.Find("configurationName", true))
+                TForm editor = Xunit.Assert.IsType<TForm>(form);
+                foreach (Control control in editor.Controls.Find("configurationName", true))
                     ((ConfigurationName)control).BehaviorName = name;
-                CheckBox box = sheet.Page(page).Named<CheckBox>(checkBox);
+                CheckBox box = page(editor).Named<CheckBox>(checkBox);
                 box.Checked = saved = !box.Checked;
-                sheet.okButton.PerformClick();
-            });
+                Button(editor, true).PerformClick();
+            } }).ToArray());
             Click("toolStripButtonRefresh");
             SelectRow(name);
-            Dialogs.Answer<TSheet>(() => Click("toolStripButtonProperties"), sheet =>
+            Dialogs.Answer<TForm>(() => Click("toolStripButtonProperties"), editor =>
             {
-                Xunit.Assert.Equal(saved, sheet.Page(page).Named<CheckBox>(checkBox).Checked);
-                sheet.cancelButton.PerformClick();
+                Xunit.Assert.Equal(saved, page(editor).Named<CheckBox>(checkBox).Checked);
+                Button(editor, false).PerformClick();
             });
-            return saved;
+        }
+
+        public void RoundTrip<TSheet>(string kind, Type page, string checkBox, string name, params Action<Form>[] before) where TSheet : ldPropertySheet.ldPropertySheetDialog
+        {
+            RoundTrip<TSheet>(kind, sheet => sheet.Page(page), checkBox, name, before);
+        }
+
+        // A dialog's OK or Cancel button.
+        public static Button Button(Form form, bool ok)
+        {
+            ldPropertySheet.ldPropertySheetDialog sheet = form as ldPropertySheet.ldPropertySheetDialog;
+            if (sheet != null)
+                return ok ? sheet.okButton : sheet.cancelButton;
+            return form.Named<Button>(ok ? "buttonOK" : "buttonCancel");
         }
 
         // A key pressed in the tool's tree or list.

@@ -31,6 +31,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
         // A question answered Yes.
         public static readonly Action<Form> Yes = form => form.DialogResult = DialogResult.Yes;
 
+        // A dialog answered with its OK button.
+        public static readonly Action<Form> OK = form => Console.Button(form, true).PerformClick();
+
         public static void Answer(Action command, params Action<Form>[] answers)
         {
             Answer(command, answers.Select(a => (Func<Form, bool>)(f => true)).ToArray(), answers);

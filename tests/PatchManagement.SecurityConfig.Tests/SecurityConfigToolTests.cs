@@ -99,5 +99,21 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsForm>("Other security settings", typeof(Tools.SecurityConfig.OtherSecurity.SpywarePanel), "checkBoxEnableSpyware", "Office other security");
             }
         }
+    
+        // Job 24: Windows firewall (its kind chosen first; the general page's firewall switch).
+        [Fact]
+        public void WindowsFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<FirewallConfiguration.FirewallSettingsForm>("GroupName.WindowsFirewall", typeof(FirewallConfiguration.GeneralSettingsPanel), "checkBoxEnable", "Office Windows firewall", Dialogs.OK);
+        }
+
+        // Job 29: trusted file lists (the list's files of good reputation).
+        [Fact]
+        public void TrustedFileList_SavedFromItsForm_ReopensWithWhatTheFormSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<Tools.SecurityConfig.TrustedFileList.TrustedFileListForm>("TrustedFileList.SettingsNodeName", form => form, "chbxIncludeGoodFiles", "Office files");
+        }
     }
 }

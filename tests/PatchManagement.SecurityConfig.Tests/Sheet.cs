@@ -13,13 +13,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             return (Control)sheet.ControlHash[page.FullName];
         }
 
-        // The control of that name on a page or form (the first, walking the controls in order).
+        // The control of that name on a page or form (the first, walking the controls in order), else the page's field of
+        // that name (controls built without a Name).
         public static T Named<T>(this Control parent, string name) where T : Control
         {
             Control[] found = parent.Controls.Find(name, true);
-            if (found.Length == 0)
-                throw new ArgumentException("no control " + name + " on " + parent.GetType().Name);
-            return (T)found[0];
+            return found.Length > 0 ? (T)found[0] : parent.Field<T>(name);
         }
 
         public static T Field<T>(this object owner, string name)
