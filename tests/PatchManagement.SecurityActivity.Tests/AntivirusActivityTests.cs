@@ -125,5 +125,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal(new[] { "NS-NEVER", "NS-OLD" }, Console.DeviceNames(tree.ListView).OrderBy(n => n));
             });
         }
+
+        // The dashboard button shows the selected view's chart in a window: the definition dates, up to date or not.
+        [Fact]
+        public void TheDashboardButton_ShowsTheDefinitionDatesChart()
+        {
+            Console.NewDatabase();
+            foreach (object[] pc in new[] { new object[] { "DB-FRESH", -1 }, new object[] { "DB-STALE", -30 }, new object[] { "DB-STALE2", -40 } })
+            {
+                int id = AddComputer((string)pc[0]);
+                Console.Db.ExecuteNonQueryP("update AntiVirus set DefinitionPublishDate = ? where Computer_Idn = ?", DateTime.Today.AddDays((int)pc[1]), id);
+            }
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<PatternFileDateRootNode>(tree);
+                Console.Click(tool, "btnDashboard");
+                Form window = Application.OpenForms.Cast<Form>().Last();
+                GroupBox chart = Console.Find<GroupBox>(window);
+                Assert.Equal(PatchResources.GetString("TreeNode.PatternFileDates"), chart.Text);
+                Assert.Equal(new[] { "1", "2", "0" }, ((ListView)chart.Controls[0]).Items.Cast<ListViewItem>().Select(r => r.SubItems[1].Text));
+                window.Close();
+            });
+        }
     }
 }
