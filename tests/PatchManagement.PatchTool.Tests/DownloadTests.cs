@@ -81,6 +81,37 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.NotNull(Core.ExecuteScalarP<string>("SELECT Next_Start FROM LD_TASK WHERE LD_TASK_IDN = ?", null, task));
         }
 
+        // Job 2 (patch files): the compliance group's Download patches fetches the patch files its devices need from their
+        // URLs (a site on 127.0.0.1) into the core's patch folder.
+        [Fact]
+        public void DownloadPatches_FetchesTheGroupsPatchFilesIntoThePatchFolder()
+        {
+            int port = FreePort();
+            File.WriteAllText(Path.Combine(site, "fix9.exe"), "patch nine");
+            string patches = Directory.CreateDirectory(Path.Combine(site, "patches")).FullName;
+            Data.PatchSettings.SetStringValue("PatchDownloadPath", patches);
+            int definition = AddDefinition("CVE-9", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET Compliance = 1 WHERE Vulnerability_Idn = ?", definition);
+            Core.ExecuteInsert("Patch", new[] { "Vulnerability_Idn", "Name", "UniqueFilename", "URL", "State" }, definition, "Fix 9", "fix9.exe", "http://127.0.0.1:" + port + "/fix9.exe", (int)CyviVia.ManagementSuite.PatchBiz.Patch.States.ENABLED);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn, Patch) VALUES (?, ?, ?)", AddComputer("PC1"), definition, "fix9.exe");
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("Vulnerability.Compliance"));
+
+            using (new DownloadServer(site, port))
+            {
+                WhenShown<DownloadPatchesForm>(form =>
+                {
+                    foreach (ListViewItem item in Field<ListView>(form, "patchList").Items)
+                        item.Selected = true;
+                    Click(Field<Button>(form, "buttonDownload"));
+                });
+                Field<WinConsole.TreeListControl>(tool, "treeListControl").ExecuteCommand(PatchResources.GetMenuString("PatchMenuItem.DownloadPatches"));
+                RunUntil(() => File.Exists(Path.Combine(patches, "fix9.exe")), "the patch file");
+            }
+
+            Assert.Equal("patch nine", File.ReadAllText(Path.Combine(patches, "fix9.exe")));
+        }
+
         public override void Dispose()
         {
             foreach (Form form in Application.OpenForms.OfType<ProgressForm>().ToList())
