@@ -84,9 +84,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // The logon alert as the console shows it at sign-in: the activity since the user's previous sign-in, once a
         // security licence is granted (the licence server refuses, and the window's toolbar keeps only settings, refresh
-        // and help).
+        // and help); none once the user turns it off in the tool.
         [Fact]
-        public void TheLogonAlert_ShowsTheActivitySinceThePreviousSignIn_OnceLicensed()
+        public void TheLogonAlert_ShowsTheActivitySinceThePreviousSignIn_OnceLicensed_UntilTurnedOff()
         {
             Console.NewDatabase();
             int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "AL-1", "AL-1");
@@ -112,7 +112,20 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 ListView numbers = Console.Find<ListView>(alert);
                 Assert.Equal(new[] { "0", "2", "1", "0" }, Enumerable.Range(0, numbers.Items.Count).Select(i => numbers.Items[i].SubItems[1].Text));
                 alert.Close();
+
+                // The user turns the alert off in the tool's settings menu.
+                ToolForm tool;
+                Console.Open("SecurityActivityForm", out tool);
+                var settings = tool.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripDropDownButton>().Single(b => b.Name == "btnSettings");
+                settings.ShowDropDown();
+                var showAlert = (ToolStripMenuItem)settings.DropDownItems["menuShowAlertOnLogon"];
+                Assert.True(showAlert.Checked);
+                showAlert.PerformClick();
+                settings.HideDropDown();
             });
+            System.Threading.Thread.Sleep(50);
+            Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate" }, pc, 102, DateTime.Now);
+            Console.Run(main => Assert.Empty(Application.OpenForms.OfType<AlertForm>()));
         }
     }
 }
