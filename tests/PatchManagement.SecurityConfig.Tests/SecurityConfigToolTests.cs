@@ -100,6 +100,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
     
+        // Job 23: antivirus settings (general page's real-time mail protection).
+        [Fact]
+        public void Antivirus_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<Antivirus.AntivirusSettingsForm>("GroupName.Antivirus", typeof(Antivirus.AntivirusSettings.GeneralSettingsPanel), "checkBoxEmail", "Office antivirus");
+        }
+
         // Job 24: Windows firewall (its kind chosen first; the general page's firewall switch).
         [Fact]
         public void WindowsFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
