@@ -138,6 +138,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public string CommentToClient = "";
         public ExceptionRequestStatus ExceptionRequestStatus;
         public int NumberOfComputersReporting;
+        // The exception request the row is of, when a list of requests gave it (their rows carry no SecurityAction_Idn).
+        private int exceptionRequestIdn = -1;
 
         public SecurityAction()
         {
@@ -147,6 +149,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public SecurityAction(DataRow row)
         {
             ID = Int(row, "SecurityAction_Idn", null);
+            if (row.Table.Columns.Contains("SecurityExceptionRequest_Idn"))
+                exceptionRequestIdn = Int(row, "SecurityExceptionRequest_Idn", null);
             Computer_Idn = Int(row, "Computer_Idn", null);
             ActionCode = (SecurityActionCode)Int(row, "ActionCode", ActionCodeBnf);
             Type = (SecurityActionType)Int(row, "Type", ActionTypeCodeBnf);
@@ -225,7 +229,14 @@ namespace CyviVia.ManagementSuite.PatchBiz
         /// <summary>Saves the decision on the action's exception request and the comment the device's user gets.</summary>
         public void SaveExceptionRequest()
         {
-            if (DBCache.db.ExecuteNonQueryP("UPDATE SecurityExceptionRequest SET ExceptReqStatus = ?, CommentToClient = ? WHERE SecurityAction_Idn = ?",
+            if (exceptionRequestIdn > 0)
+            {
+                DBCache.db.ExecuteNonQueryP("UPDATE SecurityExceptionRequest SET ExceptReqStatus = ?, CommentToClient = ? WHERE SecurityExceptionRequest_Idn = ?",
+                    (int)ExceptionRequestStatus, CommentToClient ?? "", exceptionRequestIdn);
+                if (ID <= 0)
+                    ID = DBCache.db.ExecuteScalarP("SELECT SecurityAction_Idn FROM SecurityExceptionRequest WHERE SecurityExceptionRequest_Idn = ?", -1, new object[] { exceptionRequestIdn });
+            }
+            else if (DBCache.db.ExecuteNonQueryP("UPDATE SecurityExceptionRequest SET ExceptReqStatus = ?, CommentToClient = ? WHERE SecurityAction_Idn = ?",
                 (int)ExceptionRequestStatus, CommentToClient ?? "", ID) == 0)
                 DBCache.db.ExecuteNonQueryP("INSERT INTO SecurityExceptionRequest (SecurityAction_Idn, ExceptReqStatus, CommentToClient) VALUES (?, ?, ?)",
                     ID, (int)ExceptionRequestStatus, CommentToClient ?? "");
