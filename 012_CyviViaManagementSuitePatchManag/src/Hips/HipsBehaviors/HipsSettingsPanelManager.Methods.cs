@@ -276,6 +276,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
         /// </summary>
         public bool OnApply(Hashtable hashTable)
         {
+            // The name is the one typed on the general page.
+            Name = _generalPanel.configurationName.BehaviorName;
             if (Name.Trim().Length == 0)
             {
                 StyledMessageBox.Show(PatchResources.GetString("Hips.config.entername"), PatchResources.GetString("Hips.alert.configerror"),
