@@ -129,7 +129,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 				}
 				IPAddress ipaddress = IPAddress.Parse( mask );
 				long netaddress = IPAddress.NetworkToHostOrder( ipaddress.Address );
-				string maskbits = Convert.ToString( netaddress, 2 );
+				string maskbits = Convert.ToString( netaddress, 2 ).PadLeft( 64, '0' );
 				if ( maskbits.IndexOf("01") < 0 )
 				{
 					return true;
