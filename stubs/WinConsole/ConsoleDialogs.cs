@@ -408,8 +408,18 @@ namespace CyviVia.ManagementSuite
             string path = PathOf(userId, layoutName);
             if (!File.Exists(path))
                 return null;
+            XDocument document;
+            try
+            {
+                document = XDocument.Load(path);
+            }
+            catch (Exception e) when (e is System.Xml.XmlException || e is IOException)
+            {
+                RollingLog.Log("Layout {0} cannot be read: {1}", path, e.Message);
+                return null;
+            }
             LayoutSettings layout = new LayoutSettings();
-            foreach (XElement list in XDocument.Load(path).Root.Elements("List"))
+            foreach (XElement list in document.Root.Elements("List"))
             {
                 ColumnSettings settings = new ColumnSettings { Name = (string)list.Attribute("name") };
                 foreach (XElement value in list.Elements("Value"))
@@ -433,9 +443,15 @@ namespace CyviVia.ManagementSuite
         public void Serialize(int userId, string layoutName)
         {
             string path = PathOf(userId, layoutName);
+            string written = path + ".tmp" + System.Diagnostics.Process.GetCurrentProcess().Id;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             new XDocument(new XElement("Layout", columnSettings.Select(s => new XElement("List", new XAttribute("name", s.Name),
-                s.Widths.Cast<DictionaryEntry>().Select(v => new XElement("Value", new XAttribute("key", v.Key), new XAttribute("type", v.Value is int ? "int" : "string"), new XAttribute("value", v.Value))))))).Save(path);
+                s.Widths.Cast<DictionaryEntry>().Select(v => new XElement("Value", new XAttribute("key", v.Key), new XAttribute("type", v.Value is int ? "int" : "string"), new XAttribute("value", v.Value))))))).Save(written);
+            // Written aside, then put in place whole, so that a console signing in meanwhile reads the old or the new file.
+            if (File.Exists(path))
+                File.Replace(written, path, null);
+            else
+                File.Move(written, path);
         }
     }
 }
