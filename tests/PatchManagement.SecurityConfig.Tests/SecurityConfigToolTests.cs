@@ -81,6 +81,31 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallForm>("CyviViaFirewall.SettingsNodeName", typeof(Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.GeneralSettingsPanel), "checkBoxAllowFileSharingTrusted", "Office firewall");
         }
 
+        // Job 26: application control (whitelisting page's executable lock).
+        [Fact]
+        public void ApplicationControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+                console.RoundTrip<Hips.hipsps>("Hips.SettingsNodeName", typeof(Hips.HipsBehaviors.WhitelistingPanel), "checkBoxScripts", "Office application control");
+        }
+
+        // Job 28: endpoint security (general page's Start menu shortcut); its policy page lists the core's default
+        // device control, application control, product firewall and privilege management configurations.
+        [Fact]
+        public void EndpointSecurity_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
+        {
+            using (Console console = new Console())
+            {
+                foreach (BehaviorTypeEnum kind in new[] { BehaviorTypeEnum.DeviceControl, BehaviorTypeEnum.PatchHips, BehaviorTypeEnum.LDFirewall, BehaviorTypeEnum.ApplicationManager })
+                {
+                    AgentBehavior defaults = AgentBehavior.GetNewBehavior((int)kind);
+                    defaults.Name = "Default " + kind;
+                    Assert.True(defaults.Save(true));
+                }
+                console.RoundTrip<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>("EndpointSecurity.SettingsNodeName", typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.GeneralSettingsPanel), "checkBoxShowStartMenuShortcut", "Office endpoint");
+            }
+        }
+
         // Job 27: device control (storage page's low-level disk access).
         [Fact]
         public void DeviceControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
