@@ -36,7 +36,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
 
         // An application's exception request, approved with a comment to the client (the comment form) and the rights
         // the file is trusted with: the request is approved, the comment kept for the client.
-        [Fact(Skip = "waits for PatchBiz's exception request save (needs/PatchBiz.md, j23)")]
+        [Fact]
         public void AnExceptionRequestApproved_KeepsTheCommentForTheClient()
         {
             Console.NewDatabase();
@@ -66,7 +66,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
             System.Data.DataRow request = Console.Db.ExecuteRowP("select ExceptReqStatus, CommentToClient from SecurityExceptionRequest where SecurityAction_Idn = ?", action);
             Assert.Equal("Allowed for the build team", request["CommentToClient"]);
-            Assert.NotEqual(0, Convert.ToInt32(request["ExceptReqStatus"]));
+            Assert.Equal((int)PatchBiz.AgentBehaviors.ExceptionRequestStatus.Approved, Convert.ToInt32(request["ExceptReqStatus"]));
         }
     }
 }
