@@ -129,7 +129,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         /// <summary>The texts of the rows the tool's list shows.</summary>
         protected static string[] ListTexts(PatchForm tool)
         {
-            ListView list = tool.ListView;
+            return ListTexts(tool.ListView);
+        }
+
+        protected static string[] ListTexts(ListView list)
+        {
             return Enumerable.Range(0, list.VirtualMode ? list.VirtualListSize : list.Items.Count).Select(i => list.Items[i].Text).ToArray();
         }
 

@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
+{
+    public class ViewTests : ConsoleTest
+    {
+        // Job 11: the tool's Compliance button shows the devices that detect a definition of the compliance group, and for
+        // a device chosen, the group's definitions it detects.
+        [Fact]
+        public void Compliance_ShowsTheDevicesDetectingTheComplianceGroupsDefinitions()
+        {
+            int pc1 = AddComputer("PC1"), pc2 = AddComputer("PC2");
+            AddComputer("PC3");
+            int compliance = AddDefinition("CVE-7", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            int other = AddDefinition("CVE-8", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("UPDATE Vulnerability SET Compliance = 1 WHERE Vulnerability_Idn = ?", compliance);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn) VALUES (?, ?)", pc1, compliance);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn) VALUES (?, ?)", pc2, other);
+            PatchForm tool = OpenPatchTool();
+
+            ToolItem(tool, "complianceButton2").PerformClick();
+            Application.DoEvents();
+
+            VulnerableComputersOfGroupForm view = Application.OpenForms.OfType<VulnerableComputersOfGroupForm>().Single();
+            ListView devices = Field<ListView>(view, "listView");
+            Assert.Equal(new[] { "PC1" }, ListTexts(devices));
+            devices.Items[0].Selected = true;
+            Application.DoEvents();
+            Assert.Equal(new[] { "CVE-7" }, ListTexts(Field<ListView>(view, "vulnerabilitiesListView")));
+            view.Close();
+        }
+    }
+}
