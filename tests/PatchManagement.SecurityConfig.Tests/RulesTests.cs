@@ -20,6 +20,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
         [InlineData("10.0.0.01", "Error.InvalidIPAddressInCustomScope")]
         [InlineData("10.0.0.0/33", "Error.InvalidIPAddressInCustomScope")]
         [InlineData("10.0.0.0/255.0.255.0", "Error.InvalidIPAddressInCustomScope")]
+        [InlineData("10.0.0.0/0.255.255.255", "Error.InvalidIPAddressInCustomScope")]
         public void FirewallCustomScope_TakesAddressesAndSubnets_NamesWhatIsWrong(string scope, string error)
         {
             Assert.Equal(error, new CustomScopeChecker().Validate(scope));
