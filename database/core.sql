@@ -556,7 +556,8 @@ CREATE TABLE Patch (
     Hash NVARCHAR(128),
     CanRunSilent INT DEFAULT 0,
     State INT DEFAULT 1,
-    Guid NVARCHAR(64) COLLATE NOCASE
+    Guid NVARCHAR(64) COLLATE NOCASE,
+    HasCustomVariables BIT DEFAULT 0
 );
 
 -- Patch process states the agents report per task and device (016 stores them, 011 lists them).
