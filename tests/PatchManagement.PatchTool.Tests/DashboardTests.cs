@@ -61,5 +61,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("2", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Critical))[1]);
             Assert.Equal("1", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Low))[1]);
         }
+    
+        // Job 20: every chart of the patch and security dashboards computes its table from the core (the test's devices,
+        // definitions, detections and repairs) and is drawn on the console's dashboard.
+        [Fact]
+        public void EveryChartOfTheDashboardsIsDrawnFromTheCore()
+        {
+            int pc = AddComputer("PC1");
+            int definition = AddDefinition("CVE-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn, Patch) VALUES (?, ?, ?)", pc, definition, "fix1.exe");
+            Core.ExecuteInsert("PatchHistory", new[] { "Computer_Idn", "Patch", "ActionCode", "ActionDate" }, pc, "fix1.exe", 1, DateTime.Now);
+            Type[] charts = typeof(ChartNode).Assembly.GetTypes()
+                .Where(t => typeof(ChartNode).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null).OrderBy(t => t.Name).ToArray();
+            EDashboard dashboard = EDashboard.FindOrCreateDefaultDashboard(PatchResources2.SecurityActivityDashboard, ChartCategoryEnum.Patch);
+            foreach (Type chart in charts)
+                dashboard.Charts.Add(new DBChart { Assembly = "PatchManagement", Classname = chart.FullName });
+            dashboard.SaveToDB();
+
+            ToolForm tool = FormMain.GetTool("SecurityActivityForm");
+            TreeListControl tree = All(tool).OfType<TreeListControl>().First();
+            DashboardHelperNode root = (DashboardHelperNode)tree.TreeView.Nodes[0];
+            tree.TreeView.SelectedNode = root;
+            Application.DoEvents();
+
+            string[] drawn = All(tool).OfType<GroupBox>().Select(b => b.Text).ToArray();
+            string[] missing = root.ChartProviders().OfType<ChartNode>().Where(c => !drawn.Contains(c.Title)).Select(c => c.GetType().Name).ToArray();
+            Assert.True(charts.Length >= 20, charts.Length + " charts");
+            Assert.Empty(missing);
+        }
     }
 }
