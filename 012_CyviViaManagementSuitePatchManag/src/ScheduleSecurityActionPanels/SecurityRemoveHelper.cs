@@ -28,6 +28,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels
             eTask.ClientPolicy.PolicyInfo.ItemType = PolicyItemType.SettingsTask;
 
             eTask.UI = "PatchSecRemoveProperties.xml";
+            // The kind of task the remove page makes the custom job script for.
+            eTask.TaskType = ETask.TaskTypeEnum.PATCH;
 
 			string newTaskName = ETask.MakeNameUnique( PatchResources2.TaskName_RemoveSecurityComponents );
 			// MakeNameUnique is applied twice, once to the resource name and then to its result.
