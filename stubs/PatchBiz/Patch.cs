@@ -191,11 +191,12 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return DBCache.db.ExecuteNonQueryP("DELETE FROM Patch WHERE Patch_Idn = ?", ID) > 0;
         }
 
-        /// <summary>Sets the patch's state, saved unless inMemoryOnly.</summary>
-        public void UpdateState(States newState, bool inMemoryOnly)
+        /// <summary>Sets the patch's state and saves it when the patch has its row; callers pass either flag for a saved change
+        /// (a direct change, the disabling of replaced rules), so the flag changes nothing here.</summary>
+        public void UpdateState(States newState, bool option)
         {
             State = newState;
-            if (!inMemoryOnly && ID > 0)
+            if (ID > 0)
                 DBCache.db.ExecuteNonQueryP("UPDATE Patch SET State = ? WHERE Patch_Idn = ?", (int)newState, ID);
         }
 
