@@ -75,5 +75,36 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Null(Vulnerability.Find(custom));
             Assert.Equal(new[] { "CVE-5 title" }, ListTexts(tool));
         }
+    
+        // Job 7 (disable replaced): Disable replaced rules, for all definitions, turns off the rules whose definition
+        // another definition replaces and leaves the others on.
+        [Fact]
+        public void DisableReplacedRules_TurnsOffTheRulesOfReplacedDefinitions()
+        {
+            AddDefinition("NEW-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.High, Vulnerability.Statuses.Enabled);
+            foreach (string vulId in new[] { "OLD-1", "KEEP-1" })
+            {
+                CyviVia.ManagementSuite.PatchBiz.XML.VulnerabilityXML definition = new CyviVia.ManagementSuite.PatchBiz.XML.VulnerabilityXML(new VulnerabilityInfo(vulId, "INTL"));
+                definition.Title = vulId;
+                definition.Type = VulnerabilityType.VULNERABILITY;
+                definition.Status = Vulnerability.Statuses.Enabled;
+                CyviVia.ManagementSuite.PatchBiz.Patch rule = new CyviVia.ManagementSuite.PatchBiz.Patch { Name = vulId + " rule", UniqueFilename = vulId + ".exe" };
+                if (vulId == "OLD-1")
+                    rule.SupercededBy.Vulnerabilities.Add("NEW-1");
+                definition.AssociatedPatches = new System.Collections.ArrayList { new CyviVia.ManagementSuite.PatchBiz.XML.PatchXML(rule) };
+                Assert.True(definition.SaveToDB(-1, null));
+            }
+            PatchForm tool = OpenPatchTool();
+
+            ToolItem(tool, "btnDisableReplaced2").PerformClick();
+            DisableReplacedRulesForm form = Application.OpenForms.OfType<DisableReplacedRulesForm>().Single();
+            Field<RadioButton>(form, "radioButtonAllDefinitions").Checked = true;
+            Field<Button>(form, "buttonStart").PerformClick();
+            string State(string name) => Convert.ToString(Core.ExecuteScalarP<object>("SELECT State FROM Patch WHERE Name = ?", null, name));
+            RunUntil(() => State("OLD-1 rule") == ((int)CyviVia.ManagementSuite.PatchBiz.Patch.States.Disabled).ToString(), "the replaced rule turned off");
+            form.Close();
+
+            Assert.NotEqual(((int)CyviVia.ManagementSuite.PatchBiz.Patch.States.Disabled).ToString(), State("KEEP-1 rule"));
+        }
     }
 }
