@@ -370,7 +370,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		}
 
 		/// <summary>
-		/// Sets the rule's state (saved unless inMemoryOnly) and redraws its icon.
+		/// Sets the rule's state (saved) and redraws its icon.
 		/// </summary>
 		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state, bool inMemoryOnly)
 		{
