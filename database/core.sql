@@ -1138,3 +1138,25 @@ CREATE TABLE LD_ASYNC_REPLY (
     ReplyTo NVARCHAR(1024),
     ReplyData NVARCHAR(1024)
 );
+-- Trusted access (802.1X) settings published from the console (stubs/ScanAndBlock), for the core's services to take up.
+CREATE TABLE TrustedAccessPublish (
+    TrustedAccessPublish_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    FileName NVARCHAR(255),
+    Settings NTEXT,
+    PublishDate DATETIME
+);
+-- The policy servers' log (012's policy server log node, through stubs/ScanAndBlock's report).
+CREATE TABLE PolicyServerLog (
+    PolicyServerLog_Idn INTEGER PRIMARY KEY AUTOINCREMENT,
+    LogDate DATETIME,
+    Level NVARCHAR(32),
+    State NVARCHAR(64),
+    Reason NVARCHAR(255),
+    Device NVARCHAR(255),
+    UserName NVARCHAR(255),
+    Domain NVARCHAR(255),
+    DeviceID NVARCHAR(64),
+    IPAddress NVARCHAR(64),
+    MACAddress NVARCHAR(64),
+    PostureValidationServer NVARCHAR(255)
+);

@@ -13,7 +13,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
     public class TrustedAccessTests
     {
         // The trusted access tool lists the core's 802.1X RADIUS proxy install configurations; one deleted from the list
-        // leaves the core. Publishing waits for the TrustedAccess licence: refused by the licence server, granted by the test.
+        // leaves the core. Publishing waits for the TrustedAccess licence: refused by the licence server, granted by the test;
+        // then published, the configuration is recorded in the core.
         [Fact]
         public void The8021xConfigurationsAreListed_OneDeletedLeavesTheCore_PublishingWaitsForTheLicence()
         {
@@ -39,10 +40,19 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.Equal(new[] { "Building B" }, Console.Texts(tree.ListView));
             });
 
-            // The try behind the refusal: with the licence the test grants, the core may publish.
+            // The try behind the refusal: with the licence the test grants, the core may publish; the publish form's OK
+            // records the remaining configuration in the core database for the core's services.
             Global.LicenseManager.GrantForTest("TrustedAccess");
-            Console.Run(main => Assert.True(Console.Find<ToolBar>(FormMain.GetTool("NetworkForm")).Buttons.Cast<ToolBarButton>()
-                .Single(b => b.Name == "toolBarButtonPublishTrustedAccessSettings").Enabled));
+            Console.Run(main =>
+            {
+                ToolBar toolbar = Console.Find<ToolBar>(FormMain.GetTool("NetworkForm"));
+                ToolBarButton publish = toolbar.Buttons.Cast<ToolBarButton>().Single(b => b.Name == "toolBarButtonPublishTrustedAccessSettings");
+                Assert.True(publish.Enabled);
+                var shown = Console.Answering(() => typeof(ToolBar).GetMethod("OnButtonClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(toolbar, new object[] { new ToolBarButtonClickEventArgs(publish) }), form => ((Button)form.AcceptButton).PerformClick());
+                Assert.Equal("PublishForm", shown.Single().GetType().Name);
+            });
+            Assert.Equal("Building B", Console.Db.ExecuteDataTable("select FileName from TrustedAccessPublish").Rows.Cast<System.Data.DataRow>().Single()[0]);
         }
     }
 }
