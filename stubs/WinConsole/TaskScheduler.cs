@@ -94,7 +94,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.WinUI.TaskScheduler
                 page.AfterValidation();
             try
             {
-                Task.Commit();
+                // A task that runs a script (a custom job) in place of a package is saved as the data layer's plain task.
+                if (Task._eTask.packageid <= 0 && Task._eTask.package == null && Task._eTask.script != null)
+                    Task.GetTaskFromData(Task._eTask, Task._taskTable.ConsoleUserIdn).Commit();
+                else
+                    Task.Commit();
             }
             catch (Exception e)
             {

@@ -13,7 +13,8 @@ using Xunit;
 
 namespace Plugin.TaskPages
 {
-    // A plug-in's task wizard page: it refuses OK until the task has a name, then gives the task its package.
+    // A plug-in's task wizard page: it refuses OK until the task has a name, then gives the task its package (or, with
+    // no package, a custom job's script).
     public class RepairGeneral : ScheduledTaskPanel
     {
         public static int PackageId;
@@ -24,7 +25,14 @@ namespace Plugin.TaskPages
             Calls.Add("ok");
             if (Calls.Count(c => c == "ok") == 1)
                 return false;
-            ((SoftwareDistributionTask)Manager.Task).Package = new Package(PackageId);
+            if (PackageId > 0)
+                ((SoftwareDistributionTask)Manager.Task).Package = new Package(PackageId);
+            else
+            {
+                EScript script = new EScript { Name = "Install security components" };
+                script.SaveToDB();
+                eTask.Script_Idn = script.ID;
+            }
             return true;
         }
 
@@ -61,14 +69,17 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
             File.Delete(database);
         }
 
-        [Fact]
-        public void NewTask_EditsTheTaskInTheSheetItsUINames_SavesItOnceThePagesAgree_ThenAddsTheTargets()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void NewTask_EditsTheTaskInTheSheetItsUINames_SavesItOnceThePagesAgree_ThenAddsTheTargets(bool customJob)
         {
+            Plugin.TaskPages.RepairGeneral.Calls.Clear();
             CyviViaDatabase db = DBCache.db;
             foreach (string name in new[] { "PC1", "PC2" })
                 db.ExecuteInsert("Computer", new[] { "DeviceName", "DeviceID" }, name, "{" + name + "}");
             db.ExecuteInsert("PACKAGE", new[] { "Name", "Type" }, "Repair package", 0);
-            Plugin.TaskPages.RepairGeneral.PackageId = db.ExecuteScalar("select max(PACKAGE_IDN) from PACKAGE");
+            Plugin.TaskPages.RepairGeneral.PackageId = customJob ? 0 : db.ExecuteScalar("select max(PACKAGE_IDN) from PACKAGE");
             ETask eTask = new ETask { Name = "Repair KB1", UI = "TestRepairProperties.xml", OwnerID = DBConsoleUser.CurrentUser.ID };
 
             int clicks = 0;
@@ -80,8 +91,8 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
                 if (DateTime.Now > deadline)
                 {
                     Application.Idle -= onIdle;
-                    if (sheet != null)
-                        sheet.Close();
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToList())
+                        open.Close();
                     return;
                 }
                 if (sheet == null || clicks >= 2)
@@ -98,7 +109,7 @@ namespace CyviVia.ManagementSuite.WinConsole.Tests
             Assert.True(taskId > 0);
             Assert.Equal(new[] { "ok", "ok", "validated Repair KB1", "saved True" }, Plugin.TaskPages.RepairGeneral.Calls);
             Assert.Equal("Repair KB1", db.ExecuteScalarP<string>("select TASK_NAME from LD_TASK where LD_TASK_IDN = ?", null, taskId));
-            Assert.Equal(Plugin.TaskPages.RepairGeneral.PackageId, db.ExecuteScalarP("select PACKAGE_IDN from LD_TASK where LD_TASK_IDN = ?", 0, new object[] { taskId }));
+            Assert.Equal(Plugin.TaskPages.RepairGeneral.PackageId, db.ExecuteScalarP("select coalesce(PACKAGE_IDN, 0) from LD_TASK where LD_TASK_IDN = ?", 0, new object[] { taskId }));
             Assert.Equal(2, db.ExecuteScalarP("select count(*) from LD_TASK_MACHINE where LD_TASK_IDN = ?", 0, new object[] { taskId }));
         }
     }
