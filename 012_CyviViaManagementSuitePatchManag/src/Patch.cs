@@ -372,9 +372,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// <summary>
 		/// Sets the rule's state (saved) and redraws its icon.
 		/// </summary>
-		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state, bool inMemoryOnly)
+		public void UpdateState(CyviVia.ManagementSuite.PatchBiz.Patch.States state, bool option)
 		{
-			this._data.UpdateState(state, inMemoryOnly);
+			this._data.UpdateState(state, option);
 			this.OnUpdateImage();
 		}
 

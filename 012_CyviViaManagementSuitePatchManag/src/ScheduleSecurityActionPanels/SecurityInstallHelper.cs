@@ -19,6 +19,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels
             eTask.taskStatus = STATUS.LDM_TASK_ACTIVE;
             eTask.ClientPolicy.PolicyInfo.ItemType = PolicyItemType.RepairTask;
             eTask.UI = "PatchSecInstallProperties.xml";
+            // The kind of task the install page makes the custom job script for.
+            eTask.TaskType = ETask.TaskTypeEnum.INSTALL_SECURITY_COMPONENT_POLICY;
 
             String defaultName = PatchResources2.TaskName_SecInstallUpdate;
             // The default name is passed through MakeNameUnique twice before being assigned.

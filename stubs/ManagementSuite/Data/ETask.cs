@@ -31,7 +31,7 @@ namespace CyviVia.ManagementSuite.Data
             CustJob = 11, Snapin = 13, Standard = 14, Published = 15, Update = 16, Alert = 19, Audit = 20, CMUpdate = 21, Patch = 22,
             PatchMissing = 23, PatchRemove = 24, BulkPatchRemove = 25, BulkPatchRepair = 26, Vulscan = 27, VSCAN = 28,
             VULSCAN_TASK = 29, VULSCAN_AV_INSTALL = 30, CHG_SETTINGS = 31, MACHINE_POLICY = 32,
-            INSTALL_EPS_SECURITY_COMPONENT = 33, INSTALL_SECURITY_COMPONENT_POLICY = PolicySupportedByPush,
+            INSTALL_EPS_SECURITY_COMPONENT = 33, INSTALL_SECURITY_COMPONENT_POLICY = 34,
             TAKE_NOW_SECURITY_COMPONENT_INSTALLATION = 35, LDM_TASK_DISCOVERY = 36, LDM_TASK_ONDEMAND = 37,
             LDM_TASK_REPEATING = 38, PUSH_AND_PULL = PolicySupportedByPush, PolicySupportedPush = PolicySupportedByPush, NONE = Unknown, PUSH = Push, PULL = Pull, CUSTJOB_TASK = CustJob, PATCH = Patch,
         }
