@@ -101,7 +101,8 @@ INSERT INTO BehaviorType (BehaviorType, Name, Prefix, CanBeAdaptive, BehaviorCla
         'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecurity.OtherSecuritySettingsProvider'),
     (51, 'Antivirus settings', 'AVNewBehavior', 1, 'CyviVia.ManagementSuite.AVBiz.Behaviors.AVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
     (52, 'Mac antivirus settings', 'MacAVNewBehavior', 1, 'CyviVia.ManagementSuite.AVBiz.Behaviors.MacAVNewBehavior, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
-    (55, 'Privilege management settings', 'ApplicationManager', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.ValroTroBehavior, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL);
+    (55, 'Privilege management settings', 'ApplicationManager', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.ValroTroBehavior, CyviVia.ManagementSuite.PatchBiz', 7,
+        'PatchManagement', 'CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.ApplicationManager.ValroTroSettingsProvider');
 -- The agent (scanner) version on each device (007, 012).
 CREATE TABLE Scanner (
     Computer_Idn INT,

@@ -106,6 +106,50 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
+        // Job 33: a privilege management configuration imported from its editor's file (its agent installer in a
+        // folder under ldlogon\HIPS\PrivilegeManagement) is saved from its sheet, lists, and reopens with its name,
+        // folder and the file's content.
+        [Fact]
+        public void PrivilegeManagement_ConfigurationImportedFromAFile_ReopensWithIt()
+        {
+            using (Console console = new Console())
+            {
+                string setup = System.IO.Path.Combine(CyviVia.ManagementSuite.Data.DB.LDLogonPath, "HIPS", "PrivilegeManagement", "agent-1");
+                System.IO.Directory.CreateDirectory(setup);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(setup, "ApplicationManagerAgent64.msi"), "installer");
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "privilege-" + Guid.NewGuid().ToString("N") + ".xml");
+                System.IO.File.WriteAllText(file, "<Configuration><Rule Name=\"Elevate setup\"/></Configuration>");
+                Type import = typeof(Tools.SecurityConfig.ApplicationManager.ImportPanel);
+
+                console.Select(Console.My, "Privilege management settings");
+                Dialogs.Answer(() => console.Click("toolStripButtonNew"), form =>
+                {
+                    ldPropertySheetDialog sheet = Assert.IsType<Tools.SecurityConfig.ApplicationManager.ValroTroSettingsForm>(form);
+                    sheet.Page(import).Named<TextBox>("textBoxName").Text = "Office privileges";
+                    sheet.Page(import).Named<TextBox>("textBoxSetupFolder").Text = "agent-1";
+                    sheet.Page(import).Controls.OfType<Button>().Single().PerformClick();
+                    sheet.okButton.PerformClick();
+                }, dialog =>
+                {
+                    FileDialog files = dialog.Field<FileDialog>("owner");
+                    files.Field<ComboBox>("fileNameComboBox").Text = file;
+                    files.Field<Button>("openSaveButton").PerformClick();
+                });
+                System.IO.File.Delete(file);
+                console.Click("toolStripButtonRefresh");
+                Assert.Equal(new[] { "Office privileges" }, console.Rows);
+
+                console.SelectRow("Office privileges");
+                Dialogs.Answer<Tools.SecurityConfig.ApplicationManager.ValroTroSettingsForm>(() => console.Click("toolStripButtonProperties"), sheet =>
+                {
+                    Assert.Equal("Office privileges", sheet.Page(import).Named<TextBox>("textBoxName").Text);
+                    Assert.Equal("agent-1", sheet.Page(import).Named<TextBox>("textBoxSetupFolder").Text);
+                    Assert.Equal("<Configuration><Rule Name=\"Elevate setup\"/></Configuration>", sheet.Page(import).Field<string>("_importedContent"));
+                    sheet.cancelButton.PerformClick();
+                });
+            }
+        }
+
         // Job 27: device control (storage page's low-level disk access).
         [Fact]
         public void DeviceControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()

@@ -138,7 +138,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.Applicati
 		{
 			// Resolved under the logon share, e.g. folder "X" gives
 			// <LDLogonPath>\HIPS\PrivilegeManagement\X.
-			string setupSourceFolder =  Path.Combine(DB.LDLogonPath, "HIPS\\PrivilegeManagement", folderName);
+			string setupSourceFolder =  Path.Combine(DB.LDLogonPath, "HIPS", "PrivilegeManagement", folderName);
 			DirectoryInfo setupDir = new DirectoryInfo(setupSourceFolder);
 			if (!setupDir.Exists)
 			{
