@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Hips;
+using CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests;
+using CyviVia.ManagementSuite.WinConsole;
+using Xunit;
+
+namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
+{
+    public class IsolationTests : ConsoleTest
+    {
+        /// <summary>A device whose application control has reported (isolation is offered only then).</summary>
+        static int AddProtectedComputer(string name)
+        {
+            int pc = AddComputer(name);
+            Core.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application" }, pc, (int)SecurityActionCode.ApplicationBlocked, DateTime.Now, "tool.exe");
+            return pc;
+        }
+
+        /// <summary>Opens the security activity tool (it adds the isolation commands) and selects the devices in the network view.</summary>
+        TreeListControl SelectDevices(params string[] names)
+        {
+            FormMain.GetTool("SecurityActivityForm");
+            TreeListControl network = Main.NetworkView;
+            network.TreeView.SelectedNode = (TreeListNode)network.TreeView.Nodes[0];
+            Application.DoEvents();
+            network.ListView.SelectedIndices.Clear();
+            foreach (int row in Enumerable.Range(0, network.ListView.Items.Count).Where(i => names.Contains(network.ListView.Items[i].Text)))
+                network.ListView.SelectedIndices.Add(row);
+            Application.DoEvents();
+            return network;
+        }
+
+        static string[] Commands(int computer)
+        {
+            return Core.ExecuteDataTableP("SELECT CommandType, Arguments FROM DeviceCommand WHERE Computer_Idn = ? ORDER BY DeviceCommand_Idn", computer).Rows
+                .Cast<System.Data.DataRow>().Select(r => (r[0] + " " + r[1]).Trim()).ToArray();
+        }
+
+        // Job 17: Isolate from network on a device: the package chosen is sent first, as a task of the console's task
+        // scheduler saved through 007 and started for the device, then the isolation is asked of the device.
+        [Fact]
+        public void IsolateFromNetwork_StartsThePackageTaskThenIsolatesTheDevice()
+        {
+            int pc = AddProtectedComputer("PC1");
+            int package = Core.ExecuteInsert("PACKAGE", new[] { "Name", "Type", "ConsoleUser_Idn" }, "Root cause tools", 0, Data.DBConsoleUser.CurrentUser.ID);
+            TreeListControl network = SelectDevices("PC1");
+
+            WhenShown<IsolateForm>(form =>
+            {
+                Field<ComboBox>(form, "comboBoxSWDPackages").SelectedIndex = 1;
+                Field<Button>(form, "buttonStart").PerformClick();
+            });
+            network.ExecuteCommand(PatchResources.GetMenuString("PatchMenuItem.IsolateFromNetwork"));
+
+            System.Data.DataRow task = Core.ExecuteRowP("SELECT LD_TASK_IDN, TASK_NAME, DoNow FROM LD_TASK WHERE PACKAGE_IDN = ?", package);
+            Assert.NotNull(task);
+            Assert.StartsWith(PatchResources.GetString("PatchMessage.SWDTaskPrefix"), task["TASK_NAME"].ToString());
+            Assert.True(Convert.ToBoolean(task["DoNow"]));
+            Assert.Equal(pc, Core.ExecuteScalarP("SELECT Computer_Idn FROM LD_TASK_MACHINE WHERE LD_TASK_IDN = ?", 0, new object[] { task["LD_TASK_IDN"] }));
+            Assert.Equal(new[] { "EndpointSecurity ZipAndCopyRootCauseFiles", "IsolateDevice" }, Commands(pc));
+            Assert.True(SecurityAction.IsNetworkIsolationRequired(pc));
+        }
+    }
+}
