@@ -181,11 +181,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.CrowdStrike
         /// <summary>
         /// Returns false on any exception, so a timeout, a DNS failure or a proxy refusal all count
         /// as no internet. The request is synchronous and blocks the UI thread until it finishes.
+        /// The address probed is the core's setting "CrowdStrikeInternetCheckURL", by default a public host.
         /// </summary>
         public static bool CheckForInternetConnection() {
             try {
                 using (var client = new WebClient())
-                using (client.OpenRead("http://google.com/generate_204"))
+                using (client.OpenRead(CyviVia.ManagementSuite.Data.PatchSettings.GetStringValue("CrowdStrikeInternetCheckURL", "http://google.com/generate_204")))
                     return true;
             }
             catch {
