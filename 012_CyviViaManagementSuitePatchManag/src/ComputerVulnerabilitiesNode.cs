@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchManagement.Reporting;
 
 namespace CyviVia.ManagementSuite.PatchManagement
 {
@@ -74,12 +77,53 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		}
 
 		/// <summary>
-		/// Shows the listed definitions as a report.
+		/// Shows the listed definitions as a report: the full report of the node's kind through the
+		/// reporting service (grouped by device for several devices), else the list's own.
 		/// </summary>
 		public void HandleViewAsReport()
 		{
-			if (ListView != null)
-				ListView.ViewAsReport(Text, Vulnerability.GetVulnerabilityTypeAsString(_type));
+			if (ListView == null)
+				return;
+			string typeText = Vulnerability.GetVulnerabilityTypeAsString(_type);
+			if (!ShowFullReport)
+			{
+				ListView.ViewAsReport(Text, typeText);
+				return;
+			}
+			DataTable table = new DataTable();
+			foreach (ColumnHeader column in ListView.Columns)
+				table.Columns.Add().Caption = column.Text;
+			for (int i = 0; i < ListView.Items.Count; i++)
+				table.Rows.Add(ListView.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(table.Columns.Count).Select(sub => (object)sub.Text).ToArray());
+			bool single = _computerIdns.Count == 1;
+			switch (_nodeType)
+			{
+				case Vulnerability.ComputerVulnerabilityType.Nodes:
+				case Vulnerability.ComputerVulnerabilityType.Detected:
+					if (single)
+						SecurityAndPatchInfo.ViewDetectedFullReport(Text, typeText, table);
+					else
+						SecurityAndPatchInfo.ViewDetectedMultipleFullReport(GroupBy.Computer, Text, typeText, table);
+					break;
+				case Vulnerability.ComputerVulnerabilityType.Fixes:
+				case Vulnerability.ComputerVulnerabilityType.PatchInstalled:
+					if (single)
+						SecurityAndPatchInfo.VewInstalledFullReport(Text, typeText, table);
+					else
+						SecurityAndPatchInfo.ViewInstalledMultipleFullReport(GroupBy.Computer, Text, typeText, table);
+					break;
+				case Vulnerability.ComputerVulnerabilityType.NotScanned:
+					SecurityAndPatchInfo.ViewNotScannedMultipleFullReport(GroupBy.Computer, Text, typeText, table);
+					break;
+				default:
+					ListView.ViewAsReport(Text, typeText);
+					break;
+			}
+		}
+
+		protected override void HandleViewAsReportMenuClick(object sender, EventArgs e)
+		{
+			HandleViewAsReport();
 		}
 	}
 }
