@@ -3,13 +3,12 @@ using System.Linq;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchManagement.Hips;
-using CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests;
 using CyviVia.ManagementSuite.WinConsole;
 using Xunit;
 
 namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
 {
-    public class IsolationTests : ConsoleTest
+    public class IsolationTests : DeviceTest
     {
         /// <summary>A device whose application control has reported (isolation is offered only then).</summary>
         static int AddProtectedComputer(string name)
@@ -19,26 +18,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             return pc;
         }
 
-        /// <summary>Opens the security activity tool (it adds the isolation commands) and selects the devices in the network view.</summary>
-        TreeListControl SelectDevices(params string[] names)
-        {
-            FormMain.GetTool("SecurityActivityForm");
-            TreeListControl network = Main.NetworkView;
-            network.TreeView.SelectedNode = (TreeListNode)network.TreeView.Nodes[0];
-            Application.DoEvents();
-            network.ListView.SelectedIndices.Clear();
-            foreach (int row in Enumerable.Range(0, network.ListView.Items.Count).Where(i => names.Contains(network.ListView.Items[i].Text)))
-                network.ListView.SelectedIndices.Add(row);
-            Application.DoEvents();
-            return network;
-        }
-
-        static string[] Commands(int computer)
-        {
-            return Core.ExecuteDataTableP("SELECT CommandType, Arguments FROM DeviceCommand WHERE Computer_Idn = ? ORDER BY DeviceCommand_Idn", computer).Rows
-                .Cast<System.Data.DataRow>().Select(r => (r[0] + " " + r[1]).Trim()).ToArray();
-        }
-
         // Job 17: Isolate from network on a device: the package chosen is sent first, as a task of the console's task
         // scheduler saved through 007 and started for the device, then the isolation is asked of the device.
         [Fact]
@@ -46,6 +25,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
         {
             int pc = AddProtectedComputer("PC1");
             int package = Core.ExecuteInsert("PACKAGE", new[] { "Name", "Type", "ConsoleUser_Idn" }, "Root cause tools", 0, Data.DBConsoleUser.CurrentUser.ID);
+            FormMain.GetTool("SecurityActivityForm");
             TreeListControl network = SelectDevices("PC1");
 
             WhenShown<IsolateForm>(form =>

@@ -748,7 +748,8 @@ namespace CyviVia.ManagementSuite.Data
 
     /// <summary>
     /// What the console asks a device's agent through the core's REST API: the core is not rebuilt, so each request is
-    /// recorded in DeviceCommand and has no answer.
+    /// recorded in DeviceCommand and has no answer, but for the device's disk encryption keys, which the core answers
+    /// from its client data store.
     /// </summary>
     public class RESTfulApi
     {
@@ -758,9 +759,22 @@ namespace CyviVia.ManagementSuite.Data
             int open = uri.IndexOf('('), close = uri.IndexOf(')');
             if (uri.StartsWith("Devices(") && close > open)
                 int.TryParse(uri.Substring(open + 1, close - open - 1), out computerId);
+            string command = close > 0 && close + 2 <= uri.Length ? uri.Substring(close + 2) : uri;
             DBCache.db.ExecuteInsert("DeviceCommand", new[] { "Computer_Idn", "CommandType", "Arguments", "ConsoleUser_Idn", "Issued" },
-                computerId, close > 0 && close + 2 <= uri.Length ? uri.Substring(close + 2) : uri, body, DBConsoleUser.CurrentUser.ID, DBCache.db.GetDate());
+                computerId, command, body, DBConsoleUser.CurrentUser.ID, DBCache.db.GetDate());
+            if (command == "GetClientDiskEncryptionKeys")
+                return (T)(object)DiskEncryptionKeys(computerId);
             return default(T);
+        }
+
+        /// <summary>The device's items of the client data store but its bypass codes, decrypted: JSON of key by protector.</summary>
+        static string DiskEncryptionKeys(int computerId)
+        {
+            ClientDataStore.CDSClient client = ClientDataStore.CDSClient.FindUsingDeviceID(
+                DBCache.db.ExecuteScalarP<string>("select DeviceID from Computer where Computer_Idn = ?", "", computerId));
+            Dictionary<string, string> keys = client == null ? new Dictionary<string, string>()
+                : client.ClientData.Where(i => !i.Name.Contains("Bypass Code")).ToDictionary(i => i.Name, i => Encoding.UTF8.GetString(i.DecryptData()));
+            return new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(keys);
         }
     }
 
