@@ -243,7 +243,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 {
                     w.Write("<html><body><h1>{0}</h1><p>{1}</p><table border=\"1\"><tr>", WebUtility.HtmlEncode(reportName), WebUtility.HtmlEncode(description));
                     foreach (DataColumn c in table.Columns)
-                        w.Write("<th>{0}</th>", WebUtility.HtmlEncode(c.ColumnName));
+                        w.Write("<th>{0}</th>", WebUtility.HtmlEncode(c.Caption));
                     w.Write("</tr>");
                     foreach (DataRow r in table.Rows)
                         w.Write("<tr>" + string.Concat(r.ItemArray.Select(v => "<td>" + WebUtility.HtmlEncode(Convert.ToString(v)) + "</td>")) + "</tr>");
