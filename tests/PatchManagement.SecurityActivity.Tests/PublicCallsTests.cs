@@ -109,6 +109,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // After a download of patch files (another tool's, or the Patch tool's own), the Patch tool's selected definitions
+        // are shown again with their files' state (PatchForm.RefreshDownloadedStateForSelectedVulsInUI); with no definition
+        // selected it leaves the refresh to its caller.
+        [Fact]
+        public void RefreshDownloadedStateForSelectedVuls_RedrawsTheSelectedDefinitions_ElseLeavesItToTheCaller()
+        {
+            Console.NewDatabase();
+            string patches = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "patches-" + Guid.NewGuid().ToString("N"))).FullName;
+            Data.PatchSettings.SetStringValue("PatchDownloadPath", patches);
+            int definition = Console.Db.ExecuteInsert("Vulnerability", new[] { "Vul_ID", "Lang", "Title", "Severity", "Type", "Status" }, "MS-DL-01", "INTL", "Download definition", 1, 0, 1);
+            Console.Db.ExecuteInsert("Patch", new[] { "Vulnerability_Idn", "Name", "UniqueFilename", "URL", "State" }, definition, "Fix 1", "fix1.exe", "http://127.0.0.1:1/fix1.exe", (int)PatchBiz.Patch.States.ENABLED);
+            Console.Run(main =>
+            {
+                var tool = (PatchForm)FormMain.GetTool("PatchForm");
+                Application.DoEvents();
+                tool.TreeView.SelectedNode = (TreeListNode)tool.TreeView.Nodes[0].Nodes[0];
+                Application.DoEvents();
+                Assert.False(PatchForm.RefreshDownloadedStateForSelectedVulsInUI());
+
+                Console.SelectRow(tool.ListView, "Download definition");
+                System.IO.File.WriteAllText(System.IO.Path.Combine(patches, "fix1.exe"), "fix");
+                Assert.True(PatchForm.RefreshDownloadedStateForSelectedVulsInUI());
+                Assert.Equal(new[] { "Download definition" }, Console.Texts(tool.ListView));
+            });
+            System.IO.Directory.Delete(patches, true);
+        }
+
         static System.Collections.Generic.IEnumerable<ListView> AllLists(Control parent)
         {
             foreach (Control child in parent.Controls)
