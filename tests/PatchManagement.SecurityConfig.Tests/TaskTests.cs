@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.ldPropertySheet;
@@ -32,6 +33,21 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
 
                 Assert.Equal(1, DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.TaskName_SecInstallUpdate + "%" }));
                 Assert.Equal(1, DBCache.db.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.TaskName_RemoveSecurityComponents + "%" }));
+            }
+        }
+
+        // Job 22 (create tasks): Create task > Security scan and > Compliance scan save their scan tasks through the
+        // console's task scheduler.
+        [Fact]
+        public void SecurityAndComplianceScans_SaveTheirTasks()
+        {
+            using (Console console = new Console())
+            {
+                foreach (string item in new[] { "toolStripMenuItemSecurityScan", "toolStripMenuItemComplianceScan" })
+                    Dialogs.Answer<ldPropertySheetDialog>(() => console.Click(item), sheet => sheet.okButton.PerformClick());
+
+                Assert.Equal(new object[] { PatchResources2.Caption_ComplianceScan, PatchResources2.Caption_PatchScan },
+                    DBCache.db.ExecuteDataTable("SELECT TASK_NAME FROM LD_TASK ORDER BY TASK_NAME").Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
             }
         }
     }
