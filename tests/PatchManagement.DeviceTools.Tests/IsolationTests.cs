@@ -43,5 +43,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Assert.Equal(new[] { "EndpointSecurity ZipAndCopyRootCauseFiles", "IsolateDevice" }, Commands(pc));
             Assert.True(SecurityAction.IsNetworkIsolationRequired(pc));
         }
+
+        // Job 17: Recover from isolated, offered once the device reports itself isolated: confirmed, the device is asked
+        // to come back on the network.
+        [Fact]
+        public void RecoverFromIsolated_OnAnIsolatedDevice_AsksTheDeviceBackOnceConfirmed()
+        {
+            int pc = AddProtectedComputer("PC1");
+            SecurityAction.SetIsolationActionType(pc, true);
+            SecurityAction.SetIsolationStatus(pc, true);
+            FormMain.GetTool("SecurityActivityForm");
+            TreeListControl network = SelectDevices("PC1");
+            Assert.Null(network.PopupContextMenu().GetMenuItem(PatchResources.GetMenuString("PatchMenuItem.IsolateFromNetwork")));
+
+            AnswerMessageBox(DialogResult.Yes);
+            network.ExecuteCommand(PatchResources.GetMenuString("PatchMenuItem.RecoverFromIsolated"));
+
+            Assert.Equal(new[] { "RecoverDevice" }, Commands(pc));
+            Assert.False(SecurityAction.IsNetworkIsolationRequired(pc));
+        }
     }
 }
