@@ -25,8 +25,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             string templates = Path.Combine(ldlogon, "ToastNotifications");
             Directory.CreateDirectory(templates);
             Directory.CreateDirectory(Path.Combine(ldlogon, "images"));
+            string hero = Path.Combine(ldlogon, "images", Branding.CustomNotifierHeroFileName + ".png");
+            File.WriteAllBytes(hero, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
             File.WriteAllText(Path.Combine(templates, "PendingRebootPreview.xml"),
-                "<Configuration><Header Text=\"Restart required\"/><BodyGroups><BodyGroup Text=\"\"/></BodyGroups><Actions><Action Arguments=\"/reboot\"/></Actions></Configuration>");
+                "<Configuration><HeroImage Source=\"default.png\"/><Header Text=\"Restart required\"/><BodyGroups><BodyGroup Text=\"\"/></BodyGroups><Actions><Action Arguments=\"/reboot\"/></Actions></Configuration>");
             // The Windows-only programs the previews launch, where this machine finds them (the launch reads the code's
             // backslashes as folders; the client folder, the notifier's second place): each keeps what it was given.
             Environment.SetEnvironmentVariable("PROGRAMFILES(X86)", Path.Combine(folder, "pf"));
@@ -35,7 +37,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             string ldreboot = Path.Combine(ldlogon, "ldreboot.exe");
             Program(notifier, "cp \"${1#/config=}\" \"" + folder + "/toast.xml\"");
             Program(ldreboot, "echo \"$@\" > \"" + folder + "/ldreboot.txt\"");
-            made = new[] { templates, ldreboot };
+            made = new[] { templates, ldreboot, hero };
         }
 
         static void Program(string path, string line)
@@ -46,8 +48,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
         }
 
         // Job 18: the reboot prompt's preview (reboot settings, prompt page): the toast preview writes its configuration
-        // with the message and caption typed and launches the notifications manager on it; the legacy preview launches
-        // the reboot prompt program with them on its command line.
+        // with the message and caption typed and the core's branding image, and launches the notifications manager on
+        // it; the legacy preview launches the reboot prompt program with them on its command line.
         [Fact]
         public void RebootPromptPreview_LaunchesTheNotifierOnItsConfiguration_AndTheLegacyPrompt()
         {
@@ -79,6 +81,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             XmlDocument toast = new XmlDocument();
             toast.Load(Path.Combine(folder, "toast.xml"));
             Assert.Equal("Reboot soon", toast.SelectSingleNode("Configuration/Header/@Text").Value);
+            Assert.Equal(made[2], toast.SelectSingleNode("Configuration/HeroImage/@Source").Value);
             Assert.Equal("Don't wait", toast.SelectSingleNode("Configuration/BodyGroups/BodyGroup/@Text").Value);
             Assert.Equal("", toast.SelectSingleNode("Configuration/Actions/Action/@Arguments").Value);
             string legacy = File.ReadAllText(Path.Combine(folder, "ldreboot.txt"));
@@ -92,6 +95,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Environment.SetEnvironmentVariable("PROGRAMFILES(X86)", null);
             Directory.Delete(made[0], true);
             File.Delete(made[1]);
+            File.Delete(made[2]);
             Directory.Delete(folder, true);
             base.Dispose();
         }
