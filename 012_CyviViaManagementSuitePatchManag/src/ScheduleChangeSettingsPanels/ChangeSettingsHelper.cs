@@ -16,6 +16,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleChangeSettingsPanels
 			eTask.OwnerID = DBConsoleUser.CurrentUser.ID;
 			eTask.taskStatus = STATUS.LDM_TASK_ACTIVE;
 			eTask.ClientPolicy.PolicyInfo.ItemType = PolicyItemType.ChangeSettings;
+			eTask.TaskType = ETask.TaskTypeEnum.CHG_SETTINGS;
 			eTask.UI = "PatchChangeSettingsProperties.xml";
 			eTask.Name = ETask.MakeNameUnique(PatchResources2.Caption_PatchChangeSettings);
 			return eTask;

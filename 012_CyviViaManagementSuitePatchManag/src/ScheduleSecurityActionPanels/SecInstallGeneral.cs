@@ -448,6 +448,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels
 					case ETask.TaskTypeEnum.INSTALL_EPS_SECURITY_COMPONENT:
 					case ETask.TaskTypeEnum.TAKE_NOW_SECURITY_COMPONENT_INSTALLATION:
 					case ETask.TaskTypeEnum.VULSCAN_AV_INSTALL:
+					case ETask.TaskTypeEnum.CHG_SETTINGS:
 					{
 						// The old custjob script is removed before the legacy package is built, so
 						// the task does not hold a script and a package at once.
