@@ -110,10 +110,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         }
 
         // After a download of patch files (another tool's, or the Patch tool's own), the Patch tool's selected definitions
-        // are shown again with their files' state (PatchForm.RefreshDownloadedStateForSelectedVulsInUI); with no definition
-        // selected it leaves the refresh to its caller.
+        // show their files as downloaded (PatchForm.RefreshDownloadedStateForSelectedVulsInUI); with no definition selected
+        // it leaves the refresh to its caller.
         [Fact]
-        public void RefreshDownloadedStateForSelectedVuls_RedrawsTheSelectedDefinitions_ElseLeavesItToTheCaller()
+        public void RefreshDownloadedStateForSelectedVuls_ShowsTheSelectedDefinitionsDownloaded_ElseLeavesItToTheCaller()
         {
             Console.NewDatabase();
             string patches = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "patches-" + Guid.NewGuid().ToString("N"))).FullName;
@@ -129,9 +129,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Assert.False(PatchForm.RefreshDownloadedStateForSelectedVulsInUI());
 
                 Console.SelectRow(tool.ListView, "Download definition");
+                var row = (PatchBiz.Vulnerability)((WinConsoleListViewItem)tool.ListView.Items[0]).TreeNode;
+                Assert.Equal("ColumnValue.No", row.DownloadedAsString);
                 System.IO.File.WriteAllText(System.IO.Path.Combine(patches, "fix1.exe"), "fix");
                 Assert.True(PatchForm.RefreshDownloadedStateForSelectedVulsInUI());
-                Assert.Equal(new[] { "Download definition" }, Console.Texts(tool.ListView));
+                Assert.Equal("ColumnValue.Yes", row.DownloadedAsString);
             });
             System.IO.Directory.Delete(patches, true);
         }
