@@ -71,5 +71,38 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.True(Core.ExecuteScalarP("SELECT PACKAGE_IDN FROM LD_TASK WHERE LD_TASK_IDN = ?", 0, new object[] { task }) > 0, "the repair task has no package");
             Assert.Equal(new[] { pc }, Core.ExecuteDataTableP("SELECT Computer_Idn FROM LD_TASK_MACHINE WHERE LD_TASK_IDN = ?", task).Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
         }
+
+        // Job 12 (compliance scan): Schedule > Compliance scan saves a scan task whose scanner runs the compliance scan.
+        [Fact]
+        public void ScheduleComplianceScan_SavesAScanTaskOfTheComplianceGroup()
+        {
+            PatchForm tool = OpenPatchTool();
+            AcceptTaskSheet();
+            ToolItem(tool, "complianceScanToolStripMenuItem").PerformClick();
+
+            int package = Core.ExecuteScalarP("SELECT PACKAGE_IDN FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.Caption_ComplianceScan + "%" });
+            Assert.True(package > 0, "no compliance scan task with a package");
+            Assert.Contains("/compliance2", Core.ExecuteScalarP<string>("SELECT Command_Line FROM PACKAGE WHERE PACKAGE_IDN = ?", "", package));
+        }
+
+        // Job 12 (gather history): Schedule > Gather historical information saves the definition download program's
+        // trend task keeping the days given, which the console's task window schedules.
+        [Fact]
+        public void ScheduleGatherHistory_SavesTheTrendTaskTheTaskWindowSchedules()
+        {
+            PatchForm tool = OpenPatchTool();
+            WhenShown<TrendInfoform>(form =>
+            {
+                Field<NumericUpDown>(form, "numericDays").Value = 30;
+                WhenShown(f => f.Text == "Schedule task", schedule => schedule.DialogResult = DialogResult.OK);
+                form.AcceptButton.PerformClick();
+            });
+            ToolItem(tool, "gatherHistoricalInformationToolStripMenuItem").PerformClick();
+
+            int task = Core.ExecuteScalarP("SELECT LD_TASK_IDN FROM LD_TASK WHERE TASK_NAME = ?", 0, new object[] { PatchResources.GetString("GatherHistory.TaskName") });
+            Assert.True(task > 0, "no gather history task");
+            Assert.NotNull(Core.ExecuteScalarP<string>("SELECT Next_Start FROM LD_TASK WHERE LD_TASK_IDN = ?", null, task));
+            Assert.Equal("/trend=30", Core.ExecuteScalarP<string>("SELECT c.PARAMS FROM LD_TASK t JOIN LD_TASK_CONFIG c ON c.LD_TASK_CONFIG_IDN = t.LD_Task_Config_Idn WHERE t.LD_TASK_IDN = ?", "", task));
+        }
     }
 }
