@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.PatchBiz;
 using Xunit;
@@ -37,6 +38,54 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Application.DoEvents();
 
             Assert.IsType<Tools.SecurityConfig.SecurityConfigForm>(Main.ActiveTool);
+        }
+
+        // Job 14 (permissions): Configure > Permissions keeps the definition-group rights asked of editors and importers;
+        // the dialog opened again shows them.
+        [Fact]
+        public void Permissions_KeepTheDefinitionGroupRightsAndShowThemAgain()
+        {
+            PatchForm tool = OpenPatchTool();
+            WhenShown<Permissions>(permissions =>
+            {
+                Field<CheckBox>(permissions, "checkBoxRequireEditPublic").Checked = true;
+                Field<CheckBox>(permissions, "checkBoxRequirePublicToImport").Checked = true;
+                permissions.okButton_Click(null, EventArgs.Empty);
+            });
+            ToolItem(tool, "permissionsToolStripMenuItem").PerformClick();
+
+            Assert.True(GlobalBiz.RequireEditPublicToEditDefinitions_forceReload);
+            bool[] shown = null;
+            WhenShown<Permissions>(permissions =>
+            {
+                shown = new[] { Field<CheckBox>(permissions, "checkBoxRequireEditPublic").Checked, Field<CheckBox>(permissions, "checkBoxRequirePublicToImport").Checked };
+                permissions.DialogResult = DialogResult.Cancel;
+            });
+            ToolItem(tool, "permissionsToolStripMenuItem").PerformClick();
+            Assert.Equal(new[] { true, true }, shown);
+        }
+
+        // Job 14 (status and group settings): Configure > Definition group settings lists the core's definition rules;
+        // Delete (confirmed) removes the one selected from the core.
+        [Fact]
+        public void DefinitionGroupSettings_ListTheRulesAndDeleteOne()
+        {
+            new DefinitionFilter { Type = Data.VulnerabilityType.VULNERABILITY, CompareValue = "Browser", TargetStatus = Vulnerability.Statuses.Enabled }.Save();
+            PatchForm tool = OpenPatchTool();
+            int listed = 0;
+            WhenShown<StatusAndGroupsForm>(groups =>
+            {
+                ListView rules = Field<ListView>(groups, "listViewFilters");
+                listed = rules.Items.Count;
+                rules.Items[0].Selected = true;
+                AnswerMessageBox(DialogResult.Yes);
+                Field<Button>(groups, "buttonDelete").PerformClick();
+                groups.DialogResult = DialogResult.Cancel;
+            });
+            ToolItem(tool, "definitionGroupSettingsToolStripMenuItem").PerformClick();
+
+            Assert.Equal(1, listed);
+            Assert.Empty(DefinitionFilter.GetDefinitionFilters());
         }
     }
 }
