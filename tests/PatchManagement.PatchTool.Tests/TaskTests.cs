@@ -85,6 +85,21 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Contains("/compliance2", Core.ExecuteScalarP<string>("SELECT Command_Line FROM PACKAGE WHERE PACKAGE_IDN = ?", "", package));
         }
 
+        // Job 12 (change settings): Schedule > Change settings saves a task that hands the devices the settings chosen
+        // on its first page (the components listed are those licensed: the test licenses device control).
+        [Fact]
+        public void ScheduleChangeSettings_SavesATaskOfTheChosenSettings()
+        {
+            PatchForm tool = OpenPatchTool();
+            WinConsole.LicenseManager licences = new WinConsole.LicenseManager();
+            licences.GrantForTest("DeviceControl");
+            GlobalBiz.SetLicenseManager(licences);
+            AcceptTaskSheet(sheet => Field<GlacialComponents.Controls.GlacialListView.GlacialListView>(All(sheet).OfType<ScheduleSecurityActionPanels.SecInstallGeneral>().Single(), "glacial").Items[0].Checked = true);
+            ToolItem(tool, "menuItemChangeSettings").PerformClick();
+
+            Assert.Equal(1, Core.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.Caption_PatchChangeSettings + "%" }));
+        }
+
         // Job 12 (gather history): Schedule > Gather historical information saves the definition download program's
         // trend task keeping the days given, which the console's task window schedules.
         [Fact]
