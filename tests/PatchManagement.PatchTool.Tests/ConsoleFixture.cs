@@ -26,6 +26,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 
         static ConsoleTest()
         {
+            // The suite's registry is Mono's, in a folder beside the tests (read first here): a test may point the core's
+            // install folder (Setup\LdmainPath) at its own.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetDirectoryName(typeof(ConsoleTest).Assembly.Location), "registry"));
             Application.ThreadException += (s, e) => caught.Add(e.Exception);
         }
 

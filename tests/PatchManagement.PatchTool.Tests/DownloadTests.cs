@@ -8,6 +8,7 @@ using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchBiz.XML;
 using DownloadSite;
+using Microsoft.Win32;
 using Xunit;
 
 namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
@@ -33,6 +34,43 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             sources.VulnerabilityInfoRelativePathsPreLicenseCheck.Add(new PatchSource { Description = "Vulnerabilities", URL = "defs.xml", Enabled = true });
             sources.Save();
             PatchSources.Sources = null;
+        }
+
+        /// <summary>The core's install folder (ldlogon below it) in the site's folder, for this test.</summary>
+        string UseCoreFolder()
+        {
+            string core = Directory.CreateDirectory(Path.Combine(site, "core")).FullName;
+            using (RegistryKey setup = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\CyviVia\ManagementSuite\Setup"))
+                setup.SetValue("LdmainPath", core);
+            return core;
+        }
+
+        // Job 2 (Office 365): Configure Office 365 in the download settings opens 010's dialog over the Office 365
+        // configuration, fetched first from its source (a setting: the site on 127.0.0.1) into the core's ldlogon.
+        [Fact]
+        public void ConfigureOffice365_OpensTheDialogOverTheConfigurationFetchedFromItsSource()
+        {
+            int port = FreePort();
+            File.WriteAllText(Path.Combine(site, "office.config"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Office365Util2021.exe.config"))
+                .Replace("<products>", "<products><product id=\"TestSuiteRetail\" for=\"all\" name=\"Test Suite Pro\" />"));
+            Data.PatchSettings.SetStringValue("Office365ConfigurationURL", "http://127.0.0.1:" + port + "/office.config");
+            string core = UseCoreFolder();
+            PatchForm tool = OpenPatchTool();
+            ToolItem(tool, "toolBarButtonUpdate2").PerformClick();
+            PatchSourcesForm settings = Application.OpenForms.OfType<PatchSourcesForm>().Single();
+
+            CheckedListBox products = null;
+            using (new DownloadServer(site, port))
+            {
+                Click(Field<Button>(settings, "Other_button_configureOffice365"));
+                Form office = Application.OpenForms.OfType<Office365Util.ConfigureOffice365Form>().Single();
+                products = Field<CheckedListBox>(office, "prodList");
+                RunUntil(() => products.Items.Count > 0, "the Office 365 products");
+                office.Close();
+            }
+
+            Assert.True(File.Exists(Path.Combine(core, "ldlogon", "Office365Utility", "Office365Util2021.exe.config")), "the configuration was not fetched");
+            Assert.Contains("Test Suite Pro", products.Items.Cast<object>().Select(p => p.ToString()));
         }
 
         // Job 2: the tool's Download updates button opens the download settings; Update now fetches the chosen
@@ -116,6 +154,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         {
             foreach (Form form in Application.OpenForms.OfType<ProgressForm>().ToList())
                 form.Close();
+            using (RegistryKey setup = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\CyviVia\ManagementSuite\Setup"))
+                setup.DeleteValue("LdmainPath", false);
             base.Dispose();
             Directory.Delete(site, true);
         }
