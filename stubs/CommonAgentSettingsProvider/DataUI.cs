@@ -121,9 +121,14 @@ namespace CyviVia.ManagementSuite.Database
             _showAtLogin.Checked = Data.PatchSettings.GetIntValue(SettingName, 1) != 0;
         }
 
+        /// <summary>The user's choice, by the domain-qualified name the alert reads it under.</summary>
         private static string SettingName
         {
-            get { return "ShowAlertAtLogin:" + Data.DBConsoleUser.CurrentUser.UserName; }
+            get
+            {
+                string name = Data.DBConsoleUser.CurrentUser.UserName;
+                return "ShowAlertAtLogin:" + (name.Contains("\\") ? name : Environment.UserDomainName + "\\" + name);
+            }
         }
     }
 }

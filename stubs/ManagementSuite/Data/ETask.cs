@@ -56,6 +56,13 @@ namespace CyviVia.ManagementSuite.Data
         EAgentBehavior method;
         DBTaskConfig config;
 
+        /// <summary>The task's row with its configuration (c) and that configuration's handler program (x), for filters on them.</summary>
+        [XmlIgnore]
+        public override string SelectPrefix
+        {
+            get { return base.SelectPrefix + "LEFT OUTER JOIN LD_TASK_CONFIG c ON c.LD_TASK_CONFIG_IDN = e.LD_Task_Config_Idn LEFT OUTER JOIN SCHEDULE_EXE x ON x.SCHEDULE_EXE_IDN = c.SCHEDULE_EXE_IDN "; }
+        }
+
         [XmlIgnore]
         public override string TableName
         {

@@ -89,12 +89,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         }
 
         /// <summary>
-        /// The id of the handler program with the name, added when it is not there yet.
+        /// The id of the handler program with the name, added (its path the name) when it is not there yet.
         /// </summary>
         public static int GetScheduleExeId(string exeName)
         {
             int id = Db.ExecuteScalarP("select SCHEDULE_EXE_IDN from SCHEDULE_EXE where EXE_NAME = ?", -1, new object[] { exeName });
-            return id > 0 ? id : Db.ExecuteInsert("SCHEDULE_EXE", new[] { "EXE_NAME" }, exeName);
+            return id > 0 ? id : Db.ExecuteInsert("SCHEDULE_EXE", new[] { "EXE_NAME", "EXE_UNC" }, exeName, exeName);
         }
 
         #endregion
