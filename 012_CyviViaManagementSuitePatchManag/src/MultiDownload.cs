@@ -180,11 +180,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
             int readByte = 0;
             string partFile = null;
             byte[] bufferBytes = new byte[BUFFER_SIZE];
-            using (BinaryWriter writer = new BinaryWriter(new FileStream(string.Format("{0}\\{1}", SavedPath, SavedFile), FileMode.Create)))
+            using (BinaryWriter writer = new BinaryWriter(new FileStream(Path.Combine(SavedPath, SavedFile), FileMode.Create)))
             {
                 for (int i = 1; i <= ThreadCount; i++)
                 {
-                    partFile = string.Format("{0}\\{1}_part_{2}.dat", SavedPath, SavedFile, i);
+                    partFile = Path.Combine(SavedPath, string.Format("{0}_part_{1}.dat", SavedFile, i));
 
                     using (BinaryReader reader = new BinaryReader(new FileStream(partFile, FileMode.Open)))
                     {
@@ -229,7 +229,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             public string FileName
             {
-                get { return string.Format("{0}\\{1}_part_{2}.dat", SavedPath, SavedFile, ThreadNum); }
+                get { return Path.Combine(SavedPath, string.Format("{0}_part_{1}.dat", SavedFile, ThreadNum)); }
             }
 
             public static int DownloadedSize
