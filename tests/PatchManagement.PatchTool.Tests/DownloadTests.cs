@@ -150,6 +150,25 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("patch nine", File.ReadAllText(Path.Combine(patches, "fix9.exe")));
         }
 
+        // Job 2 (MultiDownload, which the SCAP tool's scanner download runs): the file is fetched as ranged pieces on
+        // several threads from the site and assembled in the folder given, equal to the source.
+        [Fact]
+        public void MultiDownload_AssemblesTheRangedPiecesIntoTheSourceFile()
+        {
+            byte[] source = Enumerable.Range(0, 10007).Select(i => (byte)(i * 7)).ToArray();
+            File.WriteAllBytes(Path.Combine(site, "scanner.zip"), source);
+            string folder = Directory.CreateDirectory(Path.Combine(site, "saved")).FullName;
+
+            using (DownloadServer server = new DownloadServer(site, FreePort()))
+            {
+                MultiDownload download = new MultiDownload(3, server.Url + "scanner.zip", folder);
+                Assert.Equal(source.Length, download.GetResourceTotalSize());
+                download.StartDownload();
+            }
+
+            Assert.Equal(source, File.ReadAllBytes(Path.Combine(folder, "scanner.zip")));
+        }
+
         public override void Dispose()
         {
             foreach (Form form in Application.OpenForms.OfType<ProgressForm>().ToList())

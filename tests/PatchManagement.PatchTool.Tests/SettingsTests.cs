@@ -87,5 +87,59 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(1, listed);
             Assert.Empty(DefinitionFilter.GetDefinitionFilters());
         }
+
+        // Job 14 (alert settings): Configure > Alert settings turns off the security activity alert the console shows the
+        // user at sign-in.
+        [Fact]
+        public void AlertSettings_TurnOffTheUsersSignInAlert()
+        {
+            PatchForm tool = OpenPatchTool();
+            WhenShown<Database.AlertSettings>(settings =>
+            {
+                All(settings).OfType<CheckBox>().Single().Checked = false;
+                settings.AcceptButton.PerformClick();
+            });
+            ToolItem(tool, "alertSettingsToolStripMenuItem").PerformClick();
+
+            Assert.False(GlobalBiz.GetShowAlertAtLogin(WinConsole.Global.MainForm.User.QualifiedName));
+        }
+
+        // Job 14 (gather-history warning): with the patch history a month old, the tool warns (its reminder's tick)
+        // that history is not gathered, over the core's trend tasks (the message's text is the string table's, absent
+        // here); "don't remind me" turns the warning off.
+        [Fact]
+        public void GatherHistoryWarning_ShowsWhenHistoryIsOldAndCanBeTurnedOff()
+        {
+            Core.ExecuteInsert("PatchHistory", new[] { "Patch", "ActionDate" }, "fix9.exe", DateTime.Now.AddDays(-30));
+            PatchBiz.Tasks.TaskHelper.CreateVaMinerTask("Monthly history", "/trend=30");
+            PatchForm tool = OpenPatchTool();
+            string message = null;
+            // The warning is shown from its timer's tick: a timer of the test answers it.
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                WarnIfGatherHistoryNotScheduledForm warning = Application.OpenForms.OfType<WarnIfGatherHistoryNotScheduledForm>().FirstOrDefault(f => f.Visible);
+                if (warning == null)
+                    return;
+                answer.Stop();
+                message = Field<TextBox>(warning, "labelTimeSinceUpdate").Text;
+                Field<CheckBox>(warning, "checkBoxDontRemindMe").Checked = true;
+                warning.DialogResult = Field<Button>(warning, "buttonWarnLater").DialogResult;
+            };
+            answer.Start();
+            WarnIfGatherHistoryNotScheduledForm.ShowNowForUnitTest(true);
+            try
+            {
+                RunUntil(() => message != null && !Application.OpenForms.OfType<WarnIfGatherHistoryNotScheduledForm>().Any(f => f.Visible), "the gather history warning", 15);
+            }
+            finally
+            {
+                answer.Dispose();
+                WarnIfGatherHistoryNotScheduledForm.ShowNowForUnitTest(false);
+            }
+
+            Assert.NotNull(message);
+            Assert.Equal(0, GlobalBiz.ShouldWarnForOldGatherHistoryData);
+        }
     }
 }
