@@ -46,7 +46,7 @@ namespace CyviVia.ManagementSuite.WinConsole
 
             protected override void OnShowListItems(ArrayList items)
             {
-                foreach (DataRow row in DBCache.db.ExecuteDataTable("select Computer_Idn, DeviceName, DeviceID from Computer order by DeviceName").Rows)
+                foreach (DataRow row in DBCache.db.ExecuteDataTable("select Computer_Idn, DeviceName, DeviceID, (select o.OSType from Operating_System o where o.Computer_Idn = Computer.Computer_Idn limit 1) as \"Computer.OS.Name\" from Computer order by DeviceName").Rows)
                     items.Add(new Computer(row, null));
             }
         }

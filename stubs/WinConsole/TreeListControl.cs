@@ -238,7 +238,8 @@ namespace CyviVia.ManagementSuite.WinConsole
                 WinConsoleContextMenu menu = new WinConsoleContextMenu(this);
                 nodes[i].ShowContextMenu(menu);
                 WinConsoleMenuItem item = menu.GetMenuItem(name);
-                if (item == null || !item.Enabled || (nodes.Count > 1 && !item.MultiSelect))
+                // As the popup: a single-selection command is dropped only at the menu's top level.
+                if (item == null || !item.Enabled || (nodes.Count > 1 && !item.MultiSelect && item.Parent == menu))
                     continue;
                 item.Execute(nodes, first);
                 first = false;
