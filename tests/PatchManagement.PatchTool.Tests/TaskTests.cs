@@ -83,6 +83,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             int package = Core.ExecuteScalarP("SELECT PACKAGE_IDN FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.Caption_ComplianceScan + "%" });
             Assert.True(package > 0, "no compliance scan task with a package");
             Assert.Contains("/compliance2", Core.ExecuteScalarP<string>("SELECT Command_Line FROM PACKAGE WHERE PACKAGE_IDN = ?", "", package));
+            // The console's task window comes forward with the new task selected.
+            ListView tasks = Field<ListView>(Assert.IsType<SoftwareDistribution.WinUI.TaskScheduler.TaskSchedulerForm>(Main.ActiveTool), "_tasks");
+            Assert.StartsWith(PatchResources2.Caption_ComplianceScan, tasks.SelectedItems.Cast<ListViewItem>().Single().Text);
         }
 
         // Job 12 (change settings): Schedule > Change settings saves a task that hands the devices the settings chosen
