@@ -62,5 +62,31 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Assert.Equal(new[] { "RecoverDevice" }, Commands(pc));
             Assert.False(SecurityAction.IsNetworkIsolationRequired(pc));
         }
+
+        // Job 17: Isolate from network on several devices (multi-isolate): each device is isolated in turn, one that
+        // reports itself isolated already is only said to be so, and each row shows its device's result.
+        [Fact]
+        public void IsolateSeveralDevices_IsolatesEachNotYetIsolated_AndShowsEachResult()
+        {
+            int pc1 = AddProtectedComputer("PC1"), pc2 = AddProtectedComputer("PC2");
+            SecurityAction.SetIsolationStatus(pc2, true);
+            FormMain.GetTool("SecurityActivityForm");
+            TreeListControl network = SelectDevices("PC1", "PC2");
+
+            string[] results = null;
+            WhenShown<MultiIsolateForm>(form =>
+            {
+                Button close = Field<Button>(form, "buttonCancel");
+                Field<Button>(form, "buttonStart").PerformClick();
+                RunUntil(() => close.Text == PatchResources2.NetworkIsolation_ButtonClose, "the devices' isolation");
+                results = Field<ListView>(form, "lvSelectedDevices").Items.Cast<ListViewItem>().Select(i => i.Text + ": " + i.SubItems[1].Text).ToArray();
+                close.PerformClick();
+            });
+            network.ExecuteCommand(PatchResources.GetMenuString("PatchMenuItem.IsolateFromNetwork"));
+
+            Assert.Equal(new[] { "PC1: " + PatchResources2.NetworkIsolation_Status_Isolated, "PC2: " + PatchResources2.NetworkIsolation_Status_AlreadyIsolated }, results);
+            Assert.Equal(new[] { "IsolateDevice" }, Commands(pc1));
+            Assert.Empty(Commands(pc2));
+        }
     }
 }
