@@ -295,6 +295,21 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
             return string.IsNullOrEmpty(userName) ? new DirectoryEntry(url) : new DirectoryEntry(url, userName, password);
         }
 
+        /// <summary>
+        /// Closes the entry's connection. Mono's LDAP client can throw NullReferenceException while it closes a
+        /// connection whose reader thread has already ended; what was read stands.
+        /// </summary>
+        static void Close(DirectoryEntry entry)
+        {
+            try
+            {
+                entry.Dispose();
+            }
+            catch (NullReferenceException)
+            {
+            }
+        }
+
         static IEntryInfo Info(DirectoryEntry entry)
         {
             return new EntryInfo { Path = entry.Path, Name = entry.Name, Class = entry.SchemaClassName };
@@ -325,8 +340,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         /// </summary>
         public Array ListSubNodes(string url, string userName, string password)
         {
-            using (DirectoryEntry entry = Entry(url, userName, password))
+            DirectoryEntry entry = Entry(url, userName, password);
+            try
+            {
                 return entry.Children.Cast<DirectoryEntry>().Select(Info).ToArray();
+            }
+            finally
+            {
+                Close(entry);
+            }
         }
 
         /// <summary>
@@ -334,11 +356,18 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         /// </summary>
         public Array ListAttributes(string root, string userName, string password, string queryRoot)
         {
-            using (DirectoryEntry entry = Entry(string.IsNullOrEmpty(queryRoot) ? root : queryRoot, userName, password))
-            using (DirectorySearcher searcher = new DirectorySearcher(entry, "(objectClass=*)"))
+            DirectoryEntry entry = Entry(string.IsNullOrEmpty(queryRoot) ? root : queryRoot, userName, password);
+            try
             {
-                searcher.SizeLimit = 100;
-                return searcher.FindAll().Cast<SearchResult>().SelectMany(r => r.Properties.PropertyNames.Cast<string>()).Distinct().ToArray();
+                using (DirectorySearcher searcher = new DirectorySearcher(entry, "(objectClass=*)"))
+                {
+                    searcher.SizeLimit = 100;
+                    return searcher.FindAll().Cast<SearchResult>().SelectMany(r => r.Properties.PropertyNames.Cast<string>()).Distinct().ToArray();
+                }
+            }
+            finally
+            {
+                Close(entry);
             }
         }
 
@@ -347,9 +376,16 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         /// </summary>
         public Array ShowQueryResults(string root, string query, string userName, string password)
         {
-            using (DirectoryEntry entry = Entry(root, userName, password))
-            using (DirectorySearcher searcher = new DirectorySearcher(entry, query))
-                return searcher.FindAll().Cast<SearchResult>().Select(r => Info(r.GetDirectoryEntry())).ToArray();
+            DirectoryEntry entry = Entry(root, userName, password);
+            try
+            {
+                using (DirectorySearcher searcher = new DirectorySearcher(entry, query))
+                    return searcher.FindAll().Cast<SearchResult>().Select(r => Info(r.GetDirectoryEntry())).ToArray();
+            }
+            finally
+            {
+                Close(entry);
+            }
         }
 
         public bool IsLdapUser(string objectClass)
