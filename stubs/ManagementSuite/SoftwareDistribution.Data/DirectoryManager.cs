@@ -296,17 +296,20 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         }
 
         /// <summary>
-        /// Closes the entry's connection. Mono's LDAP client can throw NullReferenceException while it closes a
-        /// connection whose reader thread has already ended; what was read stands.
+        /// Closes the searcher's and entry's connections. Mono's LDAP client can throw NullReferenceException while it
+        /// closes a connection whose reader thread has already ended; what was read stands.
         /// </summary>
-        static void Close(DirectoryEntry entry)
+        static void Close(params IDisposable[] used)
         {
-            try
+            foreach (IDisposable connection in used)
             {
-                entry.Dispose();
-            }
-            catch (NullReferenceException)
-            {
+                try
+                {
+                    connection.Dispose();
+                }
+                catch (NullReferenceException)
+                {
+                }
             }
         }
 
@@ -320,18 +323,20 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         /// </summary>
         public bool ValidateConnection(string url, string userName, string password)
         {
+            DirectoryEntry entry = Entry(url, userName, password);
             try
             {
-                using (DirectoryEntry entry = Entry(url, userName, password))
-                {
-                    entry.RefreshCache();
-                    return true;
-                }
+                entry.RefreshCache();
+                return true;
             }
             catch (Exception e)
             {
                 RollingLog.Log("The directory {0} does not answer: {1}", url, e.Message);
                 return false;
+            }
+            finally
+            {
+                Close(entry);
             }
         }
 
@@ -357,17 +362,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public Array ListAttributes(string root, string userName, string password, string queryRoot)
         {
             DirectoryEntry entry = Entry(string.IsNullOrEmpty(queryRoot) ? root : queryRoot, userName, password);
+            DirectorySearcher searcher = new DirectorySearcher(entry, "(objectClass=*)") { SizeLimit = 100 };
             try
             {
-                using (DirectorySearcher searcher = new DirectorySearcher(entry, "(objectClass=*)"))
-                {
-                    searcher.SizeLimit = 100;
-                    return searcher.FindAll().Cast<SearchResult>().SelectMany(r => r.Properties.PropertyNames.Cast<string>()).Distinct().ToArray();
-                }
+                return searcher.FindAll().Cast<SearchResult>().SelectMany(r => r.Properties.PropertyNames.Cast<string>()).Distinct().ToArray();
             }
             finally
             {
-                Close(entry);
+                Close(searcher, entry);
             }
         }
 
@@ -377,14 +379,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         public Array ShowQueryResults(string root, string query, string userName, string password)
         {
             DirectoryEntry entry = Entry(root, userName, password);
+            DirectorySearcher searcher = new DirectorySearcher(entry, query);
             try
             {
-                using (DirectorySearcher searcher = new DirectorySearcher(entry, query))
-                    return searcher.FindAll().Cast<SearchResult>().Select(r => Info(r.GetDirectoryEntry())).ToArray();
+                return searcher.FindAll().Cast<SearchResult>().Select(r => Info(r.GetDirectoryEntry())).ToArray();
             }
             finally
             {
-                Close(entry);
+                Close(searcher, entry);
             }
         }
 
