@@ -22,5 +22,25 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal(new[] { alpha + " SynchronizePolicies", alpha + " GetClientDiskEncryptionKeys" },
                 commands.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).ToArray());
         }
+
+        [Fact]
+        public void RemoteActionsRunOnWindowsDevicesAndAreRecorded()
+        {
+            int windows = AddComputer("WIN"), linux = AddComputer("LNX"), mac = AddComputer("MAC");
+            Core.ExecuteInsert("Operating_System", new[] { "Computer_Idn", "OSType" }, windows, "Microsoft Windows 11 Enterprise Edition, 64-bit");
+            Core.ExecuteInsert("Operating_System", new[] { "Computer_Idn", "OSType" }, linux, "Linux Ubuntu 22.04");
+            Core.ExecuteInsert("Operating_System", new[] { "Computer_Idn", "OSType" }, mac, "Mac OS X 14.2");
+            Core.ExecuteInsert("TCP", new[] { "Computer_Idn", "Address", "HostName" }, windows, "127.0.0.1", "WIN");
+
+            Assert.True(RemoteUtilities.RemoteSynchronizePolicies(windows, 42));
+            RemoteUtilities.RemoteExecuteGetOutputFromCommand(windows, (int)RemoteApplication.RemoteApplicationTypes.ProcessList);
+            RemoteUtilities.GetClientLog(windows, "agent log.txt");
+            Assert.False(RemoteUtilities.RemoteSynchronizePolicies(linux, 42));
+            Assert.False(RemoteUtilities.RemoteSynchronizePolicies(mac, 42));
+
+            DataTable commands = Core.ExecuteDataTable("select Computer_Idn, Arguments from DeviceCommand order by DeviceCommand_Idn");
+            Assert.Equal(new[] { windows + " \\PolicySync.exe -taskid=42", windows + " PolicySync.exe -getprocesslist", windows + " \\PolicySync.exe -getlogfile=\"agent log.txt\"" },
+                commands.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).ToArray());
+        }
     }
 }

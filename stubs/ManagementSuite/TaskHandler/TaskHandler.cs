@@ -17,12 +17,13 @@ namespace CyviVia.ManagementSuite.TaskHandler
     }
 
     /// <summary>
-    /// The platforms a target runs.
+    /// The platforms a target runs. The scheduler's names of a device's OS (TOS_) are the handler's (TGT_) it is
+    /// compared with: no other OS family (TOS_None) is Win32, a Mac is one, OS X the 64-bit one, Linux the current.
     /// </summary>
     public enum TargetOS
     {
         TGT_UNKNOWN = 0, TGT_WIN32 = 1, TGT_MAC = 2, TGT_MAC64 = 3, TGT_LINUX = 4, TGT_LINUX64BIT = 5, TGT_LINUXOLD = 6,
         Windows = 7, Windows8x86 = 8, WindowsARM = 9, WindowsARM64 = 10, WindowsPhone7 = 11, Mac = 12,
-        TOS_None = 13, TOS_Undefined = 14, TOS_Mac = 15, TOS_OSX = 16, TOS_Linux = 17, TOS_Unix = 18,
+        TOS_None = TGT_WIN32, TOS_Undefined = 14, TOS_Mac = TGT_MAC, TOS_OSX = TGT_MAC64, TOS_Linux = TGT_LINUX, TOS_Unix = 18,
     }
 }
