@@ -10,7 +10,9 @@ CREATE TABLE Computer (
     DisplayName NVARCHAR(255) COLLATE NOCASE,
     Type NVARCHAR(64) COLLATE NOCASE,
     LoginName NVARCHAR(255) COLLATE NOCASE,
-    LastUpdInvSvr DATETIME
+    LastUpdInvSvr DATETIME,
+    PrimaryOwner NVARCHAR(255) COLLATE NOCASE,
+    ComputerLocation NVARCHAR(255) COLLATE NOCASE
 );
 
 -- The agent on each device (004); whether it is its subnet's multicast domain representative (007).
@@ -393,6 +395,23 @@ CREATE TABLE Operating_System (
     Computer_Idn INT,
     OSType NVARCHAR(255),
     Version NVARCHAR(64)
+);
+-- The device's user as the directory knows them, whether its agent allows HTML remote control (1 allows), and the
+-- mobile devices a device management authority (MDM, EAS) reports (007).
+CREATE TABLE LDAPUserAttrV (
+    Computer_Idn INT,
+    EmailAddr NVARCHAR(255) COLLATE NOCASE
+);
+CREATE TABLE wuseragent (
+    Computer_Idn INT,
+    HtmlAccess INT
+);
+CREATE TABLE MobileDevices (
+    Computer_Idn INT,
+    Authority NVARCHAR(64) COLLATE NOCASE,
+    NotifyType NVARCHAR(64) COLLATE NOCASE,
+    SerialNumber NVARCHAR(64) COLLATE NOCASE,
+    Product NVARCHAR(255) COLLATE NOCASE
 );
 CREATE TABLE UnmanagedNodes (
     UnmanagedNodes_Idn INTEGER PRIMARY KEY AUTOINCREMENT,

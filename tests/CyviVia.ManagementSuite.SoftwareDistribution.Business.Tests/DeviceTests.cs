@@ -42,5 +42,28 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal(new[] { windows + " \\PolicySync.exe -taskid=42", windows + " PolicySync.exe -getprocesslist", windows + " \\PolicySync.exe -getlogfile=\"agent log.txt\"" },
                 commands.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).ToArray());
         }
+
+        [Fact]
+        public void InventoryGivesTheDevicesUserRemoteControlAndMobileKind()
+        {
+            int alpha = Core.ExecuteInsert("Computer", new[] { "DisplayName", "DeviceID", "PrimaryOwner", "ComputerLocation" }, "ALPHA", "{A}", "ann", "Floor 2");
+            int phone = AddComputer("PHONE"), hybrid = AddComputer("HYBRID");
+            Core.ExecuteInsert("TCP", new[] { "Computer_Idn", "Address", "HostName" }, alpha, "127.0.0.1", "alpha");
+            Core.ExecuteInsert("LDAPUserAttrV", new[] { "Computer_Idn", "EmailAddr" }, alpha, "ann@example.com");
+            Core.ExecuteInsert("wuseragent", new[] { "Computer_Idn", "HtmlAccess" }, alpha, 1);
+            Core.ExecuteInsert("MobileDevices", new[] { "Computer_Idn", "Authority", "NotifyType" }, phone, "MDM", "iOS");
+            Core.ExecuteInsert("MobileDevices", new[] { "Computer_Idn", "Authority", "NotifyType" }, hybrid, "mdm", "Windows");
+            Core.ExecuteInsert("CyviVia", new[] { "Computer_Idn" }, hybrid);
+            MobileHybridSingleton.Instance.Refresh();
+
+            Assert.True(RemoteUtilities.IsHtmlRemoteControlEnabledOnClient("{A}"));
+            Assert.False(RemoteUtilities.IsHtmlRemoteControlEnabledOnClient(phone));
+            Assert.Equal("ann@example.com", ClientApi.GetEmailAddressFromId(alpha));
+            Assert.Equal(new[] { true, false, false }, new[] { phone, hybrid, alpha }.Select(MobileHybridSingleton.Instance.IsMobileOnlyDevice));
+            Assert.Equal(new[] { false, true, false }, new[] { phone, hybrid, alpha }.Select(MobileHybridSingleton.Instance.IsHybridDevice));
+            ComputerSummary summary = Assert.Single(CoreApi.GetComputerSummaries());
+            Assert.Equal(new object[] { alpha, "ALPHA", "ann", "Floor 2", "127.0.0.1", "ann@example.com" },
+                new object[] { summary.ID, summary.DisplayName, summary.UserName, summary.Location, summary.IPAddress, summary.EmailAddress });
+        }
     }
 }
