@@ -184,6 +184,29 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             return rpm;
         }
 
+        [Fact]
+        public void WindowsActionsPowerShellModulesAreHashedWithSha256()
+        {
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "swd-core-" + Guid.NewGuid().ToString("N"))).FullName;
+            // The module folder as the code names it, under the core's install folder.
+            string modules = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "ldlogon\\quamenia-psmodule")).FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(modules, "Actions.psm1"), "function Connect-Share { }");
+            using (Microsoft.Win32.RegistryKey setup = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\CyviVia\ManagementSuite\Setup"))
+                setup.SetValue("LdmainPath", folder);
+            try
+            {
+                using (var sha256 = System.Security.Cryptography.SHA256.Create())
+                    Assert.Equal("Actions.psm1|" + Convert.ToBase64String(sha256.ComputeHash(System.Text.Encoding.UTF8.GetBytes("function Connect-Share { }"))),
+                        Utilities.GetPowerShellModuleHashes());
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey setup = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\CyviVia\ManagementSuite\Setup"))
+                    setup.DeleteValue("LdmainPath");
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         Package NewCommitted(string name)
         {
             Package package = NewPackage(name, "npp.8.6.Installer.exe");
