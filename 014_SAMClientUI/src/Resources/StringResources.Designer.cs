@@ -67,6 +67,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string AddToNewGroupMenuItem {
+            get {
+                return ResourceManager.GetString("AddToNewGroupMenuItem", resourceCulture);
+            }
+        }
+        
         public static string AddingManufacturerGroupMembersStatus {
             get {
                 return ResourceManager.GetString("AddingManufacturerGroupMembersStatus", resourceCulture);
@@ -271,6 +277,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string ComputerDetailsReportMenuItem {
+            get {
+                return ResourceManager.GetString("ComputerDetailsReportMenuItem", resourceCulture);
+            }
+        }
+        
         public static string ComputerGroupAllocationUnitHeader {
             get {
                 return ResourceManager.GetString("ComputerGroupAllocationUnitHeader", resourceCulture);
@@ -280,6 +292,12 @@ namespace SAM.Client.UI.Resources {
         public static string ComputerGroupColumnHeader {
             get {
                 return ResourceManager.GetString("ComputerGroupColumnHeader", resourceCulture);
+            }
+        }
+        
+        public static string ComputerGroupMenuItem {
+            get {
+                return ResourceManager.GetString("ComputerGroupMenuItem", resourceCulture);
             }
         }
         
@@ -463,6 +481,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string DeleteMenuItem {
+            get {
+                return ResourceManager.GetString("DeleteMenuItem", resourceCulture);
+            }
+        }
+        
         public static string DeleteProductGroupTitle {
             get {
                 return ResourceManager.GetString("DeleteProductGroupTitle", resourceCulture);
@@ -514,6 +538,12 @@ namespace SAM.Client.UI.Resources {
         public static string DeviceColumnHeader {
             get {
                 return ResourceManager.GetString("DeviceColumnHeader", resourceCulture);
+            }
+        }
+        
+        public static string DevicesMenuItem {
+            get {
+                return ResourceManager.GetString("DevicesMenuItem", resourceCulture);
             }
         }
         
@@ -580,6 +610,12 @@ namespace SAM.Client.UI.Resources {
         public static string EditManufacturerTitle {
             get {
                 return ResourceManager.GetString("EditManufacturerTitle", resourceCulture);
+            }
+        }
+        
+        public static string EditMenuItem {
+            get {
+                return ResourceManager.GetString("EditMenuItem", resourceCulture);
             }
         }
         
@@ -673,6 +709,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string ExportAllMenuItem {
+            get {
+                return ResourceManager.GetString("ExportAllMenuItem", resourceCulture);
+            }
+        }
+        
         public static string ExportAllocationsSuccessTemplate {
             get {
                 return ResourceManager.GetString("ExportAllocationsSuccessTemplate", resourceCulture);
@@ -736,6 +778,12 @@ namespace SAM.Client.UI.Resources {
         public static string ExportReclamationsTitle {
             get {
                 return ResourceManager.GetString("ExportReclamationsTitle", resourceCulture);
+            }
+        }
+        
+        public static string ExportSelectedMenuItem {
+            get {
+                return ResourceManager.GetString("ExportSelectedMenuItem", resourceCulture);
             }
         }
         
@@ -1021,6 +1069,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string ImportMenuItem {
+            get {
+                return ResourceManager.GetString("ImportMenuItem", resourceCulture);
+            }
+        }
+        
         public static string ImportingLicenses {
             get {
                 return ResourceManager.GetString("ImportingLicenses", resourceCulture);
@@ -1090,6 +1144,12 @@ namespace SAM.Client.UI.Resources {
         public static string LicenseKeyColumnHeader {
             get {
                 return ResourceManager.GetString("LicenseKeyColumnHeader", resourceCulture);
+            }
+        }
+        
+        public static string LicenseMenuItem {
+            get {
+                return ResourceManager.GetString("LicenseMenuItem", resourceCulture);
             }
         }
         
@@ -1270,6 +1330,24 @@ namespace SAM.Client.UI.Resources {
         public static string MoveProductsToProductGroupTemplate {
             get {
                 return ResourceManager.GetString("MoveProductsToProductGroupTemplate", resourceCulture);
+            }
+        }
+        
+        public static string MoveToDiscoveredMenuItem {
+            get {
+                return ResourceManager.GetString("MoveToDiscoveredMenuItem", resourceCulture);
+            }
+        }
+        
+        public static string MoveToIgnoredMenuItem {
+            get {
+                return ResourceManager.GetString("MoveToIgnoredMenuItem", resourceCulture);
+            }
+        }
+        
+        public static string MoveToMonitoredMenuItem {
+            get {
+                return ResourceManager.GetString("MoveToMonitoredMenuItem", resourceCulture);
             }
         }
         
@@ -1513,6 +1591,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string PrintMenuItem {
+            get {
+                return ResourceManager.GetString("PrintMenuItem", resourceCulture);
+            }
+        }
+        
         public static string PrintableReportComplianceCostsMenuItem {
             get {
                 return ResourceManager.GetString("PrintableReportComplianceCostsMenuItem", resourceCulture);
@@ -1522,6 +1606,12 @@ namespace SAM.Client.UI.Resources {
         public static string PrintableReportNeverUsedProductsMenuItem {
             get {
                 return ResourceManager.GetString("PrintableReportNeverUsedProductsMenuItem", resourceCulture);
+            }
+        }
+        
+        public static string ProductAllocationsReportMenuItem {
+            get {
+                return ResourceManager.GetString("ProductAllocationsReportMenuItem", resourceCulture);
             }
         }
         
@@ -1804,6 +1894,12 @@ namespace SAM.Client.UI.Resources {
         public static string ResellerLengthError {
             get {
                 return ResourceManager.GetString("ResellerLengthError", resourceCulture);
+            }
+        }
+        
+        public static string ResetUsageMenuItem {
+            get {
+                return ResourceManager.GetString("ResetUsageMenuItem", resourceCulture);
             }
         }
         
@@ -2821,6 +2917,12 @@ namespace SAM.Client.UI.Resources {
             }
         }
         
+        public static string UngroupMenuItem {
+            get {
+                return ResourceManager.GetString("UngroupMenuItem", resourceCulture);
+            }
+        }
+        
         public static string UninstallPackageRequiredError {
             get {
                 return ResourceManager.GetString("UninstallPackageRequiredError", resourceCulture);
@@ -2932,6 +3034,12 @@ namespace SAM.Client.UI.Resources {
         public static string VersionRequiredError {
             get {
                 return ResourceManager.GetString("VersionRequiredError", resourceCulture);
+            }
+        }
+        
+        public static string ViewLicensesMenuItem {
+            get {
+                return ResourceManager.GetString("ViewLicensesMenuItem", resourceCulture);
             }
         }
         
