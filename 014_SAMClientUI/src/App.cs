@@ -27,7 +27,7 @@ namespace SAM.Client.UI
             var settings = ConfigurationManager.AppSettings;
             var globals = Globals.Instance;
             globals.CoreName = args.Length > 0 ? args[0] : settings["CoreName"];
-            globals.ConsoleUser = args.Length > 1 ? args[1] : settings["ConsoleUser"] ?? Environment.UserName;
+            globals.ConsoleUser = args.Length > 1 ? args[1] : string.IsNullOrEmpty(settings["ConsoleUser"]) ? Environment.UserName : settings["ConsoleUser"];
             globals.ConsoleUserIdn = int.Parse(settings["ConsoleUserIdn"] ?? "1");
             globals.AuthenticationToken = string.IsNullOrEmpty(settings["AuthenticationToken"])
                 ? Authentication.RequestSAMToken(globals.CoreName)
