@@ -116,6 +116,44 @@ CREATE TABLE RC_Files (
     FileName NVARCHAR(1024) COLLATE NOCASE,
     Version NVARCHAR(64)
 );
+-- What else the web console's device information (004's ComputerInfo) reads of each device: its system, health state,
+-- server use and the versions of the agent's other files.
+CREATE TABLE CompSystem (
+    Computer_Idn INT
+);
+CREATE TABLE AlertHealth (
+    Computer_Idn INT,
+    State INT
+);
+CREATE TABLE ServerAttribute (
+    Computer_Idn INT,
+    ServerType NVARCHAR(64)
+);
+CREATE TABLE CBA8_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
+CREATE TABLE VULSCAN_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
+CREATE TABLE ESD_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
+CREATE TABLE CDF_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
+CREATE TABLE BANDWIDTH_Files (
+    Computer_Idn INT,
+    FileName NVARCHAR(1024) COLLATE NOCASE,
+    Version NVARCHAR(64)
+);
 -- The cores of this database (012 names the core by its row 0, which the stand-in adds when it makes the database).
 CREATE TABLE METASYSTEMS (
     SYSTEM_IDN INT PRIMARY KEY,

@@ -1,5 +1,5 @@
 // 004's example: a web console request whose session names the core database, running 004's paged query, plain
-// query, asset-info update and two of its SQL builders on rows the example puts in, and printing the results.
+// query, asset-info update and three of its SQL builders on rows the example puts in, and printing the results.
 using System;
 using System.Collections.Specialized;
 using System.Data;
@@ -38,6 +38,8 @@ static class Program
         Console.WriteLine("updateAssetInfo (change): " + data.updateAssetInfo("Web server", "Rack 7", "555-0107", "Building 2", "IT", "4", "TAG-0004"));
         Print(SqlQueries.ServerAssetInfo, data.getTableRows(SqlQueries.ServerAssetInfo, "4"));
         Print(SqlQueries.IsEBAAgentByCidn, data.getTableRows(SqlQueries.IsEBAAgentByCidn, "4"));
+        System.Collections.ArrayList parameters = new System.Collections.ArrayList();
+        Print("ComputerInfo of computer 4", data.getTableRows(SqlQueries.ComputerInfo(data.isOracle(), "4", ref parameters), parameters.ToArray()));
     }
 
     static void Print(string title, DataRow[] rows)

@@ -244,7 +244,7 @@ namespace CyviVia.WebConsole.ClientComm.Data
                 {
                     if (dr.ItemArray[i] == System.DBNull.Value)
                     {
-                        dr.ItemArray[i] = string.Empty;
+                        dr[i] = string.Empty;
                     }
                 }
             }

@@ -66,6 +66,9 @@ namespace CyviVia.WebConsole.ClientComm.Data.Tests
         {
             Assert.Equal(new[] { "CHARLIE", "DELTA" }, Column(data.getTableRows("select DeviceName from Computer where DeviceName like ? or DeviceName like ? order by DeviceName", "C%", "d%"), "DeviceName"));
             Assert.Empty(data.getTableRows("select DeviceName from Computer where DeviceName = ?", "HOTEL"));
+            DataRow[] named = data.getTableRows("select DeviceName, DisplayName from Computer where DeviceName = ?", "ECHO");
+            data.makeSafeDataRows(ref named);
+            Assert.Equal("", named.Single()["DisplayName"]);
             Assert.Equal(7, data.getTable("select * from Computer").Rows.Count);
             Assert.Equal(new[] { "GOLF" }, Column(data.getTableRowsxd("select DeviceName from Computer where Computer_Idn = 7"), "DeviceName"));
             Assert.Equal("ENU", data.getLangCode());
@@ -94,15 +97,17 @@ namespace CyviVia.WebConsole.ClientComm.Data.Tests
         }
 
         [Fact]
-        public void ComputerInfoGivesAParameterForEachMarkerWithTheDeviceLast()
+        public void ComputerInfoReturnsTheDevicesRowWithTheVersionsOfItsAgentFiles()
         {
-            ArrayList parameters = new ArrayList();
-            string sql = SqlQueries.ComputerInfo(false, "4", ref parameters);
+            core.ExecuteInsert("TCP", new[] { "Computer_Idn", "HostName", "Address" }, 4, "charlie.example", "127.0.0.4");
+            core.ExecuteInsert("VULSCAN_Files", new[] { "Computer_Idn", "FileName", "Version" }, 4, @"C:\Program Files\EPM Agent\VulScan.exe", "11.0.5");
+            core.ExecuteInsert("CBA8_Files", new[] { "Computer_Idn", "FileName", "Version" }, 4, @"C:\Program Files\EPM Agent\residentagent.exe", "9.0");
 
-            Assert.Equal(sql.Count(c => c == '?'), parameters.Count);
-            Assert.Equal("%vulscan.exe%", parameters[1]);
-            Assert.Equal("4", parameters[parameters.Count - 1]);
-            Assert.Equal("select distinct a.* from BIOS a where a.Computer_idn = ?", SqlQueries.BiosInfo);
+            ArrayList parameters = new ArrayList();
+            DataRow row = data.getTableRows(SqlQueries.ComputerInfo(false, "4", ref parameters), parameters.ToArray()).Single();
+
+            Assert.Equal(new object[] { "CHARLIE", "charlie.example", "11.0.5", DBNull.Value },
+                new[] { "DeviceName", "HostName", "VulScanVer", "CBA8Ver" }.Select(c => row[c]));
         }
     }
 }
