@@ -40,8 +40,11 @@ namespace DiscoveryExample
             // The range scan on the worker pool, saving its records as files like a remote scanner.
             SNMPDiscover2 range = new SNMPDiscover2 { Database = db, RemoteScanner = true, FilePath = sFolder + "range" + Path.DirectorySeparatorChar };
             range.Execute(cfg.Idn);
-            foreach (string sFile in Directory.GetFiles(range.FilePath))
+            string[] records = Directory.Exists(range.FilePath) ? Directory.GetFiles(range.FilePath) : new string[0];
+            foreach (string sFile in records)
                 Print("Range scan of config " + cfg.Name, sFile);
+            if (records.Length == 0)
+                Console.WriteLine("Range scan of config " + cfg.Name + ": no record saved\n");
 
             // One address, inline: with the stored config, then Full, Default and CheckOnly.
             foreach (string sMode in new[] { "Config", "Full", "Default", "CheckOnly" })
