@@ -80,8 +80,15 @@ namespace Office365Util
         {
             if (File.Exists(path))
             {
-                // Starting a process with a .txt path opens it through the shell file association.
-                Process.Start(new FileInfo(path).FullName);
+                // Starting a process with a .txt path opens it through the shell file association; with no viewer
+                // to take it (as under Mono), the summary stays written.
+                try
+                {
+                    Process.Start(new FileInfo(path).FullName);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                }
                 return true;
             }
             else

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -34,7 +33,7 @@ namespace Office365Util.Tests
                     languages.SetItemChecked(i, languages.Items[i].ToString() == "German");
 
                 // The summary is written to the working folder, then handed to the desktop's viewer, which Mono's
-                // shell execute cannot reach here.
+                // shell execute cannot reach here: the dialog stays open.
                 string folder = Environment.CurrentDirectory;
                 Environment.CurrentDirectory = core.Root;
                 try
@@ -42,9 +41,6 @@ namespace Office365Util.Tests
                     LinkLabel link = Find<LinkLabel>(form, "configurationsLinkLabel");
                     typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
                         .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-                }
-                catch (TargetInvocationException e) when (e.InnerException is Win32Exception)
-                {
                 }
                 finally
                 {
