@@ -257,10 +257,9 @@ namespace Office365Util
             string rootUrl = deployTool.RootUrl;
             string saveLocation = GetSaveLocation(deployTool.Version);
 
-            string deploymentFileName = StartDeployToolDownload(rootUrl, saveLocation, proxySettings);
-
             try
             {
+                string deploymentFileName = StartDeployToolDownload(rootUrl, saveLocation, proxySettings);
                 if (!string.IsNullOrEmpty(deploymentFileName))
                 {
                     UnzipDeployTool(deploymentFileName);
@@ -286,7 +285,7 @@ namespace Office365Util
 
             if (!Network.DownloadHtml(rootUrl, out html, proxySettings))
             {
-                // Thrown outside the caller's try block, so it propagates out of StartDownload.
+                // The caller catches it and returns null, so the lookup goes on to a manually placed installer.
                 throw new Exception();
             }
             RegExp reg = new RegExp(html, Config.Instance.PatchURLExp);
@@ -611,7 +610,7 @@ namespace Office365Util
                     _lastStatus = O365Resources.downloadOfficePatchesFailed;
                     _success = false;
                 }
-                else
+                else if (_lastStatus != O365Resources.downloadOfficePatchesFailed)
                 {
                     _lastStatus = O365Resources.downloadOfficePatchesSuccess;
                     _success = true;

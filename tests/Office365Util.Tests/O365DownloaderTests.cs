@@ -42,22 +42,36 @@ namespace Office365Util.Tests
         }
 
         [Fact]
-        public void A_stream_that_does_not_match_its_hash_ends_the_run_unsuccessful()
+        public void Without_the_tools_page_the_installer_placed_by_hand_is_used_and_one_configuration_failing_its_hashes_fails_the_run()
         {
-            string downloads = core.UseDownloadFolder("mismatch");
+            string downloads = core.UseDownloadFolder("fallback");
+            File.Copy(Path.Combine(core.Root, "site", "officedeploymenttool_16.0.1.exe"), Path.Combine(Directory.CreateDirectory(downloads).FullName, "officedeploymenttool2016.exe"));
             Core.Save(false, new SerializedConfig
             {
                 Channel = "Deferred", DeployTool = "Office 365 (2016)", Edition = OfficeClientEdition.X86,
                 ProdList = { "VisioProRetail" }, LangList = { "fr-fr" },
+            }, new SerializedConfig
+            {
+                Channel = "Current", DeployTool = "Office 365 (2016)", Edition = OfficeClientEdition.X64,
+                ProdList = { "O365ProPlusRetail" }, LangList = { "en-us" },
             });
-            Assert.Equal(0, Core.RunProgram().Item1);
-            string data = Directory.GetDirectories(Path.Combine(downloads, "2016", "Deferred", "X86", "Office", "Data")).Single();
-            File.AppendAllText(Path.Combine(data, "stream.X86.fr-fr.dat"), "damaged");
+            string configuration = File.ReadAllText(core.ConfigFile);
+            File.WriteAllText(core.ConfigFile, configuration.Replace(core.Site.Url, core.Site.Url + "down/"));
+            try
+            {
+                Assert.Equal(0, Core.RunProgram().Item1);
+                string data = Directory.GetDirectories(Path.Combine(downloads, "2016", "Deferred", "X86", "Office", "Data")).Single();
+                File.AppendAllText(Path.Combine(data, "stream.X86.fr-fr.dat"), "damaged");
 
-            var run = Core.RunProgram();
+                var run = Core.RunProgram();
 
-            Assert.Contains("Download Office 365 patches failed.", run.Item2);
-            Assert.Equal(1, run.Item1);
+                Assert.Contains("Download Office 365 patches failed.", run.Item2);
+                Assert.Equal(1, run.Item1);
+            }
+            finally
+            {
+                File.WriteAllText(core.ConfigFile, configuration);
+            }
         }
     }
 }
