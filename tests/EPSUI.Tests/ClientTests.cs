@@ -346,13 +346,13 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
                 f.Close();
             }))
             {
-                dialog.AdditionalInformation("SHA1:", "0123");
+                dialog.AdditionalInformation("SHA1", "0123");
                 dialog.Display(null);
             }
             Assert.Equal(Path.GetFileName(file), name);
-            Assert.Contains("Company:: " + FileVersionInfo.GetVersionInfo(file).CompanyName, information);
-            Assert.Contains("File Size:: " + new FileInfo(file).Length / 1024 + " KB", information);
-            Assert.EndsWith("SHA1:: 0123", information);
+            Assert.Contains("Company: " + FileVersionInfo.GetVersionInfo(file).CompanyName, information);
+            Assert.Contains("File Size: " + new FileInfo(file).Length / 1024 + " KB", information);
+            Assert.EndsWith("SHA1: 0123", information);
         }
 
         [Fact]

@@ -52,8 +52,8 @@ namespace Office365Util.Tests
                 Find<Button>(form, "saveButton").PerformClick();
             });
 
-            Assert.Contains("Office 365 (2016)\nPlatform:: X64\nChannel:: Current Channel\nSelected products::\n\t- Visio Professional\n" +
-                "Selected languages::\n\t- German\n", summary.Replace("\r", ""));
+            Assert.Contains("Version: Office 365 (2016)\nPlatform: X64\nChannel: Current Channel\nSelected products:\n\t- Visio Professional\n" +
+                "Selected languages:\n\t- German\n", summary.Replace("\r", ""));
             string saved = Convert.ToString(DBCache.db.ExecuteRowP("SELECT Value FROM PatchSettings WHERE Name = ?", "Office365Settings")["Value"]);
             Assert.Contains("<string>VisioProRetail</string>", saved);
             Assert.Contains("<string>ProjectProRetail</string>", saved);
