@@ -70,6 +70,8 @@ namespace CyviVia.ManagementSuite.EPS.Client
 		public FormTrustedFileList(LDSecSvc service, Configuration config)
 		{
 			InitializeComponent();
+			// Mono lays a tool strip's text box out at its inner box's preferred width (0), not at the item's Size.
+			filterTextBox.TextBox.MinimumSize = new Size(filterTextBox.Width, 0);
 			this.service = service;
 			this.config = config;
 			
