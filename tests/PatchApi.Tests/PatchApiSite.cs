@@ -42,7 +42,6 @@ namespace PatchApi.Tests
 				source = Path.GetDirectoryName(source.TrimEnd(Path.DirectorySeparatorChar));
 			}
 			Copy(Path.Combine(source, "011_PatchApi", "site"), site);
-			Directory.CreateDirectory(Path.Combine(site, "Scripts"));
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
 
 			// The signing key and its certificate, made by openssl (this framework has no certificate builder).
