@@ -58,7 +58,8 @@ namespace Swashbuckle.OData
         {
             JObject swagger = defaultProvider.GetSwagger(rootUrl, apiVersion);
             JObject paths = (JObject)swagger["paths"];
-            foreach (ODataRoute route in httpConfig.Routes.OfType<ODataRoute>())
+            // Not OfType: the web host's route collection lists its routes through its typed enumerator alone.
+            foreach (ODataRoute route in httpConfig.Routes.Where(r => r is ODataRoute))
             {
                 IEdmModel model = Model(route.PathRouteConstraint.RouteName);
                 string prefix = "/" + (string.IsNullOrEmpty(route.RoutePrefix) ? string.Empty : route.RoutePrefix.Trim('/') + "/");
@@ -98,14 +99,14 @@ namespace Swashbuckle.OData
         }
 
         /// <summary>
-        /// The model of the OData route, from the services of a request on it.
+        /// The model of the OData route, from the route's own container of services.
         /// </summary>
         private IEdmModel Model(string routeName)
         {
             using (HttpRequestMessage request = new HttpRequestMessage())
             {
                 request.SetConfiguration(httpConfig);
-                request.ODataProperties().RouteName = routeName;
+                request.CreateRequestContainer(routeName);
                 IEdmModel model = request.GetModel();
                 request.DeleteRequestContainer(true);
                 return model;

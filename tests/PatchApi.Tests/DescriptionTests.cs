@@ -35,6 +35,9 @@ namespace PatchApi.Tests
 			JToken byTask = swagger["paths"]["/PatchProcessStatusResults/GetByTaskId"]["get"];
 			Assert.Equal("taskID", (string)byTask["parameters"].Single()["name"]);
 			Assert.NotNull(swagger["paths"]["/PatchDataResults/PatchDataList"]["get"]);
+			Assert.Equal("Get patch compliance status for all devices", (string)swagger["paths"]["/api/v1/Devices/Compliance"]["get"]["summary"]);
+			Assert.Equal(new[] { "deviceId", "groupId" },
+				swagger["paths"]["/api/v1/Devices({deviceId})/Groups({groupId})/Compliance"]["get"]["parameters"].Select(p => (string)p["name"]));
 		}
 	}
 }
