@@ -430,7 +430,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 status, when, iStatus == 0 ? 1 : 0, computerIdn, patch);
         }
 
-        /// <summary>Records the actions a device reports (PatchHistory); virusCount is how many were antivirus events.</summary>
+        /// <summary>Records the actions a device reports, each with its task (PatchHistory); virusCount is how many were antivirus events.</summary>
         public static void UpdateActionHistory(int computerIdn, out int virusCount, XML.Action[] actions)
         {
             virusCount = 0;
@@ -439,9 +439,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
             foreach (XML.Action action in actions)
             {
                 DBCache.db.ExecuteNonQueryP(
-                    "INSERT INTO PatchHistory (Computer_Idn, Patch, ActionCode, ActionDate, Message, Type, CurrentUser) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                    "INSERT INTO PatchHistory (Computer_Idn, Patch, ActionCode, ActionDate, Message, Type, CurrentUser, LD_Task_Idn) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
                     computerIdn, action.Patch, action.ActionCode, action.ActionDate == DateTime.MinValue ? DateTime.Now : action.ActionDate,
-                    action.Message, action.Type, action.CurrentUser);
+                    action.Message, action.Type, action.CurrentUser, action.TaskID);
                 if (action.Type == (int)VulnerabilityType.AVDAT)
                     virusCount++;
             }
