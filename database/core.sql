@@ -418,6 +418,8 @@ CREATE TABLE KeyValue (
     KeyName NVARCHAR(255) COLLATE NOCASE,
     StringValue NTEXT
 );
+-- The console shows the trusted access (802.1X) features (WinConsole's Global.EnableLta, set when the user signs in).
+INSERT INTO KeyValue (ApplicationName, KeyName, StringValue) VALUES ('Lta', 'EnableLta', '1');
 
 -- What the inventory knows of each device beside Computer (007's targets and task machines).
 CREATE TABLE TCP (

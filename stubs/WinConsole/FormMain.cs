@@ -58,12 +58,30 @@ namespace CyviVia.ManagementSuite.WinConsole
             string lastLogin = "ConsoleLastLogin" + User.ID;
             PreviousLogin = Data.PatchSettings.GetDateValue(lastLogin);
             Data.PatchSettings.SetStringValue(lastLogin, DateTime.Now.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
+            Global.EnableLta = LtaEnabled;
             LayoutSettings layout = LayoutSettings.Deserialize(User.ID, LayoutName);
             if (layout != null)
                 Global.SetColumnWidths(layout.columnSettings);
             NetworkView = new NetworkView();
             NetworkView.Dock = DockStyle.Fill;
             _split.Panel1.Controls.Add(NetworkView);
+        }
+
+        /// <summary>Whether the core has the trusted access (802.1X) features on: its key/value setting EnableLta of the
+        /// application Lta (a number, not 0 for on; off when the core has none).</summary>
+        private static bool LtaEnabled
+        {
+            get
+            {
+                try
+                {
+                    return new KeyValue.KeyValue().GetIntValue2(DBCache.idb, "Lta", "EnableLta") != 0;
+                }
+                catch (KeyValue.KeyValueException)
+                {
+                    return false;
+                }
+            }
         }
 
         /// <summary>The name the console keeps the user's layout (the lists' settings) under.</summary>

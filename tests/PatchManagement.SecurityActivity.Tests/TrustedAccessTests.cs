@@ -12,9 +12,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
     [Collection("console")]
     public class TrustedAccessTests
     {
-        // The trusted access tool lists the core's 802.1X RADIUS proxy install configurations; one deleted from the list
-        // leaves the core. Publishing waits for the TrustedAccess licence: refused by the licence server, granted by the test;
-        // then published, the configuration is recorded in the core.
+        // The trusted access tool of a console just signed in (the core's shipped settings have trusted access on) lists
+        // the core's 802.1X RADIUS proxy install configurations; one deleted from the list leaves the core. Publishing
+        // waits for the TrustedAccess licence: refused by the licence server, granted by the test; then published, the
+        // configuration is recorded in the core.
         [Fact]
         public void The8021xConfigurationsAreListed_OneDeletedLeavesTheCore_PublishingWaitsForTheLicence()
         {
@@ -23,7 +24,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 Directory.Delete(RadiusProxyInstallBuilder.Folder, true);
             RadiusProxyInstallBuilder.Save(new RadiusProxySettings { FileName = "Building A", ServerIP = "127.0.0.1" });
             RadiusProxyInstallBuilder.Save(new RadiusProxySettings { FileName = "Building B", ServerIP = "127.0.0.1" });
-            Global.EnableLta = true;
+            Global.EnableLta = false;
             Console.Run(main =>
             {
                 ToolForm tool = FormMain.GetTool("NetworkForm");
