@@ -4,12 +4,14 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using CyviVia.ManagementSuite.Database;
+using CyviVia.ManagementSuite.StyledForm;
 using CyviVia.ManagementSuite.WinConsole;
 
 namespace CyviVia.ManagementSuite.ScanAndBlock.Winconsole
 {
     /// <summary>Publishes the current trusted access (802.1X) settings: on OK each RADIUS proxy install configuration is
-    /// recorded in the core database, where the core's services take it up.</summary>
+    /// recorded in the core database, where the core's services take it up. Without the TrustedAccess licence OK records
+    /// nothing: a warning says so and the form closes.</summary>
     public class PublishForm : Form
     {
         private readonly ListBox _configurations = new ListBox { Location = new Point(12, 32), Size = new Size(360, 140) };
@@ -41,6 +43,13 @@ namespace CyviVia.ManagementSuite.ScanAndBlock.Winconsole
 
         private void OnOk(object sender, EventArgs e)
         {
+            if (!Global.IsLicenseAuthorized("TrustedAccess"))
+            {
+                StyledMessageBox.Show(this, "The trusted access settings are not published: the core has no TrustedAccess licence.", Text,
+                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                DialogResult = DialogResult.Cancel;
+                return;
+            }
             DateTime now = DBCache.db.DatabaseDateNow;
             foreach (string name in _configurations.Items)
                 DBCache.db.ExecuteNonQueryP("insert into TrustedAccessPublish (FileName, Settings, PublishDate) values (?, ?, ?)",

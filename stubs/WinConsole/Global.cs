@@ -16,7 +16,8 @@ namespace CyviVia.ManagementSuite.WinConsole
 
         public static FormMain MainForm { get; set; }
 
-        public static LicenseManager LicenseManager { get; } = new LicenseManager();
+        /// <summary>The licence server; a test may put a new one (which refuses all) in place.</summary>
+        public static LicenseManager LicenseManager { get; set; } = new LicenseManager();
 
         /// <summary>Whether the named product module is licensed; the stand-in licence server refuses all.</summary>
         public static bool IsLicenseAuthorized(string module)

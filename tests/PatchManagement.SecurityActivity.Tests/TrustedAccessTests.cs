@@ -55,5 +55,42 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
             Assert.Equal("Building B", Console.Db.ExecuteDataTable("select FileName from TrustedAccessPublish").Rows.Cast<System.Data.DataRow>().Single()[0]);
         }
+
+        // Without the TrustedAccess licence the 802.1X node's "Publish trusted access settings" opens the publish form, but
+        // its OK records nothing: a warning says the core has no licence.
+        [Fact]
+        public void WithoutTheLicenceThe8021xNodesPublishRecordsNothing()
+        {
+            Console.NewDatabase();
+            RadiusProxyInstallBuilder.Save(new RadiusProxySettings { FileName = "Building C", ServerIP = "127.0.0.1" });
+            LicenseManager licences = Global.LicenseManager;
+            Global.LicenseManager = new LicenseManager();
+            try
+            {
+                Console.Run(main =>
+                {
+                    TreeListControl tree = Console.Find<TreeListControl>(FormMain.GetTool("NetworkForm"));
+                    Console.Select<Lta8021xRootNode>(tree);
+                    string warning = null;
+                    var shown = Console.Answering(() => tree.ExecuteCommand("PatchMenuItem.PublishTrustedAccessSettings"), form =>
+                    {
+                        if (form.GetType().Name == "PublishForm")
+                            ((Button)form.AcceptButton).PerformClick();
+                        else
+                        {
+                            warning = form.Controls.Find("message", true).Single().Text;
+                            form.DialogResult = DialogResult.OK;
+                        }
+                    });
+                    Assert.Equal("PublishForm", shown.First().GetType().Name);
+                    Assert.Equal("The trusted access settings are not published: the core has no TrustedAccess licence.", warning);
+                });
+            }
+            finally
+            {
+                Global.LicenseManager = licences;
+            }
+            Assert.Empty(Console.Db.ExecuteDataTable("select FileName from TrustedAccessPublish").Rows);
+        }
     }
 }
