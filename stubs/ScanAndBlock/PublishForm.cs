@@ -45,7 +45,7 @@ namespace CyviVia.ManagementSuite.ScanAndBlock.Winconsole
         {
             if (!Global.IsLicenseAuthorized("TrustedAccess"))
             {
-                StyledMessageBox.Show(this, "The trusted access settings are not published: the core has no TrustedAccess licence.", Text,
+                StyledMessageBox.Show(this, "Not published: the core has no TrustedAccess licence.", Text,
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 DialogResult = DialogResult.Cancel;
                 return;

@@ -83,7 +83,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                         }
                     });
                     Assert.Equal("PublishForm", shown.First().GetType().Name);
-                    Assert.Equal("The trusted access settings are not published: the core has no TrustedAccess licence.", warning);
+                    Assert.Equal("Not published: the core has no TrustedAccess licence.", warning);
                 });
             }
             finally
