@@ -89,21 +89,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Hips.hipsps>("Hips.SettingsNodeName", typeof(Hips.HipsBehaviors.WhitelistingPanel), "checkBoxScripts", "Office application control");
         }
 
-        // Job 28: endpoint security (general page's Start menu shortcut); its policy page lists the core's default
-        // device control, application control, product firewall and privilege management configurations.
+        // Job 28: endpoint security (general page's Start menu shortcut) on a core made from the shipped schema: its policy
+        // page lists the core's default device control, application control, product firewall and privilege management
+        // configurations.
         [Fact]
         public void EndpointSecurity_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
             using (Console console = new Console())
-            {
-                foreach (BehaviorTypeEnum kind in new[] { BehaviorTypeEnum.DeviceControl, BehaviorTypeEnum.PatchHips, BehaviorTypeEnum.LDFirewall, BehaviorTypeEnum.ApplicationManager })
-                {
-                    AgentBehavior defaults = AgentBehavior.GetNewBehavior((int)kind);
-                    defaults.Name = "Default " + kind;
-                    Assert.True(defaults.Save(true));
-                }
                 console.RoundTrip<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>("EndpointSecurity.SettingsNodeName", typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.GeneralSettingsPanel), "checkBoxShowStartMenuShortcut", "Office endpoint");
-            }
         }
 
         // Job 33: a privilege management configuration imported from its editor's file (its agent installer in a
