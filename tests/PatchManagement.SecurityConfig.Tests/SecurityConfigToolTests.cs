@@ -178,6 +178,34 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<FirewallConfiguration.FirewallSettingsForm>("GroupName.WindowsFirewall", typeof(FirewallConfiguration.GeneralSettingsPanel), "checkBoxEnable", "Office Windows firewall", Dialogs.OK);
         }
 
+        // Job 24 (a rule): a Windows firewall configuration's new inbound rule, named in its rule sheet, closes the sheet on
+        // OK and is listed on the inbound page.
+        [Fact]
+        public void WindowsFirewall_NewInboundRule_SheetClosesOnOk_AndListsTheRule()
+        {
+            using (Console console = new Console())
+            {
+                console.Select(Console.My, "GroupName.WindowsFirewall");
+                Dialogs.Answer(() => console.Click("toolStripButtonNew"), Dialogs.OK, form =>
+                {
+                    ldPropertySheetDialog sheet = Assert.IsType<FirewallConfiguration.FirewallSettingsForm>(form);
+                    Control inbound = sheet.Page(typeof(FirewallConfiguration.InboundPanel));
+                    sheet.SelectPanel((PanelObjectInterface.PanelObject)inbound);
+                    Dialogs.Answer<FirewallConfiguration.FirewallAddEditRuleForm>(() => inbound.Named<Button>("buttonNew").PerformClick(), rule =>
+                    {
+                        rule.Page(typeof(FirewallConfiguration.FwRuleGeneralPanel)).Named<TextBox>("textBoxBehaviorName").Text = "Web server";
+                        rule.Page(typeof(FirewallConfiguration.FwRuleAddProgramPanel)).Named<RadioButton>("radioButtonAllPrograms").Checked = true;
+                        Control profiles = rule.Page(typeof(FirewallConfiguration.FwRuleProfilePanel));
+                        profiles.Named<RadioButton>("radioButtonAllProfiles").Checked = true;
+                        profiles.Named<RadioButton>("radioButtonAllInterfaceTypes").Checked = true;
+                        rule.okButton.PerformClick();
+                    });
+                    Assert.Equal(new[] { "Web server" }, inbound.Field<ListView>("firewallVistaItems").Items.Cast<ListViewItem>().Select(i => i.Text));
+                    sheet.cancelButton.PerformClick();
+                });
+            }
+        }
+
         // Job 29: trusted file lists (the list's files of good reputation).
         [Fact]
         public void TrustedFileList_SavedFromItsForm_ReopensWithWhatTheFormSet()
