@@ -112,6 +112,10 @@ INSERT INTO AgentBehavior (Guid, Name, BehaviorType, BehaviorXML, IsDefault, Con
     ('70ca7b51-bc3d-4122-a867-3ae9face58e1', 'Application control settings', 4, '<HipsState><pairs><p><n>HipsMode</n><v>UseAutoLearning</v></p><p><n>WhiteListMode</n><v>Disabled</v></p><p><n>AutoLearnDays</n><v>3</v></p><p><n>AutoLogDays</n><v>3</v></p><p><n>WhitelistAutoLearnDays</n><v>3</v></p><p><n>WhitelistAutoLogDays</n><v>3</v></p><p><n>ActionToTake</n><v>None</v></p><p><n>Filewall</n><v>&lt;Filewall&gt;&lt;Rules /&gt;&lt;/Filewall&gt;</v></p><p><n>ScriptInterpreters</n><v>&lt;ScriptInterpreters /&gt;</v></p></pairs></HipsState>', 1, 1),
     ('dcd66bab-be07-4128-ae29-707551eff4fd', 'Firewall', 13, '<CyviViaFirewall><pairs><p><n>EnableCyviViaFirewall</n><v>True</v></p><p><n>FirewallMode</n><v>UseAutoLearning</v></p><p><n>AutoLearnDays</n><v>3</v></p><p><n>AutoLogDays</n><v>3</v></p><p><n>TrustClientSubnet</n><v>True</v></p><p><n>Rules</n><v>&lt;Rules /&gt;</v></p><p><n>TrustedScopeConditions</n><v>&lt;TrustedScopeConditions /&gt;</v></p></pairs></CyviViaFirewall>', 1, 1),
     ('6cb0600a-3e34-4905-9959-1e402b738282', 'Privilege management settings', 55, '<ValroTroBehavior><pairs /></ValroTroBehavior>', 1, 1);
+-- The custom variables settings kind: the core's variables a configuration overrides, edited in the data layer's sheet
+-- with 012's variables page.
+INSERT INTO BehaviorType (BehaviorType, Name, Prefix, CanBeAdaptive, BehaviorClass, ParentBehaviorType, ProviderAssembly, ProviderClass) VALUES
+    (56, 'Custom variables settings', 'Variables', 0, NULL, NULL, 'CommonAgentSettingsProvider', 'CyviVia.ManagementSuite.Data.Variables.VariablesSettingsProvider');
 -- The agent (scanner) version on each device (007, 012).
 CREATE TABLE Scanner (
     Computer_Idn INT,

@@ -1,5 +1,6 @@
 // Stand-in for the suite's agent-settings page manager base: holds the behavior being edited and the sheet's
-// pages; OK validates every offered page, then lets them save, the first page (which stores the behavior) last.
+// pages; OK validates every offered page, then lets them save, the first page (which stores the behavior) last, or the
+// manager saves it.
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -60,8 +61,17 @@ namespace CommonAgentSettingsProvider
                     return false;
                 }
             }
+            if (!SaveBehavior())
+                return false;
             ParentLDPropSheet.DialogResult = DialogResult.OK;
             ParentLDPropSheet.Close();
+            return true;
+        }
+
+        /// <summary>Saves the behavior once the pages wrote it (false keeps the sheet open); the kinds whose top page
+        /// saves it have nothing to do here.</summary>
+        protected virtual bool SaveBehavior()
+        {
             return true;
         }
 

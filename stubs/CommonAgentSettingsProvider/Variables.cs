@@ -1,20 +1,75 @@
-// Stand-in for the data layer's custom-variables pages: the page base and manager a custom-variables behavior is edited
-// with, a persister of a page's own settings (per console user, in the core's key/value store), and the list sorter.
+// Stand-in for the data layer's custom-variables pages: the provider of the custom variables settings kind, its property
+// sheet (the variables page its panel XML names), the page base and manager a custom-variables behavior is edited with,
+// a persister of a page's own settings (per console user, in the core's key/value store), and the list sorter.
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using CommonAgentSettingsProvider;
 using CyviVia.ManagementSuite.Database;
 using CyviVia.ManagementSuite.ldPropertySheet;
+using CyviVia.ManagementSuite.UserManagement.Business;
 
 namespace CyviVia.ManagementSuite.Data.Variables
 {
-    /// <summary>The manager of a custom-variables behavior's sheet.</summary>
+    /// <summary>The custom variables settings kind (its BehaviorType row names this provider): edited in its sheet.</summary>
+    public class VariablesSettingsProvider : BaseAgentSettingsProvider<VariablesSettingsForm, AgentBehavior>
+    {
+        public const int VariablesBehaviorType = 56;
+
+        public VariablesSettingsProvider()
+            : base(DALSALORRights.PatchTask_View, DALSALORRights.CustomVariableManagement, DALSALORRights.PatchTask_Deploy)
+        {
+        }
+
+        public override int BehaviorType
+        {
+            get { return VariablesBehaviorType; }
+        }
+
+        public override Bitmap Image
+        {
+            get { return new Bitmap(16, 16); }
+        }
+
+        public override Bitmap ImageDefault
+        {
+            get { return new Bitmap(16, 16); }
+        }
+    }
+
+    /// <summary>The property sheet of a custom-variables behavior: the variables page of the console's plug-in.</summary>
+    public class VariablesSettingsForm : ldPropertySheetDialog
+    {
+        const string PanelXml = @"<?xml version=""1.0"" encoding=""utf-8""?><ldPropertySheet>" +
+            @"<Collection class=""CyviVia.ManagementSuite.PatchManagement.Variables.VariableSettingsPanel"" assemblyName=""PatchManagement"" assemblyPath=""PatchManagement.dll"" />" +
+            @"</ldPropertySheet>";
+
+        public VariablesSettingsForm(AgentBehavior behavior)
+        {
+            panelManager = new VariablesPanelManager(behavior) { ParentLDPropSheet = this };
+            DBBehaviorType kind = DBBehaviorType.Get(behavior.BehaviorType);
+            DialogTitle = string.Format("{0} ({1})", kind == null ? "" : kind.Name, behavior.Name);
+            HideTitlePanel();
+            LoadXML(PanelXml);
+        }
+    }
+
+    /// <summary>The manager of a custom-variables behavior's sheet: once its page wrote the overrides and the default
+    /// choice into the behavior, it saves the behavior.</summary>
     public class VariablesPanelManager : AgentSettingsPanelManagerBase<ldPropertySheetDialog, AgentBehavior>
     {
         public VariablesPanelManager(AgentBehavior behavior) : base(behavior)
         {
+        }
+
+        protected override bool SaveBehavior()
+        {
+            if (Behavior.Save(Behavior.Default))
+                return true;
+            MessageBox.Show(ParentLDPropSheet, Behavior.LastErrorMessage, ParentLDPropSheet.DialogTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
         }
     }
 

@@ -29,5 +29,30 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 });
             }
         }
+
+        // Custom variables settings: a configuration made with New in its sheet (the variables page) is saved under its
+        // name, listed, and reopens on the page with it.
+        [Fact]
+        public void CustomVariablesSettings_ConfigurationSavedFromTheVariablesPage_ReopensWithItsName()
+        {
+            using (Console console = new Console())
+            {
+                console.Select(Console.My, "Custom variables settings");
+                Dialogs.Answer<Data.Variables.VariablesSettingsForm>(() => console.Click("toolStripButtonNew"), sheet =>
+                {
+                    sheet.Page(typeof(Variables.VariableSettingsPanel)).Named<ConfigurationName>("configurationName").BehaviorName = "Office shares";
+                    sheet.okButton.PerformClick();
+                });
+                console.Click("toolStripButtonRefresh");
+                Assert.Equal(new[] { "Office shares" }, console.Rows);
+
+                console.SelectRow("Office shares");
+                Dialogs.Answer<Data.Variables.VariablesSettingsForm>(() => console.Click("toolStripButtonProperties"), sheet =>
+                {
+                    Assert.Equal("Office shares", sheet.Page(typeof(Variables.VariableSettingsPanel)).Named<ConfigurationName>("configurationName").BehaviorName);
+                    sheet.cancelButton.PerformClick();
+                });
+            }
+        }
     }
 }
