@@ -336,6 +336,14 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         #endregion
+
+        /// <summary>
+        /// Its name, as the settings lists and combos show it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 
     /// <summary>
