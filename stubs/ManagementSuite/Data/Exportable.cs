@@ -163,6 +163,15 @@ namespace CyviVia.ManagementSuite.Data
             get { return string.IsNullOrEmpty(EnumerateFilter) ? "" : " WHERE " + EnumerateFilter + " "; }
         }
 
+        /// <summary>
+        /// What narrows the objects whose names this one's must differ from (FindDuplicate, MakeNameUnique): by
+        /// default the objects of its kind.
+        /// </summary>
+        protected virtual string SiblingFilter
+        {
+            get { return EnumerateFilter; }
+        }
+
         [XmlIgnore]
         protected virtual string OrderBy
         {
@@ -418,7 +427,7 @@ namespace CyviVia.ManagementSuite.Data
 
         List<Exportable> EnumerateMatching(string filter, params object[] args)
         {
-            return LoadFromDBWithSQL(GetType(), SelectPrefix + " WHERE " + filter + And_EnumerateFilter, args);
+            return LoadFromDBWithSQL(GetType(), SelectPrefix + " WHERE " + filter + (string.IsNullOrEmpty(SiblingFilter) ? "" : " AND " + SiblingFilter), args);
         }
 
         /// <summary>

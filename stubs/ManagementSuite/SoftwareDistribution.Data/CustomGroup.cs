@@ -36,10 +36,9 @@ namespace CyviVia.ManagementSuite.Data
         public int Type;
 
         /// <summary>
-        /// Groups are told apart among their siblings of the same kind.
+        /// Groups are told apart among their siblings of the same kind (their loads by filter are not narrowed).
         /// </summary>
-        [XmlIgnore]
-        public override string EnumerateFilter
+        protected override string SiblingFilter
         {
             get { return "coalesce(e.ParentGroup_Idn, 0) = " + parentID + " and e.Type = " + Type; }
         }
