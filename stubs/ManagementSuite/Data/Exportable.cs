@@ -546,7 +546,10 @@ namespace CyviVia.ManagementSuite.Data
 
         public void ReadXml(XmlReader reader)
         {
+            bool empty = reader.IsEmptyElement;
             reader.ReadStartElement();
+            if (empty)
+                return;
             reader.MoveToContent();
             while (reader.NodeType == XmlNodeType.Element)
             {

@@ -46,8 +46,9 @@ namespace CyviVia.ManagementSuite.Data
         List<Exportable> members;
 
         /// <summary>
-        /// The group's members, read when first asked after being set to null: the agent behaviors of the kind for a
-        /// group of behaviors (Type 1000 + the behavior kind), the packages of a package group, else the members' ids.
+        /// The group's members, read when first asked after being set to null: the owner's agent behaviors of the kind
+        /// (every owner's for owner 0 or less) for a group of behaviors (Type 1000 + the behavior kind), the packages of
+        /// a package group, else the members' ids.
         /// </summary>
         [XmlIgnore]
         public List<Exportable> Members
@@ -56,10 +57,23 @@ namespace CyviVia.ManagementSuite.Data
             set { members = value; }
         }
 
+        /// <summary>
+        /// The members as the group's XML export carries them (those that travel between cores: agent behaviors,
+        /// packages); an imported group's members are saved with it.
+        /// </summary>
+        [XmlElement("Members")]
+        public ExportableContainer MemberItems
+        {
+            get { return new ExportableContainer { Items = Members.Where(m => m.GetType() != typeof(Exportable)).ToList() }; }
+            set { members = importedMembers = value.Items; }
+        }
+
+        List<Exportable> importedMembers;
+
         List<Exportable> LoadMembers()
         {
             if (Type >= BehaviorGroupBase)
-                return AgentBehavior.GetBehaviors(Type - BehaviorGroupBase).Cast<Exportable>().ToList();
+                return AgentBehavior.GetBehaviors(Type - BehaviorGroupBase).Cast<Exportable>().Where(b => OwnerIDAsInt <= 0 || b.OwnerID == OwnerID).ToList();
             if (Type == (int)GroupMemberType.GroupMemberPackage)
                 return CustomGroup.MemberIds(ID, Type).Select(id => LoadFromDB(typeof(CyviVia.SWD.Package.Data.EPackage), id)).Where(p => p != null).ToList();
             return CustomGroup.MemberIds(ID, Type).Select(id => new Exportable { ID = id }).ToList();
@@ -172,7 +186,7 @@ namespace CyviVia.ManagementSuite.Data
 
         /// <summary>
         /// The user's top group of the kind, made when first asked; for a kind of agent behavior, which has no stored
-        /// groups, an unsaved group standing for all its behaviors.
+        /// groups (an imported one saves only its behaviors), an unsaved group standing for the user's behaviors.
         /// </summary>
         public static ECustomGroup GetRoot(CyviViaDatabase db, GroupMemberType type, int consoleUserId)
         {
@@ -199,7 +213,15 @@ namespace CyviVia.ManagementSuite.Data
         {
             if (!string.IsNullOrEmpty(parentGuid))
                 parentID = Math.Max(0, GetIDFromGuid(typeof(ECustomGroup), parentGuid));
-            base.OnSaveToDB(failIfCoresDontMatch, whatToSave);
+            if (Type < BehaviorGroupBase)
+                base.OnSaveToDB(failIfCoresDontMatch, whatToSave);
+            foreach (Exportable member in importedMembers ?? new List<Exportable>())
+            {
+                member.SaveToDB();
+                if (Type < BehaviorGroupBase)
+                    NewMember(member.ID);
+            }
+            importedMembers = null;
         }
 
         /// <summary>
