@@ -19,7 +19,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
         public string RemotePortsAsString { get; set; } = "";
         public string LocalAddressAsString { get; set; } = "";
         public string RemoteAddressAsString { get; set; } = "";
-        public string ActionAsString { get; set; } = "";
+        /// <summary>A new rule allows, the first action the rule editor offers.</summary>
+        public string ActionAsString { get; set; } = FirewallItemAction.Allow.ToString();
         public string ProfilesAsString { get; set; } = "";
         public string InterfacesAsString { get; set; } = "";
         public string TypeAsString { get; set; } = "";
