@@ -427,6 +427,10 @@ namespace CyviVia.ManagementSuite.WinConsole
                 menu.Add("MenuItem.Rename", new EventHandler(HandleRenameMenuClick), false, true);
             if (CanViewAsReport)
                 menu.Add("MenuItem.ViewAsReport", new EventHandler(HandleViewAsReportMenuClick), false, true);
+            if (CanExport)
+                menu.Add("MenuItem.Export", new EventHandler(HandleExportMenuClick), true, true);
+            if (CanImport && !HideImportMenuOption)
+                menu.Add("MenuItem.Import", new EventHandler(HandleImportMenuClick), false, true);
             if (this is DashboardHelperNode || GetChartDataProviders().Count > 0)
                 menu.Add("@" + Resources.GetString("MenuItemDisplayDashboard"), new EventHandler(HandleDisplayDashboardMenuClick), false, true);
             OnShowContextMenu(menu);
@@ -452,6 +456,31 @@ namespace CyviVia.ManagementSuite.WinConsole
         private void HandlePropertiesMenuClick(object sender, EventArgs e)
         {
             OnProperties();
+        }
+
+        /// <summary>Writes the saved items of the selected nodes to a file the user picks (a container's items as they are).</summary>
+        private void HandleExportMenuClick(object sender, EventArgs e)
+        {
+            WinconsoleEventArgs args = e as WinconsoleEventArgs;
+            if (args != null && !args.bFirstHandler)
+                return;
+            Data.ExportableContainer container = new Data.ExportableContainer { Name = Text };
+            foreach (TreeListNode node in args != null && args.Nodes != null ? args.Nodes : new TreeListNodeCollection(this))
+            {
+                Data.Exportable item = node.CanExport ? node.ExportableItem : null;
+                if (item is Data.ExportableContainer)
+                    container.Items.AddRange(((Data.ExportableContainer)item).Items);
+                else if (item != null)
+                    container.Items.Add(item);
+            }
+            if (container.Items.Count > 0)
+                Console.CopyToCores.ImportExportForm.Export(Global.MainForm, container.Items.Count == 1 ? container.Items[0] : container);
+        }
+
+        /// <summary>Imports the items of a file the user picks (the plug-ins may refuse them), then refreshes the node.</summary>
+        private void HandleImportMenuClick(object sender, EventArgs e)
+        {
+            Console.CopyToCores.ImportExportForm.Import(Global.MainForm, this);
         }
 
         private void HandleDeleteMenuClick(object sender, EventArgs e)
