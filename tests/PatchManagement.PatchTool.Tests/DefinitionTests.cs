@@ -52,6 +52,52 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("agent12.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ? AND Name = ?", null, saved.ID, "Agent 1.2"));
         }
 
+        // Issue 32, item 2: a new rule's Affected products › Configure lists the products under the picker's platform filter
+        // (a custom product; a product no rule names stays out), and the one associated is saved with the rule.
+        [Fact]
+        public void RuleProductsPicker_ListsProductsUnderThePlatformFilter_AssociatedOneIsSavedWithTheRule()
+        {
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-1", "In-house agent", 1);
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "VISIO", "Visio", 0);
+            PatchForm tool = OpenPatchTool();
+            string[] offered = null;
+            WhenShown<VulnerabilityPropertyForm>(definition =>
+            {
+                Field<TextBox>(definition, "textBoxVulID").Text = "MY-3";
+                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
+                WhenShown<PatchPropertyForm>(rule =>
+                {
+                    Panel pages = Field<Panel>(rule, "controlPanel");
+                    Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
+                    Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
+                    Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                    WhenShown<ProductsPicker>(picker =>
+                    {
+                        ListView products = Field<ListView>(picker, "productsList");
+                        offered = ListTexts(products);
+                        products.Items[0].Selected = true;
+                        Field<Button>(picker, "btnAssociate").PerformClick();
+                        Field<Button>(picker, "btnOK").PerformClick();
+                    });
+                    TreeView tree = Field<TreeView>(rule, "treeView");
+                    tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
+                    Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
+                    Field<Button>(rule, "buttonOK").PerformClick();
+                });
+                Field<TabControl>(definition, "tabControl").SelectedIndex = 1;
+                ButtonOf(definition, "ButtonText.Add").PerformClick();
+                ButtonOf(definition, "ButtonText.OK").PerformClick();
+            });
+            Select(tool);
+            ToolItem(tool, "toolBarButtonNewVulnerability2").PerformClick();
+
+            Assert.Equal(new[] { "CUSTOM-1" }, offered);
+            System.Data.DataRow row = Core.ExecuteDataTableP("SELECT * FROM Patch WHERE Name = ?", "Agent rule").Rows[0];
+            CyviVia.ManagementSuite.PatchBiz.Patch saved = new CyviVia.ManagementSuite.PatchBiz.Patch(row);
+            saved.GetBlobDataFromRow(row);
+            Assert.Equal(new object[] { "CUSTOM-1" }, saved.AssociatedProductIDs.ToArray());
+        }
+
         // Job 7 (delete): the tool's Delete button removes a selected custom definition from the core once the user
         // confirms; a downloaded (not custom) definition offers no delete.
         [Fact]

@@ -461,16 +461,27 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>
-        /// The products (all for ALL, else the custom ones and those the rules of definitions of the type name), narrowed by a condition on
-        /// table Product (alias p) with its parameters; customOnly keeps the custom ones.
+        /// The products (all for ALL with no filter, else the custom ones and those the rules of definitions of the type name),
+        /// the rules narrowed by the caller's condition as it writes it (" AND …" on the definition v, its rule p, the rule's
+        /// platform links p2p and their platform) with its parameters; customOnly keeps the custom ones.
         /// </summary>
         public static ArrayList GetPatchProducts(VulnerabilityType type, string filter, ArrayList filterParms, bool customOnly)
         {
             List<string> named = null;
-            if (type != VulnerabilityType.ALL)
+            if (type != VulnerabilityType.ALL || !string.IsNullOrEmpty(filter))
             {
                 named = new List<string>();
-                foreach (DataRow row in DBCache.db.ExecuteDataTableP("select p.* from Patch p inner join Vulnerability v on v.Vulnerability_Idn = p.Vulnerability_Idn where v.Type = ?", (int)type).Rows)
+                string rules = "select distinct p.* from Vulnerability v, Patch p" + (string.IsNullOrEmpty(filter)
+                    ? " where v.Vulnerability_Idn = p.Vulnerability_Idn" : ", PatchToPlatform p2p, Platform platform where 1 = 1");
+                List<object> args = new List<object>();
+                if (type != VulnerabilityType.ALL)
+                {
+                    rules += " and v.Type = ?";
+                    args.Add((int)type);
+                }
+                if (filterParms != null)
+                    args.AddRange(filterParms.ToArray());
+                foreach (DataRow row in DBCache.db.ExecuteDataTableP(rules + filter, args.ToArray()).Rows)
                 {
                     Patch rule = new Patch(row);
                     rule.GetBlobDataFromRow(row);
@@ -479,10 +490,7 @@ namespace CyviVia.ManagementSuite.PatchBiz
                 }
             }
             ArrayList list = new ArrayList();
-            string sql = "select p.* from Product p where 1 = 1" + (customOnly ? " and p.Custom = 1" : "") +
-                (string.IsNullOrEmpty(filter) ? "" : " and " + filter) + " order by p.Name";
-            object[] args = filterParms == null ? new object[0] : filterParms.ToArray();
-            foreach (DataRow row in DBCache.db.ExecuteDataTableP(sql, args).Rows)
+            foreach (DataRow row in DBCache.db.ExecuteDataTable("select p.* from Product p" + (customOnly ? " where p.Custom = 1" : "") + " order by p.Name").Rows)
             {
                 ProductInfo product = ProductInfo.FromRow(row);
                 if (named == null || product.Custom || named.Exists(id => string.Compare(id, product.Prod_ID, true) == 0))
