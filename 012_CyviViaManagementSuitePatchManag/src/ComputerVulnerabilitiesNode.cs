@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.PatchManagement.Reporting;
+using CyviVia.ManagementSuite.WinConsole;
 
 namespace CyviVia.ManagementSuite.PatchManagement
 {
@@ -93,9 +94,13 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			DataTable table = new DataTable();
 			foreach (ColumnHeader column in ListView.Columns)
 				table.Columns.Add().Caption = column.Text;
-			for (int i = 0; i < ListView.Items.Count; i++)
-				table.Rows.Add(ListView.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(table.Columns.Count).Select(sub => (object)sub.Text).ToArray());
+			// For several devices each row also names the device that detected it, the rows grouped by device.
 			bool single = _computerIdns.Count == 1;
+			Func<int, string> device = i => single ? "" : new Computer(((Vulnerability)((WinConsoleListViewItem)ListView.Items[i]).TreeNode).Computer_Idn).DisplayName;
+			if (!single)
+				table.Columns.Add().Caption = PatchResources.GetString("ColumnHeader.DeviceName");
+			foreach (int i in Enumerable.Range(0, ListView.Items.Count).OrderBy(device))
+				table.Rows.Add(ListView.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Take(ListView.Columns.Count).Select(sub => (object)sub.Text).Concat(single ? new object[0] : new object[] { device(i) }).ToArray());
 			switch (_nodeType)
 			{
 				case Vulnerability.ComputerVulnerabilityType.Nodes:

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.PatchBiz;
 using CyviVia.ManagementSuite.WinConsole;
 using CyviVia.ManagementSuite.WinConsole.Utility;
@@ -15,15 +16,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return PatchResources.GetMenuString(key);
         }
 
-        /// <summary>Selects the device in the console's network view.</summary>
-        TreeListControl SelectDevice(string name)
+        /// <summary>Selects the devices in the console's network view.</summary>
+        TreeListControl SelectDevice(params string[] names)
         {
             TreeListControl network = Main.NetworkView;
             network.TreeView.SelectedNode = (TreeListNode)network.TreeView.Nodes[0];
             Application.DoEvents();
-            int row = Enumerable.Range(0, network.ListView.Items.Count).Single(i => network.ListView.Items[i].Text == name);
             network.ListView.SelectedIndices.Clear();
-            network.ListView.SelectedIndices.Add(row);
+            foreach (int row in Enumerable.Range(0, network.ListView.Items.Count).Where(i => names.Contains(network.ListView.Items[i].Text)))
+                network.ListView.SelectedIndices.Add(row);
             Application.DoEvents();
             return network;
         }
@@ -63,6 +64,38 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Contains("/AVScheduledScanType=1", avScan);
         }
     
+        // Issue 32, item 6: View as report on the detected definitions of two devices (Show vulnerabilities) hands the
+        // report each row with the device that detected it, grouped by device.
+        [Fact]
+        public void DetectedDefinitionsOfTwoDevices_ViewAsReport_NamesTheDetectingDeviceOfEachRow()
+        {
+            int pc1 = AddComputer("PC1"), pc2 = AddComputer("PC2");
+            Core.ExecuteInsert("CVDetected", new[] { "Computer_Idn", "Vulnerability_Idn", "DateDetected" }, pc2,
+                AddDefinition("CVE-2", VulnerabilityType.Vulnerability, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled), DateTime.Now);
+            Core.ExecuteInsert("CVDetected", new[] { "Computer_Idn", "Vulnerability_Idn", "DateDetected" }, pc1,
+                AddDefinition("CVE-1", VulnerabilityType.Vulnerability, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled), DateTime.Now);
+            OpenPatchTool();
+            SelectDevice("PC1", "PC2").ExecuteCommand(Menu("PatchMenuItem.ShowVulnerabilities"));
+            Application.DoEvents();
+
+            Form window = Application.OpenForms.OfType<Form>().Single(f => f is SingleComputerVulnerabilitiesForm || f is ComputerVulnerabilitiesForm);
+            TreeListControl tree = All(window).OfType<TreeListControl>().First();
+            TreeListNode detected = tree.TreeView.Nodes.OfType<ComputerVulnerabilitiesNode>().Single(n => n._nodeType == Vulnerability.ComputerVulnerabilityType.Nodes);
+            tree.TreeView.SelectedNode = detected;
+            Application.DoEvents();
+            string report = System.IO.Path.Combine(System.IO.Path.GetTempPath(), string.Join("_", detected.Text.Split(System.IO.Path.GetInvalidFileNameChars())) + ".html");
+            tree.ExecuteCommand("MenuItem.ViewAsReport");
+            window.Close();
+
+            string html = System.IO.File.ReadAllText(report);
+            System.IO.File.Delete(report);
+            Assert.Contains("<th>" + PatchResources.GetString("ColumnHeader.DeviceName") + "</th></tr>", html);
+            int first = html.IndexOf("CVE-1"), second = html.IndexOf("CVE-2");
+            Assert.True(first > 0 && second > first, html);
+            Assert.Contains("<td>PC1</td></tr>", html.Substring(first, second - first));
+            Assert.EndsWith("<td>PC2</td></tr></table></body></html>", html);
+        }
+
         // Job 16: a device's vulnerabilities window (Show vulnerabilities) lists the device's patch install history.
         [Fact]
         public void ADevicesPatchInstallHistory_ListsItsInstalls()
