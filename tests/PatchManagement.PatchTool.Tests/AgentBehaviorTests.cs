@@ -1,5 +1,8 @@
 using System.Linq;
 using System.Windows.Forms;
+using CyviVia.ManagementSuite.Data;
+using CyviVia.ManagementSuite.PatchBiz;
+using CyviVia.ManagementSuite.PatchBiz.XML;
 using CyviVia.ManagementSuite.PatchManagement.AgentBehaviors;
 using Xunit;
 
@@ -42,6 +45,34 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(23, pages);
             Assert.Equal("Nightly", reopened);
             Assert.True(scanCustomDefinitions);
+        }
+
+        // Issue 32, item 5: the tool's custom variables management (ManageBehaviors(2), as the security tool's Custom
+        // variables menu opens it): New opens the custom variables editor on the definitions' editable custom variables.
+        [Fact]
+        public void ManageCustomVariables_NewOpensTheEditorOnTheDefinitionsCustomVariables()
+        {
+            VulnerabilityXML definition = new VulnerabilityXML(new VulnerabilityInfo("MY-4", "INTL")) { Title = "In-house agent", Type = VulnerabilityType.CUSTOM, Status = Vulnerability.Statuses.Enabled };
+            PatchBiz.Patch rule = new PatchBiz.Patch { Name = "Agent rule", UniqueFilename = "agent.exe" };
+            rule.CustomVariables.Add(new CustomVariableXML { Name = "InstallFolder", Value = "C:\\Agent" });
+            definition.AssociatedPatches = new System.Collections.ArrayList { new PatchXML(rule) };
+            Assert.True(definition.SaveToDB(-1, null));
+            PatchForm tool = OpenPatchTool();
+            string[] variables = null;
+            WhenShown<ManageAgentBehaviors>(manager =>
+            {
+                WhenShown<EditCustomVariablesForm>(editor =>
+                {
+                    var list = Field<GlacialComponents.Controls.GlacialListView.GlacialListView>(editor, "glacialListViewCustomVar");
+                    variables = Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].SubItems[0].Text).ToArray();
+                    editor.Close();
+                });
+                Click(Field<Button>(manager, "btnInsert"));
+                manager.Close();
+            });
+            tool.ManageBehaviors(2);
+
+            Assert.Equal(new[] { "InstallFolder" }, variables);
         }
 
         static T Page<T>(AgentBehaviorForm sheet)

@@ -126,11 +126,12 @@ namespace CyviVia.ManagementSuite.PatchBiz
         }
 
         /// <summary>
-        /// Writes the content into this patch's row; false when it has none.
+        /// Writes the content into this patch's row, and whether it carries custom variables (HasCustomVariables, by which
+        /// the custom variables editor finds the definitions); false when it has none.
         /// </summary>
         public bool SaveBlobData()
         {
-            return DBCache.db.ExecuteNonQueryP("update Patch set PatchData = ? where Patch_Idn = ?", GetBlobDataAsBytes(), ID) > 0;
+            return DBCache.db.ExecuteNonQueryP("update Patch set PatchData = ?, HasCustomVariables = ? where Patch_Idn = ?", GetBlobDataAsBytes(), CustomVariables.Count > 0, ID) > 0;
         }
 
         /// <summary>
