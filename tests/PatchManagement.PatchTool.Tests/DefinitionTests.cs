@@ -15,27 +15,18 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return All(form).OfType<Button>().First(b => b.Text == PatchResources.GetString(textKey));
         }
 
-        // Job 6: the tool's New button edits a new custom definition; a detection rule added in the rule sheet is
-        // saved with it in the core.
-        [Fact]
-        public void NewCustomDefinition_IsSavedWithTheDetectionRuleItsRuleSheetAdds()
+        /// <summary>
+        /// Makes a new custom definition with the tool's New button: the action fills it, Add opens its rule sheet, where the
+        /// rule action fills the rule (on its pages), and OK saves both.
+        /// </summary>
+        static void NewDefinition(PatchForm tool, Action<VulnerabilityPropertyForm> fill, Action<PatchPropertyForm, Panel> fillRule)
         {
-            PatchForm tool = OpenPatchTool();
-            bool ruleSheetShown = false;
             WhenShown<VulnerabilityPropertyForm>(definition =>
             {
-                Field<TextBox>(definition, "textBoxVulID").Text = "MY-1";
-                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
-                Field<TextBox>(definition, "textBoxCVE").Text = "CVE-2024-1234";
+                fill(definition);
                 WhenShown<PatchPropertyForm>(rule =>
                 {
-                    ruleSheetShown = true;
-                    Panel pages = Field<Panel>(rule, "controlPanel");
-                    Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent 1.2";
-                    PatchInformationControl file = pages.Controls.OfType<PatchInformationControl>().Single();
-                    Field<TextBox>(file, "textBoxUniqueFilename").Text = "agent12.exe";
-                    Field<TextBox>(file, "textBoxURL").Text = "http://127.0.0.1/agent12.exe";
-                    Field<TextBox>(file, "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                    fillRule(rule, Field<Panel>(rule, "controlPanel"));
                     Field<Button>(rule, "buttonOK").PerformClick();
                 });
                 Field<TabControl>(definition, "tabControl").SelectedIndex = 1;
@@ -44,6 +35,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             });
             Select(tool);
             ToolItem(tool, "toolBarButtonNewVulnerability2").PerformClick();
+        }
+
+        // Job 6: the tool's New button edits a new custom definition; a detection rule added in the rule sheet is
+        // saved with it in the core.
+        [Fact]
+        public void NewCustomDefinition_IsSavedWithTheDetectionRuleItsRuleSheetAdds()
+        {
+            PatchForm tool = OpenPatchTool();
+            bool ruleSheetShown = false;
+            NewDefinition(tool, definition =>
+            {
+                Field<TextBox>(definition, "textBoxVulID").Text = "MY-1";
+                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
+                Field<TextBox>(definition, "textBoxCVE").Text = "CVE-2024-1234";
+            }, (rule, pages) =>
+            {
+                ruleSheetShown = true;
+                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent 1.2";
+                PatchInformationControl file = pages.Controls.OfType<PatchInformationControl>().Single();
+                Field<TextBox>(file, "textBoxUniqueFilename").Text = "agent12.exe";
+                Field<TextBox>(file, "textBoxURL").Text = "http://127.0.0.1/agent12.exe";
+                Field<TextBox>(file, "textBoxHash").Text = "bm90IGEgaGFzaA==";
+            });
 
             Assert.True(ruleSheetShown);
             Vulnerability saved = Vulnerability.Find("MY-1", "INTL");
@@ -61,35 +75,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "VISIO", "Visio", 0);
             PatchForm tool = OpenPatchTool();
             string[] offered = null;
-            WhenShown<VulnerabilityPropertyForm>(definition =>
+            NewDefinition(tool, definition =>
             {
                 Field<TextBox>(definition, "textBoxVulID").Text = "MY-3";
                 Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
-                WhenShown<PatchPropertyForm>(rule =>
+            }, (rule, pages) =>
+            {
+                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                WhenShown<ProductsPicker>(picker =>
                 {
-                    Panel pages = Field<Panel>(rule, "controlPanel");
-                    Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
-                    Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
-                    Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
-                    WhenShown<ProductsPicker>(picker =>
-                    {
-                        ListView products = Field<ListView>(picker, "productsList");
-                        offered = ListTexts(products);
-                        products.Items[0].Selected = true;
-                        Field<Button>(picker, "btnAssociate").PerformClick();
-                        Field<Button>(picker, "btnOK").PerformClick();
-                    });
-                    TreeView tree = Field<TreeView>(rule, "treeView");
-                    tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
-                    Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
-                    Field<Button>(rule, "buttonOK").PerformClick();
+                    ListView products = Field<ListView>(picker, "productsList");
+                    offered = ListTexts(products);
+                    products.Items[0].Selected = true;
+                    Field<Button>(picker, "btnAssociate").PerformClick();
+                    Field<Button>(picker, "btnOK").PerformClick();
                 });
-                Field<TabControl>(definition, "tabControl").SelectedIndex = 1;
-                ButtonOf(definition, "ButtonText.Add").PerformClick();
-                ButtonOf(definition, "ButtonText.OK").PerformClick();
+                TreeView tree = Field<TreeView>(rule, "treeView");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
+                Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
             });
-            Select(tool);
-            ToolItem(tool, "toolBarButtonNewVulnerability2").PerformClick();
 
             Assert.Equal(new[] { "CUSTOM-1" }, offered);
             System.Data.DataRow row = Core.ExecuteDataTableP("SELECT * FROM Patch WHERE Name = ?", "Agent rule").Rows[0];
