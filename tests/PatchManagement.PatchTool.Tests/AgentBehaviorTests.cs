@@ -26,19 +26,22 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                     pages = sheet.ControlHash.Count;
                     Field<ConfigurationName>(Page<GeneralSettingsPanel>(sheet), "configurationName").BehaviorName = "Nightly";
                     Field<CheckBox>(Page<ScanSettingsPanel>(sheet), "checkBoxScanUserDefined").Checked = true;
-                    sheet.okButton.PerformClick();
+                    // A sheet that fails to save is ended, so that no dialog outlives the test.
+                    try { sheet.okButton.PerformClick(); } finally { if (sheet.DialogResult == DialogResult.None) sheet.Hide(); }
                 });
-                Click(Field<Button>(manager, "btnInsert"));
-                ListView list = Field<ListView>(manager, "behaviorsList");
-                list.Items[0].Selected = true;
-                WhenShown<AgentBehaviorForm>(sheet =>
+                try
                 {
-                    reopened = Field<ConfigurationName>(Page<GeneralSettingsPanel>(sheet), "configurationName").BehaviorName;
-                    scanCustomDefinitions = Field<CheckBox>(Page<ScanSettingsPanel>(sheet), "checkBoxScanUserDefined").Checked;
-                    sheet.cancelButton.PerformClick();
-                });
-                Click(Field<Button>(manager, "btnEdit"));
-                manager.Close();
+                    Click(Field<Button>(manager, "btnInsert"));
+                    Field<ListView>(manager, "behaviorsList").Items[0].Selected = true;
+                    WhenShown<AgentBehaviorForm>(sheet =>
+                    {
+                        reopened = Field<ConfigurationName>(Page<GeneralSettingsPanel>(sheet), "configurationName").BehaviorName;
+                        scanCustomDefinitions = Field<CheckBox>(Page<ScanSettingsPanel>(sheet), "checkBoxScanUserDefined").Checked;
+                        sheet.cancelButton.PerformClick();
+                    });
+                    Click(Field<Button>(manager, "btnEdit"));
+                }
+                finally { manager.Hide(); }
             });
             tool.ManageBehaviors(0);
 
@@ -67,8 +70,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                     variables = Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].SubItems[0].Text).ToArray();
                     editor.Close();
                 });
-                Click(Field<Button>(manager, "btnInsert"));
-                manager.Close();
+                try { Click(Field<Button>(manager, "btnInsert")); } finally { manager.Hide(); }
             });
             tool.ManageBehaviors(2);
 
