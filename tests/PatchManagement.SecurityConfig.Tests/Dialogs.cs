@@ -34,6 +34,17 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
         // A dialog answered with its OK button.
         public static readonly Action<Form> OK = form => Console.Button(form, true).PerformClick();
 
+        // A file dialog answered with that file.
+        public static Action<Form> File(string path)
+        {
+            return form =>
+            {
+                FileDialog dialog = form.Field<FileDialog>("owner");
+                dialog.Field<ComboBox>("fileNameComboBox").Text = path;
+                dialog.Field<Button>("openSaveButton").PerformClick();
+            };
+        }
+
         public static void Answer(Action command, params Action<Form>[] answers)
         {
             Answer(command, answers.Select(a => (Func<Form, bool>)(f => true)).ToArray(), answers);

@@ -42,6 +42,31 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
+        // Job 22 (export and import): a configurations folder's Export writes its configurations with their settings to the
+        // file picked; one deleted, the folder's Import of that file brings it back with them.
+        [Fact]
+        public void ConfigurationsFolder_ExportedToAFile_ImportsADeletedConfigurationBackWithItsSettings()
+        {
+            using (Console console = new Console())
+            {
+                PatchBiz.AgentBehaviors.DeviceControl stored = (PatchBiz.AgentBehaviors.DeviceControl)AgentBehavior.GetNewBehavior(AgentBehaviorType.DeviceControl);
+                stored.Name = "Lab devices";
+                stored.OwnerID = console.Main.User.ID;
+                stored.ProtectLowLevelDiskAccess = true;
+                Assert.True(stored.Save());
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "secconfig-" + Guid.NewGuid().ToString("N") + ".xml");
+
+                console.Select(Console.My, "DeviceControl.SettingsNodeName");
+                Dialogs.Answer(() => console.Tool.treeListControl.ExecuteCommand("MenuItem.Export"), Dialogs.File(file));
+                stored.Delete();
+                Dialogs.Answer(() => console.Tool.treeListControl.ExecuteCommand("MenuItem.Import"), Dialogs.File(file));
+                System.IO.File.Delete(file);
+
+                Assert.Equal(new[] { "Lab devices" }, console.Rows);
+                Assert.True(((PatchBiz.AgentBehaviors.DeviceControl)AgentBehavior.Find("Lab devices", AgentBehaviorType.DeviceControl)).ProtectLowLevelDiskAccess);
+            }
+        }
+
         // Job 32 (and the tool's New and Properties buttons): a reboot configuration made in its sheet lists, read
         // again from the core, under the user's folder, and its sheet opened again shows what the pages set.
         [Fact]
@@ -99,6 +124,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>("EndpointSecurity.SettingsNodeName", typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.GeneralSettingsPanel), "checkBoxShowStartMenuShortcut", "Office endpoint");
         }
 
+        // Job 28 (the configurations it names): a new endpoint security configuration's policy page lists the core's
+        // device control, application control, product firewall and privilege management configurations by name.
+        [Fact]
+        public void EndpointSecurity_PolicyPageListsTheConfigurationsByName()
+        {
+            using (Console console = new Console())
+            {
+                console.Select(Console.My, "EndpointSecurity.SettingsNodeName");
+                Dialogs.Answer<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>(() => console.Click("toolStripButtonNew"), sheet =>
+                {
+                    Control policy = sheet.Page(typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.SecurityPolicyPanel));
+                    Assert.Equal(new[] { "Device control", "Application control settings", "Firewall", "Privilege management settings" },
+                        new[] { "comboBoxDeviceControlConfigs", "comboBoxHIPSConfigs", "comboBoxCyviViaFirewallConfigs", "comboBoxAMConfigs" }.Select(c => policy.Named<ComboBox>(c).Text));
+                    sheet.cancelButton.PerformClick();
+                });
+            }
+        }
+
         // Job 33: a privilege management configuration imported from its editor's file (its agent installer in a
         // folder under ldlogon\HIPS\PrivilegeManagement) is saved from its sheet, lists, and reopens with its name,
         // folder and the file's content.
@@ -122,12 +165,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                     sheet.Page(import).Named<TextBox>("textBoxSetupFolder").Text = "agent-1";
                     sheet.Page(import).Controls.OfType<Button>().Single().PerformClick();
                     sheet.okButton.PerformClick();
-                }, dialog =>
-                {
-                    FileDialog files = dialog.Field<FileDialog>("owner");
-                    files.Field<ComboBox>("fileNameComboBox").Text = file;
-                    files.Field<Button>("openSaveButton").PerformClick();
-                });
+                }, Dialogs.File(file));
                 System.IO.File.Delete(file);
                 console.Click("toolStripButtonRefresh");
                 Assert.Equal(new[] { "Office privileges" }, console.Rows);
