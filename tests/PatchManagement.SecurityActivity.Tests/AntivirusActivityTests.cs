@@ -44,6 +44,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Recent activity lists the antivirus history rows of the recent days; Purge from that view removes those before
+        // the date chosen.
+        [Fact]
+        public void RecentAVActivity_ListsTheAntivirusHistoryRows_PurgeBeforeADateRemovesTheOlderOnes()
+        {
+            Console.NewDatabase();
+            int pc = AddComputer("AV-R1");
+            foreach (int hoursAgo in new[] { 1, 2, 300 })
+                Console.Db.ExecuteInsert("PatchHistory", new[] { "Computer_Idn", "Patch", "ActionCode", "ActionDate", "Type" },
+                    pc, "EICAR-" + hoursAgo, 1, DateTime.Now.AddHours(-hoursAgo), 80);
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<RecentAVActivityNode>(tree);
+                Assert.Equal(2, tree.ListView.Items.Count);
+                Console.Answering(() => Console.Click(tool, "btnPurge"), dialog =>
+                {
+                    ((CheckBox)dialog.Controls.Find("checkBoxCyviViaAntivirus", true)[0]).Checked = true;
+                    ((RadioButton)dialog.Controls.Find("rbBeforeDate", true)[0]).Checked = true;
+                    ((DateTimePicker)dialog.Controls.Find("dateTimePicker", true)[0]).Value = DateTime.Now.AddDays(-5);
+                    ((Button)dialog.Controls.Find("buttonPurge", true)[0]).PerformClick();
+                });
+            });
+            Assert.Equal(2, Console.Db.ExecuteScalarP("select count(*) from PatchHistory where Type = 80", 0, new object[0]));
+        }
+
         // Backup by computer: the computers with backed-up files of the antivirus; a file deleted from the lower list is
         // deleted by the computer's agent.
         [Fact]

@@ -801,7 +801,7 @@ ORDER BY Number DESC";
             int current = 0;
             foreach (DataRow row in data.Rows)
             {
-                PatchInstallRecord rec = new PatchInstallRecord(row);
+                PatchBiz.PatchInstallRecord rec = new PatchBiz.PatchInstallRecord(row);
                 objects.Add(rec);
                 ++current;
                 if (current >= maxRecords)
