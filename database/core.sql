@@ -94,7 +94,7 @@ INSERT INTO BehaviorType (BehaviorType, Name, Prefix, CanBeAdaptive, BehaviorCla
     (5, 'Windows firewall settings', 'FirewallBehavior', 0, NULL, NULL, NULL, NULL),
     (7, 'Endpoint security', 'EndpointSecurity', 1, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.EndpointSecurity, CyviVia.ManagementSuite.PatchBiz', NULL, NULL, NULL),
     (8, 'Device control', 'DeviceControl', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
-    (10, 'Custom variables override settings', 'CustomVariables', 0, NULL, NULL, NULL, NULL),
+    (2, 'Custom variables override settings', 'CustomVariables', 0, NULL, NULL, NULL, NULL),
     (13, 'Firewall', 'CyviViaFirewall', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.CyviViaFirewall, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
     (15, 'Trusted file lists', 'TrustedFileList', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.TrustedFileList, CyviVia.ManagementSuite.PatchBiz', 7, NULL, NULL),
     (29, 'Reboot settings', 'RebootBehavior', 0, 'CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.RebootBehavior, CyviVia.ManagementSuite.PatchBiz', NULL,

@@ -57,7 +57,7 @@ namespace CyviVia.ManagementSuite.Data
     public enum BehaviorTypeEnum
     {
         PatchScanAndRepair = 0, Compliance = 3, PatchHips = 4, Firewall = 5, EndpointSecurity = 7, DeviceControl = 8,
-        CustomVariablesOverride = 10, PatchManagedSwitch = 11, LDFirewall = 13, Replication = 14, TrustedFileList = 15,
+        CustomVariablesOverride = 2, PatchManagedSwitch = 11, LDFirewall = 13, Replication = 14, TrustedFileList = 15,
         LSP = 16, TrustedAccessFramework = 17, PolicyContainer = 18, ClientConnectivity = 24, AgentRebootBehavior = 29,
         OtherSecurity = 30, AntiVirusDefNew = 51, AntiVirusRemovalNew = 52, ApplicationManager = 55,
         PUSH_DELVMETHOD_BEHAVIOR_TYPE = 100, PULL_DELVMETHOD_BEHAVIOR_TYPE = 101, PUSH_AND_PULL_DELVMETHOD_BEHAVIOR_TYPE = 102,
