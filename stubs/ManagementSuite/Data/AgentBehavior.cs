@@ -177,12 +177,15 @@ namespace CyviVia.ManagementSuite.Data
         }
 
         /// <summary>
-        /// A new behavior of the kind with its defaults, owned by the console user.
+        /// A new behavior of the kind with its defaults, owned by the console user. A scan-and-repair or compliance
+        /// behavior starts with an empty repair prompt (RepairPrompt), which its message and prompt pages read.
         /// </summary>
         public static AgentBehavior GetNewBehavior(int behaviorType)
         {
             AgentBehavior behavior = New(behaviorType) as AgentBehavior ?? new AgentBehavior { BehaviorType = behaviorType };
             behavior.LoadBehaviorDefaults();
+            if (behaviorType == (int)BehaviorTypeEnum.PatchScanAndRepair || behaviorType == (int)BehaviorTypeEnum.Compliance)
+                behavior.AddPair("RepairPrompt", "");
             behavior.OwnerID = DBConsoleUser.CurrentUser.ID;
             return behavior;
         }
