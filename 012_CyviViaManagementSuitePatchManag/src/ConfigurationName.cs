@@ -7,9 +7,9 @@ using CyviVia.ManagementSuite.PatchBiz;
 namespace CyviVia.ManagementSuite.PatchManagement
 {
 	/// <summary>
-	/// The name box at the top of every settings page: shows the edited behavior's name and, on
-	/// ValidateName, checks the entered name (not empty, no path characters, at most 50
-	/// characters, unique among behaviors of the same type) and writes it to the behavior.
+	/// The name box at the top of every settings page: shows the edited behavior's name, gives it
+	/// the name as typed and, on ValidateName, checks the entered name (not empty, no path
+	/// characters, at most 50 characters, unique among behaviors of the same type).
 	/// </summary>
 	public class ConfigurationName : UserControl
 	{
@@ -33,7 +33,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			textBoxName.MaxLength = 50;
 			textBoxName.Name = "textBoxName";
 			textBoxName.Size = new Size(280, 20);
-			textBoxName.TextChanged += (s, e) => errorProvider.SetError(textBoxName, "");
+			textBoxName.TextChanged += (s, e) =>
+			{
+				errorProvider.SetError(textBoxName, "");
+				if (_agentBehavior != null)
+					_agentBehavior.Name = textBoxName.Text.Trim();
+			};
 			errorProvider.ContainerControl = this;
 			Controls.Add(labelName);
 			Controls.Add(textBoxName);

@@ -28,6 +28,8 @@ namespace CyviVia.ManagementSuite.Data.Variables
     public class Variables
     {
         const string OverridePrefix = "var:";
+        /// <summary>The custom variables settings kind (VariablesSettingsProvider.VariablesBehaviorType), whose behaviors override variables.</summary>
+        public const int VariablesBehaviorType = 56;
 
         static Variable FromRow(DataRow row)
         {
@@ -81,7 +83,7 @@ namespace CyviVia.ManagementSuite.Data.Variables
         public Dictionary<string, Dictionary<string, int>> GetAllOverrides(string behaviorGuid)
         {
             Dictionary<string, Dictionary<string, int>> overrides = new Dictionary<string, Dictionary<string, int>>();
-            foreach (AgentBehavior behavior in AgentBehavior.GetBehaviors((int)BehaviorTypeEnum.CustomVariablesOverride))
+            foreach (AgentBehavior behavior in AgentBehavior.GetBehaviors(VariablesBehaviorType))
             {
                 if (behavior.Guid == behaviorGuid)
                     continue;
@@ -124,7 +126,7 @@ namespace CyviVia.ManagementSuite.Data
         public static void CheckCannedVariables()
         {
             Variables.Variables variables = new Variables.Variables();
-            foreach (AgentBehavior behavior in AgentBehavior.GetBehaviors((int)BehaviorTypeEnum.CustomVariablesOverride))
+            foreach (AgentBehavior behavior in AgentBehavior.GetBehaviors(Variables.Variables.VariablesBehaviorType))
                 foreach (string name in Variables.Variables.GetOverridesFromAgentBehavior(behavior).Keys)
                     if (variables.GetVariable(name) == null)
                         Database.RollingLog.Log("Custom variables {0} override the variable {1}, which does not exist", behavior.Name, name);
