@@ -7,7 +7,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 {
 	/// <summary>
 	/// One stored configuration (agent behavior) as a row of the settings lists: its columns are
-	/// the behavior's own values, and opening it edits the behavior with its type's editor, and it can be copied to another owner's folder.
+	/// the behavior's own values, and opening it edits the behavior with its type's editor, and it can be copied to another owner's folder or exported.
 	/// </summary>
 	public class SettingsTipNode : TreeListNode
 	{
@@ -46,6 +46,19 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		public override bool CanItemCopy
 		{
 			get { return true; }
+		}
+
+		/// <summary>
+		/// The configuration can be exported to a file.
+		/// </summary>
+		public override bool CanExport
+		{
+			get { return true; }
+		}
+
+		public override Exportable ExportableItem
+		{
+			get { return MyAgentBehavior; }
 		}
 
 		protected override void OnShowContextMenu(WinConsoleContextMenu menu)
