@@ -77,6 +77,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "InstallFolder" }, variables);
         }
 
+        // Issue 32, item 4: the scan settings page's group picker shows the user's groups under their root and the public
+        // root's read-only groups only under the predefined-groups folder, which cannot be picked; opening it adds no roots.
+        [Fact]
+        public void GroupPicker_ShowsTheGroupsUnderTheirRoots_ReadOnlyOnesUnderThePredefinedFolder_AndAddsNoRoots()
+        {
+            OpenPatchTool();
+            ((CustomVulnerabilityGroup)CustomVulnerabilityGroup.GetRoot()).NewGroup("Browsers").NewGroup("Chrome");
+            ECustomGroup.GetRoot(GroupMemberType.Vulnerability, 1).NewGroup("Vendor baseline");
+            Core.ExecuteNonQueryP("update CustomGroup set ReadOnly = 1 where Name = ?", "Vendor baseline");
+            new GroupPicker(0, true).Dispose();   // as ScanSettingsPanel.bGroupPicker_Click opens it
+            int rows = Core.ExecuteScalarP("select count(*) from CustomGroup", 0, new object[0]);
+            using (var picker = new GroupPicker(0, true))
+            {
+                TreeView tree = Field<TreeView>(picker, "treeViewCustomGroups");
+                TreeNode mine = tree.Nodes[0];
+                Assert.Equal("Browsers", mine.Nodes.Cast<TreeNode>().Single().Text);
+                Assert.Equal("Chrome", mine.Nodes[0].Nodes[0].Text);
+                TreeNode predefined = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("PredefinedGroupsNode"));
+                Assert.Equal(new[] { "Vendor baseline" }, predefined.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>().Where(n => n != predefined).SelectMany(n => n.Nodes.Cast<TreeNode>()), n => n.Text == "Vendor baseline");
+                picker.Show();
+                tree.SelectedNode = predefined;
+                Assert.False(Field<Button>(picker, "buttonOk").Enabled);
+            }
+            Assert.Equal(rows, Core.ExecuteScalarP("select count(*) from CustomGroup", 0, new object[0]));
+        }
+
         static T Page<T>(AgentBehaviorForm sheet)
         {
             return sheet.ControlHash.Values.OfType<T>().Single();

@@ -128,6 +128,28 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "CVE-5 title" }, ListTexts(tool));
         }
     
+        // Issue 32, item 3: Properties on a selected custom definition opens its editor; OK saves the changed title, which
+        // the list shows.
+        [Fact]
+        public void CustomDefinition_PropertiesOpensItsEditor_OKSavesTheChange()
+        {
+            int id = AddDefinition("MY-3", VulnerabilityType.CUSTOM, Vulnerability.SeverityEnum.Low, Vulnerability.Statuses.Enabled);
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("VulnerabilityGroup.All"), PatchResources.GetString("VulnerabilityGroup.Enabled"));
+            tool.ListView.Items[0].Selected = true;
+            Application.DoEvents();
+            Assert.True(ToolItem(tool, "toolBarButtonProperties").Enabled);
+            WhenShown<VulnerabilityPropertyForm>(editor =>
+            {
+                Field<TextBox>(editor, "textBoxTitle").Text = "Renamed";
+                ButtonOf(editor, "ButtonText.OK").PerformClick();
+            });
+            ToolItem(tool, "toolBarButtonProperties").PerformClick();
+
+            Assert.Equal("Renamed", Vulnerability.Find(id).Title);
+            Assert.Equal(new[] { "Renamed" }, ListTexts(tool));
+        }
+
         // Job 7 (disable replaced): Disable replaced rules, for all definitions, turns off the rules whose definition
         // another definition replaces and leaves the others on.
         [Fact]
