@@ -16,7 +16,7 @@ namespace CyviVia.ManagementSuite.Data.Variables
     /// <summary>The custom variables settings kind (its BehaviorType row names this provider): edited in its sheet.</summary>
     public class VariablesSettingsProvider : BaseAgentSettingsProvider<VariablesSettingsForm, AgentBehavior>
     {
-        public const int VariablesBehaviorType = 56;
+        public const int VariablesBehaviorType = Variables.VariablesBehaviorType;
 
         public VariablesSettingsProvider()
             : base(DALSALORRights.PatchTask_View, DALSALORRights.CustomVariableManagement, DALSALORRights.PatchTask_Deploy)

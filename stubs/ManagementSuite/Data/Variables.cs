@@ -28,7 +28,7 @@ namespace CyviVia.ManagementSuite.Data.Variables
     public class Variables
     {
         const string OverridePrefix = "var:";
-        /// <summary>The custom variables settings kind (VariablesSettingsProvider.VariablesBehaviorType), whose behaviors override variables.</summary>
+        /// <summary>The custom variables settings kind, whose behaviors override variables.</summary>
         public const int VariablesBehaviorType = 56;
 
         static Variable FromRow(DataRow row)
