@@ -91,6 +91,9 @@ namespace CyviVia.ManagementSuite.StyledForm
                         CancelButton = button;
 
                 Size textSize = message.GetPreferredSize(new Size(420, 0));
+                // Mono's auto-sized label keeps one line at its maximum width: it gets the wrapped size itself.
+                message.AutoSize = false;
+                message.Size = textSize;
                 ClientSize = new Size(Math.Max(left + textSize.Width + 24, 90 * results.Length + 24),
                                       CaptionHeight + Math.Max(textSize.Height, 32) + 40 + buttonRow.Height);
             }
