@@ -70,8 +70,6 @@ namespace CyviVia.ManagementSuite.EPS.Client
 		public FormTrustedFileList(LDSecSvc service, Configuration config)
 		{
 			InitializeComponent();
-			// Mono lays a tool strip's text box out at its inner box's preferred width (0), not at the item's Size.
-			filterTextBox.TextBox.MinimumSize = new Size(filterTextBox.Width, 0);
 			this.service = service;
 			this.config = config;
 			
@@ -825,6 +823,8 @@ namespace CyviVia.ManagementSuite.EPS.Client
 			this.filterTextBox.Alignment = ToolStripItemAlignment.Right;
 			this.filterTextBox.Name = "filterTextBox";
 			resources.ApplyResources(this.filterTextBox, "filterTextBox");
+			// Mono lays a tool strip's text box out at its inner box's preferred width (0), not at the item's Size.
+			this.filterTextBox.TextBox.MinimumSize = new Size(this.filterTextBox.Width, 0);
 			this.filterTextBox.KeyPress += new KeyPressEventHandler(this.filterTextBox_KeyPress);
 			this.filterTextBox.TextChanged += new EventHandler(this.filterTextBox_TextChanged);
 			// 

@@ -177,6 +177,7 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
                 Raise(list, typeof(ListView), "OnColumnClick", new ColumnClickEventArgs(0));
                 Assert.Equal(new[] { beta + " globally", alpha + " locally" }, rows());
 
+                Assert.Equal(150, ((ToolStripTextBox)tools["filterTextBox"]).Width); // the box the user types the filter in is seen
                 ((ToolStripTextBox)tools["filterTextBox"]).Text = "alp";
                 tools["filterListBtn"].PerformClick();
                 Assert.Equal(new[] { alpha + " locally" }, rows());
