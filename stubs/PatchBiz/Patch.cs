@@ -165,7 +165,8 @@ namespace CyviVia.ManagementSuite.PatchBiz
             return row == null ? null : new Patch(row);
         }
 
-        /// <summary>Inserts the patch's row (and its definition content); false when it could not.</summary>
+        /// <summary>Inserts the patch's row, its links to its platforms (those the core has) and its definition content;
+        /// false when it could not.</summary>
         public bool SaveNew()
         {
             if (string.IsNullOrEmpty(UniqueFilename))
@@ -175,6 +176,9 @@ namespace CyviVia.ManagementSuite.PatchBiz
             ID = DBCache.db.ExecuteInsert("Patch",
                 new[] { "Vulnerability_Idn", "Name", "URL", "UniqueFilename", "Hash", "Reboot", "CanRunSilent", "State", "Guid" },
                 Vulnerability_Idn, Name, URL, UniqueFilename, Hash, (int)Reboot, (int)CanRunSilent, (int)State, Guid.ToString());
+            if (ID > 0)
+                foreach (string prefix in AssociatedPlatformPrefixes)
+                    AssociateWithPlatform(prefix);
             return ID > 0 && SaveBlobData();
         }
 

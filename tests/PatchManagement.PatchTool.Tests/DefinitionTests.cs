@@ -67,12 +67,26 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
         }
 
         // Issue 32, item 2: a new rule's Affected products › Configure lists the products under the picker's platform filter
-        // (a custom product; a product no rule names stays out), and the one associated is saved with the rule.
+        // (a custom product, and the product a downloaded update's rule names for the platform ticked on the rule's Platforms
+        // page; those of other platforms or of no rule stay out), and the one associated is saved with the rule.
         [Fact]
         public void RuleProductsPicker_ListsProductsUnderThePlatformFilter_AssociatedOneIsSavedWithTheRule()
         {
             Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-1", "In-house agent", 1);
             Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "VISIO", "Visio", 0);
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "PAGES", "Pages", 0);
+            Core.ExecuteInsert("Platform", new[] { "Name", "FilePrefix" }, "Windows 10", "win10");
+            Core.ExecuteInsert("Platform", new[] { "Name", "FilePrefix" }, "macOS", "mac");
+            foreach (string platform in new[] { "win10", "mac" })
+            {
+                // A downloaded update's rule for the platform names a product (saved as a download saves it).
+                var update = new CyviVia.ManagementSuite.PatchBiz.XML.VulnerabilityXML(new VulnerabilityInfo("UPD-" + platform, "INTL")) { Title = platform, Type = VulnerabilityType.PATCH };
+                var updateRule = new CyviVia.ManagementSuite.PatchBiz.Patch { Name = platform + " rule", UniqueFilename = platform + ".exe" };
+                updateRule.AssociatedPlatformPrefixes.Add(platform);
+                updateRule.AssociatedProductIDs.Add(platform == "win10" ? "VISIO" : "PAGES");
+                update.AssociatedPatches = new System.Collections.ArrayList { new CyviVia.ManagementSuite.PatchBiz.XML.PatchXML(updateRule) };
+                Assert.True(update.SaveToDB(-1, null));
+            }
             PatchForm tool = OpenPatchTool();
             string[] offered = null;
             NewDefinition(tool, definition =>
@@ -84,6 +98,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                 Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
                 Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
                 Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                TreeView tree = Field<TreeView>(rule, "treeView");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedPlatforms"));
+                CheckedListBox platforms = Field<CheckedListBox>(pages.Controls.OfType<PlatformsControl>().Single(), "listPlatforms");
+                platforms.SetItemChecked(platforms.FindStringExact("Windows 10"), true);
                 WhenShown<ProductsPicker>(picker =>
                 {
                     ListView products = Field<ListView>(picker, "productsList");
@@ -92,12 +110,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                     Field<Button>(picker, "btnAssociate").PerformClick();
                     Field<Button>(picker, "btnOK").PerformClick();
                 });
-                TreeView tree = Field<TreeView>(rule, "treeView");
                 tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
                 Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
             });
 
-            Assert.Equal(new[] { "CUSTOM-1" }, offered);
+            Assert.Equal(new[] { "CUSTOM-1", "VISIO" }, offered);
             System.Data.DataRow row = Core.ExecuteDataTableP("SELECT * FROM Patch WHERE Name = ?", "Agent rule").Rows[0];
             CyviVia.ManagementSuite.PatchBiz.Patch saved = new CyviVia.ManagementSuite.PatchBiz.Patch(row);
             saved.GetBlobDataFromRow(row);

@@ -52,6 +52,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 				listPlatforms.Items.Add(platform, chosen.Contains(platform.FilePrefix));
 		}
 
+		// Leaving the page hands the checked platforms to the rule, whose products picker filters by them.
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (!Visible)
+				UpdateData(false);
+		}
+
 		public override void UpdateData(bool includePendingChanges)
 		{
 			if (!Editable || _patchXML == null)
