@@ -218,6 +218,8 @@ namespace CyviVia.ManagementSuite.WinConsole
             tool.Dock = DockStyle.Fill;
             page.Controls.Add(tool);
             _tabs.TabPages.Add(page);
+            // Mono makes a tool whose handle comes before its page's (an unselected page has none) a top-level window.
+            IntPtr pageHandle = page.Handle;
             _openTools[tool.GetType()] = tool;
             tool.FormClosed += (s, e) => RemoveTab(tool);
             tool.Show();
