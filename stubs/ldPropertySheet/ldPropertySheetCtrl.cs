@@ -55,6 +55,8 @@ namespace CyviVia.ManagementSuite.ldPropertySheet
             if (CurrentPanel != null)
                 CurrentPanel.HidePanel();
             pageHost.Controls.Clear();
+            // A page taller or wider than the sheet keeps its size and scrolls; a smaller one fills the sheet.
+            pageHost.AutoScrollMinSize = panel.Size;
             panel.Dock = DockStyle.Fill;
             pageHost.Controls.Add(panel);
             headerLabel.Text = panel.TreeNodeName;
