@@ -29,10 +29,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			labelName.Name = "labelName";
 			labelName.Text = PatchResources.GetString("ColumnHeader.Name");
 			textBoxName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			textBoxName.Location = new Point(60, 0);
+			// The box follows its label, whose text is as long as the string table makes it; its right edge stays at 340.
+			textBoxName.Location = new Point(labelName.PreferredWidth + 4, 0);
 			textBoxName.MaxLength = 50;
 			textBoxName.Name = "textBoxName";
-			textBoxName.Size = new Size(280, 20);
+			textBoxName.Size = new Size(340 - textBoxName.Left, 20);
 			textBoxName.TextChanged += (s, e) =>
 			{
 				errorProvider.SetError(textBoxName, "");
