@@ -208,12 +208,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Antivirus.AntivirusSettingsForm>("GroupName.Antivirus", typeof(Antivirus.AntivirusSettings.GeneralSettingsPanel), "checkBoxEmail", "Office antivirus");
         }
 
-        // Job 24: Windows firewall (its kind chosen first; the general page's firewall switch).
+        // Job 24: Windows firewall (its kind chosen first, saved with it; the general page's firewall switch).
         [Fact]
         public void WindowsFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
             using (Console console = new Console())
+            {
                 console.RoundTrip<FirewallConfiguration.FirewallSettingsForm>("GroupName.WindowsFirewall", typeof(FirewallConfiguration.GeneralSettingsPanel), "checkBoxEnable", "Office Windows firewall", Dialogs.OK);
+                Assert.Equal("WindowsFirewall", AgentBehavior.Find("Office Windows firewall", (int)BehaviorTypeEnum.Firewall).OSType);
+            }
         }
 
         // Job 24 (a rule): a Windows firewall configuration's new inbound rule, named in its rule sheet, closes the sheet on

@@ -89,9 +89,12 @@ namespace CyviVia.ManagementSuite.Data
             get { return Path.Combine(DB.LDLogonPath, "AgentBehaviors", GetType().Name + "_" + Guid + ".xml"); }
         }
 
+        /// <summary>
+        /// A plain behavior has no defaults of its own: what was set before stays (a new firewall's OSType, which its
+        /// defaults follow); the kinds add theirs.
+        /// </summary>
         public virtual void LoadBehaviorDefaults()
         {
-            values.Clear();
         }
 
         /// <summary>
