@@ -37,12 +37,18 @@ namespace CyviVia.ManagementSuite.EPS.Client.Controls
       // corners, then the rounded outline goes on top.
       if (m.Msg == WM_PAINT)
       {
-        Graphics g0 = CreateGraphics();
-        g0.SmoothingMode = SmoothingMode.AntiAlias;
-        g0.DrawRectangle(new Pen(Parent.BackColor, 2), 0, 0, Width - 1, Height - 1);
-        // draw your own borders
-        GraphicsPath gp = RoundedRectangle.Create(0, 0, Width - 1, Height - 1);
-        g0.DrawPath(new Pen(BorderColor), gp);
+        using (Graphics g0 = CreateGraphics())
+        using (Pen backPen = new Pen(Parent.BackColor, 2))
+        using (Pen borderPen = new Pen(BorderColor))
+        {
+          g0.SmoothingMode = SmoothingMode.AntiAlias;
+          g0.DrawRectangle(backPen, 0, 0, Width - 1, Height - 1);
+          // draw your own borders
+          using (GraphicsPath gp = RoundedRectangle.Create(0, 0, Width - 1, Height - 1))
+          {
+            g0.DrawPath(borderPen, gp);
+          }
+        }
       }
     }
   }
