@@ -60,9 +60,17 @@ namespace CyviVia.ManagementSuite.EPS.Client
                     //Max items
                     if (eventsLV.Items.Count > 100)
                     {
-                        // New rows go in at index 0, so the last row is the oldest while that
-                        // order holds. The count stays at most 101: remove at 101, then insert.
-                        eventsLV.Items.Remove(eventsLV.Items[eventsLV.Items.Count - 1]);
+                        // The display order follows the chosen sort, so the oldest row is found by
+                        // its event time. The count stays at most 101: remove at 101, then insert.
+                        ListViewItem oldest = eventsLV.Items[0];
+                        foreach (ListViewItem candidate in eventsLV.Items)
+                        {
+                            if (((ServiceRealtimeEvent)candidate.Tag).dateTime <= ((ServiceRealtimeEvent)oldest.Tag).dateTime)
+                            {
+                                oldest = candidate;
+                            }
+                        }
+                        eventsLV.Items.Remove(oldest);
                     }
 
                     ListViewItem item = new ListViewItem();

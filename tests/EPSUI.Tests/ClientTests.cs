@@ -267,6 +267,24 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
         }
 
         [Fact]
+        public void EventsListDropsTheOldestWhateverTheSort()
+        {
+            using (var form = new FormEvents(new LDSecSvc(), new Configuration()))
+            {
+                form.Show();
+                DateTime start = DateTime.Now;
+                for (int i = 0; i < 101; i++)
+                    form.SignalEvent(new ServiceRealtimeEvent { dateTime = start.AddSeconds(i), Operation = i == 0 ? "a" : "b", target = "t" + i, action = ServiceRealtimeEvent.Action.Info });
+                Pump(() => form.EventListView.Items.Count == 101);
+                ListViewColumnSorter.OnColumnClickSort(new ColumnClickEventArgs(1), form.EventListView);
+                form.SignalEvent(new ServiceRealtimeEvent { dateTime = start.AddSeconds(101), Operation = "b", target = "t101", action = ServiceRealtimeEvent.Action.Info });
+                Pump(() => form.EventListView.Items.Cast<ListViewItem>().Any(i => i.SubItems[3].Text == "t101"));
+                Assert.Equal(Enumerable.Range(1, 101).Select(i => "t" + i).OrderBy(t => t),
+                    form.EventListView.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text).OrderBy(t => t));
+            }
+        }
+
+        [Fact]
         public void ActivityLogFiltersExportsAndDeletes()
         {
             string log = TempFile("BVD.RPT", string.Join("\n",
