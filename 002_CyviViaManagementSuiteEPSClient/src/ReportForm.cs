@@ -190,6 +190,7 @@ namespace CyviVia.ManagementSuite.EPS.Client
                 }
                 flag = false;
             }
+            base.OnResize(e);
         }
         protected override void WndProc(ref Message m)
         {
@@ -198,7 +199,11 @@ namespace CyviVia.ManagementSuite.EPS.Client
             {
                 // After each paint, a line is drawn 2 pixels below the tab headers, at y = 27 for
                 // the 25-pixel item height.
-                CreateGraphics().DrawLine(new Pen(Color.Black), 0, ItemSize.Height + 2, this.Width, ItemSize.Height + 2);
+                using (Graphics g = CreateGraphics())
+                using (Pen pen = new Pen(Color.Black))
+                {
+                    g.DrawLine(pen, 0, ItemSize.Height + 2, this.Width, ItemSize.Height + 2);
+                }
             }
         }
     }
