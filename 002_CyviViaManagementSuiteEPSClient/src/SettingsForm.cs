@@ -183,8 +183,9 @@ namespace CyviVia.ManagementSuite.EPS.Client
                             // Show the mode switch form to choose a timeout:
                             if (modeSwitchForm.ShowDialog() != DialogResult.OK)
                             {
-                                // Cancelling returns without switching a mode and without calling
-                                // StatusRefresh.
+                                // Cancelling returns without switching a mode, after StatusRefresh
+                                // resets the combo.
+                                StatusRefresh();
                                 return;
                             }
 

@@ -124,6 +124,25 @@ namespace CyviVia.ManagementSuite.EPS.Client.Tests
         }
 
         [Fact]
+        public void SettingsModeSwitchCancelledAtTheTimeoutShowsTheServiceMode()
+        {
+            PasswordManager.Configuration = new Configuration { PasswordHash = PasswordManager.Hash("pw"), CoreServer = "Core" };
+            var service = new LDSecSvc();
+            using (var settings = new SettingsForm(service))
+            {
+                settings.StatusRefresh();
+                var combo = Dialogs.Find<ComboBox>(settings, "comboWhiteListMode");
+                using (var dialogs = new Dialogs().Then("PasswordForm", f => Answer(f, "pw")))
+                {
+                    combo.SelectedIndex = 2;
+                    Assert.Equal(new[] { "PasswordForm", "ModeSwitchForm" }, dialogs.Seen);
+                }
+                Assert.Equal(Mode.Blocking, service.WhiteListMode);
+                Assert.Equal("Blocking", combo.Text);
+            }
+        }
+
+        [Fact]
         public void DeviceControlFollowsApplicationControl()
         {
             PasswordManager.Configuration = new Configuration { PasswordHash = PasswordManager.Hash("pw") };
