@@ -345,7 +345,7 @@ namespace CyviVia.ManagementSuite.EPS.Client
 
                 string curPath = pathBuilder.ToString();
 
-                if (DeviceName.StartsWith(curPath))
+                if (DeviceName.StartsWith(curPath) && (DeviceName.Length == curPath.Length || DeviceName[curPath.Length] == '\\'))
                 {
                     name = DeviceName.Replace(curPath, cur);
                     break;
