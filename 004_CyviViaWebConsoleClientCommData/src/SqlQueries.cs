@@ -533,9 +533,8 @@ namespace CyviVia.WebConsole.ClientComm.Data
 		}
 
 		/// <summary>
-		/// The subquery's maximum times are matched against every computer's log rows, because the
-		/// outer query does not filter by computer_idn. If two alerts share a time, a row from
-		/// another computer can be returned. The second placeholder is a threshold, and only states
+		/// Each log row of the computer is kept only when its time is the latest for the same
+		/// computer, alert id and instance. The second placeholder is a threshold, and only states
 		/// strictly above it are kept.
 		/// </summary>
 		public static string HealthAlerts()
@@ -546,11 +545,11 @@ namespace CyviVia.WebConsole.ClientComm.Data
 					FROM AlertLog 
 						left outer join AlertNames on AlertLog.AlertId=AlertNames.AlertId
 						left outer join AlertRulesets on AlertLog.RuleSet=AlertRulesets.RulesetInternalName
-					WHERE alerttime IN
+					WHERE AlertLog.Computer_Idn = ? and AlertLog.alerttime =
 					(
-						SELECT max(alerttime) FROM alertlog
-						WHERE computer_idn = ?
-						GROUP BY computer_idn, AlertId, Instance
+						SELECT max(l2.alerttime) FROM alertlog l2
+						WHERE l2.computer_idn = AlertLog.Computer_Idn
+							and l2.AlertId = AlertLog.AlertId and l2.Instance = AlertLog.Instance
 					)
 					and EffectiveState > ?
 					";
