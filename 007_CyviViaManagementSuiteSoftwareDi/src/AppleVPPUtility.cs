@@ -295,6 +295,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             catch (Exception e)
             {
                 RollingLog.Log("Clearing VPP Cache failed, {0}", e.ToString());
+                try
+                {
+                    DBCache.db.RollbackTransaction();
+                }
+                catch (Exception rollbackEx)
+                {
+                    RollingLog.Log("Rolling back VPP Cache clearing failed, {0}", rollbackEx.ToString());
+                }
                 return false;
             }
         }
