@@ -82,6 +82,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.AzureBlob
                 }
                 index += "DefaultEndpointsProtocol=".Length;
                 int endindex = connstr.IndexOf(";", index);
+                if (endindex < 0)
+                    endindex = connstr.Length;
                 string protoclstr = connstr.Substring(index, endindex - index);
                 if (protoclstr == "http")
                     return TransProtocol.HTTP;
