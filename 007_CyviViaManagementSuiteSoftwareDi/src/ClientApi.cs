@@ -92,8 +92,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         }
 
         /// <summary>
-        /// Checks major, minor and submajor field by field, so 9.70.1 fails against 9.60.2 because
-        /// its submajor is lower even though its minor is higher.
+        /// Compares major, then minor, then submajor, so 9.70.1 passes against 9.60.2 because its
+        /// minor is higher even though its submajor is lower.
         /// </summary>
         public static bool IsClientSpecifiedVersionOrLater(VersionInfo version, int major, int minor, int submajor)
         {
@@ -106,6 +106,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // Otherwise, if major is identical, but, minor is greater than, then, this version is newer
             if (version.Major >= major)
             {
+                if (version.Minor > minor)
+                {
+                    return true;
+                }
+
                 if (version.Minor >= minor)
                 {
                     if (version.SubMajor >= submajor)
@@ -368,7 +373,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                         targetObject.MacAddresses = row.GetString("MACAddress").ToLower().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
                         return targetObject;
-                    }).ToDictionary(x => x.ID, x => x);
+                    }).GroupBy(x => x.ID).ToDictionary(g => g.Key, g =>
+                    {
+                        TargetObject merged = g.First();
+                        merged.MacAddresses = g.SelectMany(x => x.MacAddresses).ToList();
+                        return merged;
+                    });
             }
             catch (Exception ex)
             {
