@@ -108,7 +108,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // If agent isn't local time zone MST/MDT check if Core is in that time zone and not local time zone
             // This way the Core's time zone is respected even though it might not observe daylight saving time
             TimeZoneInfo mst = TimeZoneInfo.FindSystemTimeZoneById("Mountain Standard Time");
-            if (mst.IsDaylightSavingTime(DateTime.Now))
+            string[] coreTokens = sTimeZone.Split(new string[] { "GMT", ":" }, StringSplitOptions.RemoveEmptyEntries);
+            int coreHours;
+            if (mst.IsDaylightSavingTime(DateTime.Now) && coreTokens.Length > 0 && int.TryParse(coreTokens[0], out coreHours) && coreHours == mst.GetUtcOffset(DateTime.Now).Hours)
             {
                 // Here the core zone is taken as the daylight time, so the standard zone is one
                 // hour behind it and is written first.
