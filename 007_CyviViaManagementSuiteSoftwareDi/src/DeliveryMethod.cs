@@ -1447,7 +1447,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 					&& method.AllowUserDelay == this.AllowUserDelay
 					&& method.AllowOfflineInstall == this.AllowOfflineInstall
 					&& method.UseCustomMessage == this.UseCustomMessage
-					&& method.CustomMessageTimeout == this.CustomMessageTimeout
+					&& method.GetCustomMessageTimeoutInSeconds() == this.GetCustomMessageTimeoutInSeconds()
 					&& method.DelayUntilLogin == this.DelayUntilLogin
 					&& method.AllowPackagePreCache == this.AllowPackagePreCache
 					)
