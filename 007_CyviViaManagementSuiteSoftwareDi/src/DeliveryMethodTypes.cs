@@ -243,7 +243,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 				{
 					//set the old task to have -delvmethodId so we can do this all over again if this doesn't work, and doesn't screw up tasks that have already been upgraded.
 					RollingLog.Log("Updating ld_task new method id {0} old method id {1}", method.ID, oldMethodID);
-					ldDatabase.ExecuteNonQueryP("Update LD_TASK set DeliveryMethod_Idn = ? WHERE DeliveryMethod_Idn = ?", -1, -method.ID, oldMethodID);
+					ldDatabase.ExecuteNonQueryP("Update LD_TASK set DeliveryMethod_Idn = ? WHERE DeliveryMethod_Idn = ?", -method.ID, oldMethodID);
 						
 					// Only positive ids point to real rows; -1 and 0 have nothing to delete.
 					if (multicastID > 0)

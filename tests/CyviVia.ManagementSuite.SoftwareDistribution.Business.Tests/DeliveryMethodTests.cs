@@ -45,5 +45,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Single(imported);
             Assert.NotEqual(method.Id, imported[0].Id);
         }
+
+        [Fact]
+        public void UpgradedMethodKeepsItsTasks()
+        {
+            Core.ExecuteInsert("DeliveryMethod", new[] { "DeliveryMethod_Idn", "Name", "Type", "ConsoleUser_Idn" }, 900, "Old push", (int)DELIVERY_METHODS.PUSH, 1);
+            int task = Core.ExecuteInsert("LD_TASK", new[] { "TASK_NAME", "DELIVERYMETHOD_IDN" }, "Install Notepad++", 900);
+
+            DeliveryMethodTypes.UpgradeMethodsToBehaviors();
+
+            int upgraded = Core.ExecuteScalarP("select AgentBehavior_Idn from AgentBehavior where Name = ?", "Old push");
+            Assert.Equal(upgraded, Core.ExecuteScalarP("select DELIVERYMETHOD_IDN from LD_TASK where LD_TASK_IDN = ?", task));
+        }
     }
 }
