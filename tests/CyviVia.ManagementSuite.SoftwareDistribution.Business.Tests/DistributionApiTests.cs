@@ -49,12 +49,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                         });
                     });
 
-                    RecursiveFileList list = new RecursiveFileList("https://127.0.0.1/cyvivia/files/editor", "*.exe", "127.0.0.1", null, true, new DistributionApiClient());
+                    DistributionApiClient client = new DistributionApiClient();
+                    RecursiveFileList list = new RecursiveFileList("https://127.0.0.1/cyvivia/files/editor", "*.exe", "127.0.0.1", null, true, client);
 
                     Assert.Equal(new[] { "https://127.0.0.1/cyvivia/files/editor/npp.8.6.Installer.exe", "https://127.0.0.1/cyvivia/files/editor/plugins/spell.exe" }, list.FilePaths);
                     Assert.Single(core.Requests, r => r.Contains("/connect/token"));
                     // Without the right to view distribution packages no token is asked for; another server's files are refused.
                     Assert.Throws<UserDoesntHaveDistPkgRightsException>(() => new DistributionApiClient().RequestFiles("127.0.0.1", "https://127.0.0.1/cyvivia/files/editor", "*.exe", false, null));
+                    // Nor is a token already held used for a caller without that right.
+                    Assert.Throws<UserDoesntHaveDistPkgRightsException>(() => client.RequestFiles("127.0.0.1", "https://127.0.0.1/cyvivia/files/editor", "*.exe", false, null));
                     Assert.Throws<RequestedServerNotTheExpectedCoreException>(() => new DistributionApiClient().RequestFiles("127.0.0.1", "https://elsewhere.test/cyvivia/files/editor", "*.exe", true, null));
                 }
             }

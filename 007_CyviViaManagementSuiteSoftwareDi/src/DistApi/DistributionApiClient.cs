@@ -20,6 +20,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.DistApi
 	{
 		private ITokenRequestor _tokenRequestor;
 		private string _token;
+		private string _tokenCore;
 		private bool isCore;
 
 		public DistributionApiClient()
@@ -52,8 +53,13 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.DistApi
 			}
 
          var uri = CreateDistApiFilesUri(core, url, filter);
-			// The token is held in _token between calls and is replaced here only when it is
-			// missing or within five minutes of expiry.
+			// The token is held in _token between calls for the core in _tokenCore and is replaced
+			// here when the core changes, or when it is missing or within five minutes of expiry.
+			if (!string.Equals(_tokenCore, core, StringComparison.OrdinalIgnoreCase))
+			{
+				_token = null;
+				_tokenCore = core;
+			}
 			RequestTokenIfNeededInternal(core, hasDistributionPackageViewRights, credentials, _tokenRequestor, ref _token);
 			return RequestFilesInternal(core, url, filter, _token, uri);
 		}
@@ -113,8 +119,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.DistApi
 				return;
 			}
 
-			// A cached token that still has at least five minutes left is reused without checking
-			// rights again.
+			// A cached token that still has at least five minutes left is reused once the rights
+			// have been checked.
+			if (!hasDistributionPackageViewRights)
+			{
+				RollingLog.Log("User doesn't have distribution package view rights. Can't request token.");
+				throw new UserDoesntHaveDistPkgRightsException();
+			}
+
 			if (token != null)
 			{
 				if (ValidateTokenLifetime(token))
@@ -129,14 +141,6 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.DistApi
 
 			if (token == null)
 			{
-				// Rights are checked only when a new token has to be fetched.
-				if (!hasDistributionPackageViewRights)
-				{
-					RollingLog.Log("User doesn't have distribution package view rights. Can't request token.");
-					token = null;
-					throw new UserDoesntHaveDistPkgRightsException();
-				}
-
 				// The requestor may return null or empty; RequestFilesInternal throws
 				// NoTokenAvailableException for null but sends an empty token as it is.
 				token = tokenRequestor.RequestToken(core, false, credentials);
