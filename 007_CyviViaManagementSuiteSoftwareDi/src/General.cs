@@ -296,9 +296,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
             try
             {
-                // With an empty word from doubled or edge spaces, this returns true for any
-                // non-null source.
-                return searchString.ToLowerInvariant().Split().Any(sourceString.ToLowerInvariant().Contains);
+                // Empty words from doubled or edge spaces are dropped before matching.
+                return searchString.ToLowerInvariant().Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Any(sourceString.ToLowerInvariant().Contains);
             }
             catch
             {
