@@ -61,8 +61,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 					}
 					if (!Directory.Exists(destDirectory) && !destDirectory.IsNullOrEmpty())
 						Directory.CreateDirectory(destDirectory);
-					// File.Move throws if destPathName already exists; the catch below only logs
-					// it.
+					// An existing file at destPathName is replaced by the new download.
+					if (File.Exists(destPathName))
+						File.Delete(destPathName);
 					File.Move(_tempPathname, destPathName);
 				}
 			}
