@@ -28,6 +28,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         /// </summary>
         private static Barrier _barrier = null;
 
+        private static readonly object _barrierLock = new object();
+
         #endregion
 
         #region Cache File Locations
@@ -159,6 +161,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     if (!uncAuth.GetCredentials(host, out uname, out pw))
                         throw wex1;
 
+                    request = WebRequest.Create(strRemoteImageName);
+                    request.Timeout = 5000;
+                    request.Method = "HEAD";
                     request.Credentials = new NetworkCredential(uname, pw);
                     response = request.GetResponse();
                 }
@@ -252,6 +257,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         private ImageWrapper LoadImageAndResizeIfNeeded(string imageName, int maxWidth, int maxHeight, string tag, string hashName)
         {
+            bool bSignaled = false;
             try
             {
                 // Resolution is inferred from the width limit alone. Low resolution limits must
@@ -263,6 +269,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 if (null == img)
                 {
                     RollingLog.Log("ImageHandler.LoadImage: Unable to load image: [" + imageName + "]");
+                    _barrier?.RemoveParticipant();
                     return null;
                 }
 
@@ -276,6 +283,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 //Wait for the other parallel tasks (resizing for high and low res)
                 //before we construct hash
                 _barrier?.SignalAndWait();
+                bSignaled = true;
                 string fileName = hashName + Path.GetExtension(imageName);
 
                 string uncPath = this.UNCCachePath(fileName, isHRes);
@@ -304,6 +312,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             catch (Exception e)//image too large?
             {
                 RollingLog.Log("ImageHandler.LoadImage: Got an exception trying to load image [" + imageName + "], exception was: [" + e.Message + "]");
+                if (!bSignaled)
+                {
+                    _barrier?.RemoveParticipant();
+                }
                 return null;
             }
         }
@@ -330,17 +342,20 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         /// </summary>
         private ImageWrapper CreateCachedImage(string imageName, int iMaxLowResWidth, int iMaxLowResHeight, int iMaxHighResWidth, int iMaxHighResHeight)
         {
-            // create a new cached image then return it
-            var sizes = new[] { new { Width = iMaxLowResWidth, Height = iMaxLowResHeight, Tag = "LowRes" }, new { Width = iMaxHighResWidth, Height = iMaxHighResHeight, Tag = "HighRes" } };
-            _barrier = new Barrier(sizes.Count());
-            string hashName = Utilities.MD5HashFile(imageName);
-            // PLINQ runs the query lazily. FirstOrDefault below enumerates it, and both sizes must
-            // run for the barrier to release, so the query must not be changed to stop after the
-            // first match.
-            var results = sizes.AsParallel().Select(img => LoadImageAndResizeIfNeeded(imageName, img.Width, img.Height, img.Tag, hashName));
-            
-            //return just high res image load for return to caller
-            return results.FirstOrDefault(img => img?.Tag == "HighRes"); 
+            lock (_barrierLock)
+            {
+                // create a new cached image then return it
+                var sizes = new[] { new { Width = iMaxLowResWidth, Height = iMaxLowResHeight, Tag = "LowRes" }, new { Width = iMaxHighResWidth, Height = iMaxHighResHeight, Tag = "HighRes" } };
+                _barrier = new Barrier(sizes.Count());
+                string hashName = Utilities.MD5HashFile(imageName);
+                // PLINQ runs the query lazily. FirstOrDefault below enumerates it, and both sizes must
+                // run for the barrier to release, so the query must not be changed to stop after the
+                // first match.
+                var results = sizes.AsParallel().Select(img => LoadImageAndResizeIfNeeded(imageName, img.Width, img.Height, img.Tag, hashName));
+
+                //return just high res image load for return to caller
+                return results.FirstOrDefault(img => img?.Tag == "HighRes");
+            }
         }
         public ImageWrapper LoadLogoImage(string imageName)
         {
