@@ -57,6 +57,30 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         [Fact]
+        public void ImportedPackageKeepsItsUninstallPackage()
+        {
+            using (CoreServer share = new CoreServer())
+            {
+                share.Answer("/cyvivia/files/npp.8.6.Installer.exe", (request, body) => "MZ");
+                string file = "http://" + share.Address + "/cyvivia/files/npp.8.6.Installer.exe";
+                Package remove = (Package)PackageFactory.CreateExePackage("Remove Notepad++", "", file);
+                remove.CommandLine = "/S";
+                remove.Commit();
+                Package install = (Package)PackageFactory.CreateExePackage("Notepad++", "", file);
+                install.CommandLine = "/S";
+                install.UninstallPackageID = remove.Id;
+                install.Commit();
+                XmlDocument exported;
+                Assert.True(PackagePorter.PackagesToXml(new[] { remove, install }, out exported, NullPorterCallback.GetInstance()));
+                foreach (XmlNode name in exported.SelectNodes("//Name|//UninstallPackage"))
+                    name.InnerText += " (copy)";
+
+                Assert.True(PackagePorter.XmlToPackages(Core.ConnectionString, exported, null, false, new Progress()));
+                Assert.Equal(new Package(Core.ConnectionString, "Remove Notepad++ (copy)", 1).Id, new Package(Core.ConnectionString, "Notepad++ (copy)", 1).UninstallPackageID);
+            }
+        }
+
+        [Fact]
         public void DomainRepresentativesExportAndImportOntoTheSameDevices()
         {
             int alpha = AddComputer("ALPHA");

@@ -128,7 +128,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
 			
 			//3 bytes into the UTF8 buffer is just some type of header, so trim that off
 			//Also trim off any trailing null bytes.
-			string strPreReqQry = Encoding.ASCII.GetString(buf,3,buf.Length-3).TrimEnd(new char[] { '\0' });
+			string strPreReqQry = Encoding.UTF8.GetString(buf,3,buf.Length-3).TrimEnd(new char[] { '\0' });
 
 			XmlDocumentFragment fragment = document.CreateDocumentFragment();
 			fragment.InnerXml = strPreReqQry;
@@ -319,9 +319,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
                 }
 
                 // if there is a query node, load it.
-                if (optionsNode.NextSibling != null && optionsNode.NextSibling.ChildNodes != null && PackageSchemaNames.PackagePreReqQuery == optionsNode.NextSibling.Name)
+                XmlNode preReqNode = child[PackageSchemaNames.PackagePreReqQuery];
+                if (preReqNode != null && preReqNode.ChildNodes != null)
                 {
-                    package.PrereqQueryId = ExtractPackagePreReqQuery(connectionString, optionsNode.NextSibling);
+                    package.PrereqQueryId = ExtractPackagePreReqQuery(connectionString, preReqNode);
                 }
 
                 // put the server name into the paths
@@ -521,6 +522,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
 
 			foreach (Package package in nodeMap.Keys)
 			{
+				ExtractUninstallPackage(connectionString,package,(XmlNode)nodeMap[package],callback);
 				ExtractPackageDependencies(connectionString,package,(XmlNode)nodeMap[package],callback);
 			}
 			return true;
