@@ -59,9 +59,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
 				System.Collections.Hashtable stuff = (System.Collections.Hashtable)propValue;
 				
 				// Keys become element names, so each key must be a valid XML name.
-				foreach(object key in stuff.Keys)
+				if (stuff != null)
 				{
-					hashTable.AppendChild(CreateXmlNodeForProperty(document, key.ToString(),typeof(string),stuff[key].ToString()));
+					foreach(object key in stuff.Keys)
+					{
+						hashTable.AppendChild(CreateXmlNodeForProperty(document, key.ToString(),typeof(string),stuff[key].ToString()));
+					}
 				}
 
 				return hashTable;
