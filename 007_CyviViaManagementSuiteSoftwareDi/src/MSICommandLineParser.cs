@@ -18,9 +18,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         private List<MSICommandLineOption> _options;
         /// <summary>
-        /// Estimated command-line length of the options parsed so far, used by Parse as the next
-        /// scan position; each option counts its text plus a prefix char for parameters and one
-        /// space.
+        /// Estimated command-line length of the options parsed so far; each option counts its
+        /// text plus a prefix char for parameters and one space.
         /// </summary>
         private int OptionsLength
         {
@@ -103,7 +102,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
             // Quoted values run to the closing quote; a doubled quote "" is an escaped quote and
             // keeps the value open, e.g. A="x ""y""" stays one token.
-            if (s[propStartIndex] == '\"')
+            if (propStartIndex < s.Length && s[propStartIndex] == '\"')
             {
                 // value is a quoted string, property name ends when string token closes;
                 bool inQuote = true;
@@ -180,6 +179,23 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         }
 
         /// <summary>
+        /// Returns the index just past the parameter text that ParseParameter read at index i.
+        /// </summary>
+        private int SkipParameter(string s, int i, string param)
+        {
+            int j = i;
+            while (j < s.Length && (s[j] == '/' || s[j] == '-'))
+                j++;
+            foreach (string word in param.Split(' '))
+            {
+                while (j < s.Length && s[j] == ' ')
+                    j++;
+                j += word.Length;
+            }
+            return j;
+        }
+
+        /// <summary>
         /// Parse all command line options, either parameters or properties.
         /// </summary>
         /// <returns>true if there were options to parse, otherwise, false.</returns>
@@ -192,10 +208,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             {
                 if (CommandLineContainsProperties)
                 {
-                    // The scan resumes at the estimated length of the options parsed so far, so
-                    // the loop relies on options being written with single spaces and no extra
-                    // text.
-                    for (int i = 0; i <= CommandLine.Length; i = OptionsLength)
+                    // The scan resumes just past the text of the option parsed last.
+                    int next = 0;
+                    for (int i = 0; i <= CommandLine.Length; i = next)
                     {
                         i = CommandLine.IndexOfAny(new char[] { '/', '-', '=' }, i);
                         if (i == -1)// break if there are no '/', '-', or '=' chars found
@@ -205,6 +220,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                         {
                             // Parse through a property.
                             string p = ParseProperty(CommandLine, i);
+                            next = i + p.Length - p.IndexOf('=');
                             if (!string.IsNullOrEmpty(p))
                                 Options.Add(MSICommandLineOption.Instance(p.Trim()));
                         }
@@ -212,6 +228,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                         {
                             // Parse through standard options
                             string param = ParseParameter(CommandLine, i);
+                            next = SkipParameter(CommandLine, i, param);
                             if (!string.IsNullOrEmpty(param))
                                 Options.Add(MSICommandLineOption.Instance(param.Trim()));
                         }

@@ -58,6 +58,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         [Fact]
+        public void ParserReadsEachOptionOnceWhateverTheSpacing()
+        {
+            Assert.Equal(new[] { "qn", "ALLUSERS=1", "REBOOT=" }, MSICommandLineParser.Instance("/qn    ALLUSERS=1 REBOOT=").Options.Select(o => o.Option).ToArray());
+        }
+
+        [Fact]
         public void ParserWithoutPropertiesSplitsOnEverySlashAndDash()
         {
             MSICommandLineParser parser = MSICommandLineParser.Instance("/quiet -norestart");
