@@ -145,15 +145,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			while (true)
 			{
 				// Truncate client's passed in name
-				name = TruncateClonedNameToMaxLengthIfNeeded(format, count, name, maxLength);
+				string candidate = TruncateClonedNameToMaxLengthIfNeeded(format, count, name, maxLength);
 
 				// Check for the case where the name could not be successfully formatted with the count
-				if (format == name)
-					name = name + " " + count;
+				if (format == candidate)
+					candidate = candidate + " " + count;
 
-				if (IsNameUnique(helper, name, id))
+				if (IsNameUnique(helper, candidate, id))
 				{
-					return name;
+					return candidate;
 				}
 				count++;
 			}
