@@ -67,7 +67,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             /// <summary>
             /// Fixed 32-character inline buffer in the native layout.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32, ArraySubType = UnmanagedType.U2)]
             public char[] szFaceName;
             // CHARFORMAT2 from here on
             public ushort wWeight;
