@@ -562,7 +562,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 if (TYPES.PACKAGE_BUNDLE == this.Type)
                     return IsAllPackageInBundleUNCPath(this.Id);
                 string primaryFile = PrimaryFile;
-                return (primaryFile[0] == '\\' && primaryFile[1] == '\\');
+                return (primaryFile != null && primaryFile.Length > 1 && primaryFile[0] == '\\' && primaryFile[1] == '\\');
             }
         }
 
@@ -991,10 +991,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             List<PkgIdName> list;
             if (CheckBundleDependenciesForDelete(out list))
             {
-                dependencyIds = string.Join(",", list.Select(r => r.Name).ToArray());
                 return true;
             }
 
+            dependencyIds = string.Join(",", list.Select(r => r.Name).ToArray());
             return false;
         }
 
@@ -2758,7 +2758,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             ArrayList returnLocations = new ArrayList();
             returnLocations.Add(theDefaultLocation);
 
-            foreach (string location in locations)
+            foreach (string location in locations ?? new string[0])
             {
                 if (!location.ToLower().Contains(theDefaultLocation.ToLower()))
                 {
@@ -3463,6 +3463,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 MSICommandLineParser clp = MSICommandLineParser.Instance(CommandLine);
                 foreach (MSICommandLineOption opt in clp.Options)
                 {
+                    bValid = false;
                     if (opt.IsParameter)
                     {
                         if (opt.IsLogFileOption)

@@ -113,6 +113,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             package.CommandLine = "/i /qn /qb";
             Exception conflict = Assert.ThrowsAny<Exception>(() => package.Commit());
             Assert.Contains("The MSI options /qn and /qb conflict.", conflict.Message);
+            // An unknown switch after a known one is refused too.
+            package.CommandLine = "/i /qn /bogus";
+            Assert.Contains("The MSI option bogus is not supported.", Assert.ThrowsAny<Exception>(() => package.Commit()).Message);
             package.CommandLine = "/i /qn /norestart ALLUSERS=1";
 
             Assert.True(package.Commit());
