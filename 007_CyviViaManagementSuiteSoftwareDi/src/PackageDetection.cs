@@ -244,7 +244,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 case CheckType.FileDateCheck:
                     try
                     {
-                        string date = new DateTime(Convert.ToInt64(detectableItem[Keys.MinDate])).ToString("yyyy-MM-ddThh:mm:ss.fffffffzzz");
+                        string date = new DateTime(Convert.ToInt64(detectableItem[Keys.MinDate])).ToString("yyyy-MM-ddTHH:mm:ss.fffffffzzz");
                         VulnerabilityTemplate = string.Format(VulnerabilityFilesTemplate, new Object[] {(detectableItem[Keys.FilePath]).ToString(), date, "0", "", "", "c", detectableItem[Keys.Flags]});
                     }
                     catch

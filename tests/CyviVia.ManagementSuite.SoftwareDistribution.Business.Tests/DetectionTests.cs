@@ -35,6 +35,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         [Fact]
+        public void AFileDateRuleKeepsItsAfternoonHour()
+        {
+            PackageDetection detection = new PackageDetection(7);
+            detection.Set(new[] { PackageDetection.GetFileDateCheck(@"C:\npp\npp.exe", new DateTime(2024, 3, 1, 15, 30, 0), false) });
+
+            Assert.Contains("<FileDate>2024-03-01T15:30:00.0000000", detection.BuildVulnerabilityDefinition("Npp 8.6", ""));
+        }
+
+        [Fact]
         public void OverlongOrMalformedRulesAreRefused()
         {
             Assert.ThrowsAny<Exception>(() => PackageDetection.GetFileExistsCheck(new string('a', PackageDetection.MaxFieldLength + 1), false));
