@@ -1912,18 +1912,22 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         /// <summary>
         /// Depth-first post-order: a package's own dependencies are added before the package
         /// itself, so every id comes after everything it needs. Duplicates keep their first
-        /// position.
+        /// position. A package already reached (or this one) is not walked again, so a cycle ends.
         /// </summary>
-        private void AddPackagesToListInInstallOrder(ref List<int> packages, IList dependencies)
+        private void AddPackagesToListInInstallOrder(ref List<int> packages, IList dependencies, HashSet<int> visited = null)
         {
             if (dependencies == null)
                 return;
 
+            visited = visited ?? new HashSet<int> { Id };
             foreach (int packageId in dependencies)
             {
+                if (!visited.Add(packageId))
+                    continue;
+
                 Package package = new Package(this.ConnectionString, packageId);
 
-                this.AddPackagesToListInInstallOrder(ref packages, package.PackageDependencies);
+                this.AddPackagesToListInInstallOrder(ref packages, package.PackageDependencies, visited);
 
                 if (!packages.Contains(packageId))
                 {

@@ -51,6 +51,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
           return xml;
         }
+        _exportedPackages[iPackageId] = 1;
         
         Package p = new Package(iPackageId);
         if (p == null)
@@ -145,15 +146,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         xml += "\n</PackageExportDetails>\n";
 
-        // A package is marked only after its XML is complete, so a failure part way through leaves
-        // it free to be exported again.
+        // The package was marked before its dependencies were written, so a cycle back to it is
+        // skipped.
         _exportedPackages[iPackageId] = 1;
         return xml;
       }
       catch (Exception ex)
       {
         RollingLog.Log("PackageExportMarshaler.InternalExportPackage: Got an exception exporting package(s) to xml, exception was [" + ex.ToString() + "]");
-        return String.Empty;
+        throw;
       }
     }
 
@@ -311,8 +312,13 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
       // Depth-first walk that adds children before their parent. Duplicates from shared
       // dependencies are removed afterwards.
+      var visited = new HashSet<int>();
       void packageChildren(int packageId, List<int> current)
       {
+        if (!visited.Add(packageId))
+        {
+          return;
+        }
         string sqlPackageChildren = "select pd.Child_Package_Idn as CHILD_IDN from PACKAGE_DEPENDENCIES pd with (nolock) where pd.package_idn = ?";
 
         var packageTable = DBCache.db.ExecuteDataTableP(sqlPackageChildren,

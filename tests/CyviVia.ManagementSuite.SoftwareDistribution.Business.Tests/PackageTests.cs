@@ -53,6 +53,24 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Throws<PackageNotFoundException>(() => Package.GetPackageById(package.Id));
         }
 
+        /// <summary>
+        /// Two packages left depending on each other in the stored dependencies export once each.
+        /// </summary>
+        [Fact]
+        public void PackagesThatDependOnEachOtherExportOnceEach()
+        {
+            Package editor = NewPackage("Editor", "npp.8.6.Installer.exe");
+            Package plugin = NewPackage("Plugin", "npp.8.6.Installer.exe");
+            Assert.True(editor.Commit());
+            Assert.True(plugin.Commit());
+            Core.ExecuteInsert("PACKAGE_DEPENDENCIES", new[] { "PACKAGE_IDN", "CHILD_PACKAGE_IDN" }, editor.Id, plugin.Id);
+            Core.ExecuteInsert("PACKAGE_DEPENDENCIES", new[] { "PACKAGE_IDN", "CHILD_PACKAGE_IDN" }, plugin.Id, editor.Id);
+
+            string xml = PackageExportMarshaler.ExportPackage(editor.Id);
+
+            Assert.Equal(2, xml.Split(new[] { "<PackageExportDetails>" }, StringSplitOptions.None).Length - 1);
+        }
+
         [Fact]
         public void PackageWithAnErrorPageForItsFileIsRefused()
         {
