@@ -55,11 +55,17 @@ public class PackageTracking : IEquatable<PackageTracking>
     }
 
     /// <summary>
-    /// Equal instances can return different hash codes, so hash-based collections will not find a
-    /// match by value.
+    /// Built from revision and both hashes only, since TemplateRevision may be left out of the match.
     /// </summary>
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        unchecked
+        {
+            int h = 17;
+            h = h * 31 + Revision;
+            h = h * 31 + (Hash == null ? 0 : Hash.GetHashCode());
+            h = h * 31 + (Sha256Hash == null ? 0 : Sha256Hash.GetHashCode());
+            return h;
+        }
     }
 }
