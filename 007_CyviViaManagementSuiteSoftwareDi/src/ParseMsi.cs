@@ -115,6 +115,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
           localPath = srcPath;
           }
         rVal = GetMsiFilesInit(srcPath, ignore, localPath, out msiHandle);
+        if (rVal != 0)
+          {
+          Trace.WriteLine("GetMsiFilesInit failed in parsemsi work thread: " + rVal);
+          if (mustDeleteLocalFile)
+            File.Delete(localPath);
+          _parseMsiState = ParseMsiState.FAILED;
+          return;
+          }
         StringBuilder newSrcPathSb;
         int levelsInName;
         // Each name is limited to the 1024-character buffer that is passed to the native call.
