@@ -40,6 +40,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		// Delay loading of these items
 		private bool _shouldDelayLoadIPAddresses;
 		private bool _shouldDelayLoadIPV6Addresses;
+		private bool _ipV6LoadFailed;
 		private bool _shouldDelayLoadSourcePaths;
 		private List<FileReplSourcePath> _sourcePaths;
 		private bool shouldDecryptPasswords = false;
@@ -196,7 +197,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 				return _ipV6Addresses;
 			}
 
-			set { _ipV6Addresses = value; }
+			set { _ipV6Addresses = value; _ipV6LoadFailed = false; }
 		}
 
 		public List<FileReplSourcePath> SourcePaths
@@ -512,6 +513,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			catch (Exception e)
 			{
 				CyviVia.ManagementSuite.Diagnostics.RollingLog.Log("LoadIPV6AddressRanges exception: {0},",e.Message);				
+				_ipV6LoadFailed = true;
 			}
 
 			return addresses;
@@ -567,7 +569,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			if (whatToSave >= DBLoadSaveLevel.AddressRange)
 			{
 				StoreIPAddressRange(IPAddresses);
-				StoreIPV6AddressRange(IPV6Addresses);
+				List<IPV6AddressRange> ipV6Addresses = IPV6Addresses;
+				// Ranges from an incomplete load are not written, so the stored IPv6 limits stay.
+				if (!_ipV6LoadFailed)
+					StoreIPV6AddressRange(ipV6Addresses);
 			}
 			if (whatToSave >= DBLoadSaveLevel.NameSourcePathsAndAddressRanges)
 			{
@@ -614,6 +619,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			{
 				_shouldDelayLoadIPAddresses = true;
 				_shouldDelayLoadIPV6Addresses = true;
+				_ipV6LoadFailed = false;
 			}
 			if (whatToLoad >= DBLoadSaveLevel.NameSourcePathsAndAddressRanges)
 			{
