@@ -124,8 +124,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		
 		/// <summary>
 		/// Order matters: take a semaphore slot, then the per-query mutex, resolve, and release the
-		/// mutex. The slot is released last, after reporting completion. An exception in the
-		/// resolver skips completion, and ResolveQueries would then wait forever.
+		/// mutex. The slot is released before reporting completion, and both happen even if the
+		/// resolver throws.
 		/// </summary>
 		private static void ThreadWorkCallback(object stateInfo)
 		{
@@ -137,13 +137,25 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			}
 
 			workItem.Pool.WaitForSemaphore();
-			using (Mutex lockHandle = workItem.Query.Lock())
+			try
 			{
-				workItem.Pool.ResolveQuery(DBCache.db, workItem.Table, workItem.Query);
-				lockHandle.ReleaseMutex();
+				using (Mutex lockHandle = workItem.Query.Lock())
+				{
+					try
+					{
+						workItem.Pool.ResolveQuery(DBCache.db, workItem.Table, workItem.Query);
+					}
+					finally
+					{
+						lockHandle.ReleaseMutex();
+					}
+				}
 			}
-			workItem.Pool.ProcessingComplete(workItem.Query);
-			workItem.Pool.ReleaseSemaphore();
+			finally
+			{
+				workItem.Pool.ReleaseSemaphore();
+				workItem.Pool.ProcessingComplete(workItem.Query);
+			}
 		}
 		
 		private class ThreadWorkItem
