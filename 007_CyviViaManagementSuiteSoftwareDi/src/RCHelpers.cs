@@ -57,7 +57,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             int iValue = 0;
             try
             {
-                iValue = Int16.Parse(strValue);
+                iValue = Int32.Parse(strValue);
             }
             catch(Exception ex)
             {
