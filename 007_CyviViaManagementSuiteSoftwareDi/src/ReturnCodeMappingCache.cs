@@ -7,8 +7,8 @@ using CyviVia.ManagementSuite.Database;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 {
     /// <summary>
-    /// Holds the template for the last task seen so repeated Description calls for the same task
-    /// skip the database; CheckForRTCTemplateChanges forces a reload.
+    /// Holds the template for the last task and computer seen so repeated Description calls for
+    /// the same task and computer skip the database; CheckForRTCTemplateChanges forces a reload.
     /// </summary>
     public class ReturnCodeMappingCache
     {
@@ -16,6 +16,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         int _currentPackageId = -1;
         int _currentTemplateId = -1;
         int _currentTaskId = -1;
+        int _currentComputerId = -1;
         private ReturnCodeTemplateItem _currentTemplate;
         
         private ReturnCodeTemplateCollection _allTemplateTypes;
@@ -122,10 +123,11 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             }
             
             // found a task that needs a new template
-            if (this.CurrentTaskId != iTaskId)
+            if (this.CurrentTaskId != iTaskId || this._currentComputerId != computerId)
             {
                 this.CurrentPackageId = GetPackageIdFromTask(iTaskId, computerId); 
                 this.CurrentTaskId = iTaskId;                
+                this._currentComputerId = computerId;
                 
                 if (this.CurrentPackageId > 0)
                 {
