@@ -564,8 +564,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
 
             EReturnCodeTemplate template = EReturnCodeTemplate.LoadByTaskId(taskId);
-            // Throws if no template is found for the task, before any mapping is tried.
-            RollingLog.Log("GetTemplateWithDefaultByTaskId template.Name=" + template.Name + " template.ID=" + template.ID.ToString() + " from taskId=" + taskId.ToString());
+            // Logs only when a template is found for the task; otherwise the mapping falls back.
+            if (template != null) RollingLog.Log("GetTemplateWithDefaultByTaskId template.Name=" + template.Name + " template.ID=" + template.ID.ToString() + " from taskId=" + taskId.ToString());
             return GetInstanceWithDefault(template);
         }
 
@@ -573,7 +573,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
 
             EReturnCodeTemplate template = EReturnCodeTemplate.LoadByPackageId(packageId);
-            RollingLog.Log("GetTemplateWithDefaultByPackageId template.Name=" + template.Name + " template.ID=" + template.ID.ToString() + " from packageId=" + packageId.ToString());
+            if (template != null) RollingLog.Log("GetTemplateWithDefaultByPackageId template.Name=" + template.Name + " template.ID=" + template.ID.ToString() + " from packageId=" + packageId.ToString());
             return GetInstanceWithDefault(template);
         }
 

@@ -113,6 +113,63 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         /// <summary>
+        /// A query that fails to resolve (its filter names a column that does not exist) leaves the task's other
+        /// queries to resolve into targets.
+        /// </summary>
+        [Fact]
+        public void SchedulerResolvesTheOtherQueriesWhenOneFails()
+        {
+            int taskId = NewTask("Install Notepad++");
+            int broken = NewQuery("Broken", "B");
+            Core.ExecuteNonQueryP("update Query set Filter = ? where Name = ?", "Computer.NoSuchColumn = 1", "Broken");
+            Assert.True(tasks.AddTargetsByQuery(taskId, broken));
+            Assert.True(tasks.AddTargetsByQuery(taskId, NewQuery("B devices", "B")));
+            Core.ExecuteInsert("ConsoleUserScope", new[] { "ConsoleUser_Idn", "Scope_Idn" }, 1, 2);
+            ETask task = tasks.FindTask(taskId);
+            task.ScopeUser_Idn = 1;
+            task.SaveToDB();
+
+            Assert.True(new ScheduledQueryResolution().ResolveTask(Core.ConnectionString, taskId));
+
+            Assert.Equal(new[] { "BRAVO" }, tasks.GetTaskMachineStatus(taskId).Select(m => m.MachineName));
+        }
+
+        /// <summary>
+        /// A machine is allowed only when it passes the prerequisite of every package: a dependency whose
+        /// prerequisite no machine passes leaves none allowed, whatever the package's own prerequisite finds.
+        /// </summary>
+        [Fact]
+        public void NoMachineIsAllowedWhenADependencysPrerequisiteFindsNone()
+        {
+            int taskId = NewTask("Install Notepad++");
+            Package package = new Package(tasks.FindTask(taskId).package.ID);
+            Package runtime = new Package(PackageFactory.CreateExePackage("Runtime", "Runtime", "http://" + share.Address + "/cyvivia/files/npp.8.6.Installer.exe").Id);
+            runtime.PrereqQueryId = NewQuery("Z devices", "Z");
+            Assert.True(runtime.Commit());
+            package.PrereqQueryId = NewQuery("B devices", "B");
+            Assert.True(package.Commit());
+            new PackageRelationships(null).AddOneDependentRelationship(package.Id, runtime.Id);
+            Core.ExecuteInsert("ConsoleUserScope", new[] { "ConsoleUser_Idn", "Scope_Idn" }, 1, 2);
+
+            var allowed = TaskAllowedMachines.GetAllowedMachinesList(taskId);
+
+            Assert.Null(allowed.allowedMachinesArray);
+            Assert.True(allowed.AreThereAnyPreReqs);
+        }
+
+        /// <summary>
+        /// A code of the mapping facility for a task whose package has no return code template maps by the built-in
+        /// template of its type.
+        /// </summary>
+        [Fact]
+        public void CodeOfTheMappingFacilityForAPackageWithoutTemplateMapsByTheBuiltInTemplate()
+        {
+            int taskId = NewTask("Install Notepad++");
+            Core.ExecuteNonQueryP("update PACKAGE set ReturnCodeTemplate_Idn = null where PACKAGE_IDN = ?", tasks.FindTask(taskId).package.ID);
+            Assert.Equal((int)MACSTATUS.NOTPENDING, ReturnCodeTemplateItem.MapReturnCodeToMacStatus(taskId, (3509 << 16) | 0));
+        }
+
+        /// <summary>
         /// Jobs 11 and 13: the scheduler reports each device's result and log, the console reads the task's status,
         /// summaries and counts, and the scheduler cancels the task.
         /// </summary>
