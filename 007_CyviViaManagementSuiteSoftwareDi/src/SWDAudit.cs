@@ -873,10 +873,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     xml += "<Status oldValue=\"" + xmlText(oldTask.Status) + "\" newValue=\"" + xmlText(newTask.Status) + "\" />";
                 }
                 // Only a change of the package id is recorded, not a change of name. A new task
-                // without an _eTask.package here fails with a null reference.
-                if (oldTask._eTask.package != null && oldTask._eTask.package.ID != newTask._eTask.package.ID)
+                // without an _eTask.package here is recorded with an empty new value.
+                if (oldTask._eTask.package != null && (newTask._eTask.package == null || oldTask._eTask.package.ID != newTask._eTask.package.ID))
                 {
-                    xml += "<PackageName oldValue=\"" + xmlText(oldTask._eTask.package.Name) + "\" newValue=\"" + xmlText(newTask._eTask.package.Name) + "\" />";
+                    xml += "<PackageName oldValue=\"" + xmlText(oldTask._eTask.package.Name) + "\" newValue=\"" + xmlText(newTask._eTask.package == null ? null : newTask._eTask.package.Name) + "\" />";
                 }
                 if (!compare(oldTask._eTask.FilenamePrefix, newTask._eTask.FilenamePrefix))
                 {
