@@ -196,7 +196,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 // the using block disposes the handle even if ResolveQuery throws.
                 using (var m = query.Lock())
                 {
-                    ResolveQuery(DBCache.db, table, query);
+                    OnResolveQuery(DBCache.db, table, query);
                     m.ReleaseMutex();
                 }
             };
@@ -260,7 +260,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         {
             // An empty task list means only the query is re-resolved and no task targets are
             // synchronized.
-            TaskQuery query = new TaskQuery("type " + TaskQuery.DbQueryType.ToString() + " id " + queryIdn.ToString(), TaskQuery.DbQueryType, queryIdn);
+            TaskQuery query = new TaskQuery("type " + TaskQuery.DalQueryType.ToString() + " id " + queryIdn.ToString(), TaskQuery.DalQueryType, queryIdn);
             return ResolveTasks(new TaskQuery[] { query }, new int[] { });
         }
 
