@@ -78,7 +78,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         /// <summary>
         /// Keeps only entries that contain a separator and takes each one's parent folder. It then
-        /// drops any folder that starts with a folder already kept, ignoring case; e.g. \\srv\pkg
+        /// drops any folder that is or lies under a folder already kept, ignoring case; e.g. \\srv\pkg
         /// and \\srv\pkg\sub reduce to \\srv\pkg.
         /// </summary>
         private void ReduceList(List<string> filelist)
@@ -106,7 +106,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             _sourceLocations = new List<string>();
             foreach (string path in MyArray)
             {
-                if (!_sourceLocations.Any(p => { return path.StartsWith(p, StringComparison.OrdinalIgnoreCase); }) &&
+                if (!_sourceLocations.Any(p => { return path.StartsWith(p, StringComparison.OrdinalIgnoreCase) && (path.Length == p.Length || p.EndsWith("\\") || p.EndsWith("/") || path[p.Length] == '\\' || path[p.Length] == '/'); }) &&
                     !PackageDefaultSettings.IsHttpCyviViaFilesPath(path))
                 {
                     _sourceLocations.Add(path);
