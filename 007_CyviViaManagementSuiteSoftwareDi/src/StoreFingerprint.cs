@@ -47,9 +47,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			String[] val1=IPAddress.Split(new Char[] {'.'});
 			for(int i=0;i<val1.Length;i++)
 			{
+				String octet=val1[i].TrimStart(new Char[] {'0'});
+				if(octet.Length==0 && val1[i].Length>0)
+					octet="0";
 				if(i==0)
-					FormatedIP=val1[i].TrimStart(new Char[] {'0'});
-				else FormatedIP=FormatedIP+"."+val1[i].TrimStart(new Char[] {'0'});;
+					FormatedIP=octet;
+				else FormatedIP=FormatedIP+"."+octet;
 			}
 			return FormatedIP;
 		}
@@ -181,22 +184,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			DataTable temp1Table = new DataTable();
 			ArrayList ManagedIPAddress = new ArrayList();
 			String stringSQLCommand = String.Empty;
-			String tmpParam = String.Empty;
-			for (int i = 0; i < ManagedList.Count; i++)
-			{
-				if (i==0)
-					tmpParam = ManagedList[i].ToString();
-				else
-					tmpParam = tmpParam + "," + ManagedList[i].ToString();
-			}
 			stringSQLCommand="SELECT * FROM TCP WITH(NOLOCK) WHERE COMPUTER_IDN in (?)";
-            temp1Table = DBCache.db.ExecuteDataTableP(stringSQLCommand, tmpParam);
-			if(temp1Table!=null && temp1Table.Rows.Count>0)
+			foreach (Object id in ManagedList)
 			{
-				// populate LD object
-				foreach(DataRow dr in temp1Table.Rows)
+				temp1Table = DBCache.db.ExecuteDataTableP(stringSQLCommand, id);
+				if(temp1Table!=null && temp1Table.Rows.Count>0)
 				{
-					ManagedIPAddress.Add(FormatIP(dr["Address"].ToString()));
+					// populate LD object
+					foreach(DataRow dr in temp1Table.Rows)
+					{
+						ManagedIPAddress.Add(FormatIP(dr["Address"].ToString()));
+					}
 				}
 			}
 			foreach(String ip in ManagedIPAddress)
@@ -216,22 +214,17 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			DataTable temp1Table = new DataTable();
 			ArrayList NonManagedIPAddress = new ArrayList();
 			String stringSQLCommand = String.Empty;
-			String tmpParam = String.Empty;
-			for (int i = 0; i < unmanagedList.Count; i++)
-			{
-				if (i==0)
-					tmpParam = unmanagedList[i].ToString();
-				else
-					tmpParam = tmpParam + "," + unmanagedList[i].ToString();
-			}
 			stringSQLCommand="SELECT * FROM UNMANAGEDNODES WITH(NOLOCK) WHERE UNMANAGEDNODES_IDN in (?)";
-            temp1Table = DBCache.db.ExecuteDataTableP(stringSQLCommand, tmpParam);
-			if(temp1Table!=null && temp1Table.Rows.Count>0)
+			foreach (Object id in unmanagedList)
 			{
-				// populate LD object
-				foreach(DataRow dr in temp1Table.Rows)
+				temp1Table = DBCache.db.ExecuteDataTableP(stringSQLCommand, id);
+				if(temp1Table!=null && temp1Table.Rows.Count>0)
 				{
-					NonManagedIPAddress.Add(FormatIP(dr["IPADDRESS"].ToString()));
+					// populate LD object
+					foreach(DataRow dr in temp1Table.Rows)
+					{
+						NonManagedIPAddress.Add(FormatIP(dr["IPADDRESS"].ToString()));
+					}
 				}
 			}
 			foreach(String ip in NonManagedIPAddress)
