@@ -127,14 +127,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				// Header has eight columns while CsvRow writes nine fields (ReturnCode is extra),
-				// and the LDAP name and custom message columns are swapped relative to the row.
+				// Header columns follow the same order as the fields written by CsvRow.
 				string[] headerFields =
 					{
 						L10n.GetString( "ColumnHeader.TargetName" ),
 						L10n.GetString( "ColumnHeader.TargetIPAddress" ),
 						L10n.GetString( "ColumnHeader.TargetStatus" ),
 						L10n.GetString( "ColumnHeader.TargetResult" ),
+						L10n.GetString( "ColumnHeader.TargetReturnCode" ),
 						L10n.GetString( "ColumnHeader.TargetHostname" ),
 						L10n.GetString( "ColumnHeader.QueryName" ),
 						L10n.GetString( "ColumnHeader.CustomMessage" ),
