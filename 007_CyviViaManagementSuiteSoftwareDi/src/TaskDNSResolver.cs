@@ -277,9 +277,15 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     // need to resolve unmanaged machine
                     IPHostEntry hostEntry = Dns.GetHostEntry(target.Name());
 
-                    // Only the first address DNS returns is used; an empty list throws and is
-                    // logged below.
-                    string strNewIpAddress = hostEntry.AddressList[0].ToString();
+                    // Only the first IPv4 address DNS returns is used; if there is none, this is
+                    // logged and the target is skipped.
+                    IPAddress newAddress = Array.Find(hostEntry.AddressList, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
+                    if (newAddress == null)
+                    {
+                        LogToTarget(string.Format("No IPv4 address found for target machine {0}.", target.Name()));
+                        continue;
+                    }
+                    string strNewIpAddress = newAddress.ToString();
 
                     if (IpAddressMatches(strNewIpAddress))
                         continue;
