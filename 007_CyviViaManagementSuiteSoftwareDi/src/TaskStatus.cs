@@ -316,10 +316,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 listForPackage = listForPackage ?? System.Linq.Enumerable.Concat(System.Linq.Enumerable.Empty<int>(), new int[] { -1 });
                 listForPackage = listForPackage.Distinct();
 
-                // The first list with prerequisites becomes the starting set. An empty running set
-                // is also re-seeded here, so a later package can refill a set that an earlier
-                // intersection emptied.
-                if (allAllowedMachineIds.Count() < 1)
+                // The first list with prerequisites becomes the starting set. A running set that an
+                // earlier intersection emptied stays empty.
+                if (resolvedPreReqQueries.Count == 1)
                 {
                     allAllowedMachineIds = allAllowedMachineIds.Concat(listForPackage);
                     return;
