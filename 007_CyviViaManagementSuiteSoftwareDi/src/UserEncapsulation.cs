@@ -223,9 +223,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         }
         public bool HasDistributionOrDistributionConfigurationRight()
         {
-            // Checks the same Configure right as HasDistributionConfigurationRight, so both give
-            // the same result.
-            return LDConsoleUser.CheckUserPermission(_consoleUserId, DALSALORPermissionSet.DALSALORPermissionSet_Distribution, (int)C32DistributionRights.C32DistributionRights_Configure, false);
+            // True when the user has either the plain distribution right or the Configure right.
+            return HasDistributionRight() || HasDistributionConfigurationRight();
         }
 
         public bool HasDistributionConfigurationRight()
