@@ -190,10 +190,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 }
 
                 var ip = IPAddress.Parse(subnetParts[0]);
-                // The CIDR prefix sets that many leading mask bits; e.g. /24 gives 0xFFFFFF00. A
-                // prefix of 32 shifts by 32, which C# masks to a shift of 0, so the mask becomes 0
-                // rather than all ones.
-                uint mask = ~(uint.MaxValue >> Convert.ToInt32(subnetParts[1]));
+                // The CIDR prefix sets that many leading mask bits; e.g. /24 gives 0xFFFFFF00. The
+                // shift is done on a 64-bit value so that a prefix of 32 gives all ones
+                // rather than 0.
+                uint mask = ~(uint)((ulong)uint.MaxValue >> Convert.ToInt32(subnetParts[1]));
 
                 byte[] ipAdressBytes = ip.GetAddressBytes();
                 byte[] maskBytes = BitConverter.GetBytes(mask);
