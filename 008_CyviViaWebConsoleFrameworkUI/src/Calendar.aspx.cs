@@ -99,7 +99,20 @@ namespace CyviVia.WebConsole.Framework.UI
 			ddlMonth.SelectedItem.Selected = false;
 			ddlMonth.Items.FindByValue(currentDate.Month.ToString()).Selected = true;
 			ddlYear.SelectedItem.Selected = false;
-			ddlYear.Items.FindByValue(currentDate.Year.ToString()).Selected = true;
+			ListItem yearItem = ddlYear.Items.FindByValue(currentDate.Year.ToString());
+			if(yearItem == null)
+			{
+				yearItem = new ListItem(currentDate.Year.ToString());
+				if(currentDate.Year < Convert.ToInt32(ddlYear.Items[0].Value))
+				{
+					ddlYear.Items.Insert(0, yearItem);
+				}
+				else
+				{
+					ddlYear.Items.Add(yearItem);
+				}
+			}
+			yearItem.Selected = true;
 		}
 
 		private void EnableBtnReturnDate(bool enabled)

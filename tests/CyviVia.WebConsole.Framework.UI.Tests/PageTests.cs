@@ -82,6 +82,11 @@ namespace CyviVia.WebConsole.Framework.UI.Tests
 			Assert.Contains("id=\"selectedDay\" type=\"hidden\" value=\"" + clicked.Day + "\"", after);
 			Assert.Contains("id=\"selectedMonth\" type=\"hidden\" value=\"" + clicked.Month + "\"", after);
 			Assert.DoesNotContain("btnUseCurrentDate", after);
+
+			int laterYear = today.Year + 20;
+			string december = PostBack(html, "Calendar.aspx?CtrlName=from", "ddlYear", "", "ddlMonth", "12", "ddlYear", (laterYear - 1).ToString());
+			string later = PostBack(december, "Calendar.aspx?CtrlName=from", "myCalendar", "V" + (new DateTime(laterYear, 1, 1) - new DateTime(2000, 1, 1)).Days);
+			Assert.Contains("<option selected=\"selected\" value=\"" + laterYear + "\">" + laterYear + "</option>", later);
 		}
 
 		[Fact]
@@ -123,12 +128,16 @@ namespace CyviVia.WebConsole.Framework.UI.Tests
 			Assert.Contains("value='" + session + "'", site.Page("frm_amp_launcher.aspx"));
 		}
 
-		private string PostBack(string html, string path, string target, string argument)
+		private string PostBack(string html, string path, string target, string argument, params string[] fields)
 		{
 			Dictionary<string, string> form = new Dictionary<string, string>();
 			foreach (Match hidden in Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
 			{
 				form[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
+			}
+			for (int i = 0; i + 1 < fields.Length; i += 2)
+			{
+				form[fields[i]] = fields[i + 1];
 			}
 			form["__EVENTTARGET"] = target;
 			form["__EVENTARGUMENT"] = argument;
