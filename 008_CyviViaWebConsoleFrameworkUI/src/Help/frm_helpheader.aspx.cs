@@ -69,7 +69,7 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//initialize the tabs
-			AddButton("frm_contents.aspx?topic="+strTopic, getL10nString("frm_helpheader.Contents"), 0, 0);
+			AddButton("frm_contents.aspx?topic="+Uri.EscapeDataString(strTopic).Replace("'", "%27"), getL10nString("frm_helpheader.Contents"), 0, 0);
 			AddButton("frm_search.aspx", getL10nString("HelpFrameWarning.headersearch"), 0, 1);
 
 		}
