@@ -32,10 +32,10 @@ namespace CyviVia.WebConsole.Framework.UI
 			if(ex != null)
 			{
 				System.Exception inner = (ex.InnerException != null) ? ex.InnerException : ex;
-				error1.Message = string.Format(this.GetString("frm_error.errorException"), inner.Message);
+				error1.Message = string.Format(this.GetString("frm_error.errorException"), HttpUtility.HtmlEncode(inner.Message));
 				if (inner.Source != string.Empty)
 				{
-					sbMessage.AppendFormat(this.GetString("frm_error.errorSource"), inner.Source);
+					sbMessage.AppendFormat(this.GetString("frm_error.errorSource"), HttpUtility.HtmlEncode(inner.Source));
 				}
 				if (inner.StackTrace != string.Empty && inner.StackTrace != null)
 				{
@@ -43,7 +43,7 @@ namespace CyviVia.WebConsole.Framework.UI
 					{
 						sbMessage.Append("<br><br>");
 					}
-					sbMessage.AppendFormat(this.GetString("frm_error.errorStackTrace"), inner.StackTrace.ToString().Replace("\r\n", "<br>"));
+					sbMessage.AppendFormat(this.GetString("frm_error.errorStackTrace"), HttpUtility.HtmlEncode(inner.StackTrace.ToString()).Replace("\r\n", "<br>"));
 				}
 				error1.FullMessage = sbMessage.ToString();
 			}

@@ -47,7 +47,7 @@ namespace CyviVia.WebConsole.Framework.UI.Tests
 			string html = response.Content.ReadAsStringAsync().Result;
 
 			Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-			Assert.Contains("<div class=\"fail\">Error: Invalid value for 'd'</div>", html);
+			Assert.Contains("<div class=\"fail\">Error: Invalid value for &#39;d&#39;</div>", html);
 			Assert.Contains("Source: CyviVia.WebConsole.Framework.UI", html);
 			Assert.Contains("frm_coremainfrm.get_BottomDoc", html);
 			Assert.Contains("An unknown error occurred.", site.Page("frm_error.aspx"));
