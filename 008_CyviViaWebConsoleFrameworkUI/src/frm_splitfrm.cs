@@ -57,13 +57,13 @@ namespace CyviVia.WebConsole.Framework.UI
 		private void CreateTopFrameSrc()
 		{
 			NameValueCollection nvc = new NameValueCollection(Request.QueryString);
-			_topFrameSrc = string.Format("{0}?d={1}&tb={2}&bfn={3}", Top, SanitizedQSElementAsString("td"), QSElementAsString("ttb"), QSElementAsString("tf"));
+			_topFrameSrc = string.Format("{0}?d={1}&tb={2}&bfn={3}", Top, SanitizedQSElementAsString("td"), HttpUtility.HtmlEncode(QSElementAsString("ttb")), HttpUtility.HtmlEncode(QSElementAsString("tf")));
 		}
 		
 		private void CreateBottomFrameSrc()
 		{
 			NameValueCollection queryString = new NameValueCollection(Request.QueryString);
-			_bottomFrameSrc = string.Format("frm_splitcollapse.aspx?&tb={0}&bfn={1}", QSElementAsString("btb"), QSElementAsString("bf"));
+			_bottomFrameSrc = string.Format("frm_splitcollapse.aspx?&tb={0}&bfn={1}", HttpUtility.HtmlEncode(QSElementAsString("btb")), HttpUtility.HtmlEncode(QSElementAsString("bf")));
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)
