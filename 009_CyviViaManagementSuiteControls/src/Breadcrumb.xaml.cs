@@ -45,9 +45,9 @@ namespace CyviVia.ManagementSuite.Controls
         {
             get
             {
-                // BreadCrumbText has no default value, so reading it before it is set calls
-                // ToString on null and throws.
-                return this.GetValue(BreadCrumbTextProperty).ToString();
+                // BreadCrumbText has no default value, so reading it before it is set returns
+                // null.
+                return this.GetValue(BreadCrumbTextProperty) as string;
             }
             set
             {
