@@ -50,11 +50,14 @@ namespace CyviVia.ManagementSuite.Controls
 
         public void UnloadPanels()
         {
-            // Only the tree and the map are cleared; panels already added to _panelPresenter stay
-            // as its children.
+            // The tree and the map are cleared, and panels added to _panelPresenter are removed
+            // from its children.
             _treeview.Items.Clear();
+            _previousSelectedNode = String.Empty;
             if (_dictionary != null)
             {
+                foreach (PanelObject panelObj in _dictionary.Values)
+                    _panelPresenter.Children.Remove(panelObj);
                 _dictionary.Clear();
             }
         }
