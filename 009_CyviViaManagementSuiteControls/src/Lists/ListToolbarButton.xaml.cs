@@ -47,18 +47,18 @@ namespace CyviVia.ManagementSuite.Controls.Lists
 				this.SetValue(ImageProperty, value);
 				// Builds the bitmap from the string as a relative or absolute URI; a string that
 				// is not a valid URI throws at this point.
-				tbButtonImage.Source = new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
+				tbButtonImage.Source = value == null ? null : new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
 			}
 		}
 
 		/// <summary>
-		/// Runs on every change of ImageProperty, including from bindings and styles, and copies
-		/// the new value through the Image setter so the inner image follows. A null new value
-		/// throws here.
+		/// Runs on every change of ImageProperty, including from bindings and styles, and updates
+		/// the inner image from the new value so it follows. A null new value clears the image.
 		/// </summary>
 		public static void ImageChangedHandler(DependencyObject sender, DependencyPropertyChangedEventArgs e)
 		{
-			((ListToolbarButton)sender).Image = e.NewValue.ToString();
+			ListToolbarButton button = (ListToolbarButton)sender;
+			button.tbButtonImage.Source = e.NewValue == null ? null : new BitmapImage(new Uri(e.NewValue.ToString(), UriKind.RelativeOrAbsolute));
 		}
 	}
 
