@@ -201,7 +201,7 @@ namespace CyviVia.ManagementSuite.Controls
                     }
                     else
                     {
-                        if (cancelEventHandler != null)
+                        if (cancelEventHandler != null && args.DialogResult != true)
                         {
                             cancelEventHandler.Invoke(sender, new StateEventArgs<TState>(stateObjectForEvents));
                         }
