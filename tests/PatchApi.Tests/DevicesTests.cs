@@ -69,6 +69,9 @@ namespace PatchApi.Tests
 			Assert.Equal("NotScanned", (string)device["Reason"]);
 			Assert.Equal(new[] { scanned, notScanned }, byName.Select(d => (int)d["DeviceId"]));
 			Assert.True((bool)byName[0]["Compliant"]);
+
+			JArray grouped = (JArray)Compliance("Devices/Compliance?$filter=(Name%20eq%20'" + tag + "A'%20or%20Name%20eq%20'" + tag + "B')%20and%20MacAddr%20eq%20'" + tag + "B0000'")["value"];
+			Assert.Equal(notScanned, (int)Assert.Single(grouped)["DeviceId"]);
 		}
 
 		[Fact]

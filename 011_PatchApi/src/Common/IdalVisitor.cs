@@ -120,9 +120,11 @@ namespace PatchApi.Common
 
         public override T Visit(BinaryOperatorNode b)
         {
+            _sql.Append("(");
             b.Left.Accept(this);
             BuildSqlFromBinaryNode(b);
             b.Right.Accept(this);
+            _sql.Append(")");
             return default(T);
         }
 
