@@ -96,6 +96,8 @@ namespace PatchApi.Tests
 			Assert.Equal(1, DBCache.db.ExecuteScalarP("select count(*) from LD_TASK_QUERY where LD_TASK_IDN = ?", (int)scheduled["TaskID"]));
 			Assert.Equal("8", Convert.ToString(DBCache.db.ExecuteRowP("select * from LD_ASYNC_REPLY where LD_TASK_IDN = ?", (int)scheduled["TaskID"])[2]));
 			Assert.Contains("VulScan.exe<qt/> /repair <qt/>vulnerability=" + tag + "V1<qt/> /stageOnly", Script(tag + "V1"));
+			Post("ApplyPatchToMachines?VulId=" + tag + "V1&Option=STAGEFROMPEER&Filter=" + tag + "Q&reserved=7,8&TaskType=3");
+			Assert.Contains("VulScan.exe<qt/> /repair <qt/>vulnerability=" + tag + "V1<qt/> /l /stageOnly", Script(tag + "V1"));
 		}
 
 		[Fact]
@@ -109,6 +111,8 @@ namespace PatchApi.Tests
 			Assert.Contains("/repair <qt/>group=" + group + "<qt/> /l /taskid=%TASKID%", Script(tag + "R" + group));
 			Assert.Equal(new[] { device }, Targets(scan));
 			Assert.Contains("/group=" + group, Script((string)Task(scan)["ScriptName"]));
+			Post("ScanAndApplyGroupPatchToMachines?JobName=" + tag + "P&groupName=" + tag + "G&Option=STAGEFROMPEER" + filter);
+			Assert.Contains("/repair <qt/>group=" + group + "<qt/> /l /stageOnly /taskid=%TASKID%", Script(tag + "P" + group));
 		}
 	}
 }

@@ -1211,7 +1211,7 @@ namespace PatchApi.Controllers
                 {
                     builder.Append(" /l");
                 }
-                else if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
+                if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
                 {
                     builder.Append(" /stageOnly");
                 }
@@ -1225,7 +1225,7 @@ namespace PatchApi.Controllers
                 {
                     builder.Append(" /l");
                 }
-                else if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
+                if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
                 {
                     builder.Append(" /stageOnly");
                 }
@@ -1332,7 +1332,7 @@ namespace PatchApi.Controllers
                     {
                         builder.Append(" /l");
                     }
-                    else if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
+                    if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
                     {
                         builder.Append(" /stageOnly");
                     }
@@ -1357,7 +1357,7 @@ namespace PatchApi.Controllers
                     {
                         builder.Append(" /l");
                     }
-                    else if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
+                    if (Option.ToUpper() == "STAGE" || Option.ToUpper() == "STAGEFROMPEER")
                     {
                         builder.Append(" /stageOnly");
                     }
@@ -1712,7 +1712,7 @@ namespace PatchApi.Controllers
                         sql =
                                 string.Format(@"SELECT DISTINCT " + CyviVia.ManagementSuite.PatchBiz.Vulnerability.ColumnsToGet + @", 0, 0
 							FROM Vulnerability v
-							WHERE LastSerialized between to_date('{0}','YYYY-MM-DD HH:MI:SS') and to_date('{1}','YYYY-MM-DD HH:MI:SS')",
+							WHERE LastSerialized between to_date('{0}','YYYY-MM-DD HH24:MI:SS') and to_date('{1}','YYYY-MM-DD HH24:MI:SS')",
                                 previousTimestamp, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                 }
