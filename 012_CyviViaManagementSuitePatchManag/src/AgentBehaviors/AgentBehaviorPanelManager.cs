@@ -441,16 +441,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict["Distribution and Patch"] = _ab.Name;
 
-            string EnablePatchFeedback = _ab.values.Find(v => v.Name == "EnablePatchFeedback").Val;
+            string EnablePatchFeedback = _ab.values.Find(v => v.Name == "EnablePatchFeedback")?.Val;
 
-            string PatchFeedbackHideUI = _ab.values.Find(v => v.Name == "PatchFeedbackHideUI").Val;
+            string PatchFeedbackHideUI = _ab.values.Find(v => v.Name == "PatchFeedbackHideUI")?.Val;
             // The "true"/"false" strings written in OnOk map to Enabled/Disabled.
             dict["PatchFeedbackHideUI"] = Convert.ToBoolean(PatchFeedbackHideUI) ? Telemetry.FunctionalityAction.Enabled.ToString() : Telemetry.FunctionalityAction.Disabled.ToString();
 
-            string PatchFeedbackReportGoodApps = _ab.values.Find(v => v.Name == "PatchFeedbackReportGoodApps").Val;
+            string PatchFeedbackReportGoodApps = _ab.values.Find(v => v.Name == "PatchFeedbackReportGoodApps")?.Val;
             dict["PatchFeedbackReportGoodApps"] = Convert.ToBoolean(PatchFeedbackReportGoodApps) ? Telemetry.FunctionalityAction.Enabled.ToString() : Telemetry.FunctionalityAction.Disabled.ToString();
 
-            string PatchFeedbackGoodAppsTimeout = _ab.values.Find(v => v.Name == "PatchFeedbackGoodAppsTimeout").Val;
+            string PatchFeedbackGoodAppsTimeout = _ab.values.Find(v => v.Name == "PatchFeedbackGoodAppsTimeout")?.Val;
             dict["PatchFeedbackGoodAppsTimeout"] = PatchFeedbackGoodAppsTimeout;
 
             Telemetry.TrackEvent(Telemetry.Component.Console, Telemetry.Functionality.PatchDistribution, Convert.ToBoolean(EnablePatchFeedback) ? Telemetry.FunctionalityAction.Enabled : Telemetry.FunctionalityAction.Disabled, dict);
