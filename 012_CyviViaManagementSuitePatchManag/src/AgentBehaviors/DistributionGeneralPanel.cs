@@ -461,11 +461,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 
                 pm.agentBehavior.SetPair("DistDeferMinutes", nDmin);
 
-                // DistMaxDefers is written only when the limit box is checked, so unchecking it
-                // leaves any earlier stored count in place. On load, a value of 0 or less reads as
+                // DistMaxDefers holds the count when the limit box is checked and 0 when it is
+                // unchecked. On load, a value of 0 or less reads as
                 // unlimited.
                 if (checkBoxLimitDeferrral.Checked)
                     pm.agentBehavior.SetPair("DistMaxDefers", (int)numberTimesUpDown.Value);
+                else
+                    pm.agentBehavior.SetPair("DistMaxDefers", 0);
             }
         }
 
