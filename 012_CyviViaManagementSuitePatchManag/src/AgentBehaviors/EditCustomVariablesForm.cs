@@ -28,6 +28,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
         private int _previouslySelectedFilterIndex = -1;
         private bool _hasCVRights = true;
         private string _originalName = "";
+        private bool _lastSaveFailed = false;
         /// <summary>
         /// Keeps the owner of the configuration as loaded, and OriginalConsoleUserIdn reports -1
         /// when it has no value.
@@ -454,10 +455,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             // dialog closes with Cancel.
             hasChanged |= ( ( _ab.ID == -1 ) || EAgentBehavior.BehaviorListsAreDifferent( _ab.values, originalValues ) );
             hasChanged |= !( OriginalMakeDefault == MakeDefault );
+            hasChanged |= _lastSaveFailed;
             bool bResult = true;
             if( hasChanged )
             {
                 bResult = _ab.Save( MakeDefault );
+                _lastSaveFailed = !bResult;
                 // Both the shared override node and a different parent node passed in are
                 // refreshed, so the configuration tree shows the saved result. The same node is
                 // never refreshed twice.
