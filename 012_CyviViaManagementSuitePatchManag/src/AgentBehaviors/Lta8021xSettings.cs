@@ -38,22 +38,26 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
                 // \\core\ldlogon\AgentBehaviors\Lta8021x Lab.xml.
                 string filename = "\\\\" + CyviViaDatabase.Get().CoreName + "\\ldlogon\\AgentBehaviors\\Lta8021x " + xmlFileName + ".xml";
                 bool enableDHCP = false;
+                bool advanced = false;
                 XmlTextReader xmlread = new XmlTextReader(filename);
                 // Turning off the resolver keeps the reader from fetching external entities or
                 // DTDs.
                 xmlread.XmlResolver = null;
-                while (xmlread.Read())
+                while (advanced || xmlread.Read())
                 {
+                    advanced = false;
                     if (xmlread.NodeType == XmlNodeType.Element)
                     {
                         if (xmlread.Name == "EnableDHCP")
                         {
                             str = xmlread.ReadElementContentAsString();
+                            advanced = true;
                             enableDHCP = System.Convert.ToBoolean(str);
                         }
                         else if (xmlread.Name == "RemediationServer")
                         {
                             str = xmlread.ReadElementContentAsString();
+                            advanced = true;
                             // EnableDHCP has to come before the server elements in the file; if it
                             // comes after, the servers are skipped.
                             if (enableDHCP)
@@ -62,12 +66,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
                         else if (xmlread.Name == "RemediationServer2")
                         {
                             str = xmlread.ReadElementContentAsString();
+                            advanced = true;
                             if (enableDHCP)
                                 remediationServerComboBox2.Text = str;
                         }
                         else if (xmlread.Name == "QuarantineTimeout")
                         {
                             str = xmlread.ReadElementContentAsString();
+                            advanced = true;
                             // An entry outside 4 to 720 makes NumericUpDown throw, so the whole
                             // load fails and returns false.
                             quaratineTimeoutUpDown.Value = System.Convert.ToDecimal(str);
