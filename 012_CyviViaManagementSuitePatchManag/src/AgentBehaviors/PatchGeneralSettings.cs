@@ -563,11 +563,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             pm.agentBehavior.AddPair("minimumAvailableDiskSpace", chkAvailableDiskSpace.Checked ? minimumDiskSpaceSize.Value.ToString() : "-1"); 
 
 
-            // Nothing is written for "coreserver" when the box is unchecked or empty, so a value
-            // already stored is left as it was.
+            // An empty "coreserver" is written when the box is unchecked or empty, so a value
+            // already stored is cleared.
             if (checkBoxAlternateServer.Checked && textBoxServerName.Text.Length > 0)
             {
                 pm.agentBehavior.AddPair("coreserver", textBoxServerName.Text);
+            }
+            else
+            {
+                pm.agentBehavior.AddPair("coreserver", "");
             }
             string url2 = "never";
             switch (comboBoxURL2.SelectedIndex)
@@ -617,7 +621,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             closeTimeoutSpinner.Enabled = !rbRequireUserInputBeforeClosing.Checked && !pm.Enforce8021x;
             closeTimeoutComboBox.Enabled = !rbRequireUserInputBeforeClosing.Checked;
             labelAutCloseTimeout.Enabled = !rbRequireUserInputBeforeClosing.Checked;
-            chkAvailableDiskSpace.Enabled = minimumDiskSpaceSize.Value > 0 ? false : true;
+            chkAvailableDiskSpace.Enabled = true;
         }
 
         private void closeTimeoutSpinner_KeyPress(object sender, KeyPressEventArgs e)
