@@ -208,6 +208,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Antivirus.AntivirusSettingsForm>("GroupName.Antivirus", typeof(Antivirus.AntivirusSettings.GeneralSettingsPanel), "checkBoxEmail", "Office antivirus");
         }
 
+        // Job 23: with both restore options turned off again, the restore password asked for meanwhile is not
+        // needed: the configuration saves.
+        [Fact]
+        public void Antivirus_RestoreOptionsTurnedOffAgain_ConfigurationSavesWithoutARestorePassword()
+        {
+            using (Console console = new Console())
+            {
+                console.Select(Console.My, "GroupName.Antivirus");
+                Dialogs.Answer<Antivirus.AntivirusSettingsForm>(() => console.Click("toolStripButtonNew"), editor =>
+                {
+                    foreach (Control control in editor.Controls.Find("configurationName", true))
+                        ((ConfigurationName)control).BehaviorName = "No restore";
+                    Control page = editor.Page(typeof(Antivirus.AntivirusSettings.QuarantineBackupPanel));
+                    page.Named<CheckBox>("checkBoxRestoreSuspiciousObj").Checked = true;
+                    page.Named<CheckBox>("checkBoxRestorePwdRequired").Checked = true;
+                    page.Named<CheckBox>("checkBoxRestoreSuspiciousObj").Checked = false;
+                    Console.Button(editor, true).PerformClick();
+                });
+                console.Click("toolStripButtonRefresh");
+                Assert.Contains("No restore", console.Rows);
+            }
+        }
+
         // Job 24: Windows firewall (its kind chosen first, saved with it; the general page's firewall switch).
         [Fact]
         public void WindowsFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()

@@ -375,7 +375,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusSettings
 
 			// An empty password is rejected only while a password is required; the panel is
 			// selected and focused so the error is visible.
-			if (checkBoxRestorePwdRequired.Checked && (textBoxRestorePwd.Text.Length == 0))
+			if ((checkBoxRestoreSuspiciousObj.Checked || checkBoxRestoreInfectedObj.Checked) &&
+				checkBoxRestorePwdRequired.Checked && (textBoxRestorePwd.Text.Length == 0))
 			{
 				pm.SelectPanel(AntivirusSettingsForm.Panels.QuarantineBackup);
 				textBoxRestorePwd.Focus();
