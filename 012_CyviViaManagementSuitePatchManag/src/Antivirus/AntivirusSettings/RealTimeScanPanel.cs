@@ -223,11 +223,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus.AntivirusSettings
 			pm.agentBehavior.AddPair("RealTimeUI", GetEnableRealtimeUI());
 			pm.agentBehavior.AddPair("ExcludeNetworkPaths", checkBoxExcludeNetworkPaths.Checked);
 
-			// When unchecked, AllowUserDisableRT is not written, so the earlier stored minutes
-			// stay in the behavior.
+			// When unchecked, AllowUserDisableRT is written as 0, so users may not disable
+			// protection.
 			if (checkBoxAllowUserToDisableRT.Checked)
 			{
 				pm.agentBehavior.AddPair("AllowUserDisableRT", Convert.ToInt32(spinnerRTMinutes.Value));
+			}
+			else
+			{
+				pm.agentBehavior.AddPair("AllowUserDisableRT", 0);
 			}
 
 			_filtersRealTime.SaveSettings("_RealTime", pm.agentBehavior);
