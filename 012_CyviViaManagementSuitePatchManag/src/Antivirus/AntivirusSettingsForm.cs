@@ -116,8 +116,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus
         }
         /// <summary>
         /// Any failure while building the panel manager or loading the XML is only traced, so the
-        /// dialog can still open with _panelManager unset or with no pages. The Shown handler and
-        /// Restore Defaults would then fail on a null _panelManager.
+        /// dialog can still open with _panelManager unset or with no pages. On failure _panelManager
+        /// is cleared, the Shown handler then closes the dialog and Restore Defaults does nothing.
         /// </summary>
         private void SetPropertySheet(TreeListNode alternateParentNode, AgentBehavior ab)
         {
@@ -134,6 +134,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus
             catch (System.Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine("Exception loading Ldpropertysheet " + ex.Message);
+                _panelManager = null;
             }
         }
         private void InitializeComponent()
@@ -221,6 +222,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus
         /// </summary>
         private void AntivirusSettingsForm_Shown(object sender, System.EventArgs e)
         {
+            if (_panelManager == null)
+            {
+                Close();
+                return;
+            }
             _panelManager.SelectPanel(StartPanel);
         }
 
@@ -233,6 +239,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Antivirus
         {
             // All stored values are cleared before the defaults load, so no old key outlives the
             // reset. The controls are then refreshed from the behavior.
+            if (_panelManager == null)
+                return;
             _panelManager.agentBehavior.values.Clear();
             _panelManager.agentBehavior.LoadBehaviorDefaults();
             _panelManager.RestoreControls();
