@@ -46,6 +46,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { first, second }, CustomVulnerabilityGroup.GetVulIdnsInGroup(group).OrderBy(i => i));
         }
 
+        // Job 4 (CVE import): a CSV line that starts with an empty field, and a note quoted over two lines after the
+        // CVE, keep every value in its own column.
+        [Fact]
+        public void ImportCVE_CsvValuesKeepTheirColumns_AfterAnEmptyFirstFieldAndANoteQuotedOverTwoLines()
+        {
+            System.Data.DataTable table = CyviVia.ManagementSuite.PatchManagement.CVEImporter.CSVtoCVEParser.ParseCSV(
+                new[] { "host,finding,note", ",CVE-2020-1111,x", "pc2,CVE-2021-33333,\"open", "since May\",y" });
+            Assert.Equal(new[] { "finding", "CVE-2020-1111", "CVE-2021-33333" }, table.Rows.Cast<System.Data.DataRow>().Select(row => Convert.ToString(row[1])));
+        }
+
         // Job 3: a definition the tool exports to an XML file comes back whole, rule included, when the tool imports
         // that file into a core that lost it.
         [Fact]

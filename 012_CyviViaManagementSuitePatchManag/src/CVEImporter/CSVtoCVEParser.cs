@@ -56,7 +56,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.CVEImporter
             DataGridViewSelectedCellCollection Selection = dataGridCSV.SelectedCells;
             foreach (DataGridViewCell cell in Selection)
             {
-                string cellValue = cell.Value.ToString();
+                string cellValue = Convert.ToString(cell.Value);
                 //chucking out empty/null rows
                 if (!string.IsNullOrEmpty(cellValue))
                 {
@@ -68,7 +68,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.CVEImporter
 
         public static DataTable ParseCSV(string[] lines)
         {
-            // The widest line sets the column count. A quoted comma is counted here too, so the
+            // The widest line sets the starting column count. A quoted comma is counted here too, so the
             // table can have spare columns.
             int maxColums = 0;
             foreach (string line in lines)
@@ -142,6 +142,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.CVEImporter
                         j--;
                         Cells.Add(str);
                     }
+                    else if (j == 0)
+                    {
+                        Cells.Add(str);
+                        if (j + 1 == lines[i].Length || lines[i][j + 1] == ',')
+                        {
+                            Cells.Add(str);
+                        }
+                    }
                     // These two conditions specify what should happen when->
                     // 1)empty value
                     // 2)CVE-xxxxx(no comma after)
@@ -155,6 +163,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.CVEImporter
                     {
                         Cells.Add(str);
                     }
+                }
+                while (dt.Columns.Count < Cells.Count)
+                {
+                    dt.Columns.Add(new DataColumn(PatchResources2.CVEImporter_ImportedColumHeader + dt.Columns.Count.ToString()));
                 }
                 for (int j = 0; j != Cells.Count; j++)
                 {
