@@ -533,10 +533,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
                 GlobalBiz.CurrentVulType = SelectedVulnerabilityType;
             }
 
-            if (GlobalBiz.CurrentFilterIdn != FilterIdn)
+            int filterIdn = UseDashboardSettings ? (DashboardHelper != null ? DashboardHelper.CurrentFilterIdn : GlobalBiz.CurrentFilterIdn) : FilterIdn;
+            if (GlobalBiz.CurrentFilterIdn != filterIdn)
             {
                 loadTSF = true;
-                GlobalBiz.CurrentFilterIdn = FilterIdn;
+                GlobalBiz.CurrentFilterIdn = filterIdn;
             }
 
             if (ScopeIdn != GlobalBiz.CurrentScopeIdn)
@@ -570,8 +571,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             string alias = rh.GetString("ItemName");
             int severity = rh.GetInt("Severity");
             var query = ChartDALQueries.CreateDALQueryForVulnerableComputersBySeverity(Title, alias, SelectedVulnerabilityType, severity, Filter, ScopeIdn);
-            // GetSQL is called before the null check, so a null query throws here.
-            var str = query.GetSQL();
             // The query is run only when the main form and its network view exist; the query is
             // returned either way.
             if (null != query && null != Global.MainForm && null != Global.MainForm.NetworkView)
