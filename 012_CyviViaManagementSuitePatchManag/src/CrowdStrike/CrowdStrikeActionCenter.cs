@@ -238,8 +238,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.CrowdStrike
         }
 
         /// <summary>
-        /// This is async void, so the caller cannot await it and exceptions from Ping are not
-        /// caught here. ButtonSave_Click returns before this finishes.
+        /// This is async void, so the caller cannot await it. Exceptions from Ping are caught
+        /// here and shown as an unknown status. ButtonSave_Click returns before this finishes.
         /// </summary>
         public async void TestInternetAsync(string clientId, string clientSecret, int endpointId) {
             var internet = CheckForInternetConnection();
@@ -247,7 +247,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.CrowdStrike
                 var endpoint = CrowdStrikeEndpoint.GetById(endpointId);
                 // The endpoint is looked up by ID again instead of read from the combo box. This
                 // gives the same endpoint the caller read at click time.
-                if (await ValidateCredentials(clientId, clientSecret, endpoint.BaseUrl)) {
+                bool valid;
+                try {
+                    valid = await ValidateCredentials(clientId, clientSecret, endpoint.BaseUrl);
+                } catch (Exception) {
+                    pictureBoxValid.Visible = false;
+                    pictureBoxFail.Visible = true;
+                    labelConnectionStatus.Text = PatchResources2.CrowdstrikeUnknown;
+                    return;
+                }
+                if (valid) {
                     SaveAndClose(clientId, clientSecret, endpointId);
                 } else {
                     // The user may save anyway after a failed test. If the form closes, the status
