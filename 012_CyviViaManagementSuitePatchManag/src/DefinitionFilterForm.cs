@@ -158,6 +158,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			// Scoped users and users without the deploy right can see the autofix setting but
 			// cannot change it.
 			checkBoxApplyAutofix.Enabled = !CyviVia.ManagementSuite.Data.Scope2.IsCurrentUserScoped() && PatchManagement.PatchForm.HasPatchDeployRight;
+			checkBoxApplyAutofix_CheckedChanged(null, null);
 
 			checkBoxDisableReplaced.Enabled = checkBoxSetStatus.Enabled =
 				ResolutionFactory.CheckRights(DALSALORRights.PatchManagement_Filters_EnableDisable);
