@@ -551,12 +551,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings
 
         private void exceptionsList_KeyDown(object sender, KeyEventArgs e)
         {
-            // Insert is sent to the edit handler, which shows a warning unless exactly one item is
-            // selected.
+            // Insert is sent to the add handler, which creates a new exception.
             if (e.KeyCode == Keys.Insert)
             {
                 e.Handled = true;
-                buttonEdit_Click(null, null);
+                buttonAdd_Click(null, null);
             }
 
             if (e.KeyCode == Keys.Delete)
