@@ -184,6 +184,10 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				{
 					replacedDefinitions = Definitions;
 				}
+				else if (replacementDefinitions == null)
+				{
+					replacedDefinitions = new ArrayList();
+				}
 			}
 			//Go
 			shouldCancel = false;
@@ -228,9 +232,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 					//Need to check for nest groups and get all vuls within those
 					foreach (TreeListNode cn in n.Nodes)
 					{
-						// This recurses into the children of each child node, not into the child
-						// itself.
-						array.AddRange(GetDefinitionsFromNodes(cn.Nodes));
+						// This recurses into each child node itself, so nested groups contribute
+						// their own definitions as well as those of their children.
+						array.AddRange(GetDefinitionsFromNodes(new TreeListNode[] { cn }));
 					}
 
 					//Check for direct desendant vuls

@@ -197,5 +197,35 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 
             Assert.NotEqual(((int)CyviVia.ManagementSuite.PatchBiz.Patch.States.Disabled).ToString(), State("KEEP-1 rule"));
         }
+
+        // Job 7 (disable replaced): for the selected definitions, with neither the replaced nor the replacements box
+        // ticked, no rule is turned off.
+        [Fact]
+        public void DisableReplacedRules_ForSelectedDefinitionsWithNeitherBoxTicked_TurnsOffNoRule()
+        {
+            AddDefinition("NEW-1", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.High, Vulnerability.Statuses.Enabled);
+            CyviVia.ManagementSuite.PatchBiz.XML.VulnerabilityXML definition = new CyviVia.ManagementSuite.PatchBiz.XML.VulnerabilityXML(new VulnerabilityInfo("OLD-1", "INTL"));
+            definition.Title = "OLD-1";
+            definition.Type = VulnerabilityType.VULNERABILITY;
+            definition.Status = Vulnerability.Statuses.Enabled;
+            CyviVia.ManagementSuite.PatchBiz.Patch rule = new CyviVia.ManagementSuite.PatchBiz.Patch { Name = "OLD-1 rule", UniqueFilename = "OLD-1.exe" };
+            rule.SupercededBy.Vulnerabilities.Add("NEW-1");
+            definition.AssociatedPatches = new System.Collections.ArrayList { new CyviVia.ManagementSuite.PatchBiz.XML.PatchXML(rule) };
+            Assert.True(definition.SaveToDB(-1, null));
+            PatchForm tool = OpenPatchTool();
+            Select(tool, PatchResources.GetString("VulnerabilityGroup.All"), PatchResources.GetString("VulnerabilityGroup.Enabled"));
+
+            ToolItem(tool, "btnDisableReplaced2").PerformClick();
+            DisableReplacedRulesForm form = Application.OpenForms.OfType<DisableReplacedRulesForm>().Single();
+            Assert.True(Field<RadioButton>(form, "radioButtonSelectedDefinitions").Checked);
+            Field<CheckBox>(form, "checkBoxReplacedAreSelected").Checked = false;
+            Field<CheckBox>(form, "checkBoxReplacementsAreSelected").Checked = false;
+            Field<Button>(form, "buttonStart").PerformClick();
+            RunUntil(() => Field<Button>(form, "buttonStart").Enabled, "the run done");
+            form.Close();
+
+            Assert.NotEqual(((int)CyviVia.ManagementSuite.PatchBiz.Patch.States.Disabled).ToString(),
+                Convert.ToString(Core.ExecuteScalarP<object>("SELECT State FROM Patch WHERE Name = ?", null, "OLD-1 rule")));
+        }
     }
 }
