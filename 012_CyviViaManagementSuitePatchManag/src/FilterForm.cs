@@ -163,9 +163,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
             this.platformsPlaceholder.DataBindings.Add("Text", this._controller, "DownloadPlatformsErrorMessage");
             this.productPlaceHolder.DataBindings.Add("Text", this._controller, "ProductTreeErrorMessage");
             this.checkBoxPatchTuesday.DataBindings.Add("Checked", this._controller, "IsPatchTuesday");
-            // The delay is bound through the Text property, not Value, so the controller receives
-            // the typed text.
-            this.numericUpDownDelayPatchTuesday.DataBindings.Add("Text", this._controller, "DelayPatchTuesday");
+            // The delay is bound through the Value property, not Text, so the controller receives
+            // the value kept within the control's range.
+            this.numericUpDownDelayPatchTuesday.DataBindings.Add("Value", this._controller, "DelayPatchTuesday");
             textBoxDefinitionName.DataBindings.Add("Text", this._controller, "FilterName");
             richTextBoxDescription.DataBindings.Add("Text", this._controller, "FilterDescription");
         }
@@ -371,7 +371,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 {
                     this._controller.DelayedPatchTuesday = this.radioButtonPatchTuesdayDelayed.Checked;
                 }
-                this._controller.SaveOsToFilter(treeViewOS.Nodes);
+                // Until the OS tree has arrived, the filter keeps its stored OS selection.
+                if (treeViewOS.CacheTree != null)
+                {
+                    this._controller.SaveOsToFilter(treeViewOS.Nodes);
+                }
                 // Products are read from CacheTree, not the visible Nodes, so entries hidden by
                 // the search filter are still saved.
                 this._controller.SaveProductsToFilter(treeViewProducts.CacheTree.Nodes);
