@@ -29,6 +29,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 		private ViewFilter _filter;
+		private string _originalName;
+		private ArrayList _originalPlatforms;
+		private ArrayList _originalSeverities;
+		private ArrayList _originalTags;
 		private System.Windows.Forms.TabControl tabControlFilters;
 		private System.Windows.Forms.TabPage tabPageOS;
 		private System.Windows.Forms.CheckBox checkBoxFilterOS;
@@ -324,6 +328,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
 
 			ArrayList platforms = Platform.GetPlatforms();
 			textBoxFilterName.Text = _filter.Name;
+			_originalName = _filter.Name;
+			_originalPlatforms = new ArrayList(_filter.IncludedPlatforms);
+			_originalSeverities = new ArrayList(_filter.IncludedSeverities);
+			_originalTags = new ArrayList(_filter.Tags);
 			// A category's checkbox starts ticked only when the saved filter has entries for it,
 			// so an empty list reads as "not filtering on this".
 			checkBoxFilterOS.Checked = (_filter.IncludedPlatforms.Count > 0);
@@ -387,7 +395,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
 			}
 			// The name is assigned before the duplicate check because TryFindDuplicate works from
 			// the filter's own fields. A rejected save returns with the filter object already
-			// changed, so callers that cancel still see the edits in memory.
+			// changed; the original values are put back if the dialog then closes without OK.
 			_filter.Name = textBoxFilterName.Text;
 			if (_filter.TryFindDuplicate() != null)
 			{
@@ -443,15 +451,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
             }
             
 
-            // When the owner combo holds a non-User item or nothing, the filter keeps its previous
-            // owner fields.
-            User user = comboBoxUsers.SelectedItem as User;
-			if (user != null)
-			{
-                _filter.ConsoleUser_Idn = user.ID;
-				_filter.Owner = user.UserName;
-			}
-
             // The -1/0 sentinels matter here: -1 means the category is switched off, 0 means it is
             // on with nothing checked. The block is rejected when all three categories are off, or
             // when every category is on and empty; any other combination falls through to the
@@ -501,6 +500,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
                 return;
             }
 
+            // When the owner combo holds a non-User item or nothing, the filter keeps its previous
+            // owner fields.
+            User user = comboBoxUsers.SelectedItem as User;
+			if (user != null)
+			{
+                _filter.ConsoleUser_Idn = user.ID;
+				_filter.Owner = user.UserName;
+			}
+
 			// Save runs only after every check passes; on failure the dialog stays open so the
 			// user can retry or cancel.
 			if (!_filter.Save())
@@ -530,6 +538,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.Filters
 		{
 			labelOS.Enabled = checkBoxFilterOS.Checked;
 			platformList.Enabled = checkBoxFilterOS.Checked;
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			if (this.DialogResult != DialogResult.OK && _originalPlatforms != null)
+			{
+				_filter.Name = _originalName;
+				_filter.IncludedPlatforms.Clear();
+				foreach (string p in _originalPlatforms)
+					_filter.IncludedPlatforms.Add(p);
+				_filter.IncludedSeverities.Clear();
+				foreach (int s in _originalSeverities)
+					_filter.IncludedSeverities.Add(s);
+				_filter.Tags.Clear();
+				foreach (int t in _originalTags)
+					_filter.Tags.Add(t);
+			}
+			base.OnFormClosed(e);
 		}
 
 		private void buttonHelp_Click(object sender, System.EventArgs e)
