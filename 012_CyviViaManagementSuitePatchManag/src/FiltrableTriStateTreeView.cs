@@ -456,14 +456,14 @@ namespace CyviVia.ManagementSuite.PatchManagement
         private void AddNodeToCacheUpdater(TreeNode tn)
         {
             // Two nodes with the same tag, text, depth and parent text produce the same key, and
-            // Dictionary.Add throws on the second one.
+            // the later one replaces the earlier entry.
             if (tn.Parent == null)
             {
-                _cacheUpdater.Add(tn.Tag + tn.Text + getNodeHeight(tn).ToString(), (AsyncTreeNode)tn);
+                _cacheUpdater[tn.Tag + tn.Text + getNodeHeight(tn).ToString()] = (AsyncTreeNode)tn;
             }
             else
             {
-                _cacheUpdater.Add(tn.Tag + tn.Text + getNodeHeight(tn).ToString() + tn.Parent.Text, (AsyncTreeNode)tn);
+                _cacheUpdater[tn.Tag + tn.Text + getNodeHeight(tn).ToString() + tn.Parent.Text] = (AsyncTreeNode)tn;
             }
         }
 
