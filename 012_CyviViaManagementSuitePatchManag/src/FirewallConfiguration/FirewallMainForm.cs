@@ -283,9 +283,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 
 
 		private void UpdateButtonStates() {
-			// The owner combo is reloaded on every selection change. When it reports read-only,
-			// the whole dialog is locked.
-			if (AgentBehaviorForm.LoadOwnerComboBox(comboBoxUsers, _originalConsoleUserIdn))
+			// The owner combo is reloaded only while it has no selection, so an owner the user
+			// picked is kept. When it reports read-only, the whole dialog is locked.
+			if (comboBoxUsers.SelectedIndex < 0 &&
+				AgentBehaviorForm.LoadOwnerComboBox(comboBoxUsers, _originalConsoleUserIdn))
 			{
 				MakeReadOnly();
 			}
