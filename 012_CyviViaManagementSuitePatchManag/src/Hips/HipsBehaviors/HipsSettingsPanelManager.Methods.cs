@@ -38,6 +38,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
         private SettingsChildNode _alternateParentNode;
         private string cfgname = "";
         private HipsState m_hipsState = new HipsState();
+        private bool _saveSucceeded;
         
         public HipsState hipsState
         {
@@ -231,6 +232,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
             bool isInsert = m_hipsState.ID <= 0;
 
             SaveOptionsToDB();
+            if (!_saveSucceeded)
+                return false;
             Dialog.DialogResult = DialogResult.OK;
             Dialog.Close();
 
@@ -351,6 +354,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
         /// </summary>
         private void SaveOptionsToDB()
         {
+            _saveSucceeded = false;
             try
             {
                 // get file protection rules
@@ -421,6 +425,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
 
                 // save to the database
                 m_hipsState.Save(_generalPanel.MakeDefault);
+                _saveSucceeded = true;
             }
             catch (Exception ex)
             {
