@@ -247,6 +247,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips.HipsBehaviors
 
             // Passes the new enabled state on to the trust-settings button.
             checkBoxRequestFileReputation_CheckedChanged(null, null);
+            checkBoxScripts_CheckedChanged(null, null);
         }
 
         private void buttonTrustSettings_Click(object sender, EventArgs e)
