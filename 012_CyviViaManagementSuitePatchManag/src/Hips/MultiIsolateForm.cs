@@ -140,7 +140,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
                         // reached over the network.
                         if (!isolated && packageId >= 0)
                         {
-                            if (DeployPackage(_computer, packageId))
+                            bool deployed = false;
+                            try
+                            {
+                                deployed = DeployPackage(_computer, packageId);
+                            }
+                            catch (Exception ex)
+                            {
+                                RollingLog.Log(ex.ToString());
+                            }
+                            if (deployed)
                             {
                                 swdResult = PatchResources2.NetworkIsolation_Task_Deployed;
                             }
@@ -319,7 +328,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
         {
             // Only while the worker is running: the first press asks it to stop after the current
             // device, and the button stays off until it ends.
-            if (workerThead.ThreadState == ThreadState.Running)
+            if (workerThead.IsAlive)
             {
                 this.buttonCancel.Enabled = false;
                 Cancelled = true;
@@ -334,7 +343,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
         private void MultiIsolateForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Don't close form if still processing computers
-            if (workerThead.ThreadState == ThreadState.Running)
+            if (workerThead.IsAlive)
             {
                 // Closing is blocked while the worker runs, because it still posts updates to
                 // these controls.
