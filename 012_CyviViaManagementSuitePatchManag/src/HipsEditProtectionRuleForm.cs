@@ -475,7 +475,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			bool flag = true;
 
             // If "Any Program" and "Any File" are both selected, show an error asking to be more specific
-            if (rbAllPrograms.Checked && rbAnyFile.Checked)
+            if ((rbAllPrograms.Checked || listBoxPrograms.Items.Count == 0) && rbAnyFile.Checked)
             {
                 StyledForm.StyledMessageBox.Show(PatchBiz.PatchResources.GetString("Error.MustSpecifyProgramOrFile"), PatchBiz.PatchResources.GetString("BehaviorTypeEnum.Hips"), MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 				return false;
