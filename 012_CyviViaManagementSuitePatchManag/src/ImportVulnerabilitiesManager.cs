@@ -35,6 +35,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		object _context;
 		private bool bCancelledInProduct = false;
 		private OverwriteProductForm pf = new OverwriteProductForm();
+		private DialogResult productSelectedResult = DialogResult.None;
 
 		#region Constructors
 
@@ -188,7 +189,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             if(_context != null && vulXml.ID > 0)
             {
                 try {
-                    if(_context is CyviVia.ManagementSuite.PatchBiz.CustomVulnerabilityGroup)
+                    if(_context is CyviVia.ManagementSuite.Data.ECustomGroup)
 			            ((CyviVia.ManagementSuite.Data.ECustomGroup)_context).NewMember(vulXml.ID);
                     else if(_context is CustomVulnerabilityGroup)
                         ((CustomVulnerabilityGroup)_context).NewMember(vulXml.ID);
@@ -216,13 +217,13 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				pf.labelProduct.Text = name;
 				pf.ShowDialog();
 				result = pf.DialogResult;
-					SelectedResult = result;
+					productSelectedResult = result;
 			}
 			else
 			{
 				// With apply-to-all checked, the last remembered answer is reused without showing
 				// the dialog.
-				result = SelectedResult;
+				result = productSelectedResult;
 			}
 
 			switch (result)
