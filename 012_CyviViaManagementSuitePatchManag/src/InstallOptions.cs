@@ -392,7 +392,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
                         AppendInstallOptions(installRadioButton.Checked);
                 }
 
-                return false;
+                return true;
             }
             catch (Exception excep)
             {
@@ -541,7 +541,10 @@ namespace CyviVia.ManagementSuite.PatchManagement
             // An empty command line is replaced by the default before parsing, so the "/i" and
             // "/passive" in it then set the radio buttons below.
             if (cmdStr.Length == 0)
+            {
                 AddDefaultCmd(); //default value
+                cmdStr = this.cmdLineTextBox.Text.Trim();
+            }
 
             // Uninstall is tested first; any other install/uninstall match counts as install, and
             // with no match the buttons keep the state OnLoad gave them.
@@ -558,8 +561,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 this.uninstallRadioButton.Checked = false;
             }
 
-            // Tokens are split on single spaces, so the log filename is just the next token,
-            // quotes included.
+            // Tokens are split on single spaces; a quoted log filename may span several tokens
+            // and is joined back without its quotes.
             string[] cmdParts = cmdStr.Split(' ');
             for (int i = 0; i < cmdParts.Length; i++)
             {
@@ -571,7 +574,18 @@ namespace CyviVia.ManagementSuite.PatchManagement
                     this.logFileCheckBox.Checked = true;
                     // A trailing "/log" with no token after it leaves the filename box unchanged.
                     if (i < cmdParts.Length - 1)
-                        this.logFilenameTextBox.Text = cmdParts[i + 1];
+                    {
+                        string logName = cmdParts[i + 1];
+                        if (logName.StartsWith("\""))
+                        {
+                            int j = i + 1;
+                            while (!(logName.Length > 1 && logName.EndsWith("\"")) && j < cmdParts.Length - 1)
+                                logName += " " + cmdParts[++j];
+                            i = j;
+                            logName = logName.Trim('"');
+                        }
+                        this.logFilenameTextBox.Text = logName;
+                    }
                 }
                 else if (MSIOptionsHelper.UILevelMatcher.IsMatch(option))
                 {
