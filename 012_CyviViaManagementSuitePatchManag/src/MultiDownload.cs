@@ -47,6 +47,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
         public int TotalSize { get; set; }
 
+        private volatile bool cancelled;
+
         /// <summary>
         /// ThreadCount must be at least 1; zero makes this and SizeRemained throw
         /// DivideByZeroException.
@@ -113,6 +115,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             // Ranges are inclusive on both ends. For example, TotalSize 10 and ThreadCount 3 give
             // SizePerThread 3 and SizeRemained 1, so the pieces are 0-3, 4-6 and 7-10.
+            List<DownloadThread> pieces = new List<DownloadThread>();
             for (int i = 0; i < ThreadCount; i++)
             {
                 //Create the thread download object
@@ -135,6 +138,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 if (i == ThreadCount - 1)
                     threadDownload.DownloadTo += SizeRemained;
 
+                pieces.Add(threadDownload);
                 DownloadThreadList.Add(new Thread(threadDownload.Download));
 
             }
@@ -153,12 +157,18 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 thread.Join();
             });
 
+            if (cancelled)
+                throw new OperationCanceledException("Download was cancelled.");
+            if (pieces.Exists(p => p.Failed))
+                throw new IOException("One or more parts failed to download.");
+
             //merge the file
             MergeFile();
         }
 
         public void CancelDownload()
         {
+            cancelled = true;
             try
             {
                 DownloadThreadList.ForEach(delegate (Thread thread)
@@ -227,6 +237,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             public string SavedFile { get; set; }
 
+            public bool Failed { get; private set; }
+
             public string FileName
             {
                 get { return Path.Combine(SavedPath, string.Format("{0}_part_{1}.dat", SavedFile, ThreadNum)); }
@@ -292,7 +304,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 }
                 catch (Exception e)
                 {
-                    // Failures are only logged, so StartDownload still joins and goes on to merge.
+                    // Failures are logged and marked, so StartDownload can stop before the merge.
+                    Failed = true;
                     SCAPLogger.AddLogEntry(e.ToString());
                 }
             }

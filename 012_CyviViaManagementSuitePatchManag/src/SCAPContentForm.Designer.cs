@@ -501,6 +501,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
                 if (m_downloader != null)
                 {
+                    // A failed download is rethrown here and reported by the catch below.
+                    downloadHandler.EndInvoke(iar);
                     progressBar.Value = m_downloader.TotalSize;
                     AddMsgToRichTextBox(PatchResources.GetString("SCAPContent.DownloadCompleted"), false);
                 }

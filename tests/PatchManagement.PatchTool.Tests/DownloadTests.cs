@@ -169,6 +169,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(source, File.ReadAllBytes(Path.Combine(folder, "scanner.zip")));
         }
 
+        // A piece that cannot be fetched (the site no longer serves the file) fails the download: nothing is merged.
+        [Fact]
+        public void MultiDownload_FailsWithoutMergingWhenAPieceCannotBeFetched()
+        {
+            File.WriteAllBytes(Path.Combine(site, "scanner.zip"), new byte[10007]);
+            string folder = Directory.CreateDirectory(Path.Combine(site, "saved")).FullName;
+
+            using (DownloadServer server = new DownloadServer(site, FreePort()))
+            {
+                MultiDownload download = new MultiDownload(3, server.Url + "scanner.zip", folder);
+                download.GetResourceTotalSize();
+                File.Delete(Path.Combine(site, "scanner.zip"));
+                Assert.Throws<IOException>(() => download.StartDownload());
+            }
+
+            Assert.False(File.Exists(Path.Combine(folder, "scanner.zip")));
+        }
+
         public override void Dispose()
         {
             foreach (Form form in Application.OpenForms.OfType<ProgressForm>().ToList())
