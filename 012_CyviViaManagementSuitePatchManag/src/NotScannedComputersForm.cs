@@ -50,12 +50,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		static string language = CyviViaDatabase.Get().CurrentLanguage;
 		/// <summary>
 		/// One window per id: a second request for the same id focuses and reloads the open window
-		/// instead of creating another. A group and a single vulnerability with the same id share
-		/// one key.
+		/// instead of creating another. A group and a single vulnerability with the same id use
+		/// different keys.
 		/// </summary>
 		static internal void Go(string name, bool isGroup, int groupOrVulIdn)
 		{
-			string key = groupOrVulIdn.ToString();
+			string key = (isGroup ? "G" : "V") + groupOrVulIdn.ToString();
 			if (existingForms.ContainsKey(key))
 			{
 				NotScannedComputersForm f = (NotScannedComputersForm)existingForms[key];
@@ -391,7 +391,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		private void VulnerableComputersForm_Closing(object sender, CancelEventArgs e)
 		{
-			string key = _idn.ToString();
+			string key = (_isGroup ? "G" : "V") + _idn.ToString();
 			// Removing the entry lets the next Go for this id open a new window instead of
 			// focusing a closed one.
 			if (existingForms.ContainsKey(key))
