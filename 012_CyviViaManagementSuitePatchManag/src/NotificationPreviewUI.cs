@@ -49,7 +49,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
         private void button1_Click(object sender, EventArgs e)
         {
-	        var (userMessage, notificationType) = NotificationPreviewOptions?.Invoke();
+	        var previewOptions = NotificationPreviewOptions?.Invoke();
+	        var userMessage = previewOptions?.Item1;
+	        var notificationType = previewOptions?.Item2 ?? default(BrandingItemTypesEnum);
 			var customCaption = GetCustomCaption?.Invoke();
 
 			// A missing message or caption is passed as an empty string.
