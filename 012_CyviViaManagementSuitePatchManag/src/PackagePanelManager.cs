@@ -138,11 +138,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 
 				InvalidDistributionPackageException ide = new InvalidDistributionPackageException();
 				ide.CheckValidationForError(ValidateName());
+			    ide.CheckValidationForError(shortcutError);	
 			    ide.ThrowIfNeeded();
 			}
-			catch (InvalidDistributionPackageException ide)
+			catch (InvalidDistributionPackageException)
 			{
-			    ide.CheckValidationForError(shortcutError);	
 				throw;
 			}
 		}

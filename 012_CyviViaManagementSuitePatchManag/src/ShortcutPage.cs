@@ -259,7 +259,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		public string ValidateUI()
 		{
-			return ValidateProgramFolder();
+			return _enableShortcuts.Checked ? ValidateProgramFolder() : "";
 		}
 
 		#endregion Validation
