@@ -273,6 +273,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
         /// </summary>
         protected void Initialize()
         {
+            if (_data == null)
+                return;
+
             Text = Vulnerability.GetActionCodeAsString(this.ActionCode);
 
             // These numbers are positions in the console's shared image list, so they shift if
