@@ -108,11 +108,14 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 (node as Patch).UpdateState(this.state);
             }
 
-            // Assumes a parent exists; the root group has none, though it also has no patch-group
+            // The root group has no parent, so there is no patch-group
             // parent to refresh.
-            foreach (TreeListNode node in this.Parent.Nodes)
+            if (this.Parent != null)
             {
-                node.Refresh();
+                foreach (TreeListNode node in this.Parent.Nodes)
+                {
+                    node.Refresh();
+                }
             }
 
 			Cursor.Current = Cursors.Default;
