@@ -30,6 +30,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		private PatchPropertyFormControls.PatchInformationControl _patchInfoControl;
 
 		private string _captionFormatString = null;
+		private string _cancelButtonText = null;
 		private PatchXML _patchXML = null;
 		private Patch _patch = null;
 		private Patch cloneParent = null;
@@ -287,6 +288,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			// The designer caption is used as a format string, and the patch name fills its {0} in
 			// Initialize.
 			_captionFormatString = this.Text;
+			_cancelButtonText = this.buttonCancel.Text;
 			this.Text = "";
             
             CreatePatchPropertyControls();
@@ -320,6 +322,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			{
 				this.buttonCancel.Text = PatchResources.GetString("ButtonText.Close");
 				this.buttonOK.Visible = false;
+			}
+			else
+			{
+				this.buttonCancel.Text = _cancelButtonText;
+				this.buttonOK.Visible = true;
 			}
 		}
 
