@@ -664,6 +664,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 			label28.Show();
 			label27.Show();
 			scriptEditorControl1.Hide();
+			this.panelRegistry.Hide();
 		}
 		private void ToggleCommandControlStates()
 		{
@@ -674,6 +675,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 				if(patchCommand.Type.Contains("Script"))
 				{
 					this.panelCommandArguments.Show();
+					this.panelRegistry.Hide();
 					scriptEditorControl1.Show();
 					labelDoubleClickExplanation.Hide();
 					glacialListCommandDetails.Hide();
@@ -707,6 +709,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 				if(previousPatchCommand.Type.ToLower().Contains("script"))
 				{
 					previousPatchCommand.SetArgumentValue("ScriptCode", XmlHelper.EscapeText(this.scriptEditorControl1.Script));
+				}
+				else if(previousPatchCommand.Type.Contains("WriteRegistryValue"))
+				{
+					this.panelRegistry.UI_To_Args(previousPatchCommand);
 				}
 				// Cleared here and set again only when a command is selected. With no selection
 				// there is nothing to flush next time.
@@ -770,7 +776,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 			buttonRemove.Enabled				= chkBoxUninstallable.Checked;
 			buttonMoveDown.Enabled				= chkBoxUninstallable.Checked;
 			buttonMoveUp.Enabled				= chkBoxUninstallable.Checked;
-			chkBoxOriginalPatchRequired.Enabled	= chkBoxUninstallable.Checked;
+			chkBoxOriginalPatchRequired.Enabled	= chkBoxUninstallable.Checked && (_patchXML == null ||
+				(_patchXML.UniqueFilename != null && _patchXML.UniqueFilename.Length > 0 &&
+				!_patchXML.UniqueFilename.StartsWith("*")));
             panelRegistry.MakeEditable(chkBoxUninstallable.Checked);
 		}
 
@@ -793,7 +801,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
 					}
 					else
 					{
-						chkBoxOriginalPatchRequired.Enabled	= chkBoxUninstallable.Checked;
+						chkBoxOriginalPatchRequired.Enabled	= chkBoxUninstallable.Checked && Editable &&
+							_patchXML.UniqueFilename != null && _patchXML.UniqueFilename.Length > 0 &&
+							!_patchXML.UniqueFilename.StartsWith("*");
 					}
 				}
 			}
