@@ -588,6 +588,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
                 if (file.Flags == null)
                     file.Flags = "";
                 recursiveState = (file.Flags.IndexOf("r") >= 0);
+                _lastRecursiveState = verifyUsingDate1.cbRecursive.Checked;
+                _lastFileMustExistIndex = verifyUsingDate1.cbFileMustExist.SelectedIndex;
 
 				SelectProperFileCheckType(file);
 
