@@ -38,6 +38,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
             
             if( pc.Arguments != null )
             {
+                // Arguments missing from the list show the same defaults as an empty list.
+                this.textBoxRegKey.Text = "";
+                this.cbDataType.SelectedIndex = 1;
+                this.textBoxRegName.Text = "";
+                this.textBoxRegValue.Text = "";
+                this.checkBoxWriteOnlyIfBlank.Checked = false;
                 foreach(CyviVia.ManagementSuite.PatchBiz.PatchCommandArg pca in pc.Arguments)
                 {
                     if( string.Compare( pca.Name, "key", true ) == 0 )
