@@ -2439,7 +2439,7 @@ namespace CyviVia.ManagementSuite.PatchManagement {
 
         private void buttonScheduleUpdate_Click(object sender, EventArgs e) {
             // make sure we've got local settings
-            if(UpdateSources() == false) {
+            if(SaveOptions() == false) {
                 return;
             }
 
