@@ -58,8 +58,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchSummaryReport
     private static void FormClosing(object sender, FormClosingEventArgs e)
     {
       var form = (SearchableListViewForm) sender;
-      if (existingForms.ContainsKey(form.UniqueFormName))
-        existingForms.Remove(form.UniqueFormName);
+      object key = null;
+      foreach (DictionaryEntry entry in existingForms)
+      {
+        if (ReferenceEquals(entry.Value, form))
+          key = entry.Key;
+      }
+      if (key != null)
+        existingForms.Remove(key);
     }
     
     /// <summary>
