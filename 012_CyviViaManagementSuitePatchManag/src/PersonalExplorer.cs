@@ -261,7 +261,7 @@ namespace CyviVia.ManagementSuite.PatchManagement {
 		#region Construction
 
     /// <summary>
-    /// Initialize reads _data.ID. With _data still null this constructor throws.
+    /// Initialize skips reading _data.ID while _data is still null.
     /// </summary>
     public Platform() {
       Initialize();
@@ -283,7 +283,9 @@ namespace CyviVia.ManagementSuite.PatchManagement {
     /// Initialize values
     /// </summary>
     protected void Initialize() {
-      base.ID = _data.ID;
+      if (_data != null) {
+        base.ID = _data.ID;
+      }
       ImageIndex = 4;
       SelectedImageIndex = ImageIndex;
     }
