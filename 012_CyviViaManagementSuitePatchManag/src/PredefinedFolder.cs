@@ -125,14 +125,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
       {
         strPath = String.Empty;
         //Special case handling
-        //Get USERPROFILE from last part of Start Menu because 
-        //there is no special folder type for it.
+        //Get USERPROFILE from the environment variable of the same name.
         if (String.Compare(key, "USERPROFILE", StringComparison.CurrentCulture) == 0)
         {
-          strPath = PatchBiz.GlobalBiz.GetFolderPath(Environment.SpecialFolder.StartMenu);
+          strPath = Environment.GetEnvironmentVariable("USERPROFILE");
 
-          // USERPROFILE is taken as the parent of the Start Menu folder.
-          strPath = Path.GetDirectoryName (strPath);
+          // USERPROFILE is taken as the user profile folder itself.
           _folderDictionary.Add(key.ToUpper(), strPath);
         }
       }
@@ -180,15 +178,14 @@ namespace CyviVia.ManagementSuite.PatchManagement
         }
         // The case-insensitive prefix match keeps the longest one. For example, WinDir
         // "C:\Windows" turns "C:\Windows\System32" into "%WINDIR%\System32".
-        if ( (String.Compare(entryValue, 0, FolderPath, 0, entryValue.Length, true) == 0 ) && (entryValue.Length > nMatchLength))
+        if ( (String.Compare(entryValue, 0, FolderPath, 0, entryValue.Length, true) == 0 ) && (FolderPath.Length == entryValue.Length || FolderPath[entryValue.Length] == '\\') && (entryValue.Length > nMatchLength))
         {
           tempPath = "%" + entry.Key + "%";
           string subfixPath = FolderPath.Substring (entryValue.Length, FolderPath.Length - entryValue.Length);
           if (!subfixPath.StartsWith("\\"))
           {
-            // The slash is appended at the end, not prepended, so "C:\Windowsx" would become
-            // "%WINDIR%x\".
-            subfixPath += "\\";
+            // The slash is prepended so the macro and the rest stay separated.
+            subfixPath = "\\" + subfixPath;
           }
           tempPath += subfixPath;
           nMatchLength = entryValue.Length;
