@@ -109,7 +109,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
                         msg = applicationPatchListNode.RiskFactorTooltip;
                     }
                 }
-                else
+                else if (info.SubItem != null)
                 {
                     // Other columns show their own cell text, so long values cut off by the column
                     // width can still be read.

@@ -473,7 +473,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
                             toolTipText = machineAtRiskListNode.AppsWithMediumRiskTooltip;
                         }
                     }
-                    else
+                    else if (info.SubItem != null)
                     {
                         toolTipText = info.SubItem.Text;
                     }
@@ -511,7 +511,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
                             toolTipText = applicationAtRiskListNode.RiskFactorTooltip;
                         }
                     }
-                    else
+                    else if (info.SubItem != null)
                     {
                         toolTipText = info.SubItem.Text;
                     }
