@@ -676,7 +676,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.PredictivePatching
 
                 // CalculationComplete is chained with the token, so on cancellation it is skipped
                 // and the running flag is reset by OnClose instead.
-                await OnCalculate(token).ContinueWith(CalculationComplete, token);
+                try
+                {
+                    await OnCalculate(token).ContinueWith(CalculationComplete, token);
+                }
+                catch (OperationCanceledException)
+                {
+                }
 
                 // After a cancellation the wizard stays on the targets page and the list views are
                 // not refreshed.
