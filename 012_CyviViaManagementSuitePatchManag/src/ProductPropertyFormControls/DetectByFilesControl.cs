@@ -499,6 +499,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.ProductPropertyFormControls
 			if (includePendingChanges && ChangesPending())
 				buttonUpdateFile_Click(null, null);
 
+			if (_fileList == null)
+			{
+				if (listBoxFiles.Items.Count == 0)
+					return;
+				_fileList = new ArrayList();
+				_productXML.DetectedByFiles = _fileList;
+			}
+
 			//Clear the upper  file list before rebuilding
 			_fileList.Clear();
 
