@@ -348,6 +348,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.ProductPropertyFormControls
                 btnUpdateRegistry_Click(null, null);
             }
             // The list is rebuilt from scratch, so removals in the list box carry over.
+            if (_regList == null)
+            {
+                if (listBoxRegistry.Items.Count == 0)
+                    return;
+                _regList = new ArrayList();
+                _productXML.DetectedByRegkeys = _regList;
+            }
             _regList.Clear();
 
             foreach (PatchProductRegkey xRegkey in listBoxRegistry.Items)
