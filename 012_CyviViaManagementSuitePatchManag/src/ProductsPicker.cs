@@ -36,6 +36,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         private Button btnDelete;
         private SearchBar searchBar;
         private PatchXML _patchXML;
+        private bool _associatedLoaded;
 
         public ProductsPicker(PatchXML patchXML)
         {
@@ -361,17 +362,17 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				}
 				// Trimming drops the comma after the last "?". With two platforms the text ends
 				// "in (?,?) " and filterParms holds both prefixes in the same order as the
-				// placeholders. With no platforms it ends "in () ".
-				filter = filter.TrimEnd(new char[] { ',' }) + ") ";
+				// placeholders. With no platforms it ends "in (NULL) ", which matches nothing.
+				filter = filter.TrimEnd(new char[] { ',' }) + (filterParms.Count == 0 ? "NULL" : "") + ") ";
 			}
 			ArrayList products = PatchProduct.GetPatchProducts(VulnerabilityType.PATCH, filter, filterParms, false);
 
             foreach (PatchProduct product in products)
 			{
-				// A product is offered only if it is neither saved on the definition nor already
-				// moved into the associated list, so a reload never shows one product in both
+				// A product is offered only if it is neither saved on the definition (first load)
+				// nor already in the associated list, so a reload never shows one product in both
 				// lists.
-				if (!(ArrayContainsProduct(_patchXML.AssociatedProducts, product.Prod_ID) ||
+				if (!((!_associatedLoaded && ArrayContainsProduct(_patchXML.AssociatedProducts, product.Prod_ID)) ||
 					ArrayContainsProduct(associatedProductsList.Items, product.Prod_ID)))
 				{
 					newDataSource.Add(product);
@@ -380,11 +381,11 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 			productsList.DataSource = newDataSource;
 
-			// The associated list is seeded from the definition only while it is empty. Later
-			// reloads would otherwise overwrite products the user moved. If the user removes every
-			// associated product, the next reload fills it again from the saved IDs.
-			if (associatedProductsList.Items.Count == 0) // only want to do this once
+			// The associated list is seeded from the definition only on the first load. Later
+			// reloads would otherwise overwrite products the user moved.
+			if (!_associatedLoaded) // only want to do this once
 			{
+				_associatedLoaded = true;
 				// Add in current associatiate products as well
 				ArrayList associatedDataSource = new ArrayList();
 				foreach (string prod_id in _patchXML.AssociatedProducts)
@@ -462,9 +463,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
             }
 			foreach (PatchProduct product in selectedTreeNodes)
 			{
-				// This assigns the list the product is leaving, not productsList, which it is
-				// being added to.
-				product.ListView = associatedProductsList;
+				// The product's ListView is switched to the list it is being added to.
+				product.ListView = productsList;
 				productsList.AddItem(product, false);
 				associatedProductsList.RemoveItem(product);
 			}

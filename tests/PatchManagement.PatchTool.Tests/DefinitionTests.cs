@@ -121,6 +121,51 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new object[] { "CUSTOM-1" }, saved.AssociatedProductIDs.ToArray());
         }
 
+        // Job 7 (rule products): a product the rule names, removed in the picker, is offered again and stays out of the
+        // associated list when the platform filter is then toggled.
+        [Fact]
+        public void RuleProductsPicker_ARemovedProductStaysRemoved_WhenTheFilterIsToggled()
+        {
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-1", "In-house agent", 1);
+            PatchForm tool = OpenPatchTool();
+            string[] offered = null, associated = null;
+            NewDefinition(tool, definition =>
+            {
+                Field<TextBox>(definition, "textBoxVulID").Text = "MY-4";
+                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
+            }, (rule, pages) =>
+            {
+                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                TreeView tree = Field<TreeView>(rule, "treeView");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
+                Button configure = Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure");
+                WhenShown<ProductsPicker>(picker =>
+                {
+                    Field<ListView>(picker, "productsList").Items[0].Selected = true;
+                    Field<Button>(picker, "btnAssociate").PerformClick();
+                    Field<Button>(picker, "btnOK").PerformClick();
+                });
+                configure.PerformClick();
+                WhenShown<ProductsPicker>(picker =>
+                {
+                    ListView chosen = Field<ListView>(picker, "associatedProductsList");
+                    chosen.Items[0].Selected = true;
+                    Field<Button>(picker, "btnRemove").PerformClick();
+                    CheckBox filter = Field<CheckBox>(picker, "checkBoxFilterByAffectedPlatforms");
+                    filter.Checked = !filter.Checked;
+                    offered = ListTexts(Field<ListView>(picker, "productsList"));
+                    associated = ListTexts(chosen);
+                    Field<Button>(picker, "btnOK").PerformClick();
+                });
+                configure.PerformClick();
+            });
+
+            Assert.Equal(new[] { "CUSTOM-1" }, offered);
+            Assert.Empty(associated);
+        }
+
         // Job 7 (delete): the tool's Delete button removes a selected custom definition from the core once the user
         // confirms; a downloaded (not custom) definition offers no delete.
         [Fact]
