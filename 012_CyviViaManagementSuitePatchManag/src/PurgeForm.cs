@@ -583,6 +583,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				sb.Append((int) VulnerabilityType.Driver +",");
 			if(checkBoxPurgeAV.Checked)
 				sb.Append((int) VulnerabilityType.AntiVirus +",");
+			if(checkBoxPurgeSWPackages.Checked)
+				sb.Append((int) VulnerabilityType.SoftwareCatalog +",");
 
 			//Remove extra comma
 			if (sb.Length > 0)

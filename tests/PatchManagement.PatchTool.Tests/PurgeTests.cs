@@ -49,5 +49,36 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Null(Vulnerability.Find("DE-1", "DEU"));
             Assert.NotNull(Vulnerability.Find("EN-1", "INTL"));
         }
+
+        // Job 7 (purge): with the software packages box ticked beside another kind, the platform's software package
+        // definitions of the unused language go with those of the other kind.
+        [Fact]
+        public void Purge_RemovesTheSoftwarePackages_WhenTheirBoxIsTicked()
+        {
+            int platform = Core.ExecuteInsert("Platform", new[] { "Name", "FilePrefix" }, "Windows 10", "win10");
+            foreach (VulnerabilityType type in new[] { VulnerabilityType.Update, VulnerabilityType.SoftwareCatalog })
+            {
+                int vulnerability = Core.ExecuteInsert("Vulnerability", new[] { "Vul_ID", "Lang", "Title", "Type", "Status" }, type.ToString(), "DEU", type.ToString(), (int)type, (int)Vulnerability.Statuses.Enabled);
+                int patch = Core.ExecuteInsert("Patch", new[] { "Vulnerability_Idn", "Name", "UniqueFilename" }, vulnerability, type + ".exe", type + ".exe");
+                Core.ExecuteNonQueryP("INSERT INTO PatchToPlatform (Patch_Idn, Platform_Idn) VALUES (?, ?)", patch, platform);
+            }
+            PatchSources sources = new PatchSources();
+            sources.PatchLanguages.Add(new PatchLanguage { Prefix = "DEU", LanguageName = "German", Enabled = false });
+            sources.Save();
+            PatchSources.Sources = null;
+            PatchForm tool = OpenPatchTool();
+            WhenShown<PurgeForm>(purge =>
+            {
+                Field<CheckBox>(purge, "checkBoxPurgeUpdates").Checked = true;
+                Field<CheckBox>(purge, "checkBoxPurgeSWPackages").Checked = true;
+                Field<TreeView>(purge, "platformList").Nodes[0].Checked = true;
+                AnswerMessageBox(DialogResult.Yes, DialogResult.OK);
+                Field<Button>(purge, "RemoveBtn").PerformClick();
+            });
+            ToolItem(tool, "purgeButton2").PerformClick();
+
+            Assert.Null(Vulnerability.Find(VulnerabilityType.Update.ToString(), "DEU"));
+            Assert.Null(Vulnerability.Find(VulnerabilityType.SoftwareCatalog.ToString(), "DEU"));
+        }
     }
 }
