@@ -415,7 +415,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Reboot
 			this.HeaderFilterMode});
 			this.listViewApps.FullRowSelect = true;
 			this.listViewApps.HideSelection = false;
-			this.listViewApps.LabelEdit = true;
+			this.listViewApps.LabelEdit = false;
 			resources.ApplyResources(this.listViewApps, "listViewApps");
 			this.listViewApps.Name = "listViewApps";
 			this.listViewApps.Sorting = System.Windows.Forms.SortOrder.Ascending;
