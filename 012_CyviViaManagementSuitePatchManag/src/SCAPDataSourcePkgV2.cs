@@ -216,7 +216,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
             document.Load(file);
-            bool isV2File = document.DocumentElement.Name.Equals("data-stream-collection", StringComparison.OrdinalIgnoreCase)
+            bool isV2File = document.DocumentElement.LocalName.Equals("data-stream-collection", StringComparison.OrdinalIgnoreCase)
                 && document.DocumentElement.NamespaceURI.Equals("http://scap.nist.gov/schema/scap/source/1.2", StringComparison.OrdinalIgnoreCase);
             // Only the first matching file sets the content source; later matches are counted but
             // otherwise ignored.
