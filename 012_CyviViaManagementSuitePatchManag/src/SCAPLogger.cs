@@ -56,15 +56,25 @@ namespace CyviVia.ManagementSuite.PatchManagement
         public static void AddLogEntry(string logEntry)
         {
             //cache log entries in the serial listOfEntries, than flush it once in a while
-            if (c_logEntries.Count == LOG_BUFFER_SIZE)
-                Flush();
+            if (c_logEntries.Count >= LOG_BUFFER_SIZE)
+            {
+                try
+                {
+                    Flush();
+                }
+                catch { }
+            }
             c_logEntries.Add(string.Format("[{0}]: {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), logEntry));
         }
 
         public static void WriteEndInfo()
         {
             c_logEntries.Add(string.Format("============End at: {0}============", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
-            Flush();
+            try
+            {
+                Flush();
+            }
+            catch { }
         }
 
         /// <summary>
