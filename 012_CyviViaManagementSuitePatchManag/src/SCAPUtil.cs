@@ -129,7 +129,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             try
             {
-                using (System.IO.Stream s = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                using (System.IO.Stream s = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     byte[] bytes = CYVIVIA.LDCrypto.Facade.LDMD5.GetHash(s);
                     return Convert.ToBase64String(bytes);
