@@ -1122,11 +1122,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
         private void RestoreSelectedComputerIdns()
         {
             // Computers that are no longer in the new list are simply skipped.
+            Dictionary<Int32, bool> savedComputerIDs = new Dictionary<Int32, bool>(this.selectedComputerIDs);
             foreach (WinConsoleListViewItem item in this.treeListControl1.ListView.Items)
             {
                 if (item.TreeNode is WinConsole.Computer)
                 {
-                    if(selectedComputerIDs.ContainsKey(((Computer)item.TreeNode).ID))
+                    if(savedComputerIDs.ContainsKey(((Computer)item.TreeNode).ID))
                     {
                         item.Selected = true;
                     }
