@@ -267,6 +267,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRemovePanels
 		void SaveDownloadSettings()
 		{
             CRunInfo runInfo = eTask.ClientPolicy.RunInfo;
+            if (runInfo == null)
+            {
+                runInfo = new CRunInfo();
+                eTask.ClientPolicy.RunInfo = runInfo;
+            }
 			if (checkBoxOverrideDownloadOptions.Checked)
 			{
                 // Writes the three box states back as command-line settings, replacing what they
