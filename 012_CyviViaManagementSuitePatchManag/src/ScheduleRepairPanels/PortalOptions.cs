@@ -296,15 +296,17 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
                 const string RECOMMENDED = "recommended";
 
                 string fixNow = eTask.ClientPolicy.RunInfo.GetSetting("fixnow");
-                // A missing fixnow value, or any value other than "optional" or "recommended"
-                // (ignoring case), is shown as required.
+                // A missing fixnow value, or any value other than "optional", "recommended" or
+                // "Aware" (what SavePortalType writes for recommended), ignoring case, is shown
+                // as required.
                 if (fixNow != null)
                 {
                     if (string.Compare(OPTIONAL, fixNow, true) == 0)
                     {
                         radioButtonOptional.Checked = true;
                     }
-                    else if (string.Compare(RECOMMENDED, fixNow, true) == 0)
+                    else if (string.Compare(RECOMMENDED, fixNow, true) == 0 ||
+                             string.Compare(PolicyOperationMode.Aware.ToString(), fixNow, true) == 0)
                     {
                         radioButtonRecommended.Checked = true;
                     }
