@@ -68,8 +68,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleScanPanels
         }
 		public override bool OnLoad()
 		{
-            // RunInfo is read here before the null ClientPolicy check further down runs.
-            if (eTask.ClientPolicy.RunInfo.GetSettingBool("compliance2"))
+            // RunInfo is only read here when a ClientPolicy is already present.
+            if (eTask.ClientPolicy != null && eTask.ClientPolicy.RunInfo.GetSettingBool("compliance2"))
             {
                 Manager.Text = PatchResources2.Caption_ComplianceScan;
             }
