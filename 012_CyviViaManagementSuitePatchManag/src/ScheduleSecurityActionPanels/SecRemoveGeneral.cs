@@ -58,9 +58,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleSecurityActionPanels
 			// that remains.
 			rebootBehaviorTaskSettings.TaskSettingsType = AgentBehavior.TaskSettingsTypeEnum.SelectItem;
 
-			// AntiVirusRemovalNew is not in this array, so its case below is never reached from
-			// this list.
-			BehaviorTypeEnum[] types = new BehaviorTypeEnum[2]{ BehaviorTypeEnum.Eps, BehaviorTypeEnum.AntiVirusDefNew};
+			// AntiVirusRemovalNew supplies the Mac uninstall item in this list.
+			BehaviorTypeEnum[] types = new BehaviorTypeEnum[3]{ BehaviorTypeEnum.Eps, BehaviorTypeEnum.AntiVirusDefNew, BehaviorTypeEnum.AntiVirusRemovalNew};
 			System.Collections.ArrayList glvItems = new System.Collections.ArrayList();
 
 			foreach( int type in types)
