@@ -159,12 +159,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		{
 			if(!type.HasValue) type = Vulnerability.SeverityEnum.Any;
 
-			// The drop-down may have been emptied by ReadOnly, so it is refilled first or the loop
-			// below would find nothing to check.
-			if (0 == this.DropDownItems.Count)
+			// An emptied drop-down is refilled unless ReadOnly; the loop below walks the master
+			// list, so it still finds every item to check.
+			if (!_readOnly && 0 == this.DropDownItems.Count)
 				this.DropDownItems.AddRange(items.ToArray());
 
-			foreach (ToolStripMenuItem item in DropDownItems)
+			foreach (ToolStripMenuItem item in items)
 			{
 				Vulnerability.SeverityEnum allowedType = (Vulnerability.SeverityEnum)item.Tag;
 
