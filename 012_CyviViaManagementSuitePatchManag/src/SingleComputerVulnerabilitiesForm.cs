@@ -205,7 +205,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
                     break;
 
                 case PatchBiz.Vulnerability.ComputerVulnerabilityType.NotScanned:
-                    treeListControl1.TreeView.SelectedNode = _notScanned;
+                    // Spyware and Software have no not-scanned root in the tree, so the detected
+                    // root is selected instead.
+                    treeListControl1.TreeView.SelectedNode = (_fixes == null) ? _vulnerabilities : _notScanned;
                     break;
 
                 case PatchBiz.Vulnerability.ComputerVulnerabilityType.VulnInstallHistory:
