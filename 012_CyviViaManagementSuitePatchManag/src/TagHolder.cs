@@ -127,6 +127,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
             this.ResumeLayout();
 
             // for whenever internal control resizes
+            this.SizeChanged -= new EventHandler(this.TagHolder_SizeChanged);
             this.SizeChanged += new EventHandler(this.TagHolder_SizeChanged);
         }
 
