@@ -34,6 +34,28 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Application control's actions by computer: the actions of the computer chosen are listed below it with their
+        // columns, the security configuration window not being open.
+        [Fact]
+        public void ActionsByComputer_ListTheComputersActionsBelow_WithTheirColumns()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "AC-1", "AC-1", "{A1}");
+            Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application", "MD5Hash" },
+                pc, 104, DateTime.Today.AddDays(-1), @"C:\bad\bad.exe", "md5-bad");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "HIPS");
+                Console.Select<HipsActionsByComputerNode>(tree);
+                Console.SelectRow(tree.ListView, "AC-1");
+                var actions = Console.Find<WinConsoleListView>(Console.Find(tool, "HipsActionListPanel"));
+                int application = actions.Columns.Cast<ColumnHeader>().ToList().FindIndex(c => c.Text == PatchBiz.PatchResources.GetString("HIPS_ColumnHeader.Application"));
+                Assert.True(application >= 0, "the list has no column of the application");
+                Assert.Equal(@"C:\bad\bad.exe", actions.Items[0].SubItems[application].Text);
+            });
+        }
+
         // An application's exception request, approved with a comment to the client (the comment form) and the rights
         // the file is trusted with: the request is approved, the comment kept for the client.
         [Fact]

@@ -40,6 +40,28 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Firewall actions by computer: the actions of the computer chosen are listed below it with their columns, the
+        // security configuration window not being open.
+        [Fact]
+        public void FirewallActionsByComputer_ListTheComputersActionsBelow_WithTheirColumns()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "FW-1", "FW-1");
+            Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application", "MD5Hash" },
+                pc, 102, DateTime.Today.AddDays(-1), @"C:\apps\app.exe", "md5-app");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaFirewall");
+                Console.Select<LDFActionsByComputerNode>(tree);
+                Console.SelectRow(tree.ListView, "FW-1");
+                var actions = Console.Find<WinConsoleListView>(Console.Find(tool, "LDFActionListPanel"));
+                int application = actions.Columns.Cast<ColumnHeader>().ToList().FindIndex(c => c.Text == PatchResources.GetString("HIPS_ColumnHeader.Application"));
+                Assert.True(application >= 0, "the list has no column of the application");
+                Assert.Equal(@"C:\apps\app.exe", actions.Items[0].SubItems[application].Text);
+            });
+        }
+
         static string[] Column(ListView list, int column)
         {
             return Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i].SubItems[column].Text).ToArray();

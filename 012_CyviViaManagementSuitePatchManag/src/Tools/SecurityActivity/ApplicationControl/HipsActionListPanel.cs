@@ -124,10 +124,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			{
                 System.Windows.Forms.ImageList imageList = new ImageList();
                 // Copies the images from the open SecurityConfigForm. If there is no current
-                // instance, this throws, the catch swallows it, and no columns are added.
-                foreach (System.Drawing.Image image in SecurityConfigForm.CurrentInstance._viewHIPSImageList.Images)
+                // instance, no images are copied and the columns are still added.
+                if (SecurityConfigForm.CurrentInstance != null)
                 {
-                    imageList.Images.Add(image);
+                    foreach (System.Drawing.Image image in SecurityConfigForm.CurrentInstance._viewHIPSImageList.Images)
+                    {
+                        imageList.Images.Add(image);
+                    }
                 }
 
                 displayList.SmallImageList = imageList;

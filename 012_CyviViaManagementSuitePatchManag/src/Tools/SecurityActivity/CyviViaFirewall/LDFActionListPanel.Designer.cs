@@ -109,8 +109,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 			try
 			{
                 ImageList IconCache = new ImageList();
-                foreach (System.Drawing.Image image in SecurityConfigForm.CurrentInstance._viewHIPSImageList.Images)
-                    IconCache.Images.Add(image);
+                if (SecurityConfigForm.CurrentInstance != null)
+                    foreach (System.Drawing.Image image in SecurityConfigForm.CurrentInstance._viewHIPSImageList.Images)
+                        IconCache.Images.Add(image);
 
 				displayList.SmallImageList  = IconCache;
 				displayList.Columns.Add("ActionDate", PatchResources.GetString("HIPS_ColumnHeader.ActionDate"), 150);
