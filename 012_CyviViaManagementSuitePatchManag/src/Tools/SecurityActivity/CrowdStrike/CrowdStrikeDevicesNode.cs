@@ -249,7 +249,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CrowdSt
                             : new CrowdStrikeDeviceNode(d, d.DeviceIP));
                     });
 
-                ListView.DataSource = new ArrayList(items);
+                ListView.Invoke((MethodInvoker)(() => ListView.DataSource = new ArrayList(items)));
 
                 ((TreeView)ListView.TreeView).NodeMouseClick += TreeView_NodeMouseClick;
 
@@ -653,7 +653,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CrowdSt
                 })
                 .ContinueWith(filteredList =>
                 {
-                    ListView.DataSource = new ArrayList(filteredList.Result);
+                    ListView.Invoke((MethodInvoker)(() => ListView.DataSource = new ArrayList(filteredList.Result)));
                     
                 }, _cancellationTokenSourceForSearching.Token);
         }
