@@ -77,7 +77,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 
         private string GetSql(string virusName)
         {
-            string filter = string.Format("\"Computer\".\"Security\".\"Quarantined Files\".\"Virus\" = \"{0}\"", virusName);
+            string filter = string.Format("\"Computer\".\"Security\".\"Quarantined Files\".\"Virus\" = \"{0}\"", (virusName ?? string.Empty).Replace("\"", "\"\""));
             return invisibleTreeListNode.GetSql(filter);
         }
 

@@ -88,7 +88,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         /// <returns>Returns sql string.</returns>
         private string GetSql( string virusName )
         {
-            string virusFilter = string.Format( "\"Computer\".\"Security\".\"Infected Files\".\"Virus\" = \"{0}\"", virusName );
+            string virusFilter = string.Format( "\"Computer\".\"Security\".\"Infected Files\".\"Virus\" = \"{0}\"", ( virusName ?? string.Empty ).Replace( "\"", "\"\"" ) );
             return invisibleTreeListNode.GetSql( virusFilter );
         }
 
