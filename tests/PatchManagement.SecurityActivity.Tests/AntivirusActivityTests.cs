@@ -44,6 +44,30 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Quarantine by computer: clearing a file below whose quarantine name the agent did not report sends no command;
+        // the rest of the computer's quarantine is not emptied.
+        [Fact]
+        public void QuarantineByComputer_ClearingAFileWithoutItsQuarantineName_SendsNoCommand()
+        {
+            Console.NewDatabase();
+            int pc = AddComputer("AV-Q2");
+            Console.Db.ExecuteInsert("QuarantinedFiles", new[] { "Computer_Idn", "Filename", "OriginalLocation", "Virus", "QuarantineDate", "Status" },
+                pc, "evil.exe", @"C:\Downloads", "EICAR-Q", DateTime.Now.AddDays(-1), "Quarantined");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<QuarantineByComputerNode>(tree);
+                Console.SelectRow(tree.ListView, "AV-Q2");
+                var files = Console.Find<WinConsoleListView>(Console.Find<QuarantineListPanel>(tool));
+                Assert.Equal(new[] { "evil.exe" }, Console.Texts(files));
+                files.Items[0].Selected = true;
+                files.ExecuteCommand(PatchResources.GetMenuString("Quarantin_MenuTiem.ClearInSelComp"));
+
+                Assert.Equal(0, Console.Db.ExecuteScalarP("select count(*) from DeviceCommand where Computer_Idn = ?", 0, new object[] { pc }));
+            });
+        }
+
         // Recent activity lists the antivirus history rows of the recent days; Purge from that view removes those before
         // the date chosen.
         [Fact]

@@ -140,8 +140,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 
             var computerWithNoGroupMenuOptions = ParentListView.SelectedIndices.Cast<int>().Select(index => ((ParentListView.Items[index] as WinConsoleListViewItem)?.TreeNode as ComputerWithNoGroupMenuOptions)).ToList();
 
-            // An empty joined list falls back to emptying the whole quarantine.
-            string ldavCommand = string.IsNullOrEmpty(cleanFileIDs) ? @"/emptyQuarantine" : $"/deleteQuarantine={cleanFileIDs}";
+            // An empty joined list sends no command.
+            if (string.IsNullOrEmpty(cleanFileIDs)) return;
+            string ldavCommand = $"/deleteQuarantine={cleanFileIDs}";
 
             foreach (var computerWithNoGroup in computerWithNoGroupMenuOptions)
             {
