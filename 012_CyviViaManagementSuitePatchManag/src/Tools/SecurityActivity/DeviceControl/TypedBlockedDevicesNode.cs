@@ -199,7 +199,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
             string csvScopes = ((TreeListNodeEx)Global.MainForm.User).Scopes.CSVScopeList;
             // Scope limits apply only when both the scope filter and the scope list have text.
             bool thereAreScopes = scopeFilter != null && scopeFilter.Trim() != "" && csvScopes != null && csvScopes.Trim() != "";
-            csvScopes = csvScopes.Trim();
+            csvScopes = csvScopes == null ? "" : csvScopes.Trim();
             sql = DateFilter.GetApplyScopeString(ParseAndGenerate(sql, sqlParser), thereAreScopes, csvScopes, TableName);
             return sql;
         }
