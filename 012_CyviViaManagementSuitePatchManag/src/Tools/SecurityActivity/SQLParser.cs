@@ -115,8 +115,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 
             if ("t" == TableAlias)
             {
-                Part3 = Part3 + " LEFT OUTER JOIN " + tableName + " " + TableAlias + " (nolock)  ON ";
-                Part3 = Part3 + ComputerAlias + ".Computer_Idn = " + TableAlias + ".Computer_Idn ";
+                string join = " LEFT OUTER JOIN " + tableName + " " + TableAlias + " (nolock)  ON ";
+                join = join + ComputerAlias + ".Computer_Idn = " + TableAlias + ".Computer_Idn ";
+                int ixWhere = Part3.ToUpper().IndexOf(" WHERE ");
+                Part3 = ixWhere >= 0 ? Part3.Insert(ixWhere, join) : Part3 + join;
             }
 
             return true;
