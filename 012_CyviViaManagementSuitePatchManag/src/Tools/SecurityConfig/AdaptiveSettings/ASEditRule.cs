@@ -267,7 +267,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.AdaptiveS
 
         /// <summary>
         /// Stores whatever the combo box holds as the row's Tag. A non-BehaviorType or empty
-        /// selection leaves the Tag null, which GetSettingSelections then dereferences.
+        /// selection keeps the row's previous Tag.
         /// </summary>
         private void glacial_AfterCellEdit(object source, GLVEmbeddedControlEventArgs args)
         {
@@ -276,7 +276,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.AdaptiveS
 
             ComboBox cmb = (ComboBox)args.Control;
             var type = cmb.SelectedItem as BehaviorType;
-            args.Item.Tag = type;
+            if (type != null)
+            {
+                args.Item.Tag = type;
+            }
         }
 
         private void glacial_Leave(object sender, EventArgs e)
