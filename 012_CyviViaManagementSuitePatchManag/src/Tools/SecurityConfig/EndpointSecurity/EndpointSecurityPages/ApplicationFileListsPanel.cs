@@ -542,13 +542,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
             {
                 comboBoxLearningList.SelectedItem = fileList;
             }
-            // The enabled state is decided by the list added last, so adding a later editable list
-            // enables the combo again.
+            // Once a locked learning list has disabled the combo, later lists leave it disabled; it
+            // is enabled again when the lists are cleared or an editable learning list is added.
             if (!fileList.UserHasEditRight() && fileList.Guid == _learningListGuid)
             {
                 comboBoxLearningList.Enabled = false;
             }
-            else
+            else if (fileList.Guid == _learningListGuid)
             {
                 comboBoxLearningList.Enabled = true;
             }
@@ -645,11 +645,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
                 if (DialogResult.OK == form.ShowDialog())
                 {
                     ListViewItem item = listViewTrustedFileLists.SelectedItems[0];
+                    int comboIndex = comboBoxLearningList.Items.IndexOf(item.Tag);
                     // After OK, the row's marker, name and Tag all come from the list returned by
                     // the form, so later reads of the Tag see the edited list.
                     item.Text = GetLearningString(form.GetTrustedFileList());
                     item.SubItems[1].Text = GetNameString(form.GetTrustedFileList());
                     item.Tag = form.GetTrustedFileList();
+                    if (comboIndex >= 0)
+                    {
+                        comboBoxLearningList.Items[comboIndex] = item.Tag;
+                    }
                 }
             }
             else
@@ -668,10 +673,10 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
             {
                 foreach (ListViewItem item in listViewTrustedFileLists.SelectedItems)
                 {
-                    // The learning list is compared by reference with the combo selection. It
+                    // The learning list is recognised by its GUID. It
                     // stays in the view and an error names it, while the other selected lists are
                     // still removed.
-                    if (comboBoxLearningList.SelectedItem == item.Tag)
+                    if ((item.Tag as TrustedFileList).Guid == _learningListGuid)
                     {
                         string message = String.Format(PatchResources.GetString("TrustedFileList.CannotRemoveLearningList"), item.SubItems[1].Text);
                         StyledMessageBox.Show(message,
@@ -775,6 +780,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
         {
             this.listViewTrustedFileLists.Items.Clear();
             pm.agentBehavior.associatedAppFileLists.Clear();
+            comboBoxLearningList.Items.Clear();
+            comboBoxLearningList.Enabled = true;
         }
 
         /// <summary>
@@ -797,12 +804,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
                     learningListFound = true;
                 }
             }
-            // If the policy's learning list is not among the associated lists, every association
-            // is dropped and only the learning list is added back. A policy therefore always shows
+            // If the policy's learning list is not among the associated lists, it is added to
+            // them. A policy therefore always shows
             // at least its learning list.
             if (!learningListFound)
             {
-                clearAssociatedFileLists();
                 AddTrustedFileList(securityPolicy.LearningListGuid);
             }
 
