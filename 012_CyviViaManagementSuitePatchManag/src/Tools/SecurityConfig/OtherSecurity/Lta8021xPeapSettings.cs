@@ -254,8 +254,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecu
 		{
 			try
 			{
-				// Any failure here is swallowed, and the previous formatted name and thumbprint
-				// are kept.
+				// On failure the formatted name and thumbprint are cleared and the error is
+				// passed to the caller.
 				X509Certificate2 cert = new X509Certificate2(certFilePathInLdlogon);
 				_peap.TrustedRootCertFormattedName =
 					String.Format(
@@ -269,6 +269,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.OtherSecu
 			}
 			catch
 			{
+				_peap.TrustedRootCertFormattedName = String.Empty;
+				_peap.TrustedRootCertThumbPrint = String.Empty;
+				throw;
 			}
 		}
 
