@@ -223,6 +223,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
             buttonNextPage.Enabled = ((currentPage + 1) * PageNumber >= VisibleFiles.Count) ? false : true;
         }
 
+        private void buttonNextPage_Click(object sender, EventArgs e)
+        {
+            currentPage++;
+            ShowCurrentPage();
+        }
+
+        private void buttonPrevPage_Click(object sender, EventArgs e)
+        {
+            if (currentPage > 0) currentPage--;
+            ShowCurrentPage();
+        }
+
+        private void ShowCurrentPage()
+        {
+            Files = VisibleFiles.Skip(PageNumber * currentPage).Take(PageNumber).ToList();
+            trustedFiles.DataSource = Files;
+            GroupTrustedFiles();
+            UpdateNavButtons();
+            trustedFiles_SelectedIndexChanged(null, null);
+        }
+
         private void TrustedFileListControl_Leave(object sender, EventArgs e)
         {
             // The column layout is saved each time focus leaves the control.
@@ -595,12 +616,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
             resources.ApplyResources(this.buttonNextPage, "buttonNextPage");
             this.buttonNextPage.Name = "buttonNextPage";
             this.buttonNextPage.UseVisualStyleBackColor = true;
+            this.buttonNextPage.Click += new EventHandler(this.buttonNextPage_Click);
             // 
             // buttonPrevPage
             // 
             resources.ApplyResources(this.buttonPrevPage, "buttonPrevPage");
             this.buttonPrevPage.Name = "buttonPrevPage";
             this.buttonPrevPage.UseVisualStyleBackColor = true;
+            this.buttonPrevPage.Click += new EventHandler(this.buttonPrevPage_Click);
             // 
             // panelTop
             // 
