@@ -70,33 +70,6 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
             this.AddGroupByToSearchBar();
         }
 
-        /// <summary>
-        /// This runs on the finalizer thread. Every step is wrapped because an exception escaping a
-        /// finalizer ends the process.
-        /// </summary>
-        ~ImportTrustedFilesForm()
-        {
-            try
-            {
-                if (this.trustedFiles.DataSource != null)
-                {
-                    ArrayList l = (ArrayList)this.trustedFiles.DataSource;
-
-                    foreach (object o in l)
-                    {
-                        ((TrustedFile)o).ClearListItems();
-                    }
-                }
-            }
-            catch { }
-
-            try
-            {
-                this.trustedFiles.Dispose();
-            }
-            catch { }
-        }
-
         public ImportTrustedFilesForm(SelectMode mode) : this()
 		{
 			// Only Import mode enables double-click confirmation. In Import mode the copy, delete
@@ -781,6 +754,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
 
         private void trustedFiles_SelectedIndexChanged_1(object sender, EventArgs e)
         {
+            trustedFiles_SelectedIndexChanged(sender, e);
             EnableToolStripButtons();
         }
 
@@ -833,6 +807,22 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				try
+				{
+					if (this.trustedFiles.DataSource != null)
+					{
+						ArrayList l = (ArrayList)this.trustedFiles.DataSource;
+
+						foreach (object o in l)
+						{
+							((TrustedFile)o).ClearListItems();
+						}
+					}
+				}
+				catch { }
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
