@@ -152,7 +152,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
 
         public string ComputerName
         {
-            get { return GetSelectedComputer().DisplayName; }
+            get
+            {
+                ComputerWithNoGroupMenuOptions computer = SelectedComputer;
+                return computer == null ? null : computer.DisplayName;
+            }
         }
 
         internal static Computer GetSelectedComputer()
