@@ -476,13 +476,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
         }
 
         /// <summary>
-        /// Does nothing when the file info ID is negative; otherwise it writes the override to the
+        /// Does nothing when the file info ID is negative or unset; otherwise it writes the override to the
         /// database first and then updates the local value, which also refreshes the icon. A null
         /// trustValue is passed through as is.
         /// </summary>
         internal void OverrideTrust( int? trustValue )
         {
-            if( FileInfoID < 0 ){
+            if( !(FileInfoID >= 0) ){
                 return;
             }
 
