@@ -759,6 +759,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.TrustedFi
             g.DrawLine(drawPen, p1, p3);
             g.DrawLine(drawPenDark, p2, p4);
             g.DrawLine(drawPenDark, p3, p4);
+            drawPen.Dispose();
+            drawPenDark.Dispose();
+            g.Dispose();
         }
 
         private void TrustedFileListForm_Paint(object sender, PaintEventArgs e)
