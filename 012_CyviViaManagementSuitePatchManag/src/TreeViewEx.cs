@@ -10,7 +10,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
     /// </summary>
     public class TreeViewEx : TreeView
     {
-        private const int TVM_SETEXTENDEDSTYLE = 0x1112;
+        private const int TVM_SETEXTENDEDSTYLE = 0x112C;
         private const int TVM_GETEXTENDEDSTYLE = 0x1113;
         private const int TVS_EX_DOUBLEBUFFER = 0x00000004;
 
