@@ -186,14 +186,14 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		}
 		public void SelectDefinitionType(VulnerabilityType type)
 		{
-            // ReadOnly may have emptied the drop-down, so it is refilled before searching for the
-            // match.
-            if (0 == DropDownItems.Count)
+            // ReadOnly may have emptied the drop-down, so the items list is searched for the
+            // match; the drop-down is only refilled when the button is not read-only.
+            if (!_readOnly && 0 == DropDownItems.Count)
             {
                 DropDownItems.AddRange(items.ToArray());
             }
 
-			foreach (ToolStripMenuItem item in DropDownItems)
+			foreach (ToolStripMenuItem item in items)
 			{
 				if(GetVulnerabilityTypeFromButton(item) == type)
 				{
