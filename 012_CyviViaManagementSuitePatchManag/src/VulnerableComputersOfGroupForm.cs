@@ -49,13 +49,13 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				if (set==null)
 					return;
 
-				// The list sits inside a panel on the two forms, but straight in the antivirus
-				// panels, so the owner is found at different depths. A drop on any other host does
-				// nothing.
+				// The list sits inside a panel on VulnerableComputersForm, but straight in
+				// VulnerableComputersOfGroupForm and the antivirus panels, so the owner is found at
+				// different depths. A drop on any other host does nothing.
 				if (this.Parent.Parent is VulnerableComputersForm)
 					((VulnerableComputersForm)this.Parent.Parent).ReloadContents(set.ID);
-				else if(this.Parent.Parent is VulnerableComputersOfGroupForm)
-					((VulnerableComputersOfGroupForm)this.Parent.Parent).ReloadContents(set.ID);
+				else if(this.Parent is VulnerableComputersOfGroupForm)
+					((VulnerableComputersOfGroupForm)this.Parent).ReloadContents(set.ID);
 				else if (this.Parent is CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus.ComputersWithSpecificVirusPanel)
 					((CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus.ComputersWithSpecificVirusPanel)this.Parent).ReloadContents(set.ID);
 				else if (this.Parent is CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviViaAntivirus.ComputersWithQuarantinePanel)
