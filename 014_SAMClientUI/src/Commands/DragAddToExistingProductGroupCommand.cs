@@ -38,14 +38,6 @@ namespace SAM.Client.UI.Commands
         {
             this.productsToAdd = products;
             this.selectedProductGroup = productGroup;
-            // These registrations live from construction until Cleanup. Every live instance
-            // receives messages under these tokens, even one that is not executing.
-            Messenger.Default.Register<ProductGroup>(this, "GetProductGroupCompleted", GetProductGroupCompleted);
-            Messenger.Default.Register<Exception>(this, "GetProductGroupError", GetProductGroupError);
-            Messenger.Default.Register<string>(this, "AddProductGroupMembersCompleted", AddProductGroupMembersCompleted);
-            Messenger.Default.Register<Exception>(this, "AddProductGroupMembersError", AddProductGroupMembersError);
-            Messenger.Default.Register<string>(this, "CalculateProductUsageCompleted", CalculateProductUsageCompleted);
-            Messenger.Default.Register<Exception>(this, "CalculateProductUsageError", CalculateProductUsageError);
         }
         protected override void Cleanup()
         {
@@ -77,6 +69,14 @@ namespace SAM.Client.UI.Commands
 
         public override void OnExecute(object parameter)
         {
+            // These registrations live from execution until Cleanup, so an instance that is not
+            // executing receives no messages under these tokens.
+            Messenger.Default.Register<ProductGroup>(this, "GetProductGroupCompleted", GetProductGroupCompleted);
+            Messenger.Default.Register<Exception>(this, "GetProductGroupError", GetProductGroupError);
+            Messenger.Default.Register<string>(this, "AddProductGroupMembersCompleted", AddProductGroupMembersCompleted);
+            Messenger.Default.Register<Exception>(this, "AddProductGroupMembersError", AddProductGroupMembersError);
+            Messenger.Default.Register<string>(this, "CalculateProductUsageCompleted", CalculateProductUsageCompleted);
+            Messenger.Default.Register<Exception>(this, "CalculateProductUsageError", CalculateProductUsageError);
             // The progress dialog closes on every end path: a failed removal, any error, or
             // completed usage calculation.
             Globals.Instance.ShowProgressDialog(StringResources.AddingProductGroupMembersStatus);
@@ -103,6 +103,7 @@ namespace SAM.Client.UI.Commands
             Globals.Instance.CloseProgressDialog();
             removeProductsCommand.CommandCompleted -= RemoveProductsCommandCompleted;
             removeProductsCommand.CommandFailed -= RemoveProductsCommandFailed;
+            this.Cleanup();
         }
 
         private void RemoveProductsCommandCompleted(object sender, EventArgs e)

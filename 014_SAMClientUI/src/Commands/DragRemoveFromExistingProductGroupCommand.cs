@@ -29,14 +29,6 @@ namespace SAM.Client.UI.Commands
         {
             productsToAdd = products;
             selectedProductGroup = productGroup;
-            // Registration happens at construction, so the instance listens before Execute is
-            // called. Cleanup unregisters again on completion and on every error path.
-            Messenger.Default.Register<ProductGroup>(this, "RemoveProductsFromProductGroupGetProductGroupCompleted", GetProductGroupCompleted);
-            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupGetProductGroupError", GetProductGroupError);
-            Messenger.Default.Register<string>(this, "RemoveProductsFromProductGroupDeleteProductGroupMembersCompleted", DeleteProductGroupMembersCompleted);
-            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupDeleteProductGroupMembersError", DeleteProductGroupMembersError);
-            Messenger.Default.Register<string>(this, "RemoveProductsFromProductGroupCalculateProductUsageCompleted", CalculateProductUsageCompleted);
-            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupCalculateProductUsageError", CalculateProductUsageError);
         }
         
         /// <summary>
@@ -68,6 +60,14 @@ namespace SAM.Client.UI.Commands
 
         public override void OnExecute(object parameter)
         {
+            // Registration happens at execution, so an instance that is never executed does not
+            // listen. Cleanup unregisters again on completion and on every error path.
+            Messenger.Default.Register<ProductGroup>(this, "RemoveProductsFromProductGroupGetProductGroupCompleted", GetProductGroupCompleted);
+            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupGetProductGroupError", GetProductGroupError);
+            Messenger.Default.Register<string>(this, "RemoveProductsFromProductGroupDeleteProductGroupMembersCompleted", DeleteProductGroupMembersCompleted);
+            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupDeleteProductGroupMembersError", DeleteProductGroupMembersError);
+            Messenger.Default.Register<string>(this, "RemoveProductsFromProductGroupCalculateProductUsageCompleted", CalculateProductUsageCompleted);
+            Messenger.Default.Register<Exception>(this, "RemoveProductsFromProductGroupCalculateProductUsageError", CalculateProductUsageError);
             // The shared view model is cleared before use so nothing from an earlier removal
             // carries over.
             ViewModelLocator.ClearRemoveFromExistingProductGroupViewModel();
