@@ -151,8 +151,8 @@ namespace SAM.Client.UI.Commands
                 return;
             }
 
-            // A non-null but empty id list still takes this branch, not the move of all products.
-            if (ProductIdsToMove != null)
+            // An empty id list skips this branch and falls through to the move of all products.
+            if (ProductIdsToMove != null && ProductIdsToMove.Any())
             {
                 // The ids are copied into an ObservableCollection because the service call is made
                 // with that collection.
