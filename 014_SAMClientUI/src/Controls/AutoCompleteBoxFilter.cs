@@ -200,6 +200,7 @@ namespace SAM.Client.UI.Controls
                     // This raises Unchecked, which under this flag skips clearing and adding
                     // NothingSelected.
                     allCheckbox.IsChecked = false;
+                    SyncChildCheckBoxFiltersWithAllCheckBox();
                     var newRepositoryVersionFilters = new ObservableCollection<AutoCompleteDisplaySummary>(selectedFilterCollection);
 
                     foreach (AutoCompleteDisplaySummary item in newRepositoryVersionFilters) {
@@ -466,7 +467,7 @@ namespace SAM.Client.UI.Controls
             spTopCheckBoxes.Children.Add(checkBoxFilter.MainUIElement);
 
             if (!updatingFiltersFromBackEnd) {
-                if (allCheckbox.IsChecked == false) {
+                if (allCheckbox.IsChecked == false && checkBoxFilter.IsChecked == true) {
                     SelectedFilters.Add(new AutoCompleteDisplaySummary() { DisplayName = checkBoxFilter.DisplayName, Idn = checkBoxFilter.ParameterValue });
                 }
             }

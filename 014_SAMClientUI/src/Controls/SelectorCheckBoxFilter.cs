@@ -259,6 +259,7 @@ namespace SAM.Client.UI.Controls
                     // FilterChanged but not SearchRequested, and writes nothing back.
                     updatingFiltersFromBackEnd = true;
                     allCheckbox.IsChecked = false;
+                    SyncChildCheckBoxFiltersWithAllCheckBox();
 
                     // Make a copy of the values.  Because we are going to modify the existing collection, we want to iterate
                     // over a copy of it instead of the original.  Otherwise, when we add new filters to that collection, we'll
@@ -266,7 +267,7 @@ namespace SAM.Client.UI.Controls
                     var valueCopies = new ObservableCollection<AutoCompleteDisplaySummary>(values);
 
                     // Each value either re-checks the child box with the same Idn or adds a new
-                    // one. Boxes whose Idn is not in values keep their current state.
+                    // one. Boxes whose Idn is not in values stay unchecked.
                     foreach (var val in valueCopies)
                     {
                         // Only DisplayName and Idn are copied; Original is not carried over.
