@@ -37,7 +37,20 @@ namespace SAM.Client.UI.Controls
             if (!this.viewModel.IsInDesignMode)
             {
                 this.viewModel.PropertyChanged += this.ViewModelPropertyChanged;
+                this.Loaded += this.PanelLoaded;
+                this.Unloaded += this.PanelUnloaded;
             }
+        }
+
+        private void PanelLoaded(object sender, RoutedEventArgs e)
+        {
+            this.viewModel.PropertyChanged -= this.ViewModelPropertyChanged;
+            this.viewModel.PropertyChanged += this.ViewModelPropertyChanged;
+        }
+
+        private void PanelUnloaded(object sender, RoutedEventArgs e)
+        {
+            this.viewModel.PropertyChanged -= this.ViewModelPropertyChanged;
         }
 
         private void ViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
