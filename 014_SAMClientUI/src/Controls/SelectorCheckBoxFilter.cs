@@ -242,7 +242,7 @@ namespace SAM.Client.UI.Controls
                         // This functionality was reimplemented to all this control is ShowAll aware, which is important
                         // because it effects how the Saved Views are set (whether the value is Idn or passed through
                         // when a very particular parameter specification is set).
-                        if (SelectedFilters.Count() > 0)
+                        if (SelectedFilters.Count() > 0 || ControlFilters.Count > 0 || allCheckbox.IsChecked != true)
                         {
                             // An empty value is only acted on while this control still holds
                             // picks; otherwise nothing happens. ClearChildFilters also writes the
@@ -271,6 +271,11 @@ namespace SAM.Client.UI.Controls
                     foreach (var val in valueCopies)
                     {
                         // Only DisplayName and Idn are copied; Original is not carried over.
+                        if (val.Idn == NothingSelected.Idn)
+                        {
+                            continue;
+                        }
+
                         var filterSummary = new AutoCompleteDisplaySummary { DisplayName = val.DisplayName, Idn = val.Idn };
                         AddAutoCompleteDisplaySummaryFilter(filterSummary);
                     }
@@ -467,6 +472,7 @@ namespace SAM.Client.UI.Controls
                     // list of filters if you modify the existing one.
                     if ((!updatingFiltersFromBackEnd) && (allCheckbox.IsChecked == false))
                     {
+                        RemoveNothingSelected();
                         SelectedFilters.Add(new AutoCompleteDisplaySummary { DisplayName = controlFilter.DisplayName, Idn = controlFilter.ParameterValue });
                     }
 
@@ -643,6 +649,7 @@ namespace SAM.Client.UI.Controls
                 // empty, which means "All".
                 if (allCheckbox.IsChecked == false)
                 {
+                    RemoveNothingSelected();
                     SelectedFilters.Add(new AutoCompleteDisplaySummary { DisplayName = checkBoxFilter.DisplayName, Idn = checkBoxFilter.ParameterValue });
                 }
             }
@@ -657,7 +664,7 @@ namespace SAM.Client.UI.Controls
         public void ChildFilterChanged(object sender, EventArgs e)
         {
             // As we iterate down checkbox filters, don't track changes while in this function...
-            if (inClearFilters || inCheckBoxFilterSync)
+            if (inClearFilters || inCheckBoxFilterSync || updatingFiltersFromUi || updatingFiltersFromBackEnd)
             {
                 return;
             }
@@ -852,6 +859,15 @@ namespace SAM.Client.UI.Controls
         }
 
         #endregion
+
+        private void RemoveNothingSelected()
+        {
+            var marker = SelectedFilters.FirstOrDefault(s => s.Idn == NothingSelected.Idn);
+            if (marker != null)
+            {
+                SelectedFilters.Remove(marker);
+            }
+        }
 
         /// <summary>
         /// This is the only path to the view-model. It is skipped during backend updates and when
