@@ -65,6 +65,10 @@ namespace SAM.Client.UI.Controls
 
         public void TextBoxTextChanged(object sender, TextChangedEventArgs e)
         {
+            if (!string.IsNullOrEmpty(textBox.Text))
+            {
+                textBox.FontStyle = FontStyles.Normal;
+            }
             FireFilterChanged(new EventArgs());
         }
 
