@@ -91,24 +91,24 @@ namespace SAM.Client.UI.Converters
                     var delta = isFuture ? newVal.Subtract(now) : now.Subtract(newVal);
 
                     // Works on whole days of difference, not calendar days; day 0 is then split by
-                    // the hours against the current hour.
+                    // the calendar date against the current date.
                     switch (delta.Days)
                     {
                         case 0:
                             if (isFuture)
                             {
                                 // A gap under a day can still reach tomorrow, e.g. at 22:00 a time
-                                // 5 hours ahead (more than 24-22=2) gives Tomorrow.
-                                if (delta.Hours > 24 - now.Hour)
+                                // 5 hours ahead falls on the next day and gives Tomorrow.
+                                if (newVal.Date != now.Date)
                                 {
                                     return R.StringResources.TomorrowDateString;
                                 }
                             }
                             else
                             {
-                                // Likewise at 03:00 a time 5 hours back (more than 3) falls on the
+                                // Likewise at 03:00 a time 5 hours back falls on the
                                 // previous day and gives Yesterday.
-                                if (delta.Hours > now.Hour)
+                                if (newVal.Date != now.Date)
                                 {
                                     return R.StringResources.YesterdayDateString;
                                 }
