@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using SAM.Client.UI.Extensions;
 using SAM.Client.UI.Utility;
 using Xunit;
 using SAM.Client.UI.InventoryService;
@@ -36,6 +37,16 @@ namespace SAM.Client.UI.Tests
             Assert.Equal(new[] { 12 }, copy.ManufacturerFilter.ManufacturerIds);
             copy.ManufacturerFilter.ManufacturerIds.Add(13);
             Assert.Equal(new[] { 12 }, filter.ManufacturerFilter.ManufacturerIds);
+        }
+
+        [Theory]
+        [InlineData(2020, 12, 31, 2023, 1, 30, 2, 0)]
+        [InlineData(2020, 7, 31, 2023, 6, 30, 2, 11)]
+        public void OnlyWholeYearsAndMonthsBetweenTwoDaysAreCounted(int fromYear, int fromMonth, int fromDay, int toYear, int toMonth, int toDay, int years, int months)
+        {
+            new DateTime(fromYear, fromMonth, fromDay, 12, 0, 0).GetMonthsAndYearsToDate(new DateTime(toYear, toMonth, toDay, 12, 0, 0), out var countedYears, out var countedMonths);
+
+            Assert.Equal(new[] { years, months }, new[] { countedYears, countedMonths });
         }
 
         [Theory]

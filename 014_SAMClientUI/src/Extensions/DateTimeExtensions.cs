@@ -72,7 +72,7 @@ namespace SAM.Client.UI.Extensions
                     years--;
                     int i = start.Month - end.Month;
                     months = 12 - i;
-                    start = start.AddMonths(i);
+                    start = start.AddMonths(-i);
                 }
 
                 // A partial final month is not counted, so months may drop by one.
