@@ -444,9 +444,8 @@ namespace SAM.Client.UI.ViewModel
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     this.SearchResultProducts = products;
-                    // Both properties get the same collection instance, so every returned product
-                    // starts out selected and changes to one show in the other.
-                    this.SelectedProducts = products;
+                    // The selection starts empty and is kept apart from the returned products.
+                    this.SelectedProducts = new ObservableCollection<ProductSummaryDetail>();
                     // HaveResults is false for a null or empty result.
                     this.HaveResults = this.SearchResultProducts != null && this.SearchResultProducts.Count > 0;
                     // The no-results message is always set; HaveResults decides whether it is
