@@ -872,27 +872,35 @@ namespace SAM.Client.UI.ViewModel.Administration
         }
 
         /// <summary>
-        /// Runs on a service worker thread. EndGetUsageAndComplianceLastUpdate is outside any try,
-        /// so a failure here throws and leaves the button disabled with the loading text.
+        /// Runs on a service worker thread. A failure reading the status shows the error state
+        /// and re-enables the button.
         /// </summary>
         private void RunProductUsageAndComplianceCalculationCallback(IAsyncResult asyncResult)
         {
-            Globals.Instance.LogDebug("Product Usage and Compliance Calculations: Calling Admin Service to get last calculation date time");
-            var lastComplianceUpdate = this.AdminService.EndGetUsageAndComplianceLastUpdate(asyncResult);
-            Globals.Instance.InvokeOnUiThread(() =>
+            try
             {
-                // If the server already reports a run, this only shows the running state and does
-                // not start a second calculation.
-                if (lastComplianceUpdate.IsCalculating)
+                Globals.Instance.LogDebug("Product Usage and Compliance Calculations: Calling Admin Service to get last calculation date time");
+                var lastComplianceUpdate = this.AdminService.EndGetUsageAndComplianceLastUpdate(asyncResult);
+                Globals.Instance.InvokeOnUiThread(() =>
                 {
-                    Globals.Instance.LogDebug("Product Usage and Compliance Calculations: Calculation already running");
-                    ShowProductUsageCalculating();
-                }
-                else
-                {
-                    CalculateAllProductsUsageAndCompliance();
-                }
-            });
+                    // If the server already reports a run, this only shows the running state and does
+                    // not start a second calculation.
+                    if (lastComplianceUpdate.IsCalculating)
+                    {
+                        Globals.Instance.LogDebug("Product Usage and Compliance Calculations: Calculation already running");
+                        ShowProductUsageCalculating();
+                    }
+                    else
+                    {
+                        CalculateAllProductsUsageAndCompliance();
+                    }
+                });
+            }
+            catch (Exception e)
+            {
+                Globals.Instance.LogError("Product Usage and Compliance Calculations: Error while reading last calculation date time", e);
+                ShowProductUsageAndComplianceCalculationError(e);
+            }
         }
 
         /// <summary>
@@ -967,12 +975,19 @@ namespace SAM.Client.UI.ViewModel.Administration
         /// <param name="asyncResult"></param>
         public void GetUsageAndComplianceLastUpdateDateTimeCallback(IAsyncResult asyncResult)
         {
-            // No try here either, so a service failure leaves the loading text showing.
-            var result = this.AdminService.EndGetUsageAndComplianceLastUpdate(asyncResult);
-            Globals.Instance.InvokeOnUiThread(() =>
+            try
             {
-                LastProductUsageAndComplianceCalculationResult = result;
-            });
+                var result = this.AdminService.EndGetUsageAndComplianceLastUpdate(asyncResult);
+                Globals.Instance.InvokeOnUiThread(() =>
+                {
+                    LastProductUsageAndComplianceCalculationResult = result;
+                });
+            }
+            catch (Exception e)
+            {
+                Globals.Instance.LogError("Product Usage and Compliance Calculations: Error while reading last calculation date time", e);
+                ShowProductUsageAndComplianceCalculationError(e);
+            }
         }
 
         /// <summary>
@@ -1082,11 +1097,19 @@ namespace SAM.Client.UI.ViewModel.Administration
         /// <param name="asyncResult"></param>
         public void GetPublishLdApplLastUpdateCallback(IAsyncResult asyncResult)
         {
-            var result = this.AdminService.EndGetPublishLdApplLastUpdate(asyncResult);
-            Globals.Instance.InvokeOnUiThread(() =>
+            try
             {
-                LastPublishLdApplResult = result;
-            });
+                var result = this.AdminService.EndGetPublishLdApplLastUpdate(asyncResult);
+                Globals.Instance.InvokeOnUiThread(() =>
+                {
+                    LastPublishLdApplResult = result;
+                });
+            }
+            catch (Exception e)
+            {
+                Globals.Instance.LogError("Publish Ldappl: Error while reading last time ldappl was published", e);
+                ShowPublishLdapplError(e);
+            }
         }
 
         /// <summary>
@@ -1104,24 +1127,31 @@ namespace SAM.Client.UI.ViewModel.Administration
 
         private void StartReclamationCompleted(IAsyncResult asyncResult)
         {
-            Globals.Instance.LogDebug("Run Reclamation: Calling Admin Service to get last reclamation date time");
-            // Runs on a worker thread with no try, so a failure leaves the button disabled with
-            // the loading text.
-            var lastReclamationUpdate = this.AdminService.EndGetRunReclamationLastUpdate(asyncResult);
-            Globals.Instance.InvokeOnUiThread(() =>
+            try
             {
-                // Unlike publish, CanUpdate is not checked before starting. Only a run that is
-                // already going stops a new one.
-                if (lastReclamationUpdate.IsCalculating)
+                Globals.Instance.LogDebug("Run Reclamation: Calling Admin Service to get last reclamation date time");
+                // Runs on a worker thread; a failure shows the error state and re-enables the button.
+                var lastReclamationUpdate = this.AdminService.EndGetRunReclamationLastUpdate(asyncResult);
+                Globals.Instance.InvokeOnUiThread(() =>
                 {
-                    Globals.Instance.LogDebug("Run Reclamation: reclamation already running");
-                    ShowRunReclamationCalculating();
-                }
-                else
-                {
-                    RunReclamationProcess();
-                }
-            });
+                    // Unlike publish, CanUpdate is not checked before starting. Only a run that is
+                    // already going stops a new one.
+                    if (lastReclamationUpdate.IsCalculating)
+                    {
+                        Globals.Instance.LogDebug("Run Reclamation: reclamation already running");
+                        ShowRunReclamationCalculating();
+                    }
+                    else
+                    {
+                        RunReclamationProcess();
+                    }
+                });
+            }
+            catch (Exception e)
+            {
+                Globals.Instance.LogError("Run Reclamation: Error while reading last reclamation date time", e);
+                ShowRunReclamationError(e);
+            }
         }
 
         /// <summary>
@@ -1187,11 +1217,19 @@ namespace SAM.Client.UI.ViewModel.Administration
         /// <param name="asyncResult"></param>
         public void UpdateLastRunReclamationInfoCompleted(IAsyncResult asyncResult)
         {
-            var result = this.AdminService.EndGetRunReclamationLastUpdate(asyncResult);
-            Globals.Instance.InvokeOnUiThread(() =>
+            try
             {
-                LastRunReclamationResult = result;
-            });
+                var result = this.AdminService.EndGetRunReclamationLastUpdate(asyncResult);
+                Globals.Instance.InvokeOnUiThread(() =>
+                {
+                    LastRunReclamationResult = result;
+                });
+            }
+            catch (Exception e)
+            {
+                Globals.Instance.LogError("Run Reclamation: Error while reading last reclamation date time", e);
+                ShowRunReclamationError(e);
+            }
         }
 
       
