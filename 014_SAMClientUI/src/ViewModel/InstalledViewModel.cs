@@ -1361,8 +1361,8 @@ namespace SAM.Client.UI.ViewModel
 
                             // Worked example: with a total of 25000 and ItemCount 10000, requests
                             // start at 1, 11 and 21. After the third page the count is no longer
-                            // below the total, so the chain stops.
-                            if (SummaryInstalled.Count < SummaryInstalledTotalCount)
+                            // below the total, so the chain stops. An empty page stops it too.
+                            if (SummaryInstalled.Count < SummaryInstalledTotalCount && summaryDetails.Count > 0)
                             {
                                 // The start index moves forward before the request goes out. If a
                                 // cancel then discards this page, StartIndex still points at it,
@@ -1403,6 +1403,8 @@ namespace SAM.Client.UI.ViewModel
                         // HaveResults is left unchanged here, so rows from pages loaded before the
                         // failure stay marked as results.
                         LoadingResults = false;
+                        ResumeSearchAvailable = SummaryInstalled.Count < SummaryInstalledTotalCount;
+                        SummaryInstalled.ResumeNotifications();
 
                         unityContainer.Resolve<ILogger>().Error("GetProductSummaryResultsError", ex);
                         OnGetProductSummaryResultsError(this, new ExceptionEventArgs(ex));

@@ -1578,9 +1578,9 @@ namespace SAM.Client.UI.ViewModel
                         this.UpdateDisplayCount();
 
                         // Paging stops once the collected count reaches the total read at the
-                        // start of the search. If the server returns fewer rows than it counted,
-                        // the request repeats with a higher start index until the counts meet.
-                        if (this.Licenses.Count < this.TotalCount)
+                        // start of the search, or when a page comes back empty because the server
+                        // has fewer rows than it counted.
+                        if (this.Licenses.Count < this.TotalCount && licenseSummaryDisplayDetail.Count > 0)
                         {
                             // Get the rest of the results
                             this.CurrentActiveSearch.StartIndex = this.CurrentActiveSearch.StartIndex +
@@ -1623,6 +1623,8 @@ namespace SAM.Client.UI.ViewModel
                 Globals.Instance.InvokeOnUiThread(() =>
                     {
                         this.LoadingResults = false;
+                        this.ResumeSearchAvailable = this.Licenses.Count < this.TotalCount;
+                        this.Licenses.ResumeNotifications();
                         this.unityContainer.Resolve<ILogger>().Error("GetLicenseSummaryError", ex);
                         if(OnGetLicenseSummaryResultsError != null)
                             OnGetLicenseSummaryResultsError(this, new ExceptionEventArgs(ex));

@@ -594,6 +594,13 @@ namespace SAM.Client.UI.ViewModel.Administration
         /// <param name="ignore"></param>
         public void SaveComputerGroupCompleted(string ignore)
         {
+            if (LoadingResults)
+            {
+                SearchPending = true;
+                ShouldCancelSearch = true;
+                return;
+            }
+
             ClearAndGetComputerGroups();
         }
 
@@ -670,9 +677,9 @@ namespace SAM.Client.UI.ViewModel.Administration
 
                         // Paging continues while loaded items fall short of the count. For
                         // example, with a total of 25000 and pages of 10000, requests start at 1,
-                        // 10001 and 20001. If the server returns fewer rows than the count,
-                        // requests keep going.
-                        if (ComputerGroups.Count < TotalCount)
+                        // 10001 and 20001. An empty page ends paging even if the count is not
+                        // reached.
+                        if (ComputerGroups.Count < TotalCount && results.Count > 0)
                         {
                             // StartIndex is advanced before the request. A later resume therefore
                             // asks for the page after the last one requested, not the one just
@@ -701,8 +708,8 @@ namespace SAM.Client.UI.ViewModel.Administration
             }
             catch (Exception ex)
             {
-                // Unlike the count callback, a page failure leaves HaveResults as it was, because
-                // earlier pages may already be shown.
+                // Unlike the count callback, a page failure sets HaveResults from the pages already
+                // loaded, because earlier pages may already be shown.
                 if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(ex))
                 {
                     return;
@@ -711,6 +718,12 @@ namespace SAM.Client.UI.ViewModel.Administration
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     LoadingResults = false;
+                    if (ComputerGroups != null)
+                    {
+                        HaveResults = ComputerGroups.Count > 0;
+                        ResumeSearchAvailable = (ComputerGroups.Count < TotalCount);
+                        ComputerGroups.ResumeNotifications();
+                    }
                     unityContainer.Resolve<ILogger>().Error("GetComputerGroupsError", ex);
                     Messenger.Default.Send(ex, "GetComputerGroupsError");
                 });

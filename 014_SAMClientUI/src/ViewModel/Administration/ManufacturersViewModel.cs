@@ -650,6 +650,8 @@ namespace SAM.Client.UI.ViewModel.Administration
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     ManufacturersLoadingState = DataViewState.LoadedNoData;
+                    ResumeSearchAvailable = Manufacturers.Count < ManufacturersTotalCount;
+                    Manufacturers.ResumeNotifications();
                     unityContainer.Resolve<ILogger>().Error("GetMergedManufacturersErrorEvent", ex);
                     Messenger.Default.Send(ex, "GetMergedManufacturersErrorEvent");
                 });
