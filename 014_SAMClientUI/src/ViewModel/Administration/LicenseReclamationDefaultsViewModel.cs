@@ -423,7 +423,7 @@ namespace SAM.Client.UI.ViewModel.Administration
             }
             catch (Exception ex)
             {
-                // On failure DefaultsLoadState stays Loading, so RefreshCommand stays disabled.
+                // On failure DefaultsLoadState leaves Loading, so RefreshCommand is enabled again.
                 // Nothing is logged here.
                 CallOnGetProductReclamationDefaultsError(ex);
             }
@@ -433,6 +433,8 @@ namespace SAM.Client.UI.ViewModel.Administration
         {
             Globals.Instance.InvokeOnUiThread(() =>
             {
+                DefaultsLoadState = SAM.Client.UI.Enumerations.DataViewState.LoadedNoData;
+
                 if (OnGetProductReclamationDefaultsError != null)
                 {
                     OnGetProductReclamationDefaultsError(this, new ExceptionEventArgs(exception));
@@ -461,9 +463,9 @@ namespace SAM.Client.UI.ViewModel.Administration
                 // Null numbers from the service load as 0, so a missing value and an explicit 0
                 // look the same here and are saved back as 0.
                 this.AvailableLicenses = reclamationToLoadFrom.AvailableLicenseThresh.GetValueOrDefault(0);
-                // Loads from IsLimitProductReclamationEnabled, while ToSlmProductReclamation
-                // writes this value to IsEnabled.
-                this.IsEnabled = reclamationToLoadFrom.IsLimitProductReclamationEnabled;
+                // Loads from IsEnabled, the same field ToSlmProductReclamation
+                // writes this value to.
+                this.IsEnabled = reclamationToLoadFrom.IsEnabled;
                 this.LimitReclamation = reclamationToLoadFrom.LimitProductReclamation;
                 this.MaxAvailableLicenses = reclamationToLoadFrom.MaxAvailableLicenses.GetValueOrDefault(0);
                 this.NumberOfDaysBetweenReclamations = reclamationToLoadFrom.RunInterval.GetValueOrDefault(0);
