@@ -626,7 +626,7 @@ namespace SAM.Client.UI.ViewModel.Administration
                     UpdateDisplayCount();
 
                     // Determine if we need to retrieve our next chunk of data.
-                    if (Manufacturers.Count < ManufacturersTotalCount)
+                    if (Manufacturers.Count < ManufacturersTotalCount && results.Count > 0)
                     {
                         CurrentActiveSearch.StartIndex += CurrentActiveSearch.ItemCount;
                         GetManufacturers(CurrentActiveSearch.SearchText, CurrentActiveSearch.StartIndex,
@@ -634,9 +634,9 @@ namespace SAM.Client.UI.ViewModel.Administration
                     }
                     else
                     {
-                        // This looks only at the last page, so a final empty page marks the state
-                        // as no data even when earlier pages filled the grid.
-                        ManufacturersLoadingState = results.Count > 0 ? DataViewState.LoadedWithData : DataViewState.LoadedNoData;
+                        // An empty last page ends paging, so the state follows the whole list,
+                        // not the last page.
+                        ManufacturersLoadingState = Manufacturers.Count > 0 ? DataViewState.LoadedWithData : DataViewState.LoadedNoData;
                         Manufacturers.ResumeNotifications();
                     }
                 });
@@ -666,10 +666,15 @@ namespace SAM.Client.UI.ViewModel.Administration
             IAdministrationService manufacturerService = unityContainer.Resolve<IAdministrationService>();
             // The row being filled is passed as async state so the callback knows which group to
             // append to.
-            manufacturerService.BeginGetMergedManufacturers(manufacturerToUpdate.ManufacturerId, UpdateMergedManufacturersCompleted, manufacturerToUpdate);
+            manufacturerService.BeginGetMergedManufacturers(manufacturerToUpdate.ManufacturerId, ar => UpdateMergedManufacturersCompleted(ar, manufacturerService), manufacturerToUpdate);
         }
 
         public void UpdateMergedManufacturersCompleted(IAsyncResult result)
+        {
+            UpdateMergedManufacturersCompleted(result, unityContainer.Resolve<IAdministrationService>());
+        }
+
+        private void UpdateMergedManufacturersCompleted(IAsyncResult result, IAdministrationService manufacturerService)
         {
             var viewModelToUpdate = result.AsyncState as IManufacturerInfoViewModel;
             if (viewModelToUpdate == null)
@@ -677,8 +682,25 @@ namespace SAM.Client.UI.ViewModel.Administration
                 return;
             }
 
-            IAdministrationService manufacturerService = unityContainer.Resolve<IAdministrationService>();
-            ObservableCollection<ManufacturerSummary> manufacturerSummaries = manufacturerService.EndGetMergedManufacturers(result);
+            ObservableCollection<ManufacturerSummary> manufacturerSummaries;
+            try
+            {
+                manufacturerSummaries = manufacturerService.EndGetMergedManufacturers(result);
+            }
+            catch (Exception ex)
+            {
+                if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(ex))
+                {
+                    return;
+                }
+                Globals.Instance.InvokeOnUiThread(() =>
+                {
+                    MergedManufacturersLoadingState = DataViewState.LoadedNoData;
+                    unityContainer.Resolve<ILogger>().Error("GetMergedManufacturersErrorEvent", ex);
+                    Messenger.Default.Send(ex, "GetMergedManufacturersErrorEvent");
+                });
+                return;
+            }
 
             Globals.Instance.InvokeOnUiThread(() =>
             {
