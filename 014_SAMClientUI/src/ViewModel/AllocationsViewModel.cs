@@ -704,6 +704,10 @@ namespace SAM.Client.UI.ViewModel
                 // Check if it is an authentication exception. In this case, the login modal will be displayed.
                 if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
                 {
+                    Globals.Instance.InvokeOnUiThread(delegate
+                    {
+                        AllocationsLoadingState = Enumerations.DataViewState.LoadedNoData;
+                    });
                     return;
                 }
 
