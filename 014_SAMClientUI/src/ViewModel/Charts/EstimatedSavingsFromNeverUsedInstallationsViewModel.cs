@@ -75,6 +75,7 @@ namespace SAM.Client.UI.ViewModel.Charts
           return;
 
         _neverUsedGraphCounter = value;        
+        RaisePropertyChanged(NeverUsedGraphCounterPropertyName);
       }
     }
 
