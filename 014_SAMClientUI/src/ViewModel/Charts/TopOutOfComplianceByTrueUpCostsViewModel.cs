@@ -92,9 +92,9 @@ namespace SAM.Client.UI.ViewModel.Charts
             {
                 if (outOfComplianceGraphCounter == value) return;
 
-                // No property change is raised here, so the command is only refreshed when
-                // OutOfCompliance is set.
+                // The command is only refreshed when OutOfCompliance is set.
                 outOfComplianceGraphCounter = value;
+                this.RaisePropertyChanged(OutOfComplianceGraphCounterPropertyName);
             }
         }
 
