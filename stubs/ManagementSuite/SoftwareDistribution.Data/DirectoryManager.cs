@@ -8,6 +8,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.DirectoryServices;
 using System.Linq;
+using System.Reflection;
 using CyviVia.DrManAPI;
 using CyviVia.ManagementSuite.Data;
 using CyviVia.ManagementSuite.Database;
@@ -299,10 +300,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
         /// Closes the searcher's and entry's connections. Mono's LDAP client can throw NullReferenceException while it
         /// closes a connection whose reader thread has already ended; what was read stands.
         /// </summary>
+        /// <remarks>
+        /// Mono's LDAP client closes an authenticated connection by sending an unbind and closing the socket, and only then
+        /// aborting its reader thread (Thread.Abort), which by then may be raising the closed socket's exception; Mono 6.8
+        /// then fails an assertion (exception.c, "is_ok (error)") and the whole process aborts, or hangs in its crash
+        /// reporter. After an anonymous bind the client sends no unbind and leaves the socket open until the reader is
+        /// aborted, so the entry's or searcher's own connection (on Mono, its field _conn) is made anonymous before it is
+        /// closed.
+        /// </remarks>
         static void Close(params IDisposable[] used)
         {
             foreach (IDisposable connection in used)
             {
+                Unbind(connection);
                 try
                 {
                     connection.Dispose();
@@ -310,6 +320,22 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Data
                 catch (NullReferenceException)
                 {
                 }
+            }
+        }
+
+        static void Unbind(IDisposable used)
+        {
+            FieldInfo field = used.GetType().GetField("_conn", BindingFlags.Instance | BindingFlags.NonPublic);
+            object ldap = field == null ? null : field.GetValue(used);
+            if (ldap == null || !(bool)ldap.GetType().GetProperty("Connected").GetValue(ldap, null))
+                return;
+            try
+            {
+                ldap.GetType().GetMethod("Bind", new[] { typeof(string), typeof(string) }).Invoke(ldap, new object[] { null, null });
+            }
+            catch (TargetInvocationException e)
+            {
+                RollingLog.Log("The directory refused an anonymous bind: {0}", e.InnerException.Message);
             }
         }
 
