@@ -37,6 +37,24 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             ToolItem(tool, "toolBarButtonNewVulnerability2").PerformClick();
         }
 
+        /// <summary>
+        /// A new custom definition with one rule, "Agent rule" for agent.exe; the action goes on to fill the rule's pages.
+        /// </summary>
+        static void NewAgentRule(PatchForm tool, string id, Action<PatchPropertyForm, Panel> fillRule)
+        {
+            NewDefinition(tool, definition =>
+            {
+                Field<TextBox>(definition, "textBoxVulID").Text = id;
+                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
+            }, (rule, pages) =>
+            {
+                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
+                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
+                fillRule(rule, pages);
+            });
+        }
+
         // Job 6: the tool's New button edits a new custom definition; a detection rule added in the rule sheet is
         // saved with it in the core.
         [Fact]
@@ -89,15 +107,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             }
             PatchForm tool = OpenPatchTool();
             string[] offered = null;
-            NewDefinition(tool, definition =>
+            NewAgentRule(tool, "MY-3", (rule, pages) =>
             {
-                Field<TextBox>(definition, "textBoxVulID").Text = "MY-3";
-                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
-            }, (rule, pages) =>
-            {
-                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
-                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
-                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
                 TreeView tree = Field<TreeView>(rule, "treeView");
                 tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedPlatforms"));
                 CheckedListBox platforms = Field<CheckedListBox>(pages.Controls.OfType<PlatformsControl>().Single(), "listPlatforms");
@@ -129,15 +140,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-1", "In-house agent", 1);
             PatchForm tool = OpenPatchTool();
             string[] offered = null, associated = null;
-            NewDefinition(tool, definition =>
+            NewAgentRule(tool, "MY-4", (rule, pages) =>
             {
-                Field<TextBox>(definition, "textBoxVulID").Text = "MY-4";
-                Field<TextBox>(definition, "textBoxTitle").Text = "In-house agent fix";
-            }, (rule, pages) =>
-            {
-                Field<TextBox>(pages.Controls.OfType<GeneralInfoControl>().Single(), "textBoxName").Text = "Agent rule";
-                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxUniqueFilename").Text = "agent.exe";
-                Field<TextBox>(pages.Controls.OfType<PatchInformationControl>().Single(), "textBoxHash").Text = "bm90IGEgaGFzaA==";
                 TreeView tree = Field<TreeView>(rule, "treeView");
                 tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
                 Button configure = Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure");
