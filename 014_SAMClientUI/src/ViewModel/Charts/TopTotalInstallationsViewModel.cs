@@ -137,7 +137,7 @@ namespace SAM.Client.UI.ViewModel.Charts
         private static ObservableCollection<GraphCounterViewModel> CreateGetTotalInstalledSummaryList(IEnumerable<ProductSummaryDetail> productSummaries, Brush brush)
         {
             var productCanAddActionItemGraphCountViewModels = new ObservableCollection<GraphCounterViewModel>();
-            foreach (var productSummary in productSummaries)
+            foreach (var productSummary in productSummaries ?? Enumerable.Empty<ProductSummaryDetail>())
             {
                 var description = new StringBuilder();
                 description.AppendLine(productSummary.GetProductNameVersion());
