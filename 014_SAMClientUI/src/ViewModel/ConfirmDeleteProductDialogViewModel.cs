@@ -87,9 +87,22 @@ namespace SAM.Client.UI.ViewModel
                 {
                     // The result is ended inside the UI-thread delegate, so any exception from the
                     // end call is raised on the UI thread, not in this callback.
-                    SLM_ProductReclamation productReclamationResult = administrationService.EndGetProductReclamation(asyncCallbackResult);
-                    // This flag has to ensure reclamation is configured on the Product
-                    HasProductReclamationConfigured = productReclamationResult != null && Convert.ToBoolean(productReclamationResult.Enabled);
+                    try
+                    {
+                        SLM_ProductReclamation productReclamationResult = administrationService.EndGetProductReclamation(asyncCallbackResult);
+                        // This flag has to ensure reclamation is configured on the Product
+                        HasProductReclamationConfigured = productReclamationResult != null && Convert.ToBoolean(productReclamationResult.Enabled);
+                    }
+                    catch (Exception e)
+                    {
+                        if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
+                        {
+                            return;
+                        }
+
+                        HasProductReclamationConfigured = false;
+                        unityContainer.Resolve<ILogger>().Error("GetProductReclamationError", e);
+                    }
                 });
             },null);
         }
