@@ -129,7 +129,7 @@ namespace SAM.Client.UI.ViewModel.Controls.Reclamation
         /// </summary>
         public void ValidateEmail()
         {
-            // Edits made while a check is running are not validated again when that check
+            // Edits made while a check is running are validated again when that check
             // finishes.
             if (emailIsBeingValidated)
             {
@@ -165,11 +165,28 @@ namespace SAM.Client.UI.ViewModel.Controls.Reclamation
 
             #region Perform async email validation
 
-            this.AdministrationService.BeginIsValidEmailAddressList(this.EmailDistributionList, (asyncResult =>
+            var listToValidate = this.EmailDistributionList;
+            this.AdministrationService.BeginIsValidEmailAddressList(listToValidate, (asyncResult =>
             {
-                // This runs on the service thread. If the end call throws, the flag is never reset
-                // and later validations are skipped.
-                var isValid = this.AdministrationService.EndIsValidEmailAddressList(asyncResult);
+                // This runs on the service thread. If the end call throws, the flag is still reset
+                // so later validations run.
+                bool isValid;
+                try
+                {
+                    isValid = this.AdministrationService.EndIsValidEmailAddressList(asyncResult);
+                }
+                catch (System.Exception)
+                {
+                    Globals.Instance.InvokeOnUiThread(() =>
+                    {
+                        this.emailIsBeingValidated = false;
+                        if (this.EmailDistributionList != listToValidate)
+                        {
+                            this.ValidateEmail();
+                        }
+                    });
+                    return;
+                }
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     if(isValid)
@@ -184,8 +201,12 @@ namespace SAM.Client.UI.ViewModel.Controls.Reclamation
                     // Reset on the UI thread after the error change, so the next edit starts a new
                     // check.
                     this.emailIsBeingValidated = false;
+                    if (this.EmailDistributionList != listToValidate)
+                    {
+                        this.ValidateEmail();
+                    }
                 });
-            }), this.EmailDistributionList);
+            }), listToValidate);
 
             #endregion
         }
