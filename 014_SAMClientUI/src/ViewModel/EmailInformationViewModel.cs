@@ -128,8 +128,8 @@ namespace SAM.Client.UI.ViewModel
 
         void Validate()
         {
-            // While an address check is pending, further changes are skipped and not queued, so an
-            // edit made during the check is not validated until the next change.
+            // While an address check is pending, further changes are skipped; an edit made during
+            // the check is validated when that check finishes.
             if (emailIsBeingValidated)
             {
                 return;
@@ -169,11 +169,28 @@ namespace SAM.Client.UI.ViewModel
 
             // The server decides whether the list is valid. The flag clears only when the callback
             // runs on the UI thread.
-            this.AdministrationService.BeginIsValidEmailAddressList(EmailDistributionList, asyncResult =>
+            var listToValidate = EmailDistributionList;
+            this.AdministrationService.BeginIsValidEmailAddressList(listToValidate, asyncResult =>
             {
-                // If End throws, the flag is never cleared, and every later Validate call returns
-                // early.
-                bool isValid = this.AdministrationService.EndIsValidEmailAddressList(asyncResult);
+                // If End throws, the flag is still cleared so later changes are validated again.
+                bool isValid;
+                try
+                {
+                    isValid = this.AdministrationService.EndIsValidEmailAddressList(asyncResult);
+                }
+                catch (System.Exception)
+                {
+                    Globals.Instance.InvokeOnUiThread(() =>
+                    {
+                        emailIsBeingValidated = false;
+                        if (EmailDistributionList != listToValidate)
+                        {
+                            Validate();
+                        }
+                    });
+                    return;
+                }
+
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     if (isValid)
@@ -186,8 +203,12 @@ namespace SAM.Client.UI.ViewModel
                     }
 
                     emailIsBeingValidated = false;
+                    if (EmailDistributionList != listToValidate)
+                    {
+                        Validate();
+                    }
                 });
-            }, EmailDistributionList);
+            }, listToValidate);
         }
         #endregion
 
