@@ -796,8 +796,26 @@ namespace SAM.Client.UI.ViewModel
             {
                 administrationService.BeginGetReclamationTemplateOrAppDefaults((asyncResult) =>
                 {
-                    var reclamationInfo = administrationService.EndGetReclamationTemplateOrAppDefaults(asyncResult);
-                    GetProductReclamationInfoCompleted(reclamationInfo);
+                    try
+                    {
+                        var reclamationInfo = administrationService.EndGetReclamationTemplateOrAppDefaults(asyncResult);
+                        GetProductReclamationInfoCompleted(reclamationInfo);
+                    }
+                    catch (Exception e)
+                    {
+                        if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
+                            return;
+
+                        Globals.Instance.InvokeOnUiThread(() =>
+                        {
+                            SetDefaultProductReclamation();
+
+                            var logger = this.Container.Resolve<ILogger>();
+                            logger.Error("GetProductReclamationError", e);
+
+                            RaiseGetProductReclamationError(e);
+                        });
+                    }
                 }, null);
                 return;
             }
@@ -851,10 +869,25 @@ namespace SAM.Client.UI.ViewModel
                 {
                     administrationService.BeginGetReclamationTemplateOrAppDefaults((asyncResult) =>
                     {
-                        var service = this.Container.Resolve<IAdministrationService>();
-                        var reclamationInfo = service.EndGetReclamationTemplateOrAppDefaults(asyncResult);
+                        try
+                        {
+                            var service = this.Container.Resolve<IAdministrationService>();
+                            var reclamationInfo = service.EndGetReclamationTemplateOrAppDefaults(asyncResult);
 
-                        GetProductReclamationInfoCompleted(reclamationInfo);
+                            GetProductReclamationInfoCompleted(reclamationInfo);
+                        }
+                        catch (Exception e)
+                        {
+                            if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
+                                return;
+
+                            Globals.Instance.InvokeOnUiThread(() =>
+                            {
+                                SetDefaultProductReclamation();
+                                this.Container.Resolve<ILogger>().Error("GetProductReclamationError", e);
+                                RaiseGetProductReclamationError(e);
+                            });
+                        }
                     }, null);
                 }
                 GetProductReclamationInfoCompleted(reclamation);
@@ -1159,7 +1192,7 @@ namespace SAM.Client.UI.ViewModel
         {
             // A deep clone is used, so later edits to the usage list do not change the
             // installation detection list, and the other way round.
-            ProductUsageFiles = Utils.DeepClone(ProductDefinitionFiles);
+            ProductDefinitionFiles = Utils.DeepClone(ProductUsageFiles);
         }
 
         public override Int32 ProductIdReportFilter => SelectedProduct.Product_Idn;

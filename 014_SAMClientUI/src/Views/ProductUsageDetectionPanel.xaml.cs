@@ -83,7 +83,7 @@ namespace SAM.Client.UI.Views
 		}
 		private void UseFileDetectionFilesButtonClick(object sender, RoutedEventArgs e)
 		{
-			model.CopyProductUsageFilesToInstallationDetection();
+			model.ProductUsageFiles = Utils.DeepClone(model.ProductDefinitionFiles);
 		}
 
 		private void UsageDetectionFilesSelectionChanged(object sender, Telerik.Windows.Controls.SelectionChangeEventArgs e)
