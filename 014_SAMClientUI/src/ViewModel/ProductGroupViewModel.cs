@@ -1305,10 +1305,12 @@ namespace SAM.Client.UI.ViewModel
         {
             var administrationService = Container.Resolve<IAdministrationService>();
 
-            // This callback has no try/catch, so an exception thrown by the End call is not
-            // reported the way the other callbacks report theirs.
+            // An exception thrown by the End call is reported the way the other callbacks
+            // report theirs.
             administrationService.BeginGetReclamationTemplateOrAppDefaults(asyncResult =>
             {
+                try
+                {
                 var reclamationTemplate = administrationService.EndGetReclamationTemplateOrAppDefaults(asyncResult);
 
                 Globals.Instance.InvokeOnUiThread(() =>
@@ -1322,6 +1324,20 @@ namespace SAM.Client.UI.ViewModel
                     ReclamationEmailInfo.EmailDistributionList =
                         reclamationTemplate.ProductReclamation.DistributionList;
                 });
+                }
+                catch (Exception e)
+                {
+                    if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
+                    {
+                        return;
+                    }
+
+                    Globals.Instance.InvokeOnUiThread(() =>
+                    {
+                        Container.Resolve<ILogger>().Error("GetProductReclamationError", e);
+                        RaiseGetProductReclamationError(e);
+                    });
+                }
             }, null);
 
         }
