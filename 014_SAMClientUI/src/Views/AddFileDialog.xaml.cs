@@ -50,9 +50,9 @@ namespace SAM.Client.UI.Views
 
         private void AddFileDialogKeyDown(object sender, KeyEventArgs e)
         {
-            // Return anywhere in the dialog acts like OK and runs the same validation before
+            // Return outside the search box acts like OK and runs the same validation before
             // closing.
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && !acFileSearch.IsKeyboardFocusWithin)
             {
                 e.Handled = true;
                 OkButtonClick(null, null);

@@ -43,8 +43,8 @@ namespace SAM.Client.UI.Views
 
         private void AddManufacturerDialogKeyDown(object sender, KeyEventArgs e)
         {
-            // Return anywhere in the dialog acts like OK and goes through validation.
-            if (e.Key == Key.Return)
+            // Return outside the search box acts like OK and goes through validation.
+            if (e.Key == Key.Return && !acManufacturerSearch.IsKeyboardFocusWithin)
             {
                 e.Handled = true;
                 OkButtonClick(null, null);

@@ -64,11 +64,11 @@ namespace SAM.Client.UI.Views
 
         private void AddProductDialogKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter)
+            if (e.Key == Key.Enter && !acProductSearch.IsKeyboardFocusWithin && !acProductNotSearch.IsKeyboardFocusWithin)
             {
                 e.Handled = true;
                 // Passing nulls is harmless because OkButtonClick never reads its sender or event
-                // arguments; Enter always means OK here, even while a search box has focus.
+                // arguments; Enter outside the search boxes means OK here.
                 OkButtonClick(null, null);
             }
         }

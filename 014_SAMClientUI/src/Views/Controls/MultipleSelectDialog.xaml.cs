@@ -138,10 +138,10 @@ namespace SAM.Client.UI.Views.Controls
         /// <param name="e">The event data.</param>
         private void DialogKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && !searchKeywordFilterAutoComplete.IsKeyboardFocusWithin)
             {
                 e.Handled = true;
-                // Pressing Enter anywhere in the dialog accepts it with the current selection,
+                // Pressing Enter outside the search box accepts it with the current selection,
                 // even while a search is still loading.
                 OkButtonClick(null, null);
             }
