@@ -374,6 +374,8 @@ namespace SAM.Client.UI.Views.Administration
         private void OnDialogClosed(object sender, WindowClosedEventArgs e)
         {
             viewModel.PropertyChanged -= ModelPropertyChanged;
+            viewModel.OnGetQueriesCompleted -= OnGetQueriesCompleted;
+            viewModel.OnGetSubCustomGroupsCompleted -= OnGetSubCustomGroupsCompleted;
             Closed -= OnDialogClosed;
             Messenger.Default.Unregister<bool>(this, CheckComputerGroupNameExistsCompleted);
             Messenger.Default.Unregister<Exception>(this, CheckComputerGroupNameExistsError);
