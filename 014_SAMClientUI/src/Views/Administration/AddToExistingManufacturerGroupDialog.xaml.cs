@@ -143,6 +143,7 @@ namespace SAM.Client.UI.Views.Administration
             }
             catch (Exception ex)
             {
+                Globals.Instance.CloseProgressDialog();
                 Globals.Instance.ShowErrorDialog(ex, StringResources.UnableToAddProductsToProductGroup, StringResources.DeleteCustomProductTitle);
             }
         }
@@ -226,6 +227,7 @@ namespace SAM.Client.UI.Views.Administration
             }
             catch (Exception ex)
             {
+                Globals.Instance.CloseProgressDialog();
                 Globals.Instance.ShowErrorDialog(ex, StringResources.UnableToAddProductsToProductGroup, StringResources.DeleteCustomProductTitle);
             }
         }

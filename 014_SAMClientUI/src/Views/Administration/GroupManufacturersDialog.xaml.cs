@@ -90,8 +90,9 @@ namespace SAM.Client.UI.Views.Administration
                 }
                 catch (Exception ex)
                 {
-                    // The progress dialog is left open on this path; it closes only through the
-                    // model's completed or error events.
+                    // The model's completed or error events will not fire on this path, so the
+                    // progress dialog is closed here.
+                    Globals.Instance.CloseProgressDialog();
                     Globals.Instance.ShowErrorDialog(ex, StringResources.UnableToAddProductsToProductGroup, StringResources.DeleteCustomProductTitle);
                 }
             }
@@ -135,6 +136,7 @@ namespace SAM.Client.UI.Views.Administration
             }
             catch (Exception ex)
             {
+                Globals.Instance.CloseProgressDialog();
                 Globals.Instance.ShowErrorDialog(ex, StringResources.UnableToAddProductsToProductGroup, StringResources.DeleteCustomProductTitle);
             }
         }
