@@ -36,8 +36,15 @@ namespace SAM.Client.UI.Views.Administration
             DataContext = model;
 
             ClearNamePanel();
-            var panel = new NamePanel();
-            AddNamePanel(panel);
+            if (!model.NewManufacturerGroup && model.ManufacturerGroupRules != null && model.ManufacturerGroupRules.Count > 0)
+            {
+                ModelPropertyChanged(model, new PropertyChangedEventArgs("ManufacturerGroupRules"));
+            }
+            else
+            {
+                var panel = new NamePanel();
+                AddNamePanel(panel);
+            }
 
             if (!model.IsInDesignMode)
             {
