@@ -482,7 +482,7 @@ namespace SAM.Client.UI.Views.Administration
     private void ManufacturersTreeListView_OnDrop(object sender, DragEventArgs e)
     {
       GridViewRow rowAtDestination = e.OriginalSource as TreeListViewRow ?? (GridViewRow)(e.OriginalSource as FrameworkElement).ParentOfType<TreeListViewRow>();
-      var destinationManufacturer = (IManufacturerInfoViewModel)rowAtDestination.Item;
+      var destinationManufacturer = rowAtDestination != null ? (IManufacturerInfoViewModel)rowAtDestination.Item : null;
       var draggedManufacturerInfoItems = DragDropPayloadManager.GetDataFromObject(e.Data, "DragData") as IEnumerable<IManufacturerInfoViewModel>;
 
       // The scenario is recomputed on drop rather than kept from DragOver, because the destination
@@ -687,7 +687,8 @@ namespace SAM.Client.UI.Views.Administration
         var parentManufacturer = ManufacturersTreeListView.Items.Cast<IManufacturerInfoViewModel>().FirstOrDefault(m => m.ManufacturerId == parentManufacturerId);
 
         // if one of the items being dragged is already a member of this group, then no work is needed
-        var alreadyIsMemberOfGroup = draggedManufacturerInfoItemsToMerge.Any(m => parentManufacturer.MergedManufacturers.Any(mm => mm.ManufacturerId == m.ManufacturerId));
+        var alreadyIsMemberOfGroup = parentManufacturer == null ||
+          (parentManufacturer.MergedManufacturers != null && draggedManufacturerInfoItemsToMerge.Any(m => parentManufacturer.MergedManufacturers.Any(mm => mm.ManufacturerId == m.ManufacturerId)));
 
         dragCue.IsDropPossible = !alreadyIsMemberOfGroup;
         if (!dragCue.IsDropPossible)
