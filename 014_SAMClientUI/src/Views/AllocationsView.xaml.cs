@@ -232,7 +232,7 @@ namespace SAM.Client.UI.Views
 
                 // The event fires before the change, so IsExpanded reports the state being left:
                 // true here means the row is collapsing.
-                if (((TreeListViewRow)e.Row).IsExpanded)
+                if (!((TreeListViewRow)e.Row).IsExpanded)
                 {
                     // Groups are compared by id, so a group is never recorded twice.
                     if (model.ExpandedAllocations.All((AllocationStatusViewModel a) => a.ComputerGroupSummary.SLM_ComputerGroup_Idn != dataElement.ComputerGroupSummary.SLM_ComputerGroup_Idn))

@@ -166,10 +166,10 @@ namespace SAM.Client.UI.Views
 
         private void ReclamationsTreeListView_RowIsExpandedChanging(object sender, Telerik.Windows.Controls.GridView.RowCancelEventArgs e)
         {
-            // Processing goes on only while the row reports IsExpanded at the time of the changing
-            // event. Children are fetched only when ChildStatuses is null or empty, so each row
+            // The event fires before the change, so a row still reporting IsExpanded is collapsing
+            // and is skipped. Children are fetched only when ChildStatuses is null or empty, so each row
             // loads at most once unless it comes back empty.
-            if (e.Row == null || !(e.Row is TreeListViewRow) || !((TreeListViewRow)e.Row).IsExpanded)
+            if (e.Row == null || !(e.Row is TreeListViewRow) || ((TreeListViewRow)e.Row).IsExpanded)
                 return;
 
             var reclamation = e?.Row?.Item as ReclamationStatusViewModel;

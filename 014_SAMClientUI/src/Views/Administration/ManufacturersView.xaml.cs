@@ -215,7 +215,7 @@ namespace SAM.Client.UI.Views.Administration
 
     private void ManufacturersTreeListView_RowIsExpandedChanging(object sender, RowCancelEventArgs e)
     {
-      if (e.Row != null && e.Row is TreeListViewRow && (e.Row as TreeListViewRow).IsExpanded)
+      if (e.Row != null && e.Row is TreeListViewRow && !(e.Row as TreeListViewRow).IsExpanded)
       {
         var mirum = e.Row.Item as IManufacturerInfoViewModel;
         if (mirum != null && mirum.IsMerged)
