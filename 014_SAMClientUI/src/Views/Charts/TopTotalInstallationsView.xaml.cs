@@ -59,6 +59,8 @@ namespace SAM.Client.UI.Views.Charts {
 		/// </summary>
 		void TotalInstallationsSeriesSelectionChanged(object sender, ChartSelectionChangedEventArgs e) {
 			_thePieChart = (sender as ChartSelectionBehavior).Chart as RadPieChart;
+			if (e.AddedPoints.Count == 0)
+				return;
 			if (_thePieChart != null) {
 				_thePieChart.IsEnabled = false;
 				_thePieChart.ReleaseMouseCapture();
@@ -66,7 +68,7 @@ namespace SAM.Client.UI.Views.Charts {
 
 			var cmd = new OverviewTotalInstalledDetailsCommand();
 			cmd.CommandCompleted += ReenablePieSeries;
-			// Throws if the selection change only removed points, since AddedPoints is then empty.
+			// A selection change that only removed points returns above, so AddedPoints is not empty here.
 			// Nothing re-enables the pie if the command is not executed here.
 			var graphCounter = e.AddedPoints[0].DataItem as GraphCounterViewModel;
 			if (graphCounter != null && cmd.CanExecute(graphCounter.ProductSummaryDetail))
