@@ -20,9 +20,8 @@ namespace SAM.Client.UI.Views.Controls.Reclamation
         private const string ComputerGroupsPropertyName = "ComputerGroups";
 
         /// <summary>
-        /// The default collection in this metadata is a single instance shared by every control
-        /// that never sets ComputerGroups, so groups added to one such control appear in all of
-        /// them.
+        /// The default collection in this metadata is a single instance shared by every control,
+        /// so each control sets its own collection in its constructor.
         /// </summary>
         public static readonly DependencyProperty ComputerGroupsProperty =
             DependencyProperty.Register(ComputerGroupsPropertyName,
@@ -40,6 +39,7 @@ namespace SAM.Client.UI.Views.Controls.Reclamation
         public SelectComputerGroupsControl()
         {
             InitializeComponent();
+            SetValue(ComputerGroupsProperty, new ObservableCollection<SAMComputerGroup>());
             DataContext = this;
             
             dgReclamationComputerGroups.SetBinding(DataControl.ItemsSourceProperty, new System.Windows.Data.Binding(ComputerGroupsPropertyName) { Source = this, Mode = System.Windows.Data.BindingMode.TwoWay });
