@@ -639,6 +639,10 @@ namespace SAM.Client.UI.Views
 
             var destinationInfo = (e.OriginalSource as FrameworkElement).DataContext;
             var cue = DragDropPayloadManager.GetDataFromObject(e.Data, "DragCUE") as TreeViewDragCue;
+            if (cue == null)
+            {
+                return;
+            }
 
             if (!(destinationInfo is ProductSummary))
             {
@@ -744,8 +748,11 @@ namespace SAM.Client.UI.Views
             if (sender is Border && (sender as Border).Name == "dgSummaryViewBorder")
             {
                 var cue = DragDropPayloadManager.GetDataFromObject(e.Data, "DragCUE") as TreeViewDragCue;
-                cue.IsDropPossible = false;
-                cue.DragActionContent = null;
+                if (cue != null)
+                {
+                    cue.IsDropPossible = false;
+                    cue.DragActionContent = null;
+                }
                 RemoveDropTargetHighlight();
             }
         }

@@ -636,8 +636,11 @@ namespace SAM.Client.UI.Views
                 if (sender is RadTreeView && (sender as RadTreeView).Name == "treeAsset")
                 {
                     TreeViewDragCue cue = DragDropPayloadManager.GetDataFromObject(e.Data, "DragCUE") as TreeViewDragCue;
-                    cue.IsDropPossible = false;
-                    cue.DragActionContent = null;
+                    if (cue != null)
+                    {
+                        cue.IsDropPossible = false;
+                        cue.DragActionContent = null;
+                    }
 
                     RemoveDropTargetHighlight();
                 }
@@ -681,7 +684,7 @@ namespace SAM.Client.UI.Views
                     var payload = DragDropPayloadManager.GetDataFromObject(e.Data, "DragData") as IDragPayload;
                     // The payload carries out the status change itself. The view only supplies the
                     // target status.
-                    payload.OnDropComplete(itemStatus, payload.Payload);
+                    payload?.OnDropComplete(itemStatus, payload.Payload);
 
                     e.Handled = true;
                 }
@@ -860,7 +863,8 @@ namespace SAM.Client.UI.Views
             {
                 // The cue's DragActionContent is left as it is here. Only IsDropPossible and the
                 // highlight are reset.
-                cue.IsDropPossible = false;
+                if (cue != null)
+                    cue.IsDropPossible = false;
 
                 this.RemoveDropTargetHighlight();
             }
