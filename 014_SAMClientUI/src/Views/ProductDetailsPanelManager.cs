@@ -603,6 +603,10 @@ namespace SAM.Client.UI.Views
                             moveProductsToStatusCommand.SetSelectedProductsActionError += SetSelectedProductsActionError;
                             moveProductsToStatusCommand.Execute(false);
                         }
+                        else
+                        {
+                            HandleError(new InvalidOperationException(StringResources.UnableToSaveStatus), StringResources.UnableToSaveStatus);
+                        }
                     }
                     break;
                 case SaveItem.Allocations:

@@ -395,9 +395,6 @@ namespace SAM.Client.UI.Views
 							ProductIdsToMove = new List<int> { model.SelectedProduct.Product_Idn }
 						};
 
-						// If the command refuses to execute, no Completed or Error event arrives,
-						// so the chain stops here with the progress dialog still open and bSaving
-						// left true.
 						if (moveProductsToStatusCommand.CanExecute(false))
 						{
 							// Handlers are attached per run and detached in both outcomes, so a
@@ -405,6 +402,10 @@ namespace SAM.Client.UI.Views
 							moveProductsToStatusCommand.SetSelectedProductsActionCompleted += SetSelectedProductsActionCompleted;
 							moveProductsToStatusCommand.SetSelectedProductsActionError += SetSelectedProductsActionError;
 							moveProductsToStatusCommand.Execute(false);
+						}
+						else
+						{
+							HandleError(new InvalidOperationException(StringResources.UnableToSaveStatus), StringResources.UnableToSaveStatus);
 						}
 					}
 					else
