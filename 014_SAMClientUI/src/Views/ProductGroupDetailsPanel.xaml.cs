@@ -126,6 +126,11 @@ namespace SAM.Client.UI.Views
                 acManufacturer.SelectedItem = selecteditem;
                 acManufacturer.Text = selecteditem.DisplayName;
             }
+            else
+            {
+                acManufacturer.SelectedItem = null;
+                acManufacturer.Text = model.SelectedGroup.ManufacturerName ?? string.Empty;
+            }
         }
 
         #region ManufacturerAutoComplete Box
