@@ -354,6 +354,8 @@ namespace SAM.Client.UI.Views
 
 			model.OnSetProductAllocationsCompleted -= SetProductAllocationsCompleted;
 			model.OnSetProductAllocationsError -= SetProductAllocationsError;
+
+			model.OnSelectedGroupChanged -= ModelOnSelectedGroupChanged;
 		}
 
 		public bool OnOk(Dictionary<string, PanelObject> dictionary)
