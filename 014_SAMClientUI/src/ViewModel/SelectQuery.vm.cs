@@ -329,6 +329,8 @@ namespace SAM.Client.UI.ViewModel
                 Globals.Instance.InvokeOnUiThread(delegate
                 {
                     unityContainer.Resolve<ILogger>().Error( "GetCustomGroupsError", e );
+                    // No sub-groups, so the dialog goes on to the next folder waiting for its own.
+                    CustomGroups = new List<CustomGroup>();
                 } );
             }
         }

@@ -25,6 +25,7 @@ namespace SAM.Client.UI.Views
         #region Private Data Members
         private readonly SelectQueryViewModel viewModel;
         private RadTreeViewItem expandedTreeViewItem;
+        private readonly Queue<RadTreeViewItem> pendingTreeViewItems = new Queue<RadTreeViewItem>();
         #endregion
 
         #region Public Functions
@@ -136,11 +137,16 @@ namespace SAM.Client.UI.Views
         }
 
         /// <summary>
-        /// This relies on expandedTreeViewItem having been set by GroupExpanded. Whatever node
-        /// expanded last receives the CustomGroups that arrive.
+        /// Sub-groups are requested one node at a time, so the CustomGroups that arrive belong to
+        /// the node at the head of pendingTreeViewItems.
         /// </summary>
         private void AddSubCustomGroups()
         {
+            if (pendingTreeViewItems.Count == 0)
+            {
+                return;
+            }
+            expandedTreeViewItem = pendingTreeViewItems.Dequeue();
             expandedTreeViewItem.Expanded -= GroupExpanded;  //Remove this handler now. only way to make sure it doesn't fire again after groups are added.
             var group = ((CustomGroupSummary)expandedTreeViewItem.DataContext).CustomGroup;
             foreach (CustomGroup subCustomGroup in viewModel.CustomGroups)
@@ -159,6 +165,17 @@ namespace SAM.Client.UI.Views
             {
                 expandedTreeViewItem.Items.RemoveAt(0);
             }
+
+            if (pendingTreeViewItems.Count > 0)
+            {
+                RequestNextSubCustomGroups();
+            }
+        }
+
+        private void RequestNextSubCustomGroups()
+        {
+            var next = (CustomGroupSummary)pendingTreeViewItems.Peek().DataContext;
+            viewModel.GetSubCustomGroups(next.CustomGroup.CustomGroup_Idn);
         }
 
         private void AddQueries(IList<Query> queries, RadTreeViewItem treeNode)
@@ -183,13 +200,18 @@ namespace SAM.Client.UI.Views
 
         private void GroupExpanded(object sender, RoutedEventArgs e)
         {
-            expandedTreeViewItem = (RadTreeViewItem)sender;
+            var treeViewItem = (RadTreeViewItem)sender;
 
-            var group = (CustomGroupSummary)expandedTreeViewItem.DataContext;
+            var group = (CustomGroupSummary)treeViewItem.DataContext;
 
             if ((group != null) && (group.CustomGroup != null))
             {
-                viewModel.GetSubCustomGroups(group.CustomGroup.CustomGroup_Idn);
+                treeViewItem.Expanded -= GroupExpanded;
+                pendingTreeViewItems.Enqueue(treeViewItem);
+                if (pendingTreeViewItems.Count == 1)
+                {
+                    RequestNextSubCustomGroups();
+                }
             }
         }
 
