@@ -101,9 +101,9 @@ namespace SAM.Client.UI.Views
       /// <param name="e">The <see cref="System.Windows.Input.KeyEventArgs"/> instance containing the event data.</param>
       private void SelectSingleObjectDialogKeyDown(object sender, KeyEventArgs e)
       {
-         // Return anywhere in the dialog acts as OK, so the selection is still validated before
+         // Return outside the search box acts as OK, so the selection is still validated before
          // the dialog closes.
-         if (e.Key == Key.Return)
+         if (e.Key == Key.Return && !acSearch.IsKeyboardFocusWithin)
          {
             e.Handled = true;
             OkButtonClick(null, null);
