@@ -219,7 +219,7 @@ namespace SAM.Client.UI.Views
 
         private void ManufacturerLostFocus(object sender, RoutedEventArgs e)
         {
-            if (!CheckManufacturer())
+            if (model.SelectedProduct != null && !CheckManufacturer())
             {
                 if (!string.IsNullOrEmpty(acManufacturer.Text))
                 {
@@ -235,7 +235,8 @@ namespace SAM.Client.UI.Views
         private void ManufacturerKeyUp(object sender, KeyEventArgs e)
         {
             // Any key release clears the ID, including keys that leave the text unchanged.
-            model.SelectedProduct.Manufacturer_Idn = null;
+            if (model.SelectedProduct != null)
+                model.SelectedProduct.Manufacturer_Idn = null;
         }
 
         private void UrisToMonitorSelectionChanged(object sender, SelectionChangeEventArgs e)
