@@ -115,6 +115,7 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
 
 		private void VerifyClientCertificate([CallerMemberName] string callerName = "")
 		{
+			VerifyClientCertificateReal(callerName);
 		}
 
 		private ClientAuthStatus VerifyClientCertificateReal([CallerMemberName] string callerName = "")
@@ -471,7 +472,7 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
 			if( !date.HasValue )
 				date = DateTime.MinValue;
 
-			string fileName = $"ScanResultsExported_{deviceID}_{types}.vr";
+			string fileName = Path.GetFileName( $"ScanResultsExported_{deviceID}_{types}.vr" );
 			string fullFileName = Path.Combine( succeeded ? VulscanResultsDirSucceeded : VulscanResultsDirFailed,
 												fileName );
 			try
