@@ -1303,7 +1303,7 @@ namespace SAM.Client.UI.ViewModel
         /// Runs when one page request finishes, possibly off the UI thread, so list and flag
         /// changes happen only inside InvokeOnUiThread. Each page that arrives without a cancel
         /// requests the next one, so one refresh becomes a chain of requests that ends when the
-        /// list reaches SummaryInstalledTotalCount.
+        /// list reaches SummaryInstalledTotalCount or a page comes back empty.
         /// </summary>
         public void GetProductSummaryResultsCompleted(IAsyncResult result)
         {
@@ -1352,8 +1352,9 @@ namespace SAM.Client.UI.ViewModel
                         else
                         {
                             // Notifications stay suspended while later pages are requested. They
-                            // are resumed only when the last page arrives or in CancelSearch, so
-                            // the grid redraws once rather than once per page.
+                            // are resumed only when the last page arrives, in CancelSearch or when
+                            // a page request fails, so the grid redraws once rather than once per
+                            // page.
                             SummaryInstalled.SuspendNotifications();
                             SummaryInstalled.AddRange(summaryDetails);
 
