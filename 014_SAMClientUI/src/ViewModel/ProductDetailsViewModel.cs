@@ -794,33 +794,36 @@ namespace SAM.Client.UI.ViewModel
             // defaults are loaded instead of per-product settings.
             if (SelectedProduct == null || SelectedProduct.Product_Idn == 0)
             {
-                administrationService.BeginGetReclamationTemplateOrAppDefaults((asyncResult) =>
-                {
-                    try
-                    {
-                        var reclamationInfo = administrationService.EndGetReclamationTemplateOrAppDefaults(asyncResult);
-                        GetProductReclamationInfoCompleted(reclamationInfo);
-                    }
-                    catch (Exception e)
-                    {
-                        if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
-                            return;
-
-                        Globals.Instance.InvokeOnUiThread(() =>
-                        {
-                            SetDefaultProductReclamation();
-
-                            var logger = this.Container.Resolve<ILogger>();
-                            logger.Error("GetProductReclamationError", e);
-
-                            RaiseGetProductReclamationError(e);
-                        });
-                    }
-                }, null);
+                administrationService.BeginGetReclamationTemplateOrAppDefaults(GetReclamationTemplateOrAppDefaultsCompleted, administrationService);
                 return;
             }
 
             administrationService.BeginGetProductReclamationSettings(SelectedProduct.Product_Idn, GetProductReclamationCompleted, administrationService);
+        }
+
+        /// <summary>
+        /// Callback of the template/defaults call; its service is the async state. A failure is
+        /// reported like one of the product's own settings.
+        /// </summary>
+        private void GetReclamationTemplateOrAppDefaultsCompleted(IAsyncResult asyncResult)
+        {
+            try
+            {
+                var service = (IAdministrationService)asyncResult.AsyncState;
+                GetProductReclamationInfoCompleted(service.EndGetReclamationTemplateOrAppDefaults(asyncResult));
+            }
+            catch (Exception e)
+            {
+                if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
+                    return;
+
+                Globals.Instance.InvokeOnUiThread(() =>
+                {
+                    SetDefaultProductReclamation();
+                    this.Container.Resolve<ILogger>().Error("GetProductReclamationError", e);
+                    RaiseGetProductReclamationError(e);
+                });
+            }
         }
 
         /// <summary>
@@ -867,28 +870,7 @@ namespace SAM.Client.UI.ViewModel
                 ProductReclamationSettings reclamation = administrationService.EndGetProductReclamationSettings(result);
                 if (reclamation == null || reclamation.ProductReclamation == null)
                 {
-                    administrationService.BeginGetReclamationTemplateOrAppDefaults((asyncResult) =>
-                    {
-                        try
-                        {
-                            var service = this.Container.Resolve<IAdministrationService>();
-                            var reclamationInfo = service.EndGetReclamationTemplateOrAppDefaults(asyncResult);
-
-                            GetProductReclamationInfoCompleted(reclamationInfo);
-                        }
-                        catch (Exception e)
-                        {
-                            if (Globals.Instance.ShowAuthenticateIfNotAuthenticated(e))
-                                return;
-
-                            Globals.Instance.InvokeOnUiThread(() =>
-                            {
-                                SetDefaultProductReclamation();
-                                this.Container.Resolve<ILogger>().Error("GetProductReclamationError", e);
-                                RaiseGetProductReclamationError(e);
-                            });
-                        }
-                    }, null);
+                    administrationService.BeginGetReclamationTemplateOrAppDefaults(GetReclamationTemplateOrAppDefaultsCompleted, administrationService);
                 }
                 GetProductReclamationInfoCompleted(reclamation);
             }
