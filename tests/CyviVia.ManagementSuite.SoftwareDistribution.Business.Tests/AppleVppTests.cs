@@ -7,7 +7,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 27: Apple volume-purchase tokens as the console's VPP dialog keeps them. The core's licence service that
+    /// Apple volume-purchase tokens as the console's VPP dialog keeps them. The core's licence service that
     /// the code loads by reflection (MDM.VPPServices.dll, Apple's service) is not here: without it a token has no
     /// Apple user id and no assets are listed, as the code allows.
     /// </summary>

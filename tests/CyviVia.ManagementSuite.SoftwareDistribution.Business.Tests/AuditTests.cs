@@ -3,7 +3,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 29: the audit entries the console writes when a delivery method is made or changed.
+    /// The audit entries the console writes when a delivery method is made or changed.
     /// </summary>
     public class AuditTests : CoreDatabase
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Jobs 1 and 24: a package whose files are kept in cloud storage (the emulators on 127.0.0.1): its folder is
+    /// A package whose files are kept in cloud storage (the emulators on 127.0.0.1): its folder is
     /// listed, its file hashed, the package saved, and a download address made for the devices.
     /// </summary>
     public class CloudTests : CoreDatabase

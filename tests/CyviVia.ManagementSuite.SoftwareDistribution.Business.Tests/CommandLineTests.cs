@@ -4,7 +4,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 7: the msiexec command-line helpers, as the patch console's install options dialog and the package's
+    /// The msiexec command-line helpers, as the patch console's install options dialog and the package's
     /// validation use them.
     /// </summary>
     public class CommandLineTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Jobs 9 and 22 through the core's anonymous software distribution web service (its stand-in on 127.0.0.1): the
+    /// Through the core's anonymous software distribution web service (its stand-in on 127.0.0.1): the
     /// custom scripts a console user may schedule.
     /// </summary>
     public class CoreServiceTests : CoreDatabase

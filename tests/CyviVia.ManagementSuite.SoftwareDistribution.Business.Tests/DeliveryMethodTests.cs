@@ -6,8 +6,8 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 8: delivery methods, as the console's delivery method dialogs and the patch API (011) use them; job 16's
-    /// delivery method export and import.
+    /// Delivery methods, as the console's delivery method dialogs and the patch API (011) use them; their
+    /// export and import.
     /// </summary>
     public class DeliveryMethodTests : CoreDatabase
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 5: a package's detection rules, shown as text in the package's properties and turned into the
+    /// A package's detection rules, shown as text in the package's properties and turned into the
     /// vulnerability definition that detects the package on a device.
     /// </summary>
     public class DetectionTests : CoreDatabase

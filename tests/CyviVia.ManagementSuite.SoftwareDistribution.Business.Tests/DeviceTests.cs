@@ -5,7 +5,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 23: what the console asks a device's agent through the core (policy sync, disk encryption keys, as 012's
+    /// What the console asks a device's agent through the core (policy sync, disk encryption keys, as 012's
     /// key recovery asks); the core stand-in records each request for the device.
     /// </summary>
     public class DeviceTests : CoreDatabase

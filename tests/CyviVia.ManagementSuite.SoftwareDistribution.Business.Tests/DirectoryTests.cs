@@ -6,7 +6,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 19: the console's directory manager: a directory (slapd on 127.0.0.1) is added, browsed, and queried
+    /// The console's directory manager: a directory (slapd on 127.0.0.1) is added, browsed, and queried
     /// through a saved query that resolves to the devices it finds.
     /// </summary>
     public class DirectoryTests : CoreDatabase

@@ -10,7 +10,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 25: the package dialog's file browser on the core: a folder of the core's secure web share listed with its
+    /// The package dialog's file browser on the core: a folder of the core's secure web share listed with its
     /// subfolders through the distribution API (the core's stand-in on 127.0.0.1), under a token the core's identity
     /// service gives for the backend client's secret.
     /// </summary>

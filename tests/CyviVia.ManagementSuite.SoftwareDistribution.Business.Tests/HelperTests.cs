@@ -4,7 +4,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 32: the helpers the other jobs rest on: text sent to the task handler escaped and back, name searches,
+    /// The helpers the rest of the business layer rests on: text sent to the task handler escaped and back, name searches,
     /// names cut to the database's byte limit.
     /// </summary>
     public class HelperTests

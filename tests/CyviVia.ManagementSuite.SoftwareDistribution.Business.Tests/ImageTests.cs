@@ -11,7 +11,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 26: package and category images kept in the image cache on the core's share at two resolutions and shown
+    /// Package and category images kept in the image cache on the core's share at two resolutions and shown
     /// from its secure web site (the core's stand-in on 127.0.0.1); categories no longer used are taken off their
     /// packages.
     /// </summary>

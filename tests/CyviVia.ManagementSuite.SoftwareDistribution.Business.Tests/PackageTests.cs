@@ -5,7 +5,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 1: a distribution package as the console's package dialog makes it (every field from its controls), saved,
+    /// A distribution package as the console's package dialog makes it (every field from its controls), saved,
     /// loaded, cloned and deleted; its file is on the core's web share (the stand-in on 127.0.0.1).
     /// </summary>
     public class PackageTests : CoreDatabase
@@ -127,7 +127,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Package package = NewPackage("Notepad++ MSI", "npp.msi");
             package.Type = TYPES.MSI;
             package.RunMsiexecDirectly = true;
-            // Two display switches side by side conflict (job 7's rule, through the package's check).
+            // Two display switches side by side conflict (the msiexec command-line rule, through the package's check).
             package.CommandLine = "/i /qn /qb";
             Exception conflict = Assert.ThrowsAny<Exception>(() => package.Commit());
             Assert.Contains("The MSI options /qn and /qb conflict.", conflict.Message);

@@ -10,7 +10,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 16: the console's export and import of packages, multicast domain representatives and task templates.
+    /// The console's export and import of packages, multicast domain representatives and task templates.
     /// </summary>
     public class PorterTests : CoreDatabase
     {

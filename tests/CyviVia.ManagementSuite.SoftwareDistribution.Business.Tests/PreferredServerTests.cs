@@ -6,7 +6,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 17: preferred servers and the address ranges they serve, as the console's preferred server dialog keeps
+    /// Preferred servers and the address ranges they serve, as the console's preferred server dialog keeps
     /// them and the agents' server lookup finds them.
     /// </summary>
     public class PreferredServerTests : CoreDatabase

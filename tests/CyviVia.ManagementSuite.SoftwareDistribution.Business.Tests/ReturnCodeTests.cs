@@ -8,7 +8,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 15: return-code templates, their mappings and their XML files, as the console's template manager uses them.
+    /// Return-code templates, their mappings and their XML files, as the console's template manager uses them.
     /// </summary>
     public class ReturnCodeTests : CoreDatabase
     {

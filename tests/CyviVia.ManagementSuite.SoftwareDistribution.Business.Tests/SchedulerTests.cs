@@ -12,7 +12,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
     public class SchedulerTests : CoreDatabase
     {
         /// <summary>
-        /// Job 14: a directory queue handler is started, beside the scheduler's assembly, once files wait in its folder
+        /// A directory queue handler is started, beside the scheduler's assembly, once files wait in its folder
         /// and its processing delay has passed.
         /// </summary>
         [Fact]

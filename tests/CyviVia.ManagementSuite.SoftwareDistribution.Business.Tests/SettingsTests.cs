@@ -3,7 +3,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Jobs 18, 21 and 22: package folders, the console user's name/value settings and the core's time zone, as the
+    /// Package folders, the console user's name/value settings and the core's time zone, as the
     /// console's package tree, option dialogs and task targeting use them.
     /// </summary>
     public class SettingsTests : CoreDatabase

@@ -11,7 +11,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 31: signing with the private key that a ".0" name (the key's hash) picks from the core's key folder.
+    /// Signing with the private key that a ".0" name (the key's hash) picks from the core's key folder.
     /// </summary>
     public class SigningTests
     {

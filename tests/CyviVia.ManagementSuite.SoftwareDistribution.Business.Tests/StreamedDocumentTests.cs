@@ -6,7 +6,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 28: the streamed documents tasks have delivered, and the selection of them a removal task keeps on the
+    /// The streamed documents tasks have delivered, and the selection of them a removal task keeps on the
     /// core's share.
     /// </summary>
     public class StreamedDocumentTests : CoreDatabase

@@ -32,7 +32,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         /// <summary>
-        /// Job 9: a task is made for a package and delivery method, targeted by id, name and device id, started, and
+        /// A task is made for a package and delivery method, targeted by id, name and device id, started, and
         /// deleted.
         /// </summary>
         [Fact]
@@ -68,7 +68,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         /// <summary>
-        /// Job 10: the task's targets as the console lists them (a target of the kind its row says, with its status),
+        /// The task's targets as the console lists them (a target of the kind its row says, with its status),
         /// and a database query added as a target and removed again.
         /// </summary>
         [Fact]
@@ -91,7 +91,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         /// <summary>
-        /// Job 12: the scheduler resolves the task's query into the devices it finds, which become its targets.
+        /// The scheduler resolves the task's query into the devices it finds, which become its targets.
         /// </summary>
         [Fact]
         public void SchedulerResolvesTheTasksQueryIntoTargets()
@@ -170,7 +170,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
         }
 
         /// <summary>
-        /// Jobs 11 and 13: the scheduler reports each device's result and log, the console reads the task's status,
+        /// The scheduler reports each device's result and log, the console reads the task's status,
         /// summaries and counts, and the scheduler cancels the task.
         /// </summary>
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 30: after the core is upgraded, the templates and scripts the business layer carries are put on the core,
+    /// After the core is upgraded, the templates and scripts the business layer carries are put on the core,
     /// and the scripts get their packages, pointing at the core's secure web share (its stand-in on 127.0.0.1).
     /// </summary>
     public class UpgradeTests : CoreDatabase

@@ -5,7 +5,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
 {
     /// <summary>
-    /// Job 20: console users and their rights, as the package and task dialogs check them and list owners.
+    /// Console users and their rights, as the package and task dialogs check them and list owners.
     /// </summary>
     public class UserTests : CoreDatabase
     {
