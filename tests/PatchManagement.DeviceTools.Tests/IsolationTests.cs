@@ -18,7 +18,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             return pc;
         }
 
-        // Job 17: Isolate from network on a device: the package chosen is sent first, as a task of the console's task
+        // Isolate from network on a device: the package chosen is sent first, as a task of the console's task
         // scheduler saved through 007 and started for the device, then the isolation is asked of the device.
         [Fact]
         public void IsolateFromNetwork_StartsThePackageTaskThenIsolatesTheDevice()
@@ -44,7 +44,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Assert.True(SecurityAction.IsNetworkIsolationRequired(pc));
         }
 
-        // Job 17: Recover from isolated, offered once the device reports itself isolated: confirmed, the device is asked
+        // Recover from isolated, offered once the device reports itself isolated: confirmed, the device is asked
         // to come back on the network.
         [Fact]
         public void RecoverFromIsolated_OnAnIsolatedDevice_AsksTheDeviceBackOnceConfirmed()
@@ -63,7 +63,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Assert.False(SecurityAction.IsNetworkIsolationRequired(pc));
         }
 
-        // Job 17: Isolate from network on several devices (multi-isolate): each device is isolated in turn, one that
+        // Isolate from network on several devices (multi-isolate): each device is isolated in turn, one that
         // reports itself isolated already is only said to be so, and each row shows its device's result.
         [Fact]
         public void IsolateSeveralDevices_IsolatesEachNotYetIsolated_AndShowsEachResult()

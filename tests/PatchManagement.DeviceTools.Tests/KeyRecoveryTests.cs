@@ -19,7 +19,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
                 CryptoHelper.EncryptWithCore(System.Convert.ToBase64String(Encoding.UTF8.GetBytes(value)), CryptoHelper.Strength.AES256));
         }
 
-        // Job 17: Recover keys > BitLocker on a Windows device: the core answers with the keys the device's agent left in
+        // Recover keys > BitLocker on a Windows device: the core answers with the keys the device's agent left in
         // its client data store (not the bypass codes), one per protector.
         [Fact]
         public void RecoverBitLockerKey_ShowsTheKeyOfEachProtector()
@@ -47,7 +47,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
             Assert.Equal("333333-444444", shown);
         }
 
-        // Job 17: Recover keys > FileVault on a Mac: the recovery key of the device's stored key list shows only once the
+        // Recover keys > FileVault on a Mac: the recovery key of the device's stored key list shows only once the
         // PIN its agent stored is given.
         [Fact]
         public void RecoverFileVaultKey_ShowsTheRecoveryKeyOnlyForTheStoredPin()

@@ -47,7 +47,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
                 Assert.True(chmod.WaitForExit(10000));
         }
 
-        // Job 18: the reboot prompt's preview (reboot settings, prompt page): the toast preview writes its configuration
+        // The reboot prompt's preview (reboot settings, prompt page): the toast preview writes its configuration
         // with the message and caption typed and the core's branding image, and launches the notifications manager on
         // it; the legacy preview launches the reboot prompt program with them on its command line.
         [Fact]

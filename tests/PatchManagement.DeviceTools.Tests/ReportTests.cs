@@ -11,7 +11,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceTools.Tests
 {
     public class ReportTests : DeviceTest
     {
-        // Job 19: View as report on a device's detected definitions (Show vulnerabilities window) gives the detection
+        // View as report on a device's detected definitions (Show vulnerabilities window) gives the detection
         // report through the reporting service: the listed definitions under the list's column titles.
         [Fact]
         public void ADevicesDetectedDefinitions_ViewAsReport_GivesTheDetectionReport()
