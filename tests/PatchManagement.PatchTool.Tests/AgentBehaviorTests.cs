@@ -10,7 +10,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class AgentBehaviorTests : ConsoleTest
     {
-        // Issue 32, item 1: New in Manage agent behaviours opens a scan-and-repair behaviour's sheet with its pages (the
+        // New in Manage agent behaviours opens a scan-and-repair behaviour's sheet with its pages (the
         // panel list of the tool's resources); OK saves what the pages hold, and Edit reopens it with them.
         [Fact]
         public void NewScanAndRepairBehavior_SheetHasItsPages_SavesAndReopens()
@@ -50,7 +50,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.True(scanCustomDefinitions);
         }
 
-        // Issue 32, item 5: the tool's custom variables management (ManageBehaviors(2), as the security tool's Custom
+        // The tool's custom variables management (ManageBehaviors(2), as the security tool's Custom
         // variables menu opens it): New opens the custom variables editor on the definitions' editable custom variables.
         [Fact]
         public void ManageCustomVariables_NewOpensTheEditorOnTheDefinitionsCustomVariables()
@@ -77,7 +77,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "InstallFolder" }, variables);
         }
 
-        // Issue 32, item 4: the scan settings page's group picker shows the user's groups under their root and the public
+        // The scan settings page's group picker shows the user's groups under their root and the public
         // root's read-only groups only under the predefined-groups folder, which cannot be picked; opening it adds no roots.
         [Fact]
         public void GroupPicker_ShowsTheGroupsUnderTheirRoots_ReadOnlyOnesUnderThePredefinedFolder_AndAddsNoRoots()

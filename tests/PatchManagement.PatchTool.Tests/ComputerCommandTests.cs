@@ -35,7 +35,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
                 .Cast<System.Data.DataRow>().Select(r => r[0] + " " + r[1]).ToArray();
         }
 
-        // Job 17: the Patch tool's commands on the console's devices: Scan now is sent to the device's agent; AV scan now
+        // The Patch tool's commands on the console's devices: Scan now is sent to the device's agent; AV scan now
         // stays refused until a licence grants the antivirus, then sends the full scan chosen.
         [Fact]
         public void ScanNowIsSentToTheDevice_AVScanNowOnlyOnceTheAntivirusIsLicensed()
@@ -64,7 +64,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Contains("/AVScheduledScanType=1", avScan);
         }
     
-        // Issue 32, item 6: View as report on the detected definitions of two devices (Show vulnerabilities) hands the
+        // View as report on the detected definitions of two devices (Show vulnerabilities) hands the
         // report each row with the device that detected it, grouped by device.
         [Fact]
         public void DetectedDefinitionsOfTwoDevices_ViewAsReport_NamesTheDetectingDeviceOfEachRow()
@@ -96,7 +96,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.EndsWith("<td>PC2</td></tr></table></body></html>", html);
         }
 
-        // Job 16: a device's vulnerabilities window (Show vulnerabilities) lists the device's patch install history.
+        // A device's vulnerabilities window (Show vulnerabilities) lists the device's patch install history.
         [Fact]
         public void ADevicesPatchInstallHistory_ListsItsInstalls()
         {

@@ -20,7 +20,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return ((ListView)chart.Controls[0]).Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
         }
 
-        // Jobs 20-21: a chart of the user's security dashboard, shown by the console's Security activity tool, counts the
+        // A chart of the user's security dashboard, shown by the console's Security activity tool, counts the
         // core's vulnerable devices per severity once its Properties dialog gives it a title and a definition type, which
         // the dashboard keeps in the core.
         [Fact]
@@ -62,7 +62,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("1", rows.Single(r => r[0] == Vulnerability.SeverityAsString(Vulnerability.SeverityEnum.Low))[1]);
         }
     
-        // Job 20: every chart of the patch and security dashboards computes its table from the core (the test's devices,
+        // Every chart of the patch and security dashboards computes its table from the core (the test's devices,
         // definitions, detections and repairs) and is drawn on the console's dashboard.
         [Fact]
         public void EveryChartOfTheDashboardsIsDrawnFromTheCore()

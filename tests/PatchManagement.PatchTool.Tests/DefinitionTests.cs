@@ -55,7 +55,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             });
         }
 
-        // Job 6: the tool's New button edits a new custom definition; a detection rule added in the rule sheet is
+        // The tool's New button edits a new custom definition; a detection rule added in the rule sheet is
         // saved with it in the core.
         [Fact]
         public void NewCustomDefinition_IsSavedWithTheDetectionRuleItsRuleSheetAdds()
@@ -84,7 +84,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("agent12.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ? AND Name = ?", null, saved.ID, "Agent 1.2"));
         }
 
-        // Issue 32, item 2: a new rule's Affected products › Configure lists the products under the picker's platform filter
+        // A new rule's Affected products › Configure lists the products under the picker's platform filter
         // (a custom product, and the product a downloaded update's rule names for the platform ticked on the rule's Platforms
         // page; those of other platforms or of no rule stay out), and the one associated is saved with the rule.
         [Fact]
@@ -132,7 +132,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new object[] { "CUSTOM-1" }, saved.AssociatedProductIDs.ToArray());
         }
 
-        // Job 7 (rule products): a product the rule names, removed in the picker, is offered again and stays out of the
+        // A product the rule names, removed in the picker, is offered again and stays out of the
         // associated list when the platform filter is then toggled.
         [Fact]
         public void RuleProductsPicker_ARemovedProductStaysRemoved_WhenTheFilterIsToggled()
@@ -170,7 +170,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Empty(associated);
         }
 
-        // Job 7 (delete): the tool's Delete button removes a selected custom definition from the core once the user
+        // The tool's Delete button removes a selected custom definition from the core once the user
         // confirms; a downloaded (not custom) definition offers no delete.
         [Fact]
         public void Delete_RemovesTheSelectedCustomDefinition_OnceConfirmed()
@@ -194,7 +194,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "CVE-5 title" }, ListTexts(tool));
         }
     
-        // Issue 32, item 3: Properties on a selected custom definition opens its editor; OK saves the changed title, which
+        // Properties on a selected custom definition opens its editor; OK saves the changed title, which
         // the list shows.
         [Fact]
         public void CustomDefinition_PropertiesOpensItsEditor_OKSavesTheChange()
@@ -216,7 +216,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "Renamed" }, ListTexts(tool));
         }
 
-        // Job 7 (disable replaced): Disable replaced rules, for all definitions, turns off the rules whose definition
+        // Disable replaced rules, for all definitions, turns off the rules whose definition
         // another definition replaces and leaves the others on.
         [Fact]
         public void DisableReplacedRules_TurnsOffTheRulesOfReplacedDefinitions()
@@ -247,7 +247,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.NotEqual(((int)CyviVia.ManagementSuite.PatchBiz.Patch.States.Disabled).ToString(), State("KEEP-1 rule"));
         }
 
-        // Job 7 (disable replaced): for the selected definitions, with neither the replaced nor the replacements box
+        // Disable replaced rules, for the selected definitions: with neither the replaced nor the replacements box
         // ticked, no rule is turned off.
         [Fact]
         public void DisableReplacedRules_ForSelectedDefinitionsWithNeitherBoxTicked_TurnsOffNoRule()

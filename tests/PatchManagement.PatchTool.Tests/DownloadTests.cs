@@ -45,7 +45,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return core;
         }
 
-        // Job 2 (Office 365): Configure Office 365 in the download settings opens 010's dialog over the Office 365
+        // Configure Office 365 in the download settings opens 010's dialog over the Office 365
         // configuration, fetched first from its source (a setting: the site on 127.0.0.1) into the core's ldlogon.
         [Fact]
         public void ConfigureOffice365_OpensTheDialogOverTheConfigurationFetchedFromItsSource()
@@ -73,7 +73,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Contains("Test Suite Pro", products.Items.Cast<object>().Select(p => p.ToString()));
         }
 
-        // Job 2: the tool's Download updates button opens the download settings; Update now fetches the chosen
+        // The tool's Download updates button opens the download settings; Update now fetches the chosen
         // sources' definitions from the site (a local HTTP server) into the core.
         [Fact]
         public void DownloadUpdates_FetchesTheSourcesDefinitionsFromTheSiteIntoTheCore()
@@ -96,7 +96,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(@"\\127.0.0.1\patches", PatchSources.Sources.PatchDir);
         }
 
-        // Job 2 (scheduled download): Schedule download in the download settings saves a content-update task of the
+        // Schedule download in the download settings saves a content-update task of the
         // name given, which the console's task window schedules.
         [Fact]
         public void ScheduleDownload_SavesAContentUpdateTaskTheTaskWindowSchedules()
@@ -119,7 +119,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.NotNull(Core.ExecuteScalarP<string>("SELECT Next_Start FROM LD_TASK WHERE LD_TASK_IDN = ?", null, task));
         }
 
-        // Job 2 (patch files): the compliance group's Download patches fetches the patch files its devices need from their
+        // The compliance group's Download patches fetches the patch files its devices need from their
         // URLs (a site on 127.0.0.1) into the core's patch folder.
         [Fact]
         public void DownloadPatches_FetchesTheGroupsPatchFilesIntoThePatchFolder()
@@ -150,7 +150,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("patch nine", File.ReadAllText(Path.Combine(patches, "fix9.exe")));
         }
 
-        // Job 2 (MultiDownload, which the SCAP tool's scanner download runs): the file is fetched as ranged pieces on
+        // MultiDownload, which the SCAP tool's scanner download runs: the file is fetched as ranged pieces on
         // several threads from the site and assembled in the folder given, equal to the source.
         [Fact]
         public void MultiDownload_AssemblesTheRangedPiecesIntoTheSourceFile()

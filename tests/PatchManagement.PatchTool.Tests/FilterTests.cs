@@ -35,7 +35,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             return !stayedOpen;
         }
 
-        // Job 8: a filter made through Manage filters becomes the tool's filter: the definitions folders list only the
+        // A filter made through Manage filters becomes the tool's filter: the definitions folders list only the
         // definitions of its severities.
         [Fact]
         public void ANewSeverityFilter_KeepsTheFoldersToItsSeverities()

@@ -15,7 +15,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
     {
         readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "patchtool-import-" + Guid.NewGuid().ToString("N"))).FullName;
 
-        // Job 4 (CVE import): the tool's Import CVE button reads a CSV, finds its CVE column, looks up the definitions
+        // The tool's Import CVE button reads a CSV, finds its CVE column, looks up the definitions
         // that name those CVEs and saves them as a new custom group.
         [Fact]
         public void ImportCVE_PutsTheDefinitionsNamingTheCsvsCvesIntoANewCustomGroup()
@@ -46,7 +46,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { first, second }, CustomVulnerabilityGroup.GetVulIdnsInGroup(group).OrderBy(i => i));
         }
 
-        // Job 4 (CVE import): a CSV line that starts with an empty field, and a note quoted over two lines after the
+        // In a CVE import, a CSV line that starts with an empty field, and a note quoted over two lines after the
         // CVE, keep every value in its own column.
         [Fact]
         public void ImportCVE_CsvValuesKeepTheirColumns_AfterAnEmptyFirstFieldAndANoteQuotedOverTwoLines()
@@ -56,7 +56,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "finding", "CVE-2020-1111", "CVE-2021-33333" }, table.Rows.Cast<System.Data.DataRow>().Select(row => Convert.ToString(row[1])));
         }
 
-        // Job 3: a definition the tool exports to an XML file comes back whole, rule included, when the tool imports
+        // A definition the tool exports to an XML file comes back whole, rule included, when the tool imports
         // that file into a core that lost it.
         [Fact]
         public void ExportedDefinitions_ComeBackWithTheirRules_WhenTheFileIsImported()
@@ -80,7 +80,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("tool7.exe", Core.ExecuteScalarP<string>("SELECT UniqueFilename FROM Patch WHERE Vulnerability_Idn = ?", null, imported.ID));
         }
 
-        // Job 5: SCAP import is refused without its licence (no button); once the test grants it, the button opens the
+        // SCAP import is refused without its licence (no button); once the test grants it, the button opens the
         // SCAP content dialog.
         [Fact]
         public void ScapImport_OnlyOnceItsLicenceIsGranted()

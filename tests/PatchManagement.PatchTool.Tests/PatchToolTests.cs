@@ -10,7 +10,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class PatchToolTests : ConsoleTest
     {
-        // Job 1: the tool opens from the console's Tools menu; its tree lists the core's definitions per folder, the
+        // The tool opens from the console's Tools menu; its tree lists the core's definitions per folder, the
         // type selector narrows them and Refresh queries the core again.
         [Fact]
         public void OpeningTheTool_BuildsTheDefinitionsTreeFromTheCore_TypeSelectorAndRefreshRequery()

@@ -11,7 +11,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class PurgeTests : ConsoleTest
     {
-        // Job 7 (purge): the purge dialog's vulnerability kind is refused without its licence; with the test's grant it
+        // The purge dialog's vulnerability kind is refused without its licence; with the test's grant it
         // removes the chosen platform's definitions of the languages no longer downloaded, and keeps the others.
         [Fact]
         public void Purge_RemovesThePlatformsDefinitionsOfTheUnusedLanguages_OnceLicensed()
@@ -50,7 +50,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.NotNull(Vulnerability.Find("EN-1", "INTL"));
         }
 
-        // Job 7 (purge): with the software packages box ticked beside another kind, the platform's software package
+        // In the purge dialog, with the software packages box ticked beside another kind, the platform's software package
         // definitions of the unused language go with those of the other kind.
         [Fact]
         public void Purge_RemovesTheSoftwarePackages_WhenTheirBoxIsTicked()

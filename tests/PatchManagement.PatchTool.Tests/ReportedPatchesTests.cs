@@ -9,7 +9,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class ReportedPatchesTests : ConsoleTest
     {
-        // Job 15: the Reported patches folder lists the definitions whose patches the devices reported on, with how
+        // The Reported patches folder lists the definitions whose patches the devices reported on, with how
         // many devices reported their applications bad and good.
         [Fact]
         public void ReportedPatches_ListsTheDefinitionsReportedOn_WithTheirBadAndGoodDevices()

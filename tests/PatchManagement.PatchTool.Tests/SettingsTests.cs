@@ -8,7 +8,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class SettingsTests : ConsoleTest
     {
-        // Job 14: Configure > Rollup core settings keeps where the scan results are forwarded (the rollup core's HTTP
+        // Configure > Rollup core settings keeps where the scan results are forwarded (the rollup core's HTTP
         // put address, made from its name) and how often autofix retries.
         [Fact]
         public void RollupCoreSettings_KeepTheRollupAddressAndAutofixRetries()
@@ -29,7 +29,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(3, GlobalBiz.GetMaxAutofixTries());
         }
     
-        // Job 13: Configure > Agent settings opens the console's security configurations tool (its agent settings).
+        // Configure > Agent settings opens the console's security configurations tool (its agent settings).
         [Fact]
         public void AgentSettings_OpensTheSecurityConfigurationsTool()
         {
@@ -40,7 +40,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.IsType<Tools.SecurityConfig.SecurityConfigForm>(Main.ActiveTool);
         }
 
-        // Job 14 (permissions): Configure > Permissions keeps the definition-group rights asked of editors and importers;
+        // Configure > Permissions keeps the definition-group rights asked of editors and importers;
         // the dialog opened again shows them.
         [Fact]
         public void Permissions_KeepTheDefinitionGroupRightsAndShowThemAgain()
@@ -65,7 +65,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { true, true }, shown);
         }
 
-        // Job 14 (status and group settings): Configure > Definition group settings lists the core's definition rules;
+        // Configure > Definition group settings lists the core's definition rules;
         // Delete (confirmed) removes the one selected from the core.
         [Fact]
         public void DefinitionGroupSettings_ListTheRulesAndDeleteOne()
@@ -88,7 +88,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Empty(DefinitionFilter.GetDefinitionFilters());
         }
 
-        // Job 14 (alert settings): Configure > Alert settings turns off the security activity alert the console shows the
+        // Configure > Alert settings turns off the security activity alert the console shows the
         // user at sign-in.
         [Fact]
         public void AlertSettings_TurnOffTheUsersSignInAlert()
@@ -104,7 +104,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.False(GlobalBiz.GetShowAlertAtLogin(WinConsole.Global.MainForm.User.QualifiedName));
         }
 
-        // Job 14 (gather-history warning): with the patch history a month old, the tool warns (its reminder's tick)
+        // With the patch history a month old, the tool warns (its reminder's tick)
         // that history is not gathered, over the core's trend tasks (the message's text is the string table's, absent
         // here); "don't remind me" turns the warning off.
         [Fact]

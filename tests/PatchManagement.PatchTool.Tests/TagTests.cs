@@ -10,7 +10,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class TagTests : ConsoleTest
     {
-        // Job 9: with the Tags folder selected the tool's New button makes a tag; a tag's folder lists the definitions
+        // With the Tags folder selected the tool's New button makes a tag; a tag's folder lists the definitions
         // tagged with it.
         [Fact]
         public void NewTag_IsSaved_ATagsFolderListsItsDefinitions()

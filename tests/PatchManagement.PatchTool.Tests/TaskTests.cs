@@ -23,7 +23,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             });
         }
 
-        // Job 12 (reboot): Schedule > Reboot saves a reboot task through the console's task scheduler.
+        // Schedule > Reboot saves a reboot task through the console's task scheduler.
         [Fact]
         public void ScheduleReboot_SavesARebootTask()
         {
@@ -34,7 +34,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(1, Core.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources.GetString("Patch.Reboot") + "%" }));
         }
 
-        // Job 12 (security scan): Schedule > Security scan saves a scan task with the scanner's package.
+        // Schedule > Security scan saves a scan task with the scanner's package.
         [Fact]
         public void ScheduleSecurityScan_SavesAScanTaskWithTheScannersPackage()
         {
@@ -48,7 +48,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Contains("vulscan", Core.ExecuteScalarP<string>("SELECT Command_Line FROM PACKAGE WHERE PACKAGE_IDN = ?", "", package), StringComparison.OrdinalIgnoreCase);
         }
 
-        // Job 12 (repair): Schedule > Repair on the compliance group saves a repair task of its definitions' patches,
+        // Schedule > Repair on the compliance group saves a repair task of its definitions' patches,
         // targeting the devices that detect them.
         [Fact]
         public void ScheduleRepair_OfTheComplianceGroup_SavesATaskForTheDetectingDevices()
@@ -72,7 +72,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { pc }, Core.ExecuteDataTableP("SELECT Computer_Idn FROM LD_TASK_MACHINE WHERE LD_TASK_IDN = ?", task).Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
         }
 
-        // Job 12 (compliance scan): Schedule > Compliance scan saves a scan task whose scanner runs the compliance scan.
+        // Schedule > Compliance scan saves a scan task whose scanner runs the compliance scan.
         [Fact]
         public void ScheduleComplianceScan_SavesAScanTaskOfTheComplianceGroup()
         {
@@ -88,7 +88,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.StartsWith(PatchResources2.Caption_ComplianceScan, tasks.SelectedItems.Cast<ListViewItem>().Single().Text);
         }
 
-        // Job 12 (change settings): Schedule > Change settings saves a task that hands the devices the settings chosen
+        // Schedule > Change settings saves a task that hands the devices the settings chosen
         // on its first page (the components listed are those licensed: the test licenses device control).
         [Fact]
         public void ScheduleChangeSettings_SavesATaskOfTheChosenSettings()
@@ -103,7 +103,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(1, Core.ExecuteScalarP("SELECT COUNT(*) FROM LD_TASK WHERE TASK_NAME LIKE ?", 0, new object[] { PatchResources2.Caption_PatchChangeSettings + "%" }));
         }
 
-        // Job 12 (gather history): Schedule > Gather historical information saves the definition download program's
+        // Schedule > Gather historical information saves the definition download program's
         // trend task keeping the days given, which the console's task window schedules.
         [Fact]
         public void ScheduleGatherHistory_SavesTheTrendTaskTheTaskWindowSchedules()

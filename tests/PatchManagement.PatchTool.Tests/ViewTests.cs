@@ -9,7 +9,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
 {
     public class ViewTests : ConsoleTest
     {
-        // Job 11: the tool's Compliance button shows the devices that detect a definition of the compliance group, and for
+        // The tool's Compliance button shows the devices that detect a definition of the compliance group, and for
         // a device chosen, the group's definitions it detects.
         [Fact]
         public void Compliance_ShowsTheDevicesDetectingTheComplianceGroupsDefinitions()
