@@ -9,7 +9,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class AdaptiveSettingsTests
     {
-        // Job 30: Common settings > Triggers: a new rule for a stored location trigger, saved from its editor, lists in
+        // Common settings > Triggers: a new rule for a stored location trigger, saved from its editor, lists in
         // the rules dialog and opens again with its name, trigger and lock-on-activation option.
         [Fact]
         public void LocationRule_SavedFromItsEditor_ReopensWithWhatWasSet()

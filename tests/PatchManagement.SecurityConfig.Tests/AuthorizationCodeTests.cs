@@ -8,7 +8,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class AuthorizationCodeTests
     {
-        // Job 35: the operation code a client (002) asks with is turned by the tool's authorization code generator
+        // The operation code a client (002) asks with is turned by the tool's authorization code generator
         // (Common settings > Generate authorization code) into the code that client accepts, for the core's name.
         [Fact]
         public void GeneratedAuthorizationCode_IsAcceptedByTheClientThatAsked()

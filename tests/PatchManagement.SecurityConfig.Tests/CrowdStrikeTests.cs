@@ -11,7 +11,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class CrowdStrikeTests
     {
-        // Job 37: Test connection probes the internet address the core's setting names, then asks the chosen cloud (a
+        // Test connection probes the internet address the core's setting names, then asks the chosen cloud (a
         // small API on 127.0.0.1) for a token: refused credentials show as invalid, taken ones as a success, and Save
         // after a test checks them again and stores them with the test's result.
         [Fact]
@@ -80,7 +80,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 37: Common settings > CrowdStrike action center: credentials saved without a connection test (the user
+        // Common settings > CrowdStrike action center: credentials saved without a connection test (the user
         // confirms) are shown again, with their cloud, when the action center is reopened.
         [Fact]
         public void ActionCenter_SavedCredentials_ShowWhenReopened()

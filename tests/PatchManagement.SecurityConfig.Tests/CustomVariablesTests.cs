@@ -5,7 +5,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class CustomVariablesTests
     {
-        // Job 34: a custom variables configuration made with New (its form lists the core's definitions' editable
+        // A custom variables configuration made with New (its form lists the core's definitions' editable
         // variables; this core has none) is saved under its name, listed, and reopens with it.
         [Fact]
         public void CustomVariables_ConfigurationSavedFromItsForm_ListsAndReopensWithItsName()

@@ -11,7 +11,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class SecurityConfigToolTests
     {
-        // Job 22: the tool lists a stored configuration under its owner's folder; copied (Ctrl+C, Ctrl+V) into the
+        // The tool lists a stored configuration under its owner's folder; copied (Ctrl+C, Ctrl+V) into the
         // public folder it is stored again for that owner, and deleted there it leaves the core.
         [Fact]
         public void SettingsTree_ListsStoredConfigurations_CopiesThemToAnotherFolder_AndDeletes()
@@ -42,7 +42,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 22 (export and import): a configurations folder's Export writes its configurations with their settings to the
+        // A configurations folder's Export writes its configurations with their settings to the
         // file picked; one deleted, the folder's Import of that file brings it back with them.
         [Fact]
         public void ConfigurationsFolder_ExportedToAFile_ImportsADeletedConfigurationBackWithItsSettings()
@@ -67,7 +67,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 32 (and the tool's New and Properties buttons): a reboot configuration made in its sheet lists, read
+        // The tool's New and Properties buttons: a reboot configuration made in its sheet lists, read
         // again from the core, under the user's folder, and its sheet opened again shows what the pages set.
         [Fact]
         public void Reboot_NewConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
@@ -98,7 +98,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
     
-        // Job 25: product firewall (general page's file sharing in trusted scopes).
+        // Product firewall (general page's file sharing in trusted scopes).
         [Fact]
         public void ProductFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -106,7 +106,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallForm>("CyviViaFirewall.SettingsNodeName", typeof(Tools.SecurityConfig.CyviViaFirewall.CyviViaFirewallPages.GeneralSettingsPanel), "checkBoxAllowFileSharingTrusted", "Office firewall");
         }
 
-        // Job 26: application control (whitelisting page's executable lock).
+        // Application control (whitelisting page's executable lock).
         [Fact]
         public void ApplicationControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -114,7 +114,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Hips.hipsps>("Hips.SettingsNodeName", typeof(Hips.HipsBehaviors.WhitelistingPanel), "checkBoxScripts", "Office application control");
         }
 
-        // Job 28: endpoint security (general page's Start menu shortcut) on a core made from the shipped schema: its policy
+        // Endpoint security (general page's Start menu shortcut) on a core made from the shipped schema: its policy
         // page lists the core's default device control, application control, product firewall and privilege management
         // configurations.
         [Fact]
@@ -124,7 +124,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>("EndpointSecurity.SettingsNodeName", typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.GeneralSettingsPanel), "checkBoxShowStartMenuShortcut", "Office endpoint");
         }
 
-        // Job 28 (the configurations it names): a new endpoint security configuration's policy page lists the core's
+        // A new endpoint security configuration's policy page lists the core's
         // device control, application control, product firewall and privilege management configurations by name.
         [Fact]
         public void EndpointSecurity_PolicyPageListsTheConfigurationsByName()
@@ -142,7 +142,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 33: a privilege management configuration imported from its editor's file (its agent installer in a
+        // A privilege management configuration imported from its editor's file (its agent installer in a
         // folder under ldlogon\HIPS\PrivilegeManagement) is saved from its sheet, lists, and reopens with its name,
         // folder and the file's content.
         [Fact]
@@ -181,7 +181,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 27: device control (storage page's low-level disk access).
+        // Device control (storage page's low-level disk access).
         [Fact]
         public void DeviceControl_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -189,7 +189,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<DeviceControl.Settings.DeviceControlSettingsForm>("DeviceControl.SettingsNodeName", typeof(DeviceControl.Settings.StorageDevicesPanel), "checkBoxProtectLowLevelDiskAccess", "Office devices");
         }
 
-        // Job 31: other security settings (the spyware page, which saves once the test has licensed spyware).
+        // Other security settings (the spyware page, which saves once the test has licensed spyware).
         [Fact]
         public void OtherSecurity_SpywareLicensed_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -200,7 +200,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
     
-        // Job 23: antivirus settings (general page's real-time mail protection).
+        // Antivirus settings (general page's real-time mail protection).
         [Fact]
         public void Antivirus_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -208,7 +208,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Antivirus.AntivirusSettingsForm>("GroupName.Antivirus", typeof(Antivirus.AntivirusSettings.GeneralSettingsPanel), "checkBoxEmail", "Office antivirus");
         }
 
-        // Job 23: with both restore options turned off again, the restore password asked for meanwhile is not
+        // Antivirus settings: with both restore options turned off again, the restore password asked for meanwhile is not
         // needed: the configuration saves.
         [Fact]
         public void Antivirus_RestoreOptionsTurnedOffAgain_ConfigurationSavesWithoutARestorePassword()
@@ -231,7 +231,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 24: Windows firewall (its kind chosen first, saved with it; the general page's firewall switch).
+        // Windows firewall (its kind chosen first, saved with it; the general page's firewall switch).
         [Fact]
         public void WindowsFirewall_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()
         {
@@ -242,7 +242,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 24 (a rule): a Windows firewall configuration's new inbound rule, named in its rule sheet, closes the sheet on
+        // A Windows firewall configuration's new inbound rule, named in its rule sheet, closes the sheet on
         // OK and is listed on the inbound page.
         [Fact]
         public void WindowsFirewall_NewInboundRule_SheetClosesOnOk_AndListsTheRule()
@@ -270,7 +270,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 29: trusted file lists (the list's files of good reputation).
+        // Trusted file lists (the list's files of good reputation).
         [Fact]
         public void TrustedFileList_SavedFromItsForm_ReopensWithWhatTheFormSet()
         {

@@ -11,7 +11,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
     [Collection("console")]
     public class TaskTests
     {
-        // Job 36: Create task > Install/update and > Remove security components save their tasks through the console's
+        // Create task > Install/update and > Remove security components save their tasks through the console's
         // task scheduler (007), once a component is chosen on the sheet's first page; the components listed are those
         // licensed (the test licenses device control, which endpoint security installs).
         [Fact]
@@ -36,7 +36,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
             }
         }
 
-        // Job 22 (create tasks): Create task > Security scan and > Compliance scan save their scan tasks through the
+        // Create task > Security scan and > Compliance scan save their scan tasks through the
         // console's task scheduler.
         [Fact]
         public void SecurityAndComplianceScans_SaveTheirTasks()
