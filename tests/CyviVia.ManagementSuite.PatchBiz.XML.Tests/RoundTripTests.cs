@@ -12,7 +12,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.PatchBiz.XML.Tests
 {
     /// <summary>
-    /// What the definition and security-setting jobs rest on: a definition or setting saved to a new core database and
+    /// What the definition and security-setting tools rest on: a definition or setting saved to a new core database and
     /// read back is the one that was written.
     /// </summary>
     [Collection("core database")]

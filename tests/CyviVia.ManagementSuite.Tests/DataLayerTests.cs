@@ -12,7 +12,7 @@ using Xunit;
 namespace CyviVia.ManagementSuite.Tests
 {
     /// <summary>
-    /// The rules of the data layer that software distribution's jobs rest on, each on a new core database.
+    /// The rules of the data layer that software distribution rests on, each on a new core database.
     /// </summary>
     [Collection("core database")]
     public class DataLayerTests : IDisposable
