@@ -982,7 +982,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
         {
             // The numeric argument picks the behavior type the dialog manages. Refresh here is the
             // control repaint, not the tree refresh.
-            ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors((string)null, 0, (string)null);
+            ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors(null, (int)BehaviorTypeEnum.PatchScanAndRepair, null);
             if (DialogResult.OK == manageAgentBehaviors.ShowDialog())
             {
                 Refresh();
@@ -991,7 +991,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
 
 		private void toolStripMenuItemComplianceSettings_Click(object sender, EventArgs e)
 		{
-			ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors((string)null, 3, (string)null);
+			ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors(null, (int)BehaviorTypeEnum.Compliance, null);
 			if (DialogResult.OK == manageAgentBehaviors.ShowDialog())
 			{
 				Refresh();
@@ -1000,7 +1000,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
 
 		private void toolStripMenuItemCustomVarsSettings_Click(object sender, EventArgs e)
 		{
-			ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors(false, 2);
+			ManageAgentBehaviors manageAgentBehaviors = new ManageAgentBehaviors(false, (int)BehaviorTypeEnum.CustomVariablesOverride);
 			if (DialogResult.OK == manageAgentBehaviors.ShowDialog())
 			{
 				Refresh();
