@@ -16,7 +16,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         public CyviViaAntivirusRootNode() : base()
         {
             this.Text = PatchResources.GetString( "CyviViaAntivirus.Title" );
-            this.ImageIndex = 82;
+            this.ImageIndex = (int)PatchManagementImages.AntiVirus;
             this.SelectedImageIndex = ImageIndex;
         }
 

@@ -23,7 +23,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.InfectionsByComputer" );
-            this.ImageIndex = 83;
+            this.ImageIndex = (int)PatchManagementImages.ComputerRecentVulnerable;
             this.SelectedImageIndex = ImageIndex;
 
             ColumnSettingsName = "InfectionsByComputerNode";

@@ -29,7 +29,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.InfectionsByVirus" );
-            this.ImageIndex = 83;
+            this.ImageIndex = (int)PatchManagementImages.ComputerRecentVulnerable;
             this.SelectedImageIndex = ImageIndex;
 		}
 

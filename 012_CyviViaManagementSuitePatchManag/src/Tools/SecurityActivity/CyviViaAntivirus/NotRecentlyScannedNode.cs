@@ -50,7 +50,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             Type = PatchBiz.SecurityActivity.SecurityActivityType.Infected;
 
             this.Text = PatchResources.GetString( "TreeNode.NotRecentlyScanned");
-            this.ImageIndex = 83;
+            this.ImageIndex = (int)PatchManagementImages.ComputerRecentVulnerable;
             this.SelectedImageIndex = ImageIndex;
 
             this.ColumnSettingsName = ColumnSettingsNameOfNotRecentlyScanned;

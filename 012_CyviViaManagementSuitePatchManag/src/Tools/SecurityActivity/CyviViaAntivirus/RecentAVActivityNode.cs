@@ -40,7 +40,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 		{
 			this.Type = PatchBiz.SecurityActivity.SecurityActivityType.AllComputers;
 			this.Text = PatchBiz.PatchResources.GetString("TreeNode.RecentActivity");
-			this.ImageIndex = 82;
+			this.ImageIndex = (int)PatchManagementImages.AntiVirus;
 			this.SelectedImageIndex = this.ImageIndex;
             ColumnSettingsName = ColumnSettingsNameOfLDAVActivity;
 		}

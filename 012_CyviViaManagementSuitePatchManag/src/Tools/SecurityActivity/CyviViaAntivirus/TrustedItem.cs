@@ -56,7 +56,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
         public TrustedItem(PatchBiz.TrustedItem data)
 		{
 			_data = data;
-			this.ImageIndex = 82;
+			this.ImageIndex = (int)PatchManagementImages.AntiVirus;
 		}
         public override bool CanProperties
         {

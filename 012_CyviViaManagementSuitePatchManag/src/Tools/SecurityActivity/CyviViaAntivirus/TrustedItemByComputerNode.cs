@@ -17,7 +17,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 		{
 			this.Type = PatchBiz.SecurityActivity.SecurityActivityType.AllComputers;
 			this.Text = PatchBiz.PatchResources.GetString("TreeNode.TrustedItemByComputer");
-			this.ImageIndex = 82;
+			this.ImageIndex = (int)PatchManagementImages.AntiVirus;
 			this.SelectedImageIndex = this.ImageIndex;
             ColumnSettingsName = "TrustedItemByComputerNode";
             // The product-name match is written once per casing, so each spelling variant needs

@@ -16,7 +16,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 		public CyviViaFirewallRootNode()
 		{
 			Text = PatchResources.GetString("CyviViaFirewall.Title");
-			ImageIndex = 118;
+			ImageIndex = (int)PmSecImages.pmsLDFNode;
 			SelectedImageIndex = ImageIndex;
 			
 		}

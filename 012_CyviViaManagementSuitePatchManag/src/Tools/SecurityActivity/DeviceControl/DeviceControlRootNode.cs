@@ -12,7 +12,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
 		public DeviceControlRootNode():base()
 		{
 			this.Text = PatchResources.GetString("DeviceControl.Title");
-			this.ImageIndex = 120;
+			this.ImageIndex = (int)PmSecImages.DeviceControl;
 			this.SelectedImageIndex = this.ImageIndex;
 		}
 

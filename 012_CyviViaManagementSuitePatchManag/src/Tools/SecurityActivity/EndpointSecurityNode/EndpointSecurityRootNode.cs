@@ -20,7 +20,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Endpoin
 		public EndpointSecurityRootNode()
 		{
 			Text = PatchResources.GetString("BehaviorTypeEnum.EndpointSecurity");
-			ImageIndex = 108;
+			ImageIndex = (int)SecurityImages.HIPS;
 			SelectedImageIndex = ImageIndex;
 		}
 
