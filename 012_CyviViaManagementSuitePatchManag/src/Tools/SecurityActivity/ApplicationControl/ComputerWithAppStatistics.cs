@@ -129,7 +129,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			// exists.
 			policy.SortLearningListGuidToLast();
 			if (policy.TrustedFileListGuids.Count > 0)
-				return (string)policy.TrustedFileListGuids[0];
+				return policy.TrustedFileListGuids[0];
 
 			// Null when the default policy has no trusted file lists.
 			return null;

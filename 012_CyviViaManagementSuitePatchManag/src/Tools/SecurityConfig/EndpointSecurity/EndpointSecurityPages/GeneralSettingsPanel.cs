@@ -355,7 +355,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
 			if ( this.checkBoxUseAdminPassword.Checked )
 			{
 				// An empty box or the untouched placeholder keeps the current password.
-				if( this.textBoxAdminPassword.Text.Length > 0 && this.textBoxAdminPassword.Text.ToString() != MASQUED_PASSWORD )
+				if( this.textBoxAdminPassword.Text.Length > 0 && this.textBoxAdminPassword.Text != MASQUED_PASSWORD )
 				{
 					pm.agentBehavior.SetAdminPassword(this.textBoxAdminPassword.Text, pm.agentBehavior.passwordHashMethod);
 				}
