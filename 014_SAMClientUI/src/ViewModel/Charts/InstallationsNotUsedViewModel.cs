@@ -108,7 +108,7 @@ namespace SAM.Client.UI.ViewModel.Charts
             IInventoryService inventoryService = UnityContainer.Resolve<IInventoryService>();
             // The count 5 must match the "Top5" in the method names and the five rows the chart
             // lays out.
-            inventoryService.BeginGetTopUnusedProductsByTimeFrames(5, RefreshTop5UnusedProductsInSpecifiedDaysCompleted, inventoryService);
+            inventoryService.BeginGetTopUnusedProductsByTimeFrames(NumberOfTopProducts, RefreshTop5UnusedProductsInSpecifiedDaysCompleted, inventoryService);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace SAM.Client.UI.ViewModel.Charts
         public override void GetData()
         {
             // The chart shows the top 5 products.
-            GetOutOfComplianceProductsByInstallationCounts(5);
+            GetOutOfComplianceProductsByInstallationCounts(NumberOfTopProducts);
         }
         public override void ClearData()
         {

@@ -43,7 +43,7 @@ namespace SAM.Client.UI.ViewModel.Charts
         public override void GetData()
         {
             // Requests the top five products; the service orders them by price.
-            GetOutOfComplianceProducts(5);
+            GetOutOfComplianceProducts(NumberOfTopProducts);
         }
 
         public override void ClearData()

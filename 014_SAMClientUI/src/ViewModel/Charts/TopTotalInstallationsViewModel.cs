@@ -38,7 +38,7 @@ namespace SAM.Client.UI.ViewModel.Charts
         public override void GetData()
         {
             // Requests the top five monitored products.
-            GetTotalInstalledProducts(5);
+            GetTotalInstalledProducts(NumberOfTopProducts);
         }
 
         public override void ClearData()
