@@ -55,11 +55,11 @@ namespace SAM.Client.UI.ViewModel
                 var adminService = (IAdministrationService) result.AsyncState;
                 // Faults from the service surface here, at End, and go to the catch below.
                 var resultObjects = adminService.EndGetRebootBehaviors(result);
-                var testList = new ObservableCollection<ISearchObjectSummary>(resultObjects);
+                var searchObjectSummaries = new ObservableCollection<ISearchObjectSummary>(resultObjects);
                 Globals.Instance.InvokeOnUiThread(() =>
                 {
                     SelectedObject = null;
-                    SearchResultObjects = testList;
+                    SearchResultObjects = searchObjectSummaries;
                     HaveResults = (SearchResultObjects != null) && (SearchResultObjects.Count > 0);
                     // Set even when rows exist; the view is expected to show it only while
                     // HaveResults is false.
