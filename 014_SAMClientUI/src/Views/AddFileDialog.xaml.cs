@@ -117,9 +117,9 @@ namespace SAM.Client.UI.Views
         {
             // Rebuilds the whole selection on each change, so SelectedFiles always mirrors the
             // grid, including an empty selection.
-            var foo = from FileInfo fileInfo in dgFiles.SelectedItems
+            var selectedFiles = from FileInfo fileInfo in dgFiles.SelectedItems
                       select fileInfo;
-            model.SelectedFiles = new ObservableCollection<FileInfo>(foo);
+            model.SelectedFiles = new ObservableCollection<FileInfo>(selectedFiles);
             tbNoSelectedFilesMessage.Visibility = Visibility.Collapsed;
         }
 

@@ -85,9 +85,9 @@ namespace SAM.Client.UI.Views
         {
             // Rebuilds the selection from the grid on each change, so an empty grid selection
             // leaves an empty list that fails validation.
-            var foo = from ManufacturerSummary ms in dgFiles.SelectedItems
+            var selectedManufacturers = from ManufacturerSummary ms in dgFiles.SelectedItems
                       select ms;
-            model.SelectedManufacturers = new ObservableCollection<ManufacturerSummary>(foo);
+            model.SelectedManufacturers = new ObservableCollection<ManufacturerSummary>(selectedManufacturers);
             tbNoSelectedManufacturersMessage.Visibility = Visibility.Collapsed;
         }
 
