@@ -401,7 +401,7 @@ namespace SAM.Client.UI.Views
         /// </summary>
         public bool OnApply(Dictionary<string, PanelObject> dictionary)
         {
-            var b = true;
+            var isValid = true;
             PanelObject invalidPanel = null;
             foreach (var t in dictionary.Values)
             {
@@ -413,10 +413,10 @@ namespace SAM.Client.UI.Views
             if (invalidPanel != null)
             {
                 dialog.SelectPanel(invalidPanel);
-                b = false;
+                isValid = false;
             }
 
-            return b;
+            return isValid;
         }
 
         public bool OnLoad(Dictionary<string, PanelObject> dictionary)
