@@ -18,9 +18,9 @@ namespace SAM.Client.UI.Extensions
         {
             // Both dates are cut to the UTC calendar day only to decide direction and equality.
             // The counting below uses the local Date parts, so near midnight the two may disagree.
-            DateTime target1 = target.ToUniversalTime().Date;
+            DateTime targetUtcDate = target.ToUniversalTime().Date;
 
-            int compare = target1.CompareTo(source.ToUniversalTime().Date);
+            int compare = targetUtcDate.CompareTo(source.ToUniversalTime().Date);
 
             if (compare == 0)
             {
