@@ -46,10 +46,9 @@ namespace SAM.Client.UI.Commands.Administration
                 // needs no removal.
                 if (manufacturer.ParentManufacturerId > 0)
 		        {
-                    IManufacturerInfoViewModel m1 = manufacturer;
                     // Each parent id is kept once, e.g. three children of parent 7 and one of
                     // parent 9 give the list [7, 9] and two removal calls.
-                    if (!this.parentManufacturersIds.Any(parentManufacturerId => parentManufacturerId == m1.ParentManufacturerId))
+                    if (!this.parentManufacturersIds.Any(parentManufacturerId => parentManufacturerId == manufacturer.ParentManufacturerId))
                     {
                         this.parentManufacturersIds.Add(manufacturer.ParentManufacturerId);
                     }
