@@ -217,13 +217,13 @@ namespace SAM.Client.UI.Views.Administration
     {
       if (e.Row != null && e.Row is TreeListViewRow && !(e.Row as TreeListViewRow).IsExpanded)
       {
-        var mirum = e.Row.Item as IManufacturerInfoViewModel;
-        if (mirum != null && mirum.IsMerged)
+        var manufacturer = e.Row.Item as IManufacturerInfoViewModel;
+        if (manufacturer != null && manufacturer.IsMerged)
         {
           // Merged members are fetched only when the group has no loaded members (null or empty).
-          if (mirum.MergedManufacturers == null || mirum.MergedManufacturers.Count == 0)
+          if (manufacturer.MergedManufacturers == null || manufacturer.MergedManufacturers.Count == 0)
           {
-            Model.UpdateMergedManufacturers(mirum);
+            Model.UpdateMergedManufacturers(manufacturer);
           }
         }
       }
