@@ -74,7 +74,7 @@ namespace SAM.Client.UI.Views.Administration
                 tbSearch.KeyUp += TbSearchKeyUp;
                 // The allocation column is added in code so its yes/no converter can be attached;
                 // it sorts on the raw value.
-                var ud = new GridViewDataColumn
+                var allocationColumn = new GridViewDataColumn
                 {
                     Header = StringResources.ComputerGroupAllocationUnitHeader,
                     SortMemberPath = "ServiceGroupSummary.Allocation",
@@ -82,7 +82,7 @@ namespace SAM.Client.UI.Views.Administration
                     IsFilterable = false,
                     DataMemberBinding = new Binding("ServiceGroupSummary.Allocation") { Converter = new BoolToYesNoConverter() }
                 };
-                dgSummary.Columns.Add(ud);
+                dgSummary.Columns.Add(allocationColumn);
             }
         }
 
