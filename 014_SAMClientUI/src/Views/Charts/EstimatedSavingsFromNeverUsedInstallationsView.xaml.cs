@@ -70,14 +70,14 @@ namespace SAM.Client.UI.Views.Charts
             {
                 // The report name is read once here, so a ReportName that changes later is not
                 // picked up by this item.
-                var reportCurationNots3Products = new RadMenuItem
+                var printReport = new RadMenuItem
                                                    {
                                                        Header = StringResources.PrintableReportNeverUsedProductsMenuItem,
                                                        Command = ViewModel.ReportCommand,
                                                        CommandParameter = ViewModel.ReportName,
                                                        Icon = new Image { Source = new BitmapImage(new Uri("/SAM.Client.UI_W;component/Images/ColorReports16.png", UriKind.RelativeOrAbsolute)) }
                                                    };
-                itemContextMenu.Items.Add(reportCurationNots3Products);
+                itemContextMenu.Items.Add(printReport);
                 itemContextMenu.Items.Add(new RadMenuSeparatorItem());
             }
 
