@@ -44,9 +44,7 @@ namespace SAM.Client.UI
         /// </summary>
         public static IGlobals CreateTestInstance()
         {
-            var globalTest = new Globals();
-
-            return globalTest;
+            return new Globals();
         }
 
         #region Authentication
