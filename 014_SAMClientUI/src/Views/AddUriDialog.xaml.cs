@@ -55,7 +55,7 @@ namespace SAM.Client.UI.Views
         {
             // Any earlier error is cleared so only the outcome of this attempt is shown.
             tbUri.ClearValidationError();
-            if (String.IsNullOrEmpty(tbUri.Text.ToString()))
+            if (String.IsNullOrEmpty(tbUri.Text))
             {
                 tbUri.SetValidation(SAM.Client.UI.Resources.StringResources.UriRequiredError);
                 tbUri.RaiseValidationError(); // Shake the UI element that has the error
@@ -66,10 +66,10 @@ namespace SAM.Client.UI.Views
             {
                 // GetDomainNameAndPort throws UriFormatException for text it cannot parse, which
                 // is handled by the catch below.
-                string dns = Utils.GetDomainNameAndPort(tbUri.Text.ToString());
+                string dns = Utils.GetDomainNameAndPort(tbUri.Text);
                 // When the entry already equals its domain name and port, the dialog closes at
                 // once; otherwise the user is asked first and the dialog stays open.
-                if (!dns.Equals(tbUri.Text.ToString()))
+                if (!dns.Equals(tbUri.Text))
                 {
                     MessageDialog.ShowConfirmDialog<string>(// Specific confirmation pop up.
                         SAM.Client.UI.Resources.StringResources.UriToMonitorTitle,

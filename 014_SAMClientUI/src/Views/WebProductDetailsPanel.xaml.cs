@@ -265,7 +265,7 @@ namespace SAM.Client.UI.Views
             if (dialog.DialogResult != true)
                 return;
 
-            var newfile = dialog.tbUri.Text.ToString();
+            var newfile = dialog.tbUri.Text;
             // Build a new collection instead of adding to the bound one, so assigning ProductUrls
             // replaces the grid's source.
             var existing = (model.ProductUrls != null) ? Utils.DeepClone(model.ProductUrls) : new ObservableCollection<string>();
