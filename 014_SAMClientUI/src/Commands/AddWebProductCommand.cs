@@ -28,7 +28,7 @@ namespace SAM.Client.UI.Commands
             // DALSALORProduct 21 is one of the types DeleteProductCommand allows to be deleted.
             ViewModelLocator.WebProductDetailsViewModelStatic.SelectedProduct = new SAM.Client.UI.AdministrationService.Product()
                 {
-                    Action = (int)UserAction.Create,
+                    Action = UserAction.Create,
                     DALSALORProduct = 21,
                     DataSourceType  = (int)ProductSource.DefinedWebProduct,
                     FileMatching = (int)FileMatchingType.PartOfPath

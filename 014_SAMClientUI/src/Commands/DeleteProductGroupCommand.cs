@@ -30,7 +30,7 @@ namespace SAM.Client.UI.Commands
             ViewModelLocator.ConfirmDeleteProductDialogViewModelStatic.SelectedProduct = new AdministrationService.Product() 
                 { 
                     Product_Idn = productGroupIdn,
-                    DALSALORProduct = (int)DalsalorProductType.ProductGroup
+                    DALSALORProduct = DalsalorProductType.ProductGroup
                 };
             var dialog = new ConfirmDeleteProductDialog();
             dialog.Closed += DialogClosed;

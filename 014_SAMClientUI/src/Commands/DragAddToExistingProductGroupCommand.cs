@@ -59,7 +59,7 @@ namespace SAM.Client.UI.Commands
             if (productsToAdd == null ||
                 !productsToAdd.Any() ||
                 selectedProductGroup == null ||
-                selectedProductGroup.DalsalorProduct != (int) DalsalorProductType.ProductGroup)
+                selectedProductGroup.DalsalorProduct != DalsalorProductType.ProductGroup)
             {
                 return false;
             }
