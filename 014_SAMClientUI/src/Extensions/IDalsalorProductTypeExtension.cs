@@ -35,12 +35,12 @@ namespace SAM.Client.UI.Extensions
                 int normal = source.DalsalorProduct.GetValueOrDefault();
                 switch (normal)
                 {
-                    // DalsalorProduct codes 20 and 21 are also excluded. A null or any other code
-                    // allows normalization.
-                    case 20:
+                    // Product groups (code 20) and web products (code 21) are also excluded. A null or
+                    // any other code allows normalization.
+                    case DalsalorProductType.ProductGroup:
                         return false;
 
-                    case 21:
+                    case DalsalorProductType.WEB:
                         return false;
 
                     default:

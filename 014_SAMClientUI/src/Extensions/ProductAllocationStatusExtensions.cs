@@ -25,7 +25,7 @@ namespace SAM.Client.UI.Extensions
                 ProductVersion = source.ProductVersion,
                 Product_Idn = source.Product_idn,
                 DALSALORProduct = source.DALSALORProduct,
-                AllocationType = (source.DALSALORProduct == 20) ? AllocationType.NormalizedProduct : AllocationType.Product,
+                AllocationType = (source.DALSALORProduct == DalsalorProductType.ProductGroup) ? AllocationType.NormalizedProduct : AllocationType.Product,
                 ComputerGroupSummary = new ComputerGroupSummary
                 {
                     SLM_ComputerGroup_Idn = source.ComputerGroup_idn,

@@ -29,7 +29,7 @@ namespace SAM.Client.UI.Extensions
                 IsContainedProduct = (source.ParentProduct_Idn ?? 0) > 0,
                 DALSALORProduct = source.DALSALORProduct,
                 DADefined = source.DADefined,
-                AllocationType = (source.DALSALORProduct == 20) ? AllocationType.NormalizedProduct : AllocationType.Product,
+                AllocationType = (source.DALSALORProduct == DalsalorProductType.ProductGroup) ? AllocationType.NormalizedProduct : AllocationType.Product,
                 ComputerGroupSummary = new ComputerGroupSummary
                                            {
                                               SLM_ComputerGroup_Idn = source.ComputerGroup_Idn

@@ -105,7 +105,7 @@ namespace SAM.Client.UI.Extensions
                     ProductVersion = source.ProductVersion,
                     Name = Utils.GetProductNameVersion(source.ProductName, source.ProductVersion),
                     Product_Idn = source.Product_Idn,
-                    AllocationType = (source.DalsalorProduct == 20) ? AllocationType.NormalizedProduct : AllocationType.Product,
+                    AllocationType = (source.DalsalorProduct == DalsalorProductType.ProductGroup) ? AllocationType.NormalizedProduct : AllocationType.Product,
                     ComputerGroupSummary = new ComputerGroupSummary
                                                {
                                                    SLM_ComputerGroup_Idn = computerGroupIdn
