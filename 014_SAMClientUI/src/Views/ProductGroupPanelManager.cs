@@ -623,16 +623,16 @@ namespace SAM.Client.UI.Views
 					{
 						var action = ProductAction.Monitored;
 
-						// Action values other than 3, 2 or 4 keep the Monitored default.
+						// Action values other than Monitored, Discovered or Ignored keep the Monitored default.
 						switch (model.SelectedGroup.Action)
 						{
-							case 3:
+							case (int)ProductAction.Monitored:
 								action = ProductAction.Monitored;
 								break;
-							case 2:
+							case (int)ProductAction.Discovered:
 								action = ProductAction.Discovered;
 								break;
-							case 4:
+							case (int)ProductAction.Ignored:
 								action = ProductAction.Ignored;
 								break;
 						}
