@@ -748,7 +748,7 @@ namespace SAM.Client.UI.ViewModel
                 return launchNormalizedProductComputerDetailsReportCommand ??
                        (launchNormalizedProductComputerDetailsReportCommand = new RelayCommand(
                             LaunchNormalizedProductComputerDetailsReport,
-                            () => SelectedProducts != null && SelectedProducts.Count > 0 && SelectedProducts.All(selectedProduct => selectedProduct.DalsalorProduct == (int)DalsalorProductType.SoftwareGroup)));
+                            () => SelectedProducts != null && SelectedProducts.Count > 0 && SelectedProducts.All(selectedProduct => selectedProduct.DalsalorProduct == DalsalorProductType.SoftwareGroup)));
             }
         }
 
@@ -1316,7 +1316,7 @@ namespace SAM.Client.UI.ViewModel
                 // Group rows get an empty member collection here, so
                 // GetProductGroupMembersCompleted has somewhere to add members when a group is
                 // expanded.
-                foreach (var q in summaryDetails.Where(detail => detail.DalsalorProduct == (int)DalsalorProductType.SoftwareGroup))
+                foreach (var q in summaryDetails.Where(detail => detail.DalsalorProduct == DalsalorProductType.SoftwareGroup))
                 {
                     q.ContainedProducts = new ObservableCollection<ProductSummary>();
                 }
