@@ -867,7 +867,7 @@ namespace SAM.Client.UI.ViewModel
             {
                 // Only items with this DalsalorProduct value have their name and version replaced
                 // by the sub-product values. The items are changed in place, not copied.
-                if (summary.DalsalorProduct == 20)
+                if (summary.DalsalorProduct == DalsalorProductType.ProductGroup)
                 {
                     summary.ProductName = summary.SubProductTitle;
                     summary.ProductVersion = summary.SubProductVersion;

@@ -684,7 +684,7 @@ namespace SAM.Client.UI.ViewModel
                 CustomProduct = selectedProduct.DALSALORProduct == 0;
                 // ChildProduct is true only when Action equals 10; these two flags are refreshed
                 // before SelectedProduct's own change notification is raised.
-                ChildProduct = selectedProduct.Action == 10;
+                ChildProduct = selectedProduct.Action == (int) StatusCode.ChildProduct;
                 RaisePropertyChanged(SelectedProductPropertyName);
             }
         }
