@@ -36,12 +36,12 @@ namespace SAM.Client.UI.Views
             model.IsLinked = isLinked;
 
             //---Telemetry----------------------
-            Dictionary<string, string> telemetryicious = new Dictionary<string, string>()
+            Dictionary<string, string> telemetryProperties = new Dictionary<string, string>()
                                                              {
                                                                  {"Action", licenseId > 0 ? "Edit": "New"}, 
                                                                  {"FromProduct", (startingProduct != null).ToString()},
                                                              };
-            Telemetry.TelemetryEvent(Telemetry.TelemetryTypes.LicensePanelActions, telemetryicious, false);
+            Telemetry.TelemetryEvent(Telemetry.TelemetryTypes.LicensePanelActions, telemetryProperties, false);
             //----------------------------------
 
             if(licenseId > 0)
@@ -258,13 +258,13 @@ namespace SAM.Client.UI.Views
             //null the group Idn as we don't support the More menu in this window.
             ViewModelLocator.LicenseDetailsViewModelStatic.LicenseDetails.SoftwareLicense.ProductGroup_Idn = null;
             //---Telemetry----------------------
-            Dictionary<string, string> telemetryicious = new Dictionary<string, string>()
+            Dictionary<string, string> telemetryProperties = new Dictionary<string, string>()
                                                              {
                                                                  {"Action", "Save"}, 
                                                                  {"IsNew", (model.LicenseDetails.SoftwareLicense.SLM_SoftwareLicense_Idn <= 0).ToString()},
                                                                  {"Recalculate", CalculateCompliance.ToString()}
                                                              };
-            Telemetry.TelemetryEvent(Telemetry.TelemetryTypes.LicensePanelActions, telemetryicious, false);
+            Telemetry.TelemetryEvent(Telemetry.TelemetryTypes.LicensePanelActions, telemetryProperties, false);
             //----------------------------------
             ViewModelLocator.LicenseDetailsViewModelStatic.SaveLicenseDetail();
             // leave it open until the save has completed
