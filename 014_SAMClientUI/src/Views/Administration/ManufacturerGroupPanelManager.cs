@@ -289,7 +289,7 @@ namespace SAM.Client.UI.Views.Administration
         /// </summary>
         private void SaveNextItem(SaveItem previousSaveItem)
         {
-            switch ((SaveItem) (previousSaveItem + 1))
+            switch (previousSaveItem + 1)
             {
                 case SaveItem.DeletePreviousParentManufacturerGroup:
                     Globals.Instance.ShowProgressDialog(StringResources.SavingManufacturerStatus);
