@@ -150,9 +150,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
         private string GetSql()
         {
-            Object obj0 = _columnBnfs.ToArray();
-            Object obj1 = VulnerableComputersForm.AddColumnQualifiers(_columnBnfs, _qualifiers, false);
-            Object obj2 = null;
+            Object columns = _columnBnfs.ToArray();
+            Object qualifiers = VulnerableComputersForm.AddColumnQualifiers(_columnBnfs, _qualifiers, false);
+            Object joins = null;
 
             // Placeholder clause. Replace123WithCVResults rewrites it in the generated SQL, so the
             // literal must stay exactly as written.
@@ -190,9 +190,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
             string sql = idal.GetSQL(CyviViaDatabase.Get().ConnectionString,
                 baseWhere,
-                ref obj0,
-                ref obj2,
-                ref obj1,
+                ref columns,
+                ref joins,
+                ref qualifiers,
                 0);
 
             // Must run after GetSQL, because it rewrites the placeholder clause inside the
