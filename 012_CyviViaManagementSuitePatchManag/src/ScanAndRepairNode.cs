@@ -53,8 +53,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			newBehavior.OwnerID = this.OwnerID;
 
 			// The dialog result is not used; the dialog is expected to handle saving itself.
-			AgentBehaviors.AgentBehaviorForm dummy = new AgentBehaviors.AgentBehaviorForm(this, newBehavior, HasEditRights);
-			DialogResult dummy2 = dummy.ShowDialog();
+			AgentBehaviors.AgentBehaviorForm form = new AgentBehaviors.AgentBehaviorForm(this, newBehavior, HasEditRights);
+			DialogResult result = form.ShowDialog();
 		}
 
 		public override bool CanExport
