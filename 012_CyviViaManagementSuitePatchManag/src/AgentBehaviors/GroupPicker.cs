@@ -21,7 +21,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
         private Button buttonOk;
         private TreeView treeViewCustomGroups;
         private Label labelCustomGroups;
-        private Container components = (Container)null;
+        private Container components = null;
 
         public CustomVulnerabilityGroup SelectedGroup;
         public bool ShowReadOnlyGroups = true;
@@ -32,7 +32,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
         public GroupPicker()
         {
             this.InitializeComponent();
-            this.SelectedGroup = (CustomVulnerabilityGroup)null;
+            this.SelectedGroup = null;
             // Zero preselects no node.
             this.LoadGroupPickList(0);
         }
@@ -48,7 +48,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
         public GroupPicker(int groupID, bool showReadOnlyGroups = true)
         {
             this.InitializeComponent();
-            this.SelectedGroup = (CustomVulnerabilityGroup)null;
+            this.SelectedGroup = null;
             this.ShowReadOnlyGroups = showReadOnlyGroups;
             this.LoadGroupPickList(groupID);
         }
@@ -170,17 +170,17 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             list.ColorDepth = ColorDepth.Depth32Bit;
             list.TransparentColor = Color.Fuchsia;
             list.ImageSize = new Size(24, 18);
-            string str = Application.StartupPath + "/resources/patch/bmps/";
+            string bitmapFolder = Application.StartupPath + "/resources/patch/bmps/";
             // A missing bitmap is only logged, leaving the image list empty so nodes show without
             // an icon instead of the dialog failing.
             try
             {
-                list.Images.Add((Image)new Bitmap(str + "SecurityFolder.bmp"));
+                list.Images.Add(new Bitmap(bitmapFolder + "SecurityFolder.bmp"));
             }
             catch (Exception ex)
             {
                 RollingLog.Log(String.Format("GroupPicker: Error loading bitmap {0}, {1}",
-                    (object)(str + "SecurityFolder.bmp"), (object)ex.ToString()), new object[0]);
+                    bitmapFolder + "SecurityFolder.bmp", ex.ToString()), new object[0]);
             }
             return list;
         }
@@ -198,7 +198,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 
         protected bool LoadCustomGroupChildren(TreeNode parent, int groupIdn)
         {
-            bool flag = false;
+            bool selected = false;
             List<ECustomGroup> list;
             if (parent == null)
             {
@@ -270,27 +270,27 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
                     parent.Nodes.Add(treeNode);
                 // Only the first node whose ID matches is selected; zero means select nothing,
                 // since the caller passes 0 when no group is preselected.
-                if (!flag && groupIdn != 0 && group.ID == groupIdn)
+                if (!selected && groupIdn != 0 && group.ID == groupIdn)
                 {
                     this.treeViewCustomGroups.SelectedNode = treeNode;
-                    flag = true;
+                    selected = true;
                 }
                 // Once a match is found, children are loaded with id 0 so no later node can take
                 // the selection; the whole tree is still loaded eagerly, recursing into every
                 // group.
-                flag |= this.LoadCustomGroupChildren(treeNode, flag ? 0 : groupIdn);
+                selected |= this.LoadCustomGroupChildren(treeNode, selected ? 0 : groupIdn);
             }
-            return flag;
+            return selected;
         }
 
         protected TreeNode GetTreeNode(CustomVulnerabilityGroup group)
         {
             if (group == null)
-                return (TreeNode)null;
+                return null;
             return new TreeNode()
             {
                 Text = group.Name,
-                Tag = (object)group,
+                Tag = group,
                 ImageIndex = 0
             };
         }
@@ -303,7 +303,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
             // folder bitmap.
             this.treeViewCustomGroups.ImageList = GroupPicker.LoadGroupImageList();
            
-            this.LoadCustomGroupChildren((TreeNode)null, groupID);
+            this.LoadCustomGroupChildren(null, groupID);
             this.treeViewCustomGroups.EndUpdate();
         }
 
@@ -354,30 +354,30 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 
         public void CopyOfTreeViewCustomGroups(TreeViewEx tree)
         {
-            this.CopyTreeNodes(this.treeViewCustomGroups, (TreeView)tree);
+            this.CopyTreeNodes(this.treeViewCustomGroups, tree);
         }
 
-        private void CopyTreeNodes(TreeView treeview1, TreeView treeview2)
+        private void CopyTreeNodes(TreeView source, TreeView target)
         {
-            foreach (TreeNode node1 in treeview1.Nodes)
+            foreach (TreeNode sourceNode in source.Nodes)
             {
-                TreeNode node2 = new TreeNode(node1.Text, node1.ImageIndex, node1.ImageIndex);
+                TreeNode copy = new TreeNode(sourceNode.Text, sourceNode.ImageIndex, sourceNode.ImageIndex);
                 // The copy keeps only the group ID in Tag, not the group object, so readers of the
                 // copied tree must treat Tag as an int.
-                node2.Tag = (object)((CustomVulnerabilityGroup)node1.Tag).ID;
-                this.CopyChildren(node2, node1);
-                treeview2.Nodes.Add(node2);
+                copy.Tag = ((CustomVulnerabilityGroup)sourceNode.Tag).ID;
+                this.CopyChildren(copy, sourceNode);
+                target.Nodes.Add(copy);
             }
         }
 
         private void CopyChildren(TreeNode parent, TreeNode original)
         {
-            foreach (TreeNode original1 in original.Nodes)
+            foreach (TreeNode child in original.Nodes)
             {
-                TreeNode node = new TreeNode(original1.Text, original1.ImageIndex, original1.ImageIndex);
-                node.Tag = (object)((CustomVulnerabilityGroup)original1.Tag).ID;
+                TreeNode node = new TreeNode(child.Text, child.ImageIndex, child.ImageIndex);
+                node.Tag = ((CustomVulnerabilityGroup)child.Tag).ID;
                 parent.Nodes.Add(node);
-                this.CopyChildren(node, original1);
+                this.CopyChildren(node, child);
             }
         }
     }
