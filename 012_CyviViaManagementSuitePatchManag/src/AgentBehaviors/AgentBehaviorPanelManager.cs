@@ -384,12 +384,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
                 isDifferent = isDifferent || _complianceGeneralPanel.OriginalConsoleUserIdn != _ab.OwnerID;
             }
 
-            bool result2 = true;
+            bool saved = true;
             if (isDifferent)
             {
                 // Compliance behaviours have no general page, so they are saved with makeDefault
                 // false.
-                result2 = _ab.Save(_generalPanel is not null ? _generalPanel.MakeDefault : false);
+                saved = _ab.Save(_generalPanel is not null ? _generalPanel.MakeDefault : false);
 
                 // Refresh the proper parent node.
                 SettingsChildNode parent = ScanAndRepairNode.NodeInstance;
@@ -410,7 +410,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 
                 // The cursor is put back before the success close or the failure message box.
                 System.Windows.Forms.Cursor.Current = oldCursor;
-                if (result2)
+                if (saved)
                 {
                     // Telemetry is sent only after a successful save and close.
                     Dialog.DialogResult = DialogResult.OK;
