@@ -359,15 +359,15 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			{
 				return;
 			}
-			int num = this._rootnode.Nodes.IndexOf(node);
-			if (num < 0 || (delta > 0 && num == this._rootnode.Nodes.Count - 1) || (delta < 0 && num == 0))
+			int index = this._rootnode.Nodes.IndexOf(node);
+			if (index < 0 || (delta > 0 && index == this._rootnode.Nodes.Count - 1) || (delta < 0 && index == 0))
 			{
 				return;
 			}
 			// Removing first shifts later indexes. With three nodes, moving index 1 down removes
 			// it and inserts it at 2, the new end.
-			this._rootnode.Nodes.RemoveAt(num);
-			this._rootnode.Nodes.Insert(num + delta, node);
+			this._rootnode.Nodes.RemoveAt(index);
+			this._rootnode.Nodes.Insert(index + delta, node);
 			this.dependencyTreeView.SelectedNode = node;
 			this.dependencyTreeView.Refresh();
 		}
