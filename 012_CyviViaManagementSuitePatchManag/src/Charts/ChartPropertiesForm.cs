@@ -457,7 +457,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Charts
             {
                 try
                 {
-                    string subkeyname = string.Format(_entryKeyName + "_{0}", (object)i);
+                    string subkeyname = string.Format(_entryKeyName + "_{0}", i);
                     Hashtable subht = Global.GetHashtable(subkeyname);
                     if (subht == null)
                         continue;

@@ -141,7 +141,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
     private void buttonOK_Click(object sender, System.EventArgs e)
     {
       // An empty name or one of only whitespace is rejected.
-      if (string.IsNullOrEmpty(textBoxVendorName.Text.ToString().Trim()))
+      if (string.IsNullOrEmpty(textBoxVendorName.Text.Trim()))
       {
         StyledMessageBox.Show(PatchResources.GetString("EndpointSecurity.InvalidVendorName"), PatchResources.GetString("BehaviorTypeEnum.EndpointSecurity"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
         // Overrides the button's DialogResult.OK so the dialog stays open for correction.
@@ -150,7 +150,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
       else
       {
         // The entered text is stored untrimmed. Trimming is only used for the emptiness check.
-        this.VendorName = textBoxVendorName.Text.ToString();
+        this.VendorName = textBoxVendorName.Text;
       }
     }
   }

@@ -154,7 +154,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Reporting
 			// version key replaces the earlier one.
 			for(int i=0; i<parseMe.Length; i++)
 			{
-				string s = (string)parseMe[i];
+				string s = parseMe[i];
 				if(s.ToUpper().StartsWith("ALLOWEDPERCENT"))
 				{
 					string[] t = s.Split(delims);

@@ -193,7 +193,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.ScheduleRepairPanels
 			if (this.eTask.IsTemplate)
 			{
 				// A null computer list with a template means all affected computers.
-				ScheduleRepairHelper.AddAffectedComputerIdnsToTaskTemplate(this.eTask as ETaskTemplate, repairDefinitions.Vulnerabilities, repairDefinitions.gc, this.eTask.ID, (List<int>)null);
+				ScheduleRepairHelper.AddAffectedComputerIdnsToTaskTemplate(this.eTask as ETaskTemplate, repairDefinitions.Vulnerabilities, repairDefinitions.gc, this.eTask.ID, null);
 				return;
 			}
 			ScheduleRepairHelper.AddAffectedComputerIdnsToTask(repairDefinitions.Vulnerabilities, repairDefinitions.gc, this.eTask.ID, null);
