@@ -83,7 +83,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
 
                 // Type 3 gets the compliance panel set; every other type gets the scan-and-repair
                 // set.
-                if (_panelManager.agentBehavior.BehaviorType == 3)
+                if (_panelManager.agentBehavior.BehaviorType == (int)BehaviorType.Compliance)
                 {
                     xml = PatchResources2.ComplianceXml;                    
                 }
@@ -114,7 +114,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.AgentBehaviors
                 _panelManager.Dialog = this;
                 this.panelManager = _panelManager;
 
-                     if (ab.BehaviorType == 3)
+                     if (ab.BehaviorType == (int)BehaviorType.Compliance)
                 {
                     this.DialogTitle = string.Format("{0} ({1})", PatchResources.GetString("Caption.ComplianceSettings"), _panelManager.Name);
                 }
