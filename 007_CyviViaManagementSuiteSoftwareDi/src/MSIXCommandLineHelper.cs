@@ -10,7 +10,6 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
   /// <summary>
   /// This class recognizes MSIX install switches, separates the input string into them
   /// it parses, checks against whitelist of possible options and returns the result.
-  /// ABacus item 1664660
   /// </summary>
   public class MSIXCommandLineHelper
   {
@@ -42,7 +41,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
       { "AppInstallerFile", false },
       { "LimitToExistingPackages", false },
       { "Register", false },
-      { "DisableDevelopmentMode", false },//FI 1664699
+      { "DisableDevelopmentMode", false },
       { "Update", false },
       { "Stage", false },
       //Add-AppxProvisionedPackage switches
