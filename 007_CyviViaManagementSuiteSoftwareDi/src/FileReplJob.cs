@@ -258,7 +258,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 						{
 							string idnsString = "";
 							for (int idnIdx = i; idnIdx < j.Count && idnIdx < i + batchSize; idnIdx++)
-								idnsString += ( ((int)j[idnIdx].ID).ToString() + "," );
+								idnsString += ( j[idnIdx].ID.ToString() + "," );
 							// get that last comma off
 							idnsString = idnsString.TrimEnd(',');
 							((Database)DBCache.db).ExecuteNonQueryP(string.Format("update FileReplJob set Paused = ? WHERE FileReplJob_Idn in ({0})", idnsString), -1, (int)action);
@@ -415,7 +415,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 				CurrentCode = code;
 				CurrentReplicatorIdn = replicatorIdn;
 				CurrentMessage = message;
-				CurrentProgressPercent = (int)percent;
+				CurrentProgressPercent = percent;
 			}
 			return newPaused;
 		}

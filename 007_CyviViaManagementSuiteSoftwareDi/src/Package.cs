@@ -378,7 +378,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         public string Name
         {
-            get { return (string)_PackageData.Name; }
+            get { return _PackageData.Name; }
             set { _PackageData.Name = value; }
         }
 
