@@ -81,7 +81,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             {
                 // Re-indents XML output with two spaces and CRLF line endings for display. A parse
                 // error here is caught by the outer handler, and the call then returns empty.
-                Func<string, string> fx = (s) =>
+                Func<string, string> formatXml = (s) =>
                 {
                     StringBuilder xml = new StringBuilder();
                     XmlWriterSettings settings = new XmlWriterSettings();
@@ -104,7 +104,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     return xml.ToString();
                 };
 
-                Func<string, bool> bx = (s) =>
+                Func<string, bool> looksLikeXml = (s) =>
                 {
                     // This is only a substring check. Output counts as XML only if it holds an XML
                     // declaration or a schema reference. Anything else, including base64 payloads,
@@ -156,9 +156,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     RollingLog.Log("RemoteExecutePolicySyncWithCommandLine: Failed to synchronize policy on machine: [{0}], RAXfer return code: [{1}], RAXfer exitcode: [{2}]", machine.IpAddress(), res, exitcode);
                 }
 
-                if (bx(output))
+                if (looksLikeXml(output))
                 {
-                    output = fx(output);
+                    output = formatXml(output);
                 }
 
                 CyviVia.Shared.RAXfer.RAXfer.Terminate();
