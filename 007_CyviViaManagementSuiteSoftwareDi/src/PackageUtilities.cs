@@ -31,30 +31,30 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         
         public static string PackageTypeFromId(int iPackageId)
         {
-            IPackage b = Package.GetPackageById(iPackageId);
-            if (b == null)
+            IPackage package = Package.GetPackageById(iPackageId);
+            if (package == null)
                 return string.Empty;
 
-            return b.Type.ToString();
+            return package.Type.ToString();
         }
 
         public static Int64 TotalPackageSizeFromId(int iPackageId)
         {
-            IPackage b = Package.GetPackageById(iPackageId);
-            if (b == null)
+            IPackage package = Package.GetPackageById(iPackageId);
+            if (package == null)
                 return 0;
 
             // Throws if GetPackageById returns an IPackage that is not a Package.
-            return (b as Package).TotalPackageSize;
+            return (package as Package).TotalPackageSize;
         }
 
         public static string PrimaryFilePath(int iPackageId)
         {
-            IPackage b = Package.GetPackageById(iPackageId);
-            if (b == null)
+            IPackage package = Package.GetPackageById(iPackageId);
+            if (package == null)
                 return string.Empty;
 
-            return b.PrimaryFile;
+            return package.PrimaryFile;
         }
 
         public static string PackageXMLWithExpandedBNFMacros(string packageXML, string deviceId)
