@@ -64,12 +64,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
 		public void Import()
 		{
 			XmlSerializer reader = new XmlSerializer(typeof(ReturnCodeTemplateSerializer));
-			TextReader tw = new StreamReader(FileName);
+			TextReader tr = new StreamReader(FileName);
 
             // Replaces RCTSerializer wholesale, discarding any instance set or lazily created
             // earlier.
-            RCTSerializer = (ReturnCodeTemplateSerializer)reader.Deserialize(tw);
-			tw.Close();
+            RCTSerializer = (ReturnCodeTemplateSerializer)reader.Deserialize(tr);
+			tr.Close();
 		}
 
 		/// <summary>
