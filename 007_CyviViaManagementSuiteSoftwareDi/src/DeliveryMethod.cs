@@ -742,8 +742,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		{
 			get
 			{
-				int maxdist = _eDeliveryMethod.GetIntValue( "MaxDistThreads", 0 );
-				return maxdist;
+				return _eDeliveryMethod.GetIntValue( "MaxDistThreads", 0 );
 			}
 			set
 			{

@@ -162,8 +162,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // be told apart from a stored false.
             try
             {
-                bool b = Settings.GetSettingBool(setting);
-                return b;
+                return Settings.GetSettingBool(setting);
             }
             catch (Exception e)
             {
@@ -184,8 +183,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // Any failure comes back as -1, so -1 cannot be used as a real stored value.
             try
             {
-                int res = Settings.GetSettingInt(setting);
-                return res;
+                return Settings.GetSettingInt(setting);
             }
             catch (Exception e)
             {

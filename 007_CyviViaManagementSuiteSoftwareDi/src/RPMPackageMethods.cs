@@ -129,8 +129,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 	
 			ParseRPM rpm = new ParseRPM(connectionString);
 			rpm.DiscoverRPMDependencies( fileName );  
-			ArrayList al = rpm.RequiredLibraries;
-			return al;
+			return rpm.RequiredLibraries;
 		}
 	}
 }

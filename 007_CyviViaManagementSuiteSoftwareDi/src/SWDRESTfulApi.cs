@@ -62,8 +62,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             try
             {
                 byte[] logBufferBytes = new RESTfulApi().PostType<byte[]>(string.Format("Devices({0})/{1}", iComputerId, uri));
-                byte[] result = logBufferBytes ?? null;
-                return result;
+                return logBufferBytes;
             }
             catch(Exception ex)
             {
