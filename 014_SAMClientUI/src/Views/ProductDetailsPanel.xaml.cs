@@ -78,17 +78,16 @@ namespace SAM.Client.UI.Views
                 rbMonitored.IsChecked = true;
                 return;
             }
-            // Action 2 is discovered, 3 monitored and 4 ignored; any other value leaves the radio
-            // buttons as they were.
+            // Any Action other than these three leaves the radio buttons as they were.
             switch (model.SelectedProduct.Action)
             {
-                case 2:
+                case ActionType.Discover:
                     rbDiscovered.IsChecked = true;
                     break;
-                case 3:
+                case ActionType.Monitor:
                     rbMonitored.IsChecked = true;
                     break;
-                case 4:
+                case ActionType.Ignore:
                     rbIgnored.IsChecked = true;
                     break;
             }
@@ -217,21 +216,21 @@ namespace SAM.Client.UI.Views
             // set it false.
             model.MonitoredProduct = true;
             if (model.SelectedProduct != null)
-                model.SelectedProduct.Action = 3;
+                model.SelectedProduct.Action = ActionType.Monitor;
         }
 
         void DiscoveredChecked(object sender, RoutedEventArgs e)
         {
             model.MonitoredProduct = false;
             if (model.SelectedProduct != null)
-                model.SelectedProduct.Action = 2;
+                model.SelectedProduct.Action = ActionType.Discover;
         }
 
         void IgnoredChecked(object sender, RoutedEventArgs e)
         {
             model.MonitoredProduct = false;
             if (model.SelectedProduct != null)
-                model.SelectedProduct.Action = 4;
+                model.SelectedProduct.Action = ActionType.Ignore;
         }
 
         void ManufacturerLostFocus(object sender, RoutedEventArgs e)
