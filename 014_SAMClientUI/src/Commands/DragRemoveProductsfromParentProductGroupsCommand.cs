@@ -34,7 +34,7 @@ namespace SAM.Client.UI.Commands
             }
 
             // A single product with DalsalorProduct 20 refuses the whole command.
-            return productsToRemove.All(productSummaryDetail => productSummaryDetail.DalsalorProduct != 20);
+            return productsToRemove.All(productSummaryDetail => productSummaryDetail.DalsalorProduct != DalsalorProductType.ProductGroup);
         }
 
         public override void OnExecute(object parameter)

@@ -28,7 +28,7 @@ namespace SAM.Client.UI.Views
             {
                 // DALSALORProduct 20 selects the product-group wording; every other value uses the
                 // custom-product wording.
-                if (model.SelectedProduct.DALSALORProduct == 20)
+                if (model.SelectedProduct.DALSALORProduct == DalsalorProductType.ProductGroup)
                 {
                     // HeaderText is kept separately because the error dialogs reuse it as their
                     // title.
@@ -103,7 +103,7 @@ namespace SAM.Client.UI.Views
             {
                 // Assumes SelectedProduct is set; a null product throws here and again in the
                 // catch block.
-                if (model.SelectedProduct.DALSALORProduct == 20)
+                if (model.SelectedProduct.DALSALORProduct == DalsalorProductType.ProductGroup)
                 {
                     model.DeleteProductGroup();
                 }
@@ -116,7 +116,7 @@ namespace SAM.Client.UI.Views
             {
                 // The same DALSALORProduct test picks the matching error handler, so a synchronous
                 // failure reads like a messenger-reported one.
-                if (model.SelectedProduct.DALSALORProduct == 20)
+                if (model.SelectedProduct.DALSALORProduct == DalsalorProductType.ProductGroup)
                 {
                     DeleteProductGroupError(ex);
                 }
@@ -141,7 +141,7 @@ namespace SAM.Client.UI.Views
             String errorMessage = StringResources.UnableToDeleteCustomProduct;
             // DALSALORProduct 21 gets its own web-product error text; any other non-group value uses
             // the custom-product text.
-            if (model.SelectedProduct.DALSALORProduct == 21)
+            if (model.SelectedProduct.DALSALORProduct == DalsalorProductType.WEB)
             {
                 errorMessage = StringResources.UnableToDeleteWebProduct;
             }
