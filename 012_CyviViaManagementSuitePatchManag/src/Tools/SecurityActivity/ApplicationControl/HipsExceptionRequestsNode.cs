@@ -32,11 +32,11 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			{
 				case RequestType.ApplicationControl:
 					Type = PatchBiz.SecurityActivity.SecurityActivityType.ApplicationControl;
-					exceptionRequestActionCode = 129;
+					exceptionRequestActionCode = (int)SecurityActionCode.ApplicationExceptionRequest;
 					break;
 				case RequestType.Firewall:
 					Type = PatchBiz.SecurityActivity.SecurityActivityType.Firewall;
-					exceptionRequestActionCode = 131;
+					exceptionRequestActionCode = (int)SecurityActionCode.FirewallExceptionRequest;
 					break;
 			}
 

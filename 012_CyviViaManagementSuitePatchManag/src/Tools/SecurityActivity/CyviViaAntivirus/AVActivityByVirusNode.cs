@@ -73,7 +73,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             {
                 ArrayList parameters = new ArrayList();
                 parameters.AddRange(DateFilter.ParametersX);
-                parameters.Add(80);
+                parameters.Add((int)VulnerabilityType.AntiVirus);
                 DataTable dtVirusesWithRA = db.ExecuteDataTableP(sql, parameters.ToArray());
                 if (dtVirusesWithRA != null)
                 {

@@ -149,7 +149,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
             }
 
             // get the agent behavior
-            CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl config = ( CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl ) CyviVia.ManagementSuite.Data.AgentBehavior.FindWithGuid( 8, sConfigGuid );
+            CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl config = ( CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl ) CyviVia.ManagementSuite.Data.AgentBehavior.FindWithGuid( (int)BehaviorTypeEnum.DeviceControl, sConfigGuid );
             // When no configuration has that GUID, the default behaviour is edited and saved.
             if ( config == null )
                 config = CyviVia.ManagementSuite.PatchBiz.AgentBehaviors.DeviceControl.GetDefaultBehavior();
