@@ -90,13 +90,13 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 				return;
 			}
 
-			string[] vianames = new string[Parent.SelectedNodes.Count];
-			for(int i=0; i<vianames.Length; i++)
+			string[] virusNames = new string[Parent.SelectedNodes.Count];
+			for(int i=0; i<virusNames.Length; i++)
 			{
-				vianames[i] = ((Backup)Parent.SelectedNodes[i]).Name;
+				virusNames[i] = ((Backup)Parent.SelectedNodes[i]).Name;
 			}
 
-			List<String> guidFiles = PatchBiz.Backup.GetGUIDFileByVirus(vianames);
+			List<String> guidFiles = PatchBiz.Backup.GetGUIDFileByVirus(virusNames);
 			string guidFilesStr = null;
 			foreach(string file in guidFiles)
 			{
