@@ -321,7 +321,7 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
 
 				for( int i = 0;i < strFileNameList.Length;i++ )
 				{
-					string strFileName = (string)strFileNameList[i];
+					string strFileName = strFileNameList[i];
 
 					string strSHA = HashCalculator.GetHashForSingleFile( strFileName, HashType.PreferSHA256 );
 					strSHAList[i] = strSHA;
@@ -2210,8 +2210,7 @@ namespace CyviVia.ManagementSuite.WSVulnerabilityCore
 
 		private string OutputString(MethodOutput output)
 		{
-			string outStr = Newtonsoft.Json.JsonConvert.SerializeObject(output);
-			return outStr;
+			return Newtonsoft.Json.JsonConvert.SerializeObject(output);
 		}
 
 		[WebMethod]
