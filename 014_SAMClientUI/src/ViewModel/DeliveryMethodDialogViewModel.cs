@@ -50,10 +50,10 @@ namespace SAM.Client.UI.ViewModel
         {
             try
             {
-                ObservableCollection<DeliveryMethod> getDeliveryMethodsCompleted = ((IAdministrationService)result.AsyncState).EndGetDeliveryMethods(result);
+                ObservableCollection<DeliveryMethod> deliveryMethods = ((IAdministrationService)result.AsyncState).EndGetDeliveryMethods(result);
                 // The delivery methods are wrapped as search summaries off the UI thread, and only
                 // the assignment is moved onto it.
-                var summaries = new ObservableCollection<ISearchObjectSummary>(getDeliveryMethodsCompleted);
+                var summaries = new ObservableCollection<ISearchObjectSummary>(deliveryMethods);
 
                 Globals.Instance.InvokeOnUiThread(
                     () =>

@@ -554,8 +554,8 @@ namespace SAM.Client.UI.ViewModel
             {
                 // The report is keyed by the same filter used to load the grid, serialized as
                 // JSON, so the printout matches the dialog's product and group scope.
-                string contentIdn = GetProductComputersFilter().ToJsonString();
-                this.LaunchReport(contentIdn);
+                string filterParameters = GetProductComputersFilter().ToJsonString();
+                this.LaunchReport(filterParameters);
             }
             catch (Exception ex)
             {
