@@ -457,8 +457,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.FirewallConfiguration
 			get 
 			{
 				FirewallConfigurationXML xmldoc = new FirewallConfigurationXML(this.firewallItems);
-				string x = xmldoc.Serialize();
-				return x;
+				return xmldoc.Serialize();
 			}
 		}
 	}
