@@ -472,8 +472,6 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		/// </summary>
 		private bool ValidateSettings()
 		{
-			bool flag = true;
-
             // If "Any Program" and "Any File" are both selected, show an error asking to be more specific
             if ((rbAllPrograms.Checked || listBoxPrograms.Items.Count == 0) && rbAnyFile.Checked)
             {
@@ -501,7 +499,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 }
             }
 
-			return flag;
+			return true;
 		}
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
