@@ -39,7 +39,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Hips
       this.FixedSized = true;
       this.NoResizeOnLoad = true;
       VendorName = vendorName;
-      textBoxVendorName.Text = vendorName.ToString();
+      textBoxVendorName.Text = vendorName;
       this.Text = PatchResources.GetString("Hips.EditVendorTitle")+" "+vendorName;
     }
 
