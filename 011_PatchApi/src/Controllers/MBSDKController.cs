@@ -1087,7 +1087,7 @@ namespace PatchApi.Controllers
 
                     EPackage pkg = new EPackage();
                     pkg.Name = "DummyPackage";
-                    pkg.Type = 4;
+                    pkg.Type = (int)TYPES.GENERIC_EXE;
                     pkg.EnableVirtualAppShortcuts = false;
                     pkg.IsCyviviaVirtualApp2 = false;
                     pkg.EnableLoggedOffUserInstall = false;
