@@ -102,7 +102,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
             if(null == eventArgs || !eventArgs.bFirstHandler)
                 return;
 
-            Cursor ow = Cursor.Current;
+            Cursor oldCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
             foreach ( BlockedDeviceNode node in eventArgs.Nodes )
@@ -110,7 +110,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
                 node.AddException();
             }
 
-            Cursor.Current = ow;
+            Cursor.Current = oldCursor;
         }
 
 		/// <summary>
