@@ -34,7 +34,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Endpoin
 			ColumnSettingsName = ColumnSettingsNameOfEndpointSecurityActivity;
 			// The codes are copied into a list so the device control code can be removed before
 			// joining. For example, {3,7,9} without 7 gives "3,9".
-			var actionCodes = Array.ConvertAll(PatchBiz.SecurityActivity.EndpointSecurityActionsCodes, value => (int)value).OfType<int>().ToList();
+			var actionCodes = Array.ConvertAll(PatchBiz.SecurityActivity.EndpointSecurityActionsCodes, value => (int)value).ToList();
 			actionCodes.Remove((int)SecurityActionCode.DeviceControlActionCode);
 			// This one string feeds both the query filter and the chart query, which keeps the two
 			// consistent.
