@@ -144,7 +144,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             {
                 // Only the seven most frequent codes are kept. Ties in count keep the order in
                 // which GroupBy first met each group, since OrderByDescending is a stable sort.
-                var temp = (from r in table.AsEnumerable() select r.GetInt("ReturnCode")).GroupBy(val => val).OrderByDescending(grp => grp.Count()).Take(7).ToList();
+                var returnCodeGroups = (from r in table.AsEnumerable() select r.GetInt("ReturnCode")).GroupBy(val => val).OrderByDescending(grp => grp.Count()).Take(7).ToList();
 
                 string header = L10n.GetString("ColumnHeader.TargetReturnCode");
 
@@ -154,7 +154,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 AddDataTableColumn(ret, "ActualReturnCode");
                 AddDataTableColumn(ret, "DisplayReturnCode");
 
-                temp.ForEach(grp =>
+                returnCodeGroups.ForEach(grp =>
                 {
                     DataRow row = ret.NewRow();
                     // Grouping is done on the raw code before stripping the facility, so two codes
@@ -216,8 +216,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 // alias its user column to exactly that name. A null value (ScopeUser with 0
                 // turned into null) is expected to come back as -1, which maps to the "not owned
                 // or started" entry.
-                var temp = from r in table.AsEnumerable() select r.GetInt(userClause);
-                var results = temp.GroupBy(v => v).OrderByDescending(grp => grp.Count()).Take(7).ToList<IGrouping<int, int>>();
+                var ownerIds = from r in table.AsEnumerable() select r.GetInt(userClause);
+                var results = ownerIds.GroupBy(v => v).OrderByDescending(grp => grp.Count()).Take(7).ToList<IGrouping<int, int>>();
 
                 DataTable ret = new DataTable();
                 AddDataTableDefaultColumns(ret);
