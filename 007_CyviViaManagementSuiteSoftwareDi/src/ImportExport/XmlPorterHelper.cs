@@ -56,14 +56,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.ImportExport
 			if (propertyType == typeof(System.Collections.Hashtable))
 			{
 				XmlElement hashTable = document.CreateElement(propertyName);
-				System.Collections.Hashtable stuff = (System.Collections.Hashtable)propValue;
+				System.Collections.Hashtable values = (System.Collections.Hashtable)propValue;
 				
 				// Keys become element names, so each key must be a valid XML name.
-				if (stuff != null)
+				if (values != null)
 				{
-					foreach(object key in stuff.Keys)
+					foreach(object key in values.Keys)
 					{
-						hashTable.AppendChild(CreateXmlNodeForProperty(document, key.ToString(),typeof(string),stuff[key].ToString()));
+						hashTable.AppendChild(CreateXmlNodeForProperty(document, key.ToString(),typeof(string),values[key].ToString()));
 					}
 				}
 
