@@ -178,12 +178,12 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			SelectSeverity((Vulnerability.SeverityEnum)buttonSeverity.DropDownItems.IndexOf(item));
 		}
 
-		private void SelectSeverity(Vulnerability.SeverityEnum index)
+		private void SelectSeverity(Vulnerability.SeverityEnum severity)
 		{
 			for (int i = 0; i < buttonSeverity.DropDownItems.Count; ++i)
 			{
 				var item = buttonSeverity.DropDownItems[i] as ToolStripMenuItem;
-				if (i == (int)index)
+				if (i == (int)severity)
 				{
 					buttonSeverity.Text = item.Text;
 					buttonSeverity.Image = item.Image;
