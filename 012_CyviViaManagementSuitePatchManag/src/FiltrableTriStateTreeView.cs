@@ -75,7 +75,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
         {
             get
             {
-                return (TreeView)_cacheTreeView;
+                return _cacheTreeView;
             }
             // Clones the given tree into a private cache (building the key map over the cache
             // nodes), then clones the cache into this control, so later edits to the passed tree
