@@ -35,22 +35,22 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business {
                     return null;
                 }
 
-                Apm.TaskPolicy ribbon = new Apm.TaskPolicy();
+                Apm.TaskPolicy policy = new Apm.TaskPolicy();
 
-                ribbon.taskId = row.GetInt("LD_TASK_IDN");
-                ribbon.policyName = row.GetString("NAME");
-                ribbon.policyDescription = row.GetString("DESCRIPTION");
-                ribbon.guid = GetPackageGuid(row);
-                ribbon.legacyCmdLine = row.GetString("LegacyApmCmdLine");
-                ribbon.fullPath = row.GetString("FULL_PATH");
-                ribbon.hash = row.GetString("HASH");
+                policy.taskId = row.GetInt("LD_TASK_IDN");
+                policy.policyName = row.GetString("NAME");
+                policy.policyDescription = row.GetString("DESCRIPTION");
+                policy.guid = GetPackageGuid(row);
+                policy.legacyCmdLine = row.GetString("LegacyApmCmdLine");
+                policy.fullPath = row.GetString("FULL_PATH");
+                policy.hash = row.GetString("HASH");
 
                 DeliveryMethod delmethod = new DeliveryMethod(Exportable.LoadFromDB(typeof(EDeliveryMethod), row.GetInt("DELIVERYMETHOD_IDN")) as EDeliveryMethod);
-                ribbon.apmType = (int)delmethod.APMType;
-                ribbon.apmFrequency = (int)delmethod.APMFrequency;
-                ribbon.apmPeriod = delmethod.APMPeriodicPeriod;
+                policy.apmType = (int)delmethod.APMType;
+                policy.apmFrequency = (int)delmethod.APMFrequency;
+                policy.apmPeriod = delmethod.APMPeriodicPeriod;
 
-                return ribbon;
+                return policy;
             } catch (System.Exception e) {
                 Database.RollingLog.Log("TaskPolicy.GetTaskPolicyFormSWDInfo: Got an exception trying to get policy task info, exception was: [{0}]", e.Message);
             }
