@@ -360,12 +360,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 string sql = string.Format("select ldt.package_idn as ID from ld_task ldt WITH(NOLOCK) where ldt.ld_task_idn = {0}", taskid);
                 DataRow row = DBCache.db.ExecuteRow(sql);
                 int packageId = row.GetInt("ID");
-                Package task = new Package(packageId);
+                Package package = new Package(packageId);
 
                 //look for a prereq anywhere we would look in the checkopenmachinelist
                 System.Collections.Generic.List<int> allDependentPackages = new System.Collections.Generic.List<int>();
-                allDependentPackages.AddRange(task.GetAllPackageDependenciesAsGenericList());
-                allDependentPackages.Add(task.Id);
+                allDependentPackages.AddRange(package.GetAllPackageDependenciesAsGenericList());
+                allDependentPackages.Add(package.Id);
                 System.Collections.Generic.IEnumerable<int> dependentPackagesWithPreReqs = new System.Collections.Generic.List<int>();
 
                 dependentPackagesWithPreReqs = allDependentPackages.Where(dp =>
