@@ -183,14 +183,13 @@ namespace CyviVia.WebConsole.ClientComm.Data
 
 		public DataTable getTable(string queryString,params object[] parameters)
 		{
-			string sqlStr = queryString;
 			DataTable table = null;
 			
 			try
 			{
                 using (IDatabase db = DBProvider.GetDatabaseInstance())
                 {
-                    table = db.ExecuteDataTable(sqlStr, parameters);
+                    table = db.ExecuteDataTable(queryString, parameters);
                 }
 			}
 			catch (Exception e)
@@ -203,7 +202,6 @@ namespace CyviVia.WebConsole.ClientComm.Data
 
         public DataRow[] getTableRowsxd(string queryString)
         {
-            string sqlStr = queryString;
             int nRow = 0;
             DataRow[] rows = null;
             try
@@ -212,7 +210,7 @@ namespace CyviVia.WebConsole.ClientComm.Data
                 using (CyviViaDatabase db = CyviViaDatabase.GetFresh())
                 {
                     Database.PrepDateTime(DateTime.Now, db.IsOracle, db.IsUnicode);
-                    DataTable dt = db.ExecuteDataTable(sqlStr);
+                    DataTable dt = db.ExecuteDataTable(queryString);
                     if (dt.Rows.Count > 0)
                     {
                         rows = new DataRow[dt.Rows.Count];
