@@ -60,17 +60,17 @@ namespace CyviVia.ManagementSuite.EPS.Client
 
                     if (j >= subItems.Length - 1) break;
 
-                    string[] length = line.Split(new[] { ';' });
+                    string[] fields = line.Split(new[] { ';' });
 
-                    int length2 = 0;
-                    string s1 = length[0];
+                    int severity = 0;
+                    string s1 = fields[0];
                     // Lines with fewer than six fields, or whose first field is not a 16-bit
                     // integer, are skipped.
-                    if (length.Count() >= 6)
+                    if (fields.Count() >= 6)
                     {
                         try
                         {
-                            length2 = Convert.ToInt16(s1);
+                            severity = Convert.ToInt16(s1);
                         }
                         catch
                         {
@@ -79,17 +79,17 @@ namespace CyviVia.ManagementSuite.EPS.Client
 
                         // Rows outside minSeverity..5 are dropped. This also keeps the dropdown
                         // index below in range.
-                        if (length2 >= minSeverity && length2 <= 5)
+                        if (severity >= minSeverity && severity <= 5)
                         {
-                            string s2 = length[1];
-                            string s4 = length[3];
-                            string s5 = length[4];
-                            string s6 = length[5];
+                            string s2 = fields[1];
+                            string s4 = fields[3];
+                            string s5 = fields[4];
+                            string s6 = fields[5];
 
                             // Dropdown items run All, Lowest … Highest as 0 to 5, so the severity
                             // number picks the row label. Field 2 is not shown: "4;a;b;c;d;e"
                             // becomes the level-4 label followed by a, c, d, e.
-                            ListViewItem it = new ListViewItem(this.toolStripSeverityDropDown.DropDownItems[length2].Text);
+                            ListViewItem it = new ListViewItem(this.toolStripSeverityDropDown.DropDownItems[severity].Text);
                             it.SubItems.Add(s2);
                             it.SubItems.Add(s4);
                             it.SubItems.Add(s5);
