@@ -15,7 +15,7 @@ namespace CyviVia.ManagementSuite.EPS.Client
             this.code1 = (char)('a' + NextRandom(6, 25));
             // The random part is below 2^24, so the operation code shifted into bits 24-31 never
             // overlaps it. An operation code above 255 loses its high bits.
-            this.code2 = (uint)NextRandom(1048576, 16777215) | (uint)OperationCode << 24;
+            this.code2 = (uint)NextRandom(1048576, 16777215) | OperationCode << 24;
         }
 
         /// <summary>
