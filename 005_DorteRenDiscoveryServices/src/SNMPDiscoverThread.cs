@@ -216,17 +216,17 @@ namespace DorteRen.DiscoveryServices
             {
                 try
                 {
-                    object i = new object();
+                    object lockObject = new object();
                     // The lock object is new on every call, so this does not serialise writers
                     // between threads.
-                    System.Threading.Monitor.Enter(i);
+                    System.Threading.Monitor.Enter(lockObject);
                     try
                     {
                         m_sAddress = value;
                     }
                     finally
                     {
-                        System.Threading.Monitor.Exit(i);
+                        System.Threading.Monitor.Exit(lockObject);
                     }
                 }
                 catch (Exception ex)
