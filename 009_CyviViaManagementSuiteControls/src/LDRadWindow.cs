@@ -31,9 +31,8 @@ namespace CyviVia.ManagementSuite.Controls
         /// </summary>
         new public void ShowDialog()
         {
-            // The cast assumes MainWindow is a ContentControl; owning the dialog keeps it tied to
-            // the main window.
-            this.Owner = (System.Windows.Controls.ContentControl)Application.Current.MainWindow;
+            // Owning the dialog keeps it tied to the main window.
+            this.Owner = Application.Current.MainWindow;
             base.ShowDialog();
             // Returns focus to the main window once the modal dialog closes.
             Application.Current.MainWindow.Focus();
