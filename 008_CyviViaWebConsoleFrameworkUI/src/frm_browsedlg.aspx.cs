@@ -36,7 +36,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			{
 				if (Request.QueryString["dir"] != null)
 				{
-					return Request.QueryString["dir"].ToString();
+					return Request.QueryString["dir"];
 				}
 				else
 				{
@@ -51,7 +51,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			{
 				if (Request.QueryString["newDir"] != null)
 				{
-					return Request.QueryString["newDir"].ToString();
+					return Request.QueryString["newDir"];
 				}
 				else
 				{
@@ -66,7 +66,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			{
 				if (Request.QueryString["op"] != null)
 				{
-					return Request.QueryString["op"].ToString();
+					return Request.QueryString["op"];
 				}
 				else
 				{
@@ -81,7 +81,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			{
 				if (Request.QueryString["bPath"] != null)
 				{
-					return Request.QueryString["bPath"].ToString();
+					return Request.QueryString["bPath"];
 				}
 				else
 				{
@@ -97,7 +97,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			//in case we are not navigating, are we trying to navigate to a different folder?
 			if (Request.QueryString["path"] != null)
 			{
-				string sTempPath = Request.QueryString["path"].ToString();
+				string sTempPath = Request.QueryString["path"];
 				//Need to do this because picking a root drive will yield No folder structure.
 				//This is difference in searching with Directory or File object in .Net
 				//Directory doesnt require a trailing '\' while File objects does.

@@ -74,7 +74,7 @@ namespace CyviVia.WebConsole.Framework.UI
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			if(Request.QueryString["ht"] != null &&
-				Request.QueryString["ht"].ToString() == "1")
+				Request.QueryString["ht"] == "1")
 			{
 				m_bHideToolbar = true;
 			}

@@ -27,7 +27,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			{
 				if (Request.QueryString["tb"] != null)
 				{
-					return Request.QueryString["tb"].ToString();
+					return Request.QueryString["tb"];
 				}
 				return string.Empty;
 			}
@@ -40,7 +40,7 @@ namespace CyviVia.WebConsole.Framework.UI
 
 		public void RenderToolbar()
 		{
-			string sFileName = (Request.QueryString["tb"] == null)?string.Empty:Request.QueryString["tb"].ToString();
+			string sFileName = (Request.QueryString["tb"] == null)?string.Empty:Request.QueryString["tb"];
 			if(!string.IsNullOrEmpty(sFileName))
 			{
 				if(sFileName.Contains("..") || sFileName.Contains("/") || sFileName.Contains("\\") || sFileName.Contains(":"))
@@ -495,7 +495,7 @@ namespace CyviVia.WebConsole.Framework.UI
 		{
 			string sName = GetAttribute(node, "name");
 			// see if they passed this value in
-			string sValue = (Request.QueryString[sName] == null)?string.Empty:Request.QueryString[sName].ToString();
+			string sValue = (Request.QueryString[sName] == null)?string.Empty:Request.QueryString[sName];
 			sbElements.Append("<td><input type=text name=\"" + sName + "\" value=\"" + sValue + "\" class=toolbar></td>");
 		}
 

@@ -24,7 +24,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			get
 			{
 				string coreName = "core";
-				if(Request.QueryString["root"] != null && Request.QueryString["root"].ToString() == "local.root")
+				if(Request.QueryString["root"] != null && Request.QueryString["root"] == "local.root")
 				{
 					coreName = "servercore";
 				}

@@ -102,7 +102,7 @@ namespace CyviVia.WebConsole.Framework.UI
 
 		private void DisplayHeader()
 		{
-			string sRootFile = Request.QueryString["root"] == null ? "dalsalor.root" : Request.QueryString["root"].ToString();
+			string sRootFile = Request.QueryString["root"] == null ? "dalsalor.root" : Request.QueryString["root"];
 
 			if(sRootFile.Contains("..") || sRootFile.Contains("/") || sRootFile.Contains("\\") || sRootFile.Contains(":"))
 			{

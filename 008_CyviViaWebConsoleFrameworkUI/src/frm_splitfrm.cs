@@ -22,7 +22,7 @@ namespace CyviVia.WebConsole.Framework.UI
 		{
 			get
 			{
-				return HttpUtility.HtmlEncode(Request.QueryString["splittf"] != null ? Request.QueryString["splittf"].ToString() : "split_top");
+				return HttpUtility.HtmlEncode(Request.QueryString["splittf"] != null ? Request.QueryString["splittf"] : "split_top");
 			}
 		}
 

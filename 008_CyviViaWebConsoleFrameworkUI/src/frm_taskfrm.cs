@@ -21,7 +21,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			get 
 			{
 				bool isVisible = false;
-				if (Request.QueryString["showbtm"] != null && Request.QueryString["showbtm"].ToString() == "1")
+				if (Request.QueryString["showbtm"] != null && Request.QueryString["showbtm"] == "1")
 				{
 					isVisible = true;
 				}

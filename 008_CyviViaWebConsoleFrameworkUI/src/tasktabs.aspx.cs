@@ -128,7 +128,7 @@ namespace CyviVia.WebConsole.Framework.UI
 			}
 
 			if (Request.QueryString["tabf"] != null)
-				m_sTabFile = HttpUtility.HtmlEncode(Request.QueryString["tabf"].ToString());
+				m_sTabFile = HttpUtility.HtmlEncode(Request.QueryString["tabf"]);
 
 			m_bShowBottom = ((Request.QueryString["showbtm"] != null) && (Request.QueryString["showbtm"] == "1"));
 

@@ -30,7 +30,7 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 			{
 				if(Request.QueryString["topic"]!=null)
 				{
-					return Request.QueryString["topic"].ToString();
+					return Request.QueryString["topic"];
 				}
 				else
 				{
@@ -46,7 +46,7 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 			{
 				if(Request.QueryString["context"]!=null)
 				{
-					return Request.QueryString["context"].ToString();
+					return Request.QueryString["context"];
 				}
 				else 
 					return String.Empty;
@@ -59,7 +59,7 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 			{
 				if(Request.QueryString["tab"]!=null)
 				{
-					return Request.QueryString["tab"].ToString();
+					return Request.QueryString["tab"];
 				}
 				else
 					return String.Empty;

@@ -14,13 +14,13 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(Request.QueryString["topic"] != null && Request.QueryString["topic"].ToString() != String.Empty)
+			if(Request.QueryString["topic"] != null && Request.QueryString["topic"] != String.Empty)
 			{
-				topic = Request.QueryString["topic"].ToString();
+				topic = Request.QueryString["topic"];
 			}
-			if(Request.QueryString["subtopic"] != null && Request.QueryString["subtopic"].ToString() != String.Empty)
+			if(Request.QueryString["subtopic"] != null && Request.QueryString["subtopic"] != String.Empty)
 			{
-				strSubTopic = Request.QueryString["subtopic"].ToString();
+				strSubTopic = Request.QueryString["subtopic"];
 			}
 
 			Path = Server.MapPath(topic);

@@ -21,7 +21,7 @@ namespace CyviVia.WebConsole.Framework.UI.Help
 			int i;
 			DataSet ds = new DataSet();
 			DataTable datatable;
-			string searchText = (Request.QueryString["searchText"] == null) ? String.Empty : Request.QueryString["searchText"].ToString();
+			string searchText = (Request.QueryString["searchText"] == null) ? String.Empty : Request.QueryString["searchText"];
 			if (searchText != String.Empty) 
 			{
 				searchText = searchText.Replace("'","''");

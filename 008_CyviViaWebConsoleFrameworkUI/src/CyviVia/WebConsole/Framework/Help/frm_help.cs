@@ -37,7 +37,7 @@ namespace CyviVia.WebConsole.Framework.Help
 			{
 				if (Request.QueryString["topic"] != null)
 				{
-					return Request.QueryString["topic"].ToString();
+					return Request.QueryString["topic"];
 				}
 				else
 				{
@@ -52,7 +52,7 @@ namespace CyviVia.WebConsole.Framework.Help
 			{
 				if (Request.QueryString["context"] != null)
 				{
-					return Request.QueryString["context"].ToString();
+					return Request.QueryString["context"];
 				}
 				else
 				{
@@ -67,7 +67,7 @@ namespace CyviVia.WebConsole.Framework.Help
 			{
 				if (Request.QueryString["tab"] != null)
 				{
-					return Request.QueryString["tab"].ToString();
+					return Request.QueryString["tab"];
 				}
 				else
 				{
