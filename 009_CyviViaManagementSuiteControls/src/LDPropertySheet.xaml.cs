@@ -214,11 +214,11 @@ namespace CyviVia.ManagementSuite.Controls
             {
                 // The node is found by reference equality with the registered panel, then by its
                 // ID key in the tree.
-                foreach (string w in this._dictionary.Keys)
+                foreach (string key in this._dictionary.Keys)
                 {
-                    if (panel == this._dictionary[w])
+                    if (panel == this._dictionary[key])
                     {
-                        RadTreeViewItem item = GetNodeByConditions(w);
+                        RadTreeViewItem item = GetNodeByConditions(key);
                         if (item == null)
                             break;
 
