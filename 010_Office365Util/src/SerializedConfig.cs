@@ -297,14 +297,14 @@ namespace Office365Util
         public static string GetStringFromRegistry(string strKey, string strValue, Microsoft.Win32.RegistryView regView)
         {
             string strRetVal = null;
-            Microsoft.Win32.RegistryKey rkTegKey64 = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, regView);
+            Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, regView);
             try
             {
                 // The base key variable is reassigned to the subkey; a missing subkey leaves the
                 // result null, and any registry or cast error returns null.
-                rkTegKey64 = rkTegKey64.OpenSubKey(strKey);
-                if (rkTegKey64 != null)
-                    strRetVal = (string)rkTegKey64.GetValue(strValue);
+                regKey = regKey.OpenSubKey(strKey);
+                if (regKey != null)
+                    strRetVal = (string)regKey.GetValue(strValue);
             }
             catch
             {
