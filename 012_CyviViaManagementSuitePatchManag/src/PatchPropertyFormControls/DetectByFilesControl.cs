@@ -1191,14 +1191,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchPropertyFormControls
             //Get size, allocate, and read the file version resources
             try
             {
-                int foo;
+                int handle;
                 // The handle returned here is passed straight on to GetFileVersionInfo. A size of
                 // zero means the file has no version resource or could not be read.
-                int fileSize = GetFileVersionInfoSize(path, out foo);
+                int fileSize = GetFileVersionInfoSize(path, out handle);
                 if (fileSize == 0)
                     return false;
                 byte[] verInfo = new byte[fileSize];
-                if (!GetFileVersionInfo(path, foo, fileSize, verInfo))
+                if (!GetFileVersionInfo(path, handle, fileSize, verInfo))
                     return false;
                 UInt32 len;
                 UInt32* pBufVal;
