@@ -67,7 +67,7 @@ namespace SAM.Client.UI.ViewModel.Charts
 
         /// <summary>
         /// Gets the TopOutOfComplianceByManufacturerExportCommand.
-        /// ExportTopOutofComplianceByManufacturer Defect 4478 as a CSV
+        /// ExportTopOutofComplianceByManufacturer as a CSV
         /// </summary>
         public RelayCommand TopOutOfComplianceByManufacturerExportCommand
         {

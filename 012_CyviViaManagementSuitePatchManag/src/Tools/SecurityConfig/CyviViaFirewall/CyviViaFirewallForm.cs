@@ -225,7 +225,6 @@ class=""CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.CyviViaFire
 
 		private void CyviViaFirewallSettingsForm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-			//Defect 75873
 			HelpApi.Help.ShowHelp(HelpIDs.CyviViaFirewall_CyviViaFirewallForm_HelpPage);
 			// Marking the event handled stops it from reaching parent controls.
 			hlpevent.Handled = true;
