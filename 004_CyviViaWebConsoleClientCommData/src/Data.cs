@@ -334,6 +334,8 @@ namespace CyviVia.WebConsole.ClientComm.Data
                         if (table != null)
                             rtn = true;
                     }
+                    else
+                        rtn = true;
                 }
                 if (m_connectionString != string.Empty) CyviViaDatabase.Close();
             }

@@ -87,10 +87,11 @@ namespace CyviVia.WebConsole.ClientComm.Data.Tests
         }
 
         [Fact]
-        public void ExecuteNonQueryRunsTheStatementAndReportsOnlyAVerifiedRun()
+        public void ExecuteNonQueryRunsTheStatementAndReportsWhetherItSucceeded()
         {
             Assert.True(data.ExecuteNonQuery("update Computer set DeviceName = 'HOTEL' where Computer_Idn = 1", "select DeviceName from Computer where Computer_Idn = 1", 30));
-            Assert.False(data.ExecuteNonQuery("delete from Computer where Computer_Idn = 2", 30));
+            Assert.True(data.ExecuteNonQuery("delete from Computer where Computer_Idn = 2", 30));
+            Assert.False(data.ExecuteNonQuery("delete from NoSuchTable where Computer_Idn = 3", 30));
 
             Assert.Equal("HOTEL", data.ExecDataTable("select DeviceName from Computer where Computer_Idn = 1").Rows[0][0]);
             Assert.Equal(6, data.ExecDataTable("select * from Computer").Rows.Count);
