@@ -68,6 +68,7 @@ namespace SAM.Client.UI.ViewModel.Charts
                 }
 
                 this.outofComplianceByDeviceCountChartData = value;
+                this.RaisePropertyChanged(OutofComplianceByDeviceCountChartDataPropertyName);
             }
         }
         #endregion
