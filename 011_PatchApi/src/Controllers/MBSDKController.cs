@@ -508,6 +508,28 @@ namespace PatchApi.Controllers
             return -1;
         }
 
+        private static readonly Regex FilterToken = new Regex(
+            @"(?<value>'(?:[^']|'')*'|[0-9]+(?:\.[0-9]+)?|<>|<=|>=|!=|[=<>(),])|(?<name>[A-Za-z_][A-Za-z0-9_]*(?:\.[A-Za-z_][A-Za-z0-9_]*)?)|\S");
+        private static readonly string[] FilterWords = { "AND", "OR", "NOT", "LIKE", "IN", "IS", "NULL", "BETWEEN" };
+
+        /// <summary>
+        /// The list filter as a condition over the definitions' columns (v.Column): quoted text, numbers,
+        /// comparisons, brackets, commas, the columns and the words AND, OR, NOT, LIKE, IN, IS, NULL and BETWEEN,
+        /// each token as written; any other name or sign (another table, a function, a comment) throws.
+        /// </summary>
+        private string GetFilterCondition(string filter)
+        {
+            List<string> tokens = new List<string>();
+            foreach (Match token in FilterToken.Matches(filter ?? ""))
+            {
+                string name = token.Groups["name"].Value;
+                if (!token.Groups["value"].Success && !name.StartsWith("v.", StringComparison.OrdinalIgnoreCase) && !FilterWords.Contains(name.ToUpperInvariant()))
+                    throw new ArgumentException("The filter may not hold " + token.Value);
+                tokens.Add(token.Value);
+            } // foreach
+            return string.Join(" ", tokens);
+        } // private string GetFilterCondition(string filter)
+
         private ArrayList GetVulnerabilities(ArrayList types, ArrayList statuses, string currentFilterSQL)
         {
             Hashtable vulMap = new Hashtable();
@@ -528,7 +550,7 @@ namespace PatchApi.Controllers
                 {
                     foreach (CyviVia.ManagementSuite.PatchBiz.Vulnerability.Statuses status in statuses)
                     {
-                        List<CyviVia.ManagementSuite.PatchBiz.Vulnerability> _vuls = CyviVia.ManagementSuite.PatchBiz.Vulnerability.GetVulnerabilities(status, type, currentFilterSQL);
+                        List<CyviVia.ManagementSuite.PatchBiz.Vulnerability> _vuls = CyviVia.ManagementSuite.PatchBiz.Vulnerability.GetVulnerabilities(status, type, GetFilterCondition(currentFilterSQL));
                         RollingLog.Log("GetVulnerabilities: type = " + type + ", status = " + status + ", alv.Count = " + _vuls.Count, new object[] { });
                         for (int i = 0; i < _vuls.Count; i++)
                         {
