@@ -78,6 +78,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
                 Assert.Contains("is not valid", Assert.ThrowsAny<Exception>(() => package("npp.8.5.Installer.exe").Commit()).Message);
                 using (WebClient download = new WebClient())
                     Assert.Equal("MZ", Encoding.UTF8.GetString(download.DownloadData(Package.GetCloudPkgDownloadURL(new Package(editor.Id).PrimaryFile, DateTime.UtcNow.AddHours(1), 0))));
+
+                // A download that may not overwrite leaves a local file that is already there as it was.
+                string objectName = null, local = System.IO.Path.GetTempFileName();
+                try
+                {
+                    System.IO.File.WriteAllText(local, "kept");
+                    Assert.False(Package.GetCloudApiInstance(folder + "readme.txt", ref objectName).DownloadFileToLocal(objectName, local, false));
+                    Assert.Equal("kept", System.IO.File.ReadAllText(local));
+                }
+                finally
+                {
+                    System.IO.File.Delete(local);
+                }
             }
         }
     }

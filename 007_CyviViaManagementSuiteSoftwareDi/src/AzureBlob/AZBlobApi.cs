@@ -295,7 +295,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.AzureBlob
                     File.Delete(localPath);
 
                 var blob = _blobContainer.GetBlobReference(path);
-                blob.DownloadToFile(localPath, FileMode.Create);
+                blob.DownloadToFile(localPath, FileMode.CreateNew);
 
                 return true;
             }
