@@ -760,10 +760,10 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
         public static DataTable GetTaskLastHoursChartSummaryData(int iOwner, int iTime, ChartTimePeriod timePeriod)
         {
-            // This value goes into dateadd(hour) on SQL Server and into sysdate minus N (days) on
-            // Oracle. Days passes through unchanged, and any other period is multiplied by 24.
-            int iTimeInHours = (timePeriod == ChartTimePeriod.Days ? iTime : iTime * 24);
-            string strDateQuery = DBCache.db.IsOracle ? string.Format(" and (last_start is NULL or last_start >= sysdate - {0})",
+            // This hour count goes into dateadd(hour) on SQL Server and, divided by 24, into sysdate
+            // minus N (days) on Oracle. Days are multiplied by 24, and any other period passes through.
+            int iTimeInHours = (timePeriod == ChartTimePeriod.Days ? iTime * 24 : iTime);
+            string strDateQuery = DBCache.db.IsOracle ? string.Format(" and (last_start is NULL or last_start >= sysdate - {0}/24)",
                                         iTimeInHours) : string.Format(" and (last_start is NULL or last_start >= dateadd(hour, -{0}, getdate()))",
                                         iTimeInHours);
 
@@ -1021,9 +1021,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // have no window.
             if (timeType != ChartTimePeriod.Unknown)
             {
-                int iTimeInHours = (timeType == ChartTimePeriod.Days ? iTime : iTime * 24);
+                int iTimeInHours = (timeType == ChartTimePeriod.Days ? iTime * 24 : iTime);
 
-                string strDateQuery = DBCache.db.IsOracle ? string.Format(" and (last_start is NULL or last_start >= sysdate - {0})",
+                string strDateQuery = DBCache.db.IsOracle ? string.Format(" and (last_start is NULL or last_start >= sysdate - {0}/24)",
                                             iTimeInHours) : string.Format(" and (last_start is NULL or last_start >= dateadd(hour, -{0}, getdate()))",
                                             iTimeInHours);
                 sql += strDateQuery;

@@ -195,6 +195,23 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.True(scheduler.IsTaskCanceled(Core.ConnectionString, taskId));
         }
 
+        /// <summary>
+        /// The console's task summary counts and lists the tasks started within the period, given in days or in hours.
+        /// </summary>
+        [Fact]
+        public void TaskSummaryTakesTheTasksStartedWithinThePeriod()
+        {
+            int taskId = NewTask("Install Notepad++");
+            tasks.AddTargetsByIdn(taskId, new[] { alpha });
+            tasks.StartTask(taskId);
+            Core.ExecuteNonQueryP("update LD_TASK set LAST_START = dateadd(hour, -30, getdate()) where LD_TASK_IDN = ?", taskId);
+            Func<int, ChartTimePeriod, int> counted = (time, period) => tasks.TaskCountsByConsoleUser(1, time, period, Task.TaskSummaryType.UNKNOWN).Sum(s => s.SummaryTypeCount);
+
+            Assert.Equal(new[] { 1, 0, 1, 0 }, new[] { counted(2, ChartTimePeriod.Days), counted(1, ChartTimePeriod.Days), counted(36, ChartTimePeriod.Hours), counted(24, ChartTimePeriod.Hours) });
+            Assert.Equal(new[] { taskId }, tasks.TasksByConsoleUser(1, 2, ChartTimePeriod.Days, Task.TaskSummaryType.UNKNOWN).Select(t => t.ID));
+            Assert.Empty(tasks.TasksByConsoleUser(1, 24, ChartTimePeriod.Hours, Task.TaskSummaryType.UNKNOWN));
+        }
+
         public override void Dispose()
         {
             share.Dispose();
