@@ -324,7 +324,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 				if (String.IsNullOrEmpty(fullPath)) return String.Empty;
 
 				if (bRedirect)
-					fullPath = RedirectPathIfNeeded(fullPath);
+					fullPath = originalPath = RedirectPathIfNeeded(fullPath);
 
 				if (PathHelper.IsHTTPPath(fullPath) || PathHelper.IsHTTPSPath(fullPath))
 					fullPath = GetTempFilePath(fullPath);
@@ -384,8 +384,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			}
 			finally
 			{
-				// For HTTP sources, fullPath now names the temp download from GetTempFilePath, so
-				// this deletes the copy and not the URL.
+				// For HTTP sources (as redirected, so a share or local path the redirector gives is
+				// kept), fullPath now names the temp download from GetTempFilePath, so this deletes
+				// the copy and not the URL.
 				if (PathHelper.IsHTTPPath(originalPath) || PathHelper.IsHTTPSPath(originalPath))
 					File.Delete(fullPath);
 
@@ -414,7 +415,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
 				if (bRedirect)
 				{
-					fullPath = RedirectPathIfNeeded(fullPath);
+					fullPath = originalPath = RedirectPathIfNeeded(fullPath);
 				}
 
 				if (PathHelper.IsHTTPPath(fullPath) || PathHelper.IsHTTPSPath(fullPath))
