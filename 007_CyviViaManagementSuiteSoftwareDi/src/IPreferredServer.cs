@@ -80,7 +80,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
     }
 
     /// <summary>
-    /// Values combine as bits: UNC 1, HTTP 2, HTTPS 4; BOTH 3 is UNC and HTTP, 5 HTTP and HTTPS, 6
+    /// Values combine as bits: UNC 1, HTTP 2, HTTPS 4; BOTH 3 is UNC and HTTP, 6 HTTP and HTTPS, 5
     /// UNC and HTTPS, ALL 7 all three.
     /// </summary>
     public enum TestingModes
@@ -90,8 +90,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
         HTTP = 2,
         BOTH = 3,
         HTTPS = 4,
-        HTTP_AND_HTTPS = 5,
-        UNC_AND_HTTPS = 6,
+        HTTP_AND_HTTPS = 6,
+        UNC_AND_HTTPS = 5,
         ALL = 7
     }
 

@@ -33,6 +33,18 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal("secret", password);
         }
 
+        /// <summary>
+        /// A server's test mode, kept as the protocols' bits (UNC 1, HTTP 2, HTTPS 4), names the protocols whose bits it holds.
+        /// </summary>
+        [Fact]
+        public void TestModeNamesTheProtocolsOfItsBits()
+        {
+            Assert.Equal(TestingModes.HTTP_AND_HTTPS, new PreferredServer("PKGSRV02", "", 2 | 4, "", "", "").TestMode);
+            Assert.Equal(TestingModes.UNC_AND_HTTPS, new PreferredServer("PKGSRV03", "", 1 | 4, "", "", "").TestMode);
+            Assert.False(TestingModes.HTTP_AND_HTTPS.HasFlag(TestingModes.UNC));
+            Assert.False(TestingModes.UNC_AND_HTTPS.HasFlag(TestingModes.HTTP));
+        }
+
         [Fact]
         public void RangesOverlapAndMergeByAddressOrder()
         {
