@@ -33,9 +33,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             // -1 marks the template as not yet stored; Save is expected to assign the real ID.
             retVal.ID = -1; //Let the template set its ID after commit
 
-            // With defaultToSuccess false, unlisted return codes map to REBOOTPC rather than to a
-            // failure status.
-            retVal.DefaultAction = defaultToSuccess ? ManagementSuite.Data.MACSTATUS.SUCCESS : ManagementSuite.Data.MACSTATUS.REBOOTPC;
+            // With defaultToSuccess false, unlisted return codes map to a failure status.
+            retVal.DefaultAction = defaultToSuccess ? ManagementSuite.Data.MACSTATUS.SUCCESS : ManagementSuite.Data.MACSTATUS.FAILED;
             retVal.DefaultActionMessage = defaultActionMessage;
 
             retVal.Save();

@@ -24,6 +24,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal(TYPES.MSI, loaded.Type);
             Assert.Equal(new[] { "0 Installed " + (int)MACSTATUS.NOTPENDING, "1600:1610 Install failed " + (int)MACSTATUS.ERROR },
                 loaded.ReturnCodeMappings.Select(m => m.ReturnCode + " " + m.Description + " " + m.MapToCode).OrderBy(s => s).ToArray());
+            // Not defaulting to success, a code the template does not list fails.
+            Assert.Equal(MACSTATUS.FAILED, loaded.DefaultAction);
             Assert.True(loaded.IsReturnCodeInMappingRange("1600:1610", 1605));
             Assert.False(loaded.IsReturnCodeInMappingRange("1600:1610", 1611));
         }
