@@ -33,7 +33,8 @@ namespace CyviVia.WebConsole.Framework
 		{
 			HttpApplication app = (HttpApplication) sender;
 
-			string currPath = HttpUtility.UrlPathEncode(app.Context.Request.Url.PathAndQuery);
+			// The path is the decoded one (Url.PathAndQuery is percent-encoded already); the query stays encoded for RewritePath to parse.
+			string currPath = app.Context.Request.Path + app.Context.Request.Url.Query;
 			app.Context.RewritePath(currPath);
 		}
 
