@@ -256,6 +256,9 @@ namespace Office365Util
                     request.AddRange(DownloadFrom, DownloadTo);
                     using (WebResponse response = request.GetResponse())
                     {
+                        // A server that ignores the Range header answers 200 with the whole file, which is
+                        // no part of it: the range is marked as failed.
+                        Successful = ((HttpWebResponse) response).StatusCode == HttpStatusCode.PartialContent;
                         int length = 0;
                         var buffer = new byte[BUFFER_SIZE];
                         using (var stream = response.GetResponseStream())

@@ -83,7 +83,7 @@ namespace Office365Util.Tests
             }
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Threading;
 using Xunit;
 
 namespace Office365Util.Tests
@@ -31,6 +33,41 @@ namespace Office365Util.Tests
             Assert.Equal(Path.Combine(folder, "content.bin"), saved);
             Assert.Equal(content, File.ReadAllBytes(saved));
             Assert.Equal(new[] { saved }, Directory.GetFiles(folder));
+        }
+
+        [Fact]
+        public void A_server_that_answers_every_range_with_the_whole_file_fails_the_download()
+        {
+            var content = new byte[10001];
+            new Random(8).NextBytes(content);
+            string folder = Directory.CreateDirectory(Path.Combine(core.Root, "whole")).FullName;
+            string site = "http://127.0.0.1:" + Core.FreePort() + "/";
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(site);
+                listener.Start();
+                new Thread(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        try
+                        {
+                            HttpListenerResponse response = listener.GetContext().Response;
+                            response.ContentLength64 = content.Length;
+                            response.OutputStream.Write(content, 0, content.Length);
+                            response.Close();
+                        }
+                        catch (Exception) { }
+                    }
+                }) { IsBackground = true }.Start();
+                var downloader = new MultipleDownloader(site + "whole.bin", folder, new ProxySettings()) { SavedFile = "whole.bin" };
+
+                Assert.Equal(content.Length, downloader.GetResourceTotalSize(new ProxySettings()));
+                bool successful;
+                downloader.StartDownload(out successful);
+
+                Assert.False(successful);
+            }
         }
     }
 }
