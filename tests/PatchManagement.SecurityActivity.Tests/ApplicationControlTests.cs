@@ -56,6 +56,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Application control's preventions by action: the computer whose action is chosen in the list below an action
+        // is the one Purge offers, and purging all its records leaves the other computer's.
+        [Fact]
+        public void ActionsByAction_AComputerChosenBelow_IsTheOnePurged()
+        {
+            Console.NewDatabase();
+            int pc1 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "AC-1", "AC-1", "{A1}");
+            int pc2 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "AC-2", "AC-2", "{A2}");
+            foreach (int pc in new[] { pc1, pc2 })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application", "MD5Hash" }, pc, 104, DateTime.Today.AddDays(pc == pc1 ? -1 : -2), @"C:\bad\bad.exe", "md5-bad");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "HIPS");
+                Console.Select<HipsActionsByActionNode>(tree);
+                Console.SelectRow(tree.ListView, Console.Texts(tree.ListView)[0]);
+                Console.SelectRowShowing(Console.Find<WinConsoleListView>(Console.Find(tool, "ComputersWithSpecificHipsActionPanel")), DateTime.Today.AddDays(-2).ToString());
+                Console.Answering(() => Console.Click(tool, "btnPurge"), dialog =>
+                {
+                    ((CheckBox)dialog.Controls.Find("checkBoxApplicationControl", true)[0]).Checked = true;
+                    ((RadioButton)dialog.Controls.Find("rbAllRecords", true)[0]).Checked = true;
+                    ((Button)dialog.Controls.Find("buttonPurge", true)[0]).PerformClick();
+                });
+            });
+            Assert.Equal(new[] { pc1 }, Console.Db.ExecuteDataTable("select Computer_Idn from SecurityAction").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
         // An application's exception request, approved with a comment to the client (the comment form) and the rights
         // the file is trusted with: the request is approved, the comment kept for the client.
         [Fact]

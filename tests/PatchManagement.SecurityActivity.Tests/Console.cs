@@ -130,6 +130,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Selects the row of a list that shows the text in one of its cells.</summary>
+        public static void SelectRowShowing(ListView list, string text)
+        {
+            int row = list.Items.Cast<ListViewItem>().ToList().FindIndex(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(c => c.Text == text));
+            Assert.True(row >= 0, text + " is not in the list");
+            list.SelectedIndices.Add(row);
+            Application.DoEvents();
+        }
+
         /// <summary>Opens the tool from the console with the patch layer's licence server granting the modules named (the
         /// test's own grant); its tree and list.</summary>
         public static TreeListControl Open(string name, out CyviVia.ManagementSuite.WinConsole.Tools.ToolForm tool, params string[] licensed)

@@ -132,8 +132,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			_currentComputerIdn = -1;
 			if (displayList.SelectedIndices.Count > 0)
 			{
-				// Stores the row index of the selection, not a computer ID.
-				_currentComputerIdn = displayList.SelectedIndices[0];
+				// ComputerWithAppStatPanel derives from this panel; its statistics rows name no computer.
+				_currentComputerIdn = (displayList.SelectedItems_VirtualOrNot[0].TreeNode as Computer)?.ID ?? -1;
 			}
 			
 		}
