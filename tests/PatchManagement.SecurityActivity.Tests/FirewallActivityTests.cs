@@ -62,6 +62,32 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Firewall actions by action: the computer whose action is chosen in the list below an action is the one Purge
+        // offers, and purging all its records leaves the other computer's.
+        [Fact]
+        public void FirewallActionsByAction_AComputerChosenBelow_IsTheOnePurged()
+        {
+            Console.NewDatabase();
+            int pc1 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "FW-1", "FW-1");
+            int pc2 = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName" }, "FW-2", "FW-2");
+            foreach (int pc in new[] { pc1, pc2 })
+                Console.Db.ExecuteInsert("SecurityAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Application" }, pc, 102, DateTime.Today.AddDays(pc == pc1 ? -1 : -2), "app.exe");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaFirewall");
+                Console.Select<LDFActionsByActionNode>(tree);
+                Console.SelectRow(tree.ListView, Console.Texts(tree.ListView)[0]);
+                Console.SelectRowShowing(Console.Find<WinConsoleListView>(Console.Find(tool, "ComputersWithSpecificLDFActionPanel")), DateTime.Today.AddDays(-2).ToString());
+                Console.Answering(() => Console.Click(tool, "btnPurge"), dialog =>
+                {
+                    ((RadioButton)dialog.Controls.Find("rbAllRecords", true)[0]).Checked = true;
+                    ((Button)dialog.Controls.Find("buttonPurge", true)[0]).PerformClick();
+                });
+            });
+            Assert.Equal(new[] { pc1 }, Console.Db.ExecuteDataTable("select Computer_Idn from SecurityAction").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
         static string[] Column(ListView list, int column)
         {
             return Enumerable.Range(0, list.VirtualListSize).Select(i => list.Items[i].SubItems[column].Text).ToArray();

@@ -114,7 +114,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 			this._currentComputerIdn = -1;
 			if (displayList.SelectedIndices.Count > 0)
 			{
-				this._currentComputerIdn = displayList.SelectedIndices[0];
+				this._currentComputerIdn = ((Computer)displayList.SelectedItems_VirtualOrNot[0].TreeNode).ID;
 			}
 		}
 
