@@ -44,6 +44,37 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
         }
 
+        // Quarantine by virus: the computer chosen below the virus is the one Purge offers; purging all its antivirus
+        // records leaves the other computer's.
+        [Fact]
+        public void QuarantineByVirus_AComputerChosenBelow_IsTheOnePurged()
+        {
+            Console.NewDatabase();
+            int pc1 = AddComputer("AV-P1");
+            int pc2 = AddComputer("AV-P2");
+            foreach (int pc in new[] { pc1, pc2 })
+            {
+                Console.Db.ExecuteInsert("QuarantinedFiles", new[] { "Computer_Idn", "Filename", "GUIDFilename", "OriginalLocation", "Virus", "QuarantineDate", "Status" },
+                    pc, "evil.exe", "{G" + pc + "}", @"C:\Downloads", "EICAR-Q", DateTime.Now.AddDays(-1), "Quarantined");
+                Console.Db.ExecuteInsert("PatchHistory", new[] { "Computer_Idn", "Patch", "ActionCode", "ActionDate", "Type" }, pc, "EICAR-Q", 1, DateTime.Now.AddHours(-1), 80);
+            }
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "CyviViaAV");
+                Console.Select<QuarantineByVirusNode>(tree);
+                Console.SelectRow(tree.ListView, "EICAR-Q");
+                Console.SelectRow(Console.Find<WinConsoleListView>(Console.Find<ComputersWithQuarantinePanel>(tool)), "AV-P2");
+                Console.Answering(() => Console.Click(tool, "btnPurge"), dialog =>
+                {
+                    ((CheckBox)dialog.Controls.Find("checkBoxCyviViaAntivirus", true)[0]).Checked = true;
+                    ((RadioButton)dialog.Controls.Find("rbAllRecords", true)[0]).Checked = true;
+                    ((Button)dialog.Controls.Find("buttonPurge", true)[0]).PerformClick();
+                });
+            });
+            Assert.Equal(new[] { pc1 }, Console.Db.ExecuteDataTable("select Computer_Idn from PatchHistory").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
         // Quarantine by computer: clearing a file below whose quarantine name the agent did not report sends no command;
         // the rest of the computer's quarantine is not emptied.
         [Fact]

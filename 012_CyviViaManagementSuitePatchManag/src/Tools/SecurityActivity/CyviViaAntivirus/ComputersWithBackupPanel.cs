@@ -234,7 +234,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 
 			if(this.displayList.SelectedIndices.Count > 0)
 			{
-				this._currentComputerIdn = this.displayList.SelectedIndices[0];
+				this._currentComputerIdn = ((Computer)this.displayList.SelectedItems_VirtualOrNot[0].TreeNode).ID;
 			}
 		}
 

@@ -241,7 +241,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
 
             if ((displayList).SelectedIndices.Count > 0)
             {
-                _currentComputerIdn = ((ListView)displayList).SelectedIndices[0];
+                _currentComputerIdn = ((Computer)displayList.SelectedItems_VirtualOrNot[0].TreeNode).ID;
             }
         }
 

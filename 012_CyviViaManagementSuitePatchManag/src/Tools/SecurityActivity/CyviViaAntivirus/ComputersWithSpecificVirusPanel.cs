@@ -274,7 +274,7 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CyviVia
             _currentComputerIdn = -1;
             if( this.displayList.SelectedIndices.Count > 0 )
             {
-                _currentComputerIdn = this.displayList.SelectedIndices[0];
+                _currentComputerIdn = ((Computer)this.displayList.SelectedItems_VirtualOrNot[0].TreeNode).ID;
             }
         }
     }
