@@ -63,5 +63,31 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
             });
             Assert.Contains("report.docx", (string)Console.Db.ExecuteRowP("select BehaviorXML from AgentBehavior where Guid = ?", "{DCDEFAULT}")[0]);
         }
+
+        // A shadow copy reported under a device control configuration of its own: an exception made from its row goes
+        // into that configuration, the default one is left alone.
+        [Fact]
+        public void ShadowCopies_AnExceptionFromARowGoesIntoTheConfigurationTheCopyWasMadeUnder()
+        {
+            Console.NewDatabase();
+            int pc = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "SH-1", "SH-1", "{S1}");
+            Console.Db.ExecuteInsert("AgentBehavior", new[] { "Guid", "Name", "BehaviorType", "BehaviorXML", "IsDefault" }, "{DCDEFAULT}", "Default device control", 8, "<DeviceControl/>", 1);
+            Console.Db.ExecuteInsert("AgentBehavior", new[] { "Guid", "Name", "BehaviorType", "BehaviorXML" }, "{DCLAB}", "Lab devices", 8, "<DeviceControl/>");
+            Console.Db.ExecuteInsert("ShadowCopyAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "ConfigGUID", "FileName", "CachedFileName", "DeviceDescription", "FileSize", "VolumeSerial" },
+                pc, 122, DateTime.Now, "{DCLAB}", @"E:\report.docx", @"C:\shadow\0001.bin", "USB stick", 1024, "ABCD-0001");
+            Console.Db.ExecuteInsert("DeviceControlAction", new[] { "Computer_Idn", "ActionCode", "ActionDate", "Description" }, pc, 122, DateTime.Now, "USB stick");
+            Console.Run(main =>
+            {
+                ToolForm tool;
+                TreeListControl tree = Console.Open("SecurityActivityForm", out tool, "DeviceControl");
+                Console.Select<ShadowCopyNode>(tree);
+                tree.ListView.SelectedIndices.Add(0);
+                Application.DoEvents();
+                Console.Answering(() => tree.ExecuteCommand(PatchBiz.PatchResources.GetMenuString("DeviceControl.AddException")),
+                    dialog => ((Button)dialog.AcceptButton).PerformClick());
+            });
+            Assert.Contains("report.docx", (string)Console.Db.ExecuteRowP("select BehaviorXML from AgentBehavior where Guid = ?", "{DCLAB}")[0]);
+            Assert.DoesNotContain("report.docx", (string)Console.Db.ExecuteRowP("select BehaviorXML from AgentBehavior where Guid = ?", "{DCDEFAULT}")[0]);
+        }
     }
 }

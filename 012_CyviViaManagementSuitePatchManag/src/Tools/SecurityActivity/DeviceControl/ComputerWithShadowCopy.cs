@@ -88,7 +88,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.DeviceC
 
 		internal void AddException()
 		{
-			string behaviorGuid = string.Empty;
+			// ShadowCopyNode always fetches the configuration the copy was made under.
+			string behaviorGuid = Convert.ToString(this.Inventory[PatchBiz.ShadowCopyAction.ConfigGUIDBnf]);
 			//check to see if this in the scope of an EPS behavior group
 			if (BehaviorTypeEnum.Endpoint == EAgentBehavior.GetBehaviorType(behaviorGuid))
 			{
