@@ -311,11 +311,10 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 Cursor saveCursor = Cursor.Current;
                 Cursor.Current = Cursors.WaitCursor;
 
-                // Stepping to another product drops the clone: the working product and the
-                // baseline are now the same object, so edits made after moving change the listed
-                // product directly.
+                // A custom product is edited on a clone, as in the constructor, so cloneParent
+                // stays the unchanged baseline.
                 cloneParent  = p;
-                _product = p;
+                _product = p.Custom ? (PatchProduct)p.Clone() : p;
                 _productXML = new PatchProductXML(_product._data);
                
                 Initialize();
@@ -347,7 +346,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
                 Cursor.Current = Cursors.WaitCursor;
 
                 cloneParent = p;
-				_product = p; 
+				_product = p.Custom ? (PatchProduct)p.Clone() : p;
                 _productXML = new PatchProductXML(_product._data);
 
 				Initialize();

@@ -170,6 +170,42 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Empty(associated);
         }
 
+        // The products picker's Edit on a custom product, then Next to the following custom product: the name changed
+        // there is saved on OK, which closes the dialog as OK.
+        [Fact]
+        public void RuleProductsPicker_EditThenNextProduct_OKSavesTheNameChangedThere()
+        {
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-1", "In-house agent", 1);
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-2", "In-house tool", 1);
+            PatchForm tool = OpenPatchTool();
+            DialogResult edited = DialogResult.None;
+            NewAgentRule(tool, "MY-5", (rule, pages) =>
+            {
+                TreeView tree = Field<TreeView>(rule, "treeView");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
+                WhenShown<ProductsPicker>(picker =>
+                {
+                    ListView products = Field<ListView>(picker, "productsList");
+                    products.Items[0].Selected = true;
+                    WhenShown<ProductPropertyForm>(product =>
+                    {
+                        AnswerMessageBox(DialogResult.No); // nothing to keep of the first product
+                        Field<Button>(product, "buttonNextItem").PerformClick();
+                        Panel productPages = Field<Panel>(product, "controlPanel");
+                        Field<TextBox>(productPages.Controls.OfType<ProductPropertyFormControls.GeneralInfoControl>().Single(), "textBoxName").Text = "In-house tools";
+                        Field<Button>(product, "buttonOK").PerformClick();
+                        edited = product.DialogResult;
+                    });
+                    Field<Button>(picker, "btnEdit").PerformClick();
+                    Field<Button>(picker, "btnOK").PerformClick();
+                });
+                Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
+            });
+
+            Assert.Equal(DialogResult.OK, edited);
+            Assert.Equal("In-house tools", Core.ExecuteScalarP<string>("SELECT Name FROM Product WHERE Prod_ID = ?", null, "CUSTOM-2"));
+        }
+
         // The tool's Delete button removes a selected custom definition from the core once the user
         // confirms; a downloaded (not custom) definition offers no delete.
         [Fact]
