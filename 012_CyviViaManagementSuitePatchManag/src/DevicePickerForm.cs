@@ -747,10 +747,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
         private void checkBoxOnlyUSB_CheckedChanged(object sender, EventArgs e)
         {
-            // Passes one less than the bar's index because searchBar_Search adds one back. For
-            // example, SearchColumnIndex 2 becomes 1 in the args and then enum value 2, the same
-            // value a normal search with that column would use.
-            searchBar_Search(searchBar, new SearchEventArgs(searchBar.SearchText, searchBar.SearchColumnIndex - 1));
+            // Passes the bar's index as a normal search does; searchBar_Search adds one to get the
+            // enum value.
+            searchBar_Search(searchBar, new SearchEventArgs(searchBar.SearchText, searchBar.SearchColumnIndex));
         }
 
         private void dataGridViewInstancePath_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
