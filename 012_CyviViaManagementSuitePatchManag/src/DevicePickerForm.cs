@@ -141,6 +141,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
         public DevicePickerForm()
         {
             this.InitializeComponent();
+            // Only the columns GetDevicePickerColumns builds: columns generated for the bound rows
+            // would move the sorted column past the end of that list on the next reload.
+            this.dataGridViewInstancePath.AutoGenerateColumns = false;
 
             // These values replace the fixed dates the designer sets in InitializeComponent, so
             // this must run after it.
