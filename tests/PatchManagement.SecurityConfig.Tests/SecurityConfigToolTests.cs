@@ -189,6 +189,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<DeviceControl.Settings.DeviceControlSettingsForm>("DeviceControl.SettingsNodeName", typeof(DeviceControl.Settings.StorageDevicesPanel), "checkBoxProtectLowLevelDiskAccess", "Office devices");
         }
 
+        // Device control's shadow copy page loaded again while its unit is percent, for a size above 100 stored in another
+        // unit: the page shows that size and unit.
+        [Fact]
+        public void DeviceControl_ShadowCopyPageLoadedAgainFromPercent_ShowsASizeAbove100InAnotherUnit()
+        {
+            using (Console console = new Console())
+            {
+                decimal size = 0;
+                int unit = -1;
+                console.Select(Console.My, "DeviceControl.SettingsNodeName");
+                Dialogs.Answer<DeviceControl.Settings.DeviceControlSettingsForm>(() => console.Click("toolStripButtonNew"), sheet =>
+                {
+                    var page = (DeviceControl.Settings.ShadowCopyPanel)sheet.Page(typeof(DeviceControl.Settings.ShadowCopyPanel));
+                    page.Named<ComboBox>("comboBoxUnits").SelectedIndex = 0;
+                    PatchBiz.AgentBehaviors.DeviceControl behavior = page.Field<DeviceControl.Settings.DeviceControlSettingsPanelManager>("pm").agentBehavior;
+                    behavior.ShadowCopyDirMaxSize = 500;
+                    behavior.ShadowCopyDirMaxSizeUnits = (PatchBiz.AgentBehaviors.DeviceControl.UnitsEnum)1;
+                    page.LoadSettings();
+                    size = page.Named<NumericUpDown>("numericUpDownMaxDirSize").Value;
+                    unit = page.Named<ComboBox>("comboBoxUnits").SelectedIndex;
+                    sheet.cancelButton.PerformClick();
+                });
+                Assert.Equal(500, size);
+                Assert.Equal(1, unit);
+            }
+        }
+
         // Other security settings (the spyware page, which saves once the test has licensed spyware).
         [Fact]
         public void OtherSecurity_SpywareLicensed_ConfigurationSavedFromItsSheet_ReopensWithWhatThePagesSet()

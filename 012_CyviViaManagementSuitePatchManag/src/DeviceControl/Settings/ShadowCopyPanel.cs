@@ -240,13 +240,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.DeviceControl.Settings
             }
 
             textBoxShadowDir.Text = pm.agentBehavior.ShadowCopyDir;
-            // Value is set under the Maximum left by the previous unit choice. Selecting index 0
-            // on the next line lowers Maximum to 100, and NumericUpDown clamps a larger Value down
-            // to it.
-            numericUpDownMaxDirSize.Value = pm.agentBehavior.ShadowCopyDirMaxSize;
             // The combo item order must match the UnitsEnum values, because the index and the enum
             // are cast to each other here and in SaveSettings.
             comboBoxUnits.SelectedIndex = (int)pm.agentBehavior.ShadowCopyDirMaxSizeUnits;
+            // The unit is chosen first, so Value is set under that unit's Maximum; a larger size
+            // stored with percent is clamped to 100.
+            numericUpDownMaxDirSize.Value = Math.Min(pm.agentBehavior.ShadowCopyDirMaxSize, numericUpDownMaxDirSize.Maximum);
             numericUpDownMaxFileAge.Value = pm.agentBehavior.ShadowCopyDirMaxAge;
 
             // Setting Checked above fires the handlers only when the state actually changes, and
