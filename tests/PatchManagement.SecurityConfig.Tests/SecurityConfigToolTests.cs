@@ -124,6 +124,29 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityConfig.Tests
                 console.RoundTrip<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>("EndpointSecurity.SettingsNodeName", typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.GeneralSettingsPanel), "checkBoxShowStartMenuShortcut", "Office endpoint");
         }
 
+        // An endpoint security configuration's patching page loaded again lists each saved trusted site once (the list
+        // it saves).
+        [Fact]
+        public void EndpointSecurity_PatchingPageLoadedAgain_ShowsEachTrustedSiteOnce()
+        {
+            using (Console console = new Console())
+            {
+                int shown = -1;
+                console.Select(Console.My, "EndpointSecurity.SettingsNodeName");
+                Dialogs.Answer<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityForm>(() => console.Click("toolStripButtonNew"), sheet =>
+                {
+                    var page = (Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.IntermediatePatchingPanel)sheet.Page(typeof(Tools.SecurityConfig.EndpointSecurity.EndpointSecurityPages.IntermediatePatchingPanel));
+                    page.Field<Tools.SecurityConfig.EndpointSecurity.EndpointSecurityManager>("pm").agentBehavior.IntermediatePatchingTrustedSites =
+                        new System.Collections.Generic.List<PatchBiz.AgentBehaviors.LocationCondition> { new PatchBiz.AgentBehaviors.LocationCondition(PatchBiz.AgentBehaviors.ConditionType.HOST_NAME, "updates.example.com") };
+                    page.OnLoad();
+                    page.OnLoad();
+                    shown = page.Field<Tools.SecurityConfig.LocationConditionsControl>("trustedSitesControl").GetConditionsFromList().Count;
+                    sheet.cancelButton.PerformClick();
+                });
+                Assert.Equal(1, shown);
+            }
+        }
+
         // A new endpoint security configuration's policy page lists the core's
         // device control, application control, product firewall and privilege management configurations by name.
         [Fact]

@@ -67,6 +67,15 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig
             // Selecting the first row also raises a selection change, which refreshes the buttons.
             conditionsList.SelectFirstListItem();
 		}
+		/// <summary>
+		/// Empties the list, so a page loaded again shows its saved conditions once.
+		/// </summary>
+		public void ClearConditions()
+		{
+			_conditionNodes.Clear();
+			conditionsList.DataSource = _conditionNodes;
+		}
+
 		private LocationConditionNode AddConditionToList(LocationCondition condition)
 		{
 			LocationConditionNode conditionNode = new LocationConditionNode(condition);

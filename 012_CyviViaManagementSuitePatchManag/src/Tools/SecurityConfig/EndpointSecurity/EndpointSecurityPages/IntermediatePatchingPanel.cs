@@ -106,7 +106,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityConfig.EndpointS
                 applicationsList.SetItemChecked(i, selected);
             }
 
-            // Import these sites into the list of trusted sites.
+            // These sites replace the list of trusted sites.
+            this.trustedSitesControl.ClearConditions();
             this.trustedSitesControl.AddConditionsToList(this.pm.agentBehavior.IntermediatePatchingTrustedSites);
         }
 
