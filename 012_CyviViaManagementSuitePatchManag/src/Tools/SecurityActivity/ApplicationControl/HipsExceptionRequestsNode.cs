@@ -138,9 +138,9 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			string sear = GetTableAlias("SecurityExceptionRequest", sql);
 			string sa = GetTableAlias("SecurityAction", sql);
 
-			// Returns unchanged only when both aliases are missing; if just one is found, the
-			// replacements are built with the other alias empty.
-			if (sear == null && sa == null)
+			// Without the request table there is nothing to edit; without the action table the
+			// join is left as it is and only the request ID is added to the select list.
+			if (sear == null)
 			{
 				return sql;
 			}
@@ -151,7 +151,8 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.Applica
 			// String.Replace is a no-op when the exact text " A0.Computer_Idn =
 			// <alias>.Computer_Idn" is not present, so any change in how the base class formats
 			// the SQL silently skips this join.
-			sql = sql.Replace(oldColThatJoinsComputers, newColThatJoinsComputers);
+			if (sa != null)
+				sql = sql.Replace(oldColThatJoinsComputers, newColThatJoinsComputers);
 
 			// Edit the select list
 			string oldSelect = " FROM Computer";
