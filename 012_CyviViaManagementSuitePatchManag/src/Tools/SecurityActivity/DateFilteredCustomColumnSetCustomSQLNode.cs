@@ -27,9 +27,12 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity
 
             if ("" == SQLStr) return SQLStr;
 
-			// This is null unless a subclass overrides CustomColumnSetHelper with a
-			// CustomColumnSetCustomSQLHelper. The inherited date-filtered helper is a different
-			// type.
+			// A subclass that keeps the inherited date-filtered helper gets the action date filter
+			// and the order DateFilteredCustomColumnSetNode.GetSQL gives; one that overrides
+			// CustomColumnSetHelper with a CustomColumnSetCustomSQLHelper gets that helper's SQL.
+			if (!(CustomColumnSetHelper is CustomColumnSetCustomSQLHelper))
+				return (CustomColumnSetHelper as DefaultCustomColumnSetDateFilteredHelper)?.ChangeSqlConditions(
+					InvisibleTreeListNodeWithDalColumnSelector.AddActionFilter(SQLStr, DateFilter.ActionDateFilter(SearchBarDateFilter.FindTableAlias(SQLStr, TableName))));
 			return (CustomColumnSetHelper as CustomColumnSetCustomSQLHelper)?.ChangeSqlConditions(SQLStr, TableName);
 		}
 
