@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Threading;
 using Xunit;
 
 namespace Office365Util.Tests
@@ -46,20 +45,20 @@ namespace Office365Util.Tests
             {
                 listener.Prefixes.Add(site);
                 listener.Start();
-                new Thread(() =>
+                AsyncCallback answer = null;
+                answer = request =>
                 {
-                    while (listener.IsListening)
+                    try
                     {
-                        try
-                        {
-                            HttpListenerResponse response = listener.GetContext().Response;
-                            response.ContentLength64 = content.Length;
-                            response.OutputStream.Write(content, 0, content.Length);
-                            response.Close();
-                        }
-                        catch (Exception) { }
+                        HttpListenerResponse response = listener.EndGetContext(request).Response;
+                        listener.BeginGetContext(answer, null);
+                        response.ContentLength64 = content.Length;
+                        response.OutputStream.Write(content, 0, content.Length);
+                        response.Close();
                     }
-                }) { IsBackground = true }.Start();
+                    catch (Exception) { }
+                };
+                listener.BeginGetContext(answer, null);
                 var downloader = new MultipleDownloader(site + "whole.bin", folder, new ProxySettings()) { SavedFile = "whole.bin" };
 
                 Assert.Equal(content.Length, downloader.GetResourceTotalSize(new ProxySettings()));
