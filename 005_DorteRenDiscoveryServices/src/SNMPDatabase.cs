@@ -1087,7 +1087,7 @@ namespace DorteRen.DiscoveryServices
             string sSql = "INSERT INTO MP_AC_Groups_MemsRS(MP_SNMP_Scanners_Idn, MP_Addon_Groups_Idn) VALUES (" +
                 iScanner.ToString() + ", " + iGroup.ToString() + ")";
 			if (IsOracle)
-				sSql = "INSERT INTO MP_AC_Groups_MemsRS(MP_AC_Groups_MemsOID_Idn, MP_SNMP_Scanners_Idn, MP_Addon_Groups_Idn) VALUES " +
+				sSql = "INSERT INTO MP_AC_Groups_MemsRS(MP_AC_Groups_MemsRS_Idn, MP_SNMP_Scanners_Idn, MP_Addon_Groups_Idn) VALUES " +
                 "(0, " + iScanner.ToString() + ", " + iGroup.ToString() + ")";
             return Execute_Statement(sSql);
         }
