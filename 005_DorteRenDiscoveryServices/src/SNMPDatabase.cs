@@ -1684,7 +1684,7 @@ namespace DorteRen.DiscoveryServices
             string sSql = "INSERT INTO MP_AC_Groups_MemsWMI(MP_WMI_Rule_Idn, MP_Addon_Groups_Idn) VALUES (" +
                 iRule.ToString() + ", " + iGroup.ToString() + ")";
 			if (IsOracle)
-				sSql = "INSERT INTO MP_AC_Groups_MemsOID(MP_AC_Groups_MemsOID_Idn, MP_WMI_Rule_Idn, MP_Addon_Groups_Idn) VALUES (0, " +
+				sSql = "INSERT INTO MP_AC_Groups_MemsWMI(MP_AC_Groups_MemsWMI_Idn, MP_WMI_Rule_Idn, MP_Addon_Groups_Idn) VALUES (0, " +
                 iRule.ToString() + ", " + iGroup.ToString() + ")";
             return Execute_Statement(sSql);
         }
