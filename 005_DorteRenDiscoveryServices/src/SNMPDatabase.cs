@@ -1476,7 +1476,7 @@ namespace DorteRen.DiscoveryServices
             string sSql = "INSERT INTO MP_WMI_RuleField(MP_WMI_Rule_Idn, FieldName, AttrName, SystemField, VBScript, AutoIncrement, RegistryType) VALUES( " +
                 rulef.Rule.ToString() + ", ?, ?, " + (rulef.System ? "1" : "0") + ", ?, " + (rulef.AutoIncrement ? "1" : "0") + ", ?)";
             if (IsOracle)
-                sSql = "INSERT INTO MP_WMI_RuleField(MP_WMI_RuleField, MP_WMI_Rule_Idn, FieldName, AttrName, SystemField, VBScript, AutoIncrement, RegistryType) VALUES(" +
+                sSql = "INSERT INTO MP_WMI_RuleField(MP_WMI_RuleField_Idn, MP_WMI_Rule_Idn, FieldName, AttrName, SystemField, VBScript, AutoIncrement, RegistryType) VALUES(" +
                 0 + ", " + rulef.Rule.ToString() + ", ?, ?, " + (rulef.System ? "1" : "0") + ", ?, " + (rulef.AutoIncrement ? "1" : "0") + ", ?)";
             if (Execute_Param(sSql, new string[] { "FieldName", "AttrName", "VBScript", "RegistryType" },
                 new string[] { rulef.Field, rulef.Attribute, rulef.Script, rulef.Registry.ToString() }))
