@@ -540,9 +540,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                     PipeDirection.Out))
                 using (var sr = new StreamWriter(client))
                 {
-                    // Connect has no timeout, so this call blocks until the cache service opens
-                    // the pipe.
-                    client.Connect();
+                    // Waits at most five seconds for the cache service to open the pipe; when it is
+                    // not running, the timeout is logged below and the assets are read anyway.
+                    client.Connect(5000);
                     sr.WriteLine(vppInput);
                 }
             }

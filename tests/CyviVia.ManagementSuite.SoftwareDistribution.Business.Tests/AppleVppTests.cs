@@ -38,5 +38,18 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal(2, Core.ExecuteScalar("select group_concat(AppleAppStoreApps_Idn) from AppleAppStoreApps", 0));
             Assert.Equal(district, Core.ExecuteScalar("select VPPTokenID from AppleVppAssets", 0));
         }
+
+        /// <summary>
+        /// Listing all of a token's assets first asks the VPP cache service for a sync; with that service not running
+        /// the listing still returns.
+        /// </summary>
+        [Fact]
+        public void AllAssetsOfATokenAreListedWithNoCacheServiceRunning()
+        {
+            var listing = System.Threading.Tasks.Task.Run(() => AppleVPPUtility.GetAllAssetsFromToken("e30="));
+
+            Assert.True(listing.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Null(listing.Result);
+        }
     }
 }
