@@ -483,6 +483,10 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		void ReloadSummary()
 		{
+			// The summary is read from a new filter that the fields are copied into, so the filter
+			// being edited changes only on OK.
+			DefinitionFilter filter = _filter;
+			_filter = new DefinitionFilter();
 			this.SaveFieldsToFilter(false);
 
 			summaryHolder.ClearSummaries();
@@ -513,6 +517,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 				() => { tabControl1.SelectTab(tabPageWorkflows); });
 
 			summaryHolder.ArrangeSummaries();
+			_filter = filter;
 
 		}
 

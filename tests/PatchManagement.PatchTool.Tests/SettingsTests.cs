@@ -88,6 +88,40 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Empty(DefinitionFilter.GetDefinitionFilters());
         }
 
+        // Definition group settings > Edit: a scan status changed, the summary shown again (its tab chosen), then
+        // Cancel keeps the rule as it was; Edit shows its saved status again.
+        [Fact]
+        public void DefinitionGroupSettings_EditCancelledAfterTheSummaryShowsAgain_KeepsTheRule()
+        {
+            new DefinitionFilter { Type = Data.VulnerabilityType.VULNERABILITY, CompareValue = "Browser", TargetStatus = Vulnerability.Statuses.Enabled }.Save();
+            PatchForm tool = OpenPatchTool();
+            Vulnerability.Statuses shown = Vulnerability.Statuses.All;
+            WhenShown<StatusAndGroupsForm>(groups =>
+            {
+                Field<ListView>(groups, "listViewFilters").Items[0].Selected = true;
+                WhenShown<DefinitionFilterForm>(rule =>
+                {
+                    TabControl tabs = Field<TabControl>(rule, "tabControl1");
+                    tabs.SelectedTab = Field<TabPage>(rule, "tabScan");
+                    ScanStatusPanel.To_cbStatus(Field<ScanStatusPanel>(rule, "scanStatusPanel1").cbStatus, Vulnerability.Statuses.Disabled);
+                    tabs.SelectedTab = Field<TabPage>(rule, "tabFilter");
+                    Application.DoEvents();
+                    Field<Button>(rule, "buttonCancel").PerformClick();
+                });
+                Field<Button>(groups, "buttonEdit").PerformClick();
+                WhenShown<DefinitionFilterForm>(rule =>
+                {
+                    shown = ScanStatusPanel.From_cbStatus(Field<ScanStatusPanel>(rule, "scanStatusPanel1").cbStatus);
+                    Field<Button>(rule, "buttonCancel").PerformClick();
+                });
+                Field<Button>(groups, "buttonEdit").PerformClick();
+                groups.DialogResult = DialogResult.Cancel;
+            });
+            ToolItem(tool, "definitionGroupSettingsToolStripMenuItem").PerformClick();
+
+            Assert.Equal(Vulnerability.Statuses.Enabled, shown);
+        }
+
         // Configure > Alert settings turns off the security activity alert the console shows the
         // user at sign-in.
         [Fact]
