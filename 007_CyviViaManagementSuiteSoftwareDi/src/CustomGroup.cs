@@ -303,10 +303,12 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
             for (int i = 0; i < packTypes.GetPackageCount(); i++)
             {
                 Package pack = packTypes.GetPackageTurbo(i);
-                // Each package is cloned and re-owned by the target owner, then committed.
+                // Each package is cloned and re-owned by the target owner, then committed and put
+                // in the copied folder.
                 Package newPack = pack.Clone();
                 newPack.ConsoleUserIdn = dataGroupNew.UserId;
                 newPack.Commit();
+                CyviVia.ManagementSuite.Data.ECustomGroup.Find(newGroupId).NewMember(newPack.Id);
             }
         }
 

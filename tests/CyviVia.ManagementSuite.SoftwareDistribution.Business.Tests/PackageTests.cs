@@ -105,6 +105,24 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.True(relationships.CanAddRelationship(runtime.Id, NewCommitted("Other").Id));
         }
 
+        /// <summary>
+        /// The package tree's copy of a folder into another holds copies of the folder's packages; the folder keeps its own.
+        /// </summary>
+        [Fact]
+        public void CopiedFolderHoldsCopiesOfItsPackages()
+        {
+            int packages = (int)CyviVia.ManagementSuite.Data.GroupMemberType.GroupMemberPackage;
+            int editors = CustomGroup.AddCustomGroupData(Core.ConnectionString, "Editors", packages, 1, 0);
+            int archive = CustomGroup.AddCustomGroupData(Core.ConnectionString, "Archive", packages, 1, 0);
+            CyviVia.ManagementSuite.Data.ECustomGroup.Find(editors).NewMember(NewCommitted("Notepad++ 8.6").Id);
+
+            CustomGroup.CopyPackageGroup(Core.ConnectionString, editors, archive);
+
+            int copy = (int)Assert.Single(CustomGroup.GetCustomGroups(Core.ConnectionString, archive, 1, packages));
+            Func<int, int> count = group => new PackageTypes(TYPES.ALL) { ConsoleUserIdn = 1, Filter = VIEW_FILTERS.All, CustomGroupIdn = group }.GetPackageCount();
+            Assert.Equal(new[] { 1, 1 }, new[] { count(editors), count(copy) });
+        }
+
         [Fact]
         public void PackageFilesAreHashedFromTheWebShare()
         {
