@@ -23,12 +23,12 @@ namespace Office365Util
 
 	    private List<DownloadThread> DownloadThreadList { get; set; }
 
-	    public int TotalSize { get; set; }
+	    public long TotalSize { get; set; }
 
 	    /// <summary>
 	    /// 按照线程数平分时，每个线程的长度
 	    /// </summary>
-	    private int SizePerThread
+	    private long SizePerThread
 	    {
 	        // Integer division; any bytes left over are handed to the last range by SizeRemained.
 	        // Throws DivideByZeroException when ThreadCount is 0.
@@ -38,7 +38,7 @@ namespace Office365Util
 	    /// <summary>
 	    /// 对线程数平分之后，剩余的长度均摊到最后一个线程中去
 	    /// </summary>
-	    private int SizeRemained
+	    private long SizeRemained
 	    {
 	        get { return TotalSize % ThreadCount; }
 	    }
@@ -83,7 +83,7 @@ namespace Office365Util
 
         #region Working...
 
-        public int GetResourceTotalSize(ProxySettings proxySettings)
+        public long GetResourceTotalSize(ProxySettings proxySettings)
         {
             WebRequest request = WebRequest.Create(URL);
             request.Proxy = proxySettings.ProxyServer;
@@ -91,10 +91,10 @@ namespace Office365Util
             {
                 using (WebResponse response = request.GetResponse())
                 {
-                    // ContentLength is long and is cast to int, so this holds only for sizes below
-                    // 2 GB. It is -1 when the server sends no length, which makes every computed
-                    // range wrong.
-                    return TotalSize = (int)response.ContentLength;
+                    // Kept as long, so files of 2 GB and more get their whole length. It is -1
+                    // when the server sends no length: no range can be formed, and StartDownload
+                    // throws (AddRange refuses the negative end, so the merge finds a part missing).
+                    return TotalSize = response.ContentLength;
                 }
             }
             finally
@@ -199,8 +199,8 @@ namespace Office365Util
             public string URL { get; set; }
             public int ThreadNum { get; set; }
             public ProxySettings ProxySettings { get; set; }
-            public int DownloadFrom { get; set; }
-            public int DownloadTo { get; set; }
+            public long DownloadFrom { get; set; }
+            public long DownloadTo { get; set; }
             public string SavedPath { get; set; }
             public string SavedFile { get; set; }
             public bool Successful { get; private set; }

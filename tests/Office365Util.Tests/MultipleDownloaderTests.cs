@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using Xunit;
 
 namespace Office365Util.Tests
@@ -66,6 +69,57 @@ namespace Office365Util.Tests
                 downloader.StartDownload(out successful);
 
                 Assert.False(successful);
+            }
+        }
+
+        [Fact]
+        public void A_file_of_more_than_2_GB_is_asked_for_in_ranges_that_cover_its_whole_length()
+        {
+            const long length = 5L << 30;
+            string folder = Directory.CreateDirectory(Path.Combine(core.Root, "large")).FullName;
+            var ranges = new List<string>();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                // Headers only: the file's length for the whole file, one byte for a range, whose header is kept.
+                AsyncCallback answer = null;
+                answer = accepted =>
+                {
+                    try
+                    {
+                        using (TcpClient client = listener.EndAcceptTcpClient(accepted))
+                        {
+                            listener.BeginAcceptTcpClient(answer, null);
+                            var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                            string range = null;
+                            for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+                                if (line.StartsWith("Range:", StringComparison.OrdinalIgnoreCase))
+                                    range = line.Substring(6).Trim();
+                            lock (ranges)
+                                if (range != null)
+                                    ranges.Add(range);
+                            byte[] reply = Encoding.ASCII.GetBytes(range == null ? "HTTP/1.1 200 OK\r\nContent-Length: " + length + "\r\nConnection: close\r\n\r\n"
+                                : "HTTP/1.1 206 Partial Content\r\nContent-Length: 1\r\nConnection: close\r\n\r\nx");
+                            client.GetStream().Write(reply, 0, reply.Length);
+                        }
+                    }
+                    catch (Exception) { }
+                };
+                listener.BeginAcceptTcpClient(answer, null);
+                string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/large.bin";
+                var downloader = new MultipleDownloader(url, folder, new ProxySettings()) { SavedFile = "large.bin" };
+
+                Assert.Equal(length, downloader.GetResourceTotalSize(new ProxySettings()));
+                bool successful;
+                downloader.StartDownload(out successful);
+
+                ranges.Sort();
+                Assert.Equal(new[] { "bytes=0-2684354560", "bytes=2684354561-5368709120" }, ranges);
+            }
+            finally
+            {
+                listener.Stop();
             }
         }
     }
