@@ -64,7 +64,10 @@ namespace Office365Util
         public async void loadForm()
         {
             // Telemetry and the config download run off the UI thread; after the await the code
-            // resumes on the UI thread, so the controls can be changed there.
+            // resumes on the UI thread, so the controls can be changed there. Save, the
+            // configurations link and the platform act on the configuration, which is there only
+            // once DisplayConfiguration has run, so they are off until then.
+            saveButton.Enabled = configurationsLinkLabel.Enabled = comboPlatform.Enabled = false;
             await Task.Run(() =>
             {
                 O365Telemetry.SendFormOpenedTelemetry();
@@ -75,6 +78,7 @@ namespace Office365Util
             });
             
             DisplayConfiguration();
+            saveButton.Enabled = configurationsLinkLabel.Enabled = comboPlatform.Enabled = true;
         }
 
         public void DisplayConfiguration()

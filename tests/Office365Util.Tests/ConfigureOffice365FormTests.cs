@@ -69,25 +69,70 @@ namespace Office365Util.Tests
             Assert.Equal(new[] { "German" }, checkedLanguages);
         }
 
+        [Fact]
+        public void Save_and_the_Configurations_link_clicked_while_the_configuration_is_still_downloading_leave_the_dialog_to_load()
+        {
+            var downloaded = new ManualResetEventSlim();
+            bool loaded = false;
+            RunDialog(form =>
+            {
+                loaded = true;
+                form.Close();
+            }, () => downloaded.Wait(), form =>
+            {
+                // Clicked as a user does: a button or link that is off takes no click. Had the click gone through, the
+                // save's warning that nothing is chosen would be answered OK.
+                var answer = new System.Windows.Forms.Timer { Interval = 100 };
+                answer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                        box.DialogResult = DialogResult.OK;
+                };
+                answer.Start();
+                try
+                {
+                    Find<Button>(form, "saveButton").PerformClick();
+                    LinkLabel link = Find<LinkLabel>(form, "configurationsLinkLabel");
+                    var click = new MouseEventArgs(MouseButtons.Left, 1, link.Width / 2, link.Height / 2, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(LinkLabel).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { click });
+                }
+                finally
+                {
+                    answer.Dispose();
+                    downloaded.Set();
+                }
+            });
+
+            Assert.True(loaded);
+        }
+
         /// <summary>
-        /// Runs the dialog until it closes; the action runs once the dialog has loaded its lists.
+        /// Runs the dialog until it closes; the action runs once the dialog has loaded its lists, the optional one
+        /// while its download (by default none) still runs.
         /// </summary>
-        static void RunDialog(Action<ConfigureOffice365Form> whenLoaded)
+        static void RunDialog(Action<ConfigureOffice365Form> whenLoaded, Action download = null, Action<ConfigureOffice365Form> whileDownloading = null)
         {
             // The dialog's load resumes on the WinForms context, which replaces the test runner's while it runs.
             SynchronizationContext runner = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(null);
             Exception error = null;
-            var form = new ConfigureOffice365Form(() => { });
+            var form = new ConfigureOffice365Form(download ?? (() => { }));
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                if (Find<CheckedListBox>(form, "prodList").Items.Count == 0)
+                Action<ConfigureOffice365Form> step = whileDownloading;
+                whileDownloading = null;
+                if (Find<CheckedListBox>(form, "prodList").Items.Count == 0 && step == null)
                     return;
-                timer.Stop();
+                if (step == null)
+                {
+                    timer.Stop();
+                    step = whenLoaded;
+                }
                 try
                 {
-                    whenLoaded(form);
+                    step(form);
                 }
                 catch (Exception x)
                 {
