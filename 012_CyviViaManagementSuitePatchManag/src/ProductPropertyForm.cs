@@ -614,7 +614,7 @@ namespace CyviVia.ManagementSuite.PatchManagement
 			{
                 // Matching by Prod_ID text replaces the list entry when an existing custom product
                 // was overwritten, so the list never shows the ID twice.
-                ListViewItem found = productList.FindItemWithText(propertyForm._product.Prod_ID);
+                ListViewItem found = productList.FindItemWithText(propertyForm._product.Prod_ID, false, 0, false);
                 if (found != null)
                 {
                     PatchProduct existing = ((WinConsoleListViewItem)found).TreeNode as PatchProduct;

@@ -206,6 +206,36 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal("In-house tools", Core.ExecuteScalarP<string>("SELECT Name FROM Product WHERE Prod_ID = ?", null, "CUSTOM-2"));
         }
 
+        // The products picker's Add: a new custom product whose ID begins another listed product's ID is listed
+        // beside that product, which stays listed.
+        [Fact]
+        public void RuleProductsPicker_AddedProductIsListedBesideOneItsIDBegins()
+        {
+            Core.ExecuteInsert("Product", new[] { "Prod_ID", "Name", "Custom" }, "CUSTOM-20", "In-house agent", 1);
+            PatchForm tool = OpenPatchTool();
+            string[] listed = null;
+            NewAgentRule(tool, "MY-6", (rule, pages) =>
+            {
+                TreeView tree = Field<TreeView>(rule, "treeView");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == PatchResources.GetString("TreeNode.AffectedProducts"));
+                WhenShown<ProductsPicker>(picker =>
+                {
+                    WhenShown<ProductPropertyForm>(product =>
+                    {
+                        Panel productPages = Field<Panel>(product, "controlPanel");
+                        Field<TextBox>(productPages.Controls.OfType<ProductPropertyFormControls.GeneralInfoControl>().Single(), "textBoxName").Text = "In-house tools";
+                        Field<Button>(product, "buttonOK").PerformClick();
+                    });
+                    Field<Button>(picker, "btnAdd").PerformClick();
+                    listed = ListTexts(Field<ListView>(picker, "productsList"));
+                    Field<Button>(picker, "btnOK").PerformClick();
+                });
+                Field<Button>(pages.Controls.OfType<ProductsControl>().Single(), "buttonConfigure").PerformClick();
+            });
+
+            Assert.Equal(new[] { "CUSTOM-2", "CUSTOM-20" }, listed.OrderBy(t => t));
+        }
+
         // The tool's Delete button removes a selected custom definition from the core once the user
         // confirms; a downloaded (not custom) definition offers no delete.
         [Fact]
