@@ -20,6 +20,7 @@ namespace SAM.Client.UI.ConsoleWrappers
                 view = new DashboardView(DashboardViewModel.DashboardLicenseOptimizationViewModel);
 
                 view.Activate();
+                currentView = view;
             }
 
             SwitchContent(view);

@@ -13,7 +13,7 @@ namespace SAM.Client.UI.ConsoleWrappers
         // However, we can't switch between two instances of the same control in the ContentPresenter like
         // we can with WrapperBaseViews (or we could but there would need to be a hell of a lot of refactoring to make that happen).
         // This is so it'll show up subsecond when you click back on the Dashboard node.
-        private static DashboardView currentView;
+        protected static DashboardView currentView;
 
         /// <summary>
         /// currentView is shared by every dashboard wrapper, so each OnInit first deactivates
@@ -33,8 +33,8 @@ namespace SAM.Client.UI.ConsoleWrappers
             }
 
             
-            // On a first visit, currentView still refers to the dashboard just deactivated. The
-            // new view is activated in OnLoaded and only stored here on a later OnInit.
+            // On a first visit the wrapper's OnLoaded creates the view, activates it and stores it
+            // as currentView, so the next OnInit deactivates it.
             if (view == null)
             {
                 return;
