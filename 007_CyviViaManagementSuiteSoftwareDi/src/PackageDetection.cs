@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Security;
 using System.Threading;
 using CyviVia.SWD.Package.Data;
 
@@ -239,6 +240,13 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 
             CheckType type = GetCheckType(detectableItem);
 
+            // The values go into the fragment as XML text, so &, < and > in a path, key, value
+            // name or data are escaped (on a copy, leaving the item as it is).
+            Hashtable escapedItem = new Hashtable();
+            foreach (DictionaryEntry entry in detectableItem)
+                escapedItem[entry.Key] = entry.Value is string ? SecurityElement.Escape((string)entry.Value) : entry.Value;
+            detectableItem = escapedItem;
+
             switch (type)
             {
                 case CheckType.FileDateCheck:
@@ -326,7 +334,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 }
             }
 
-            DetectionRule = string.Format(vulnerabilityprefix, new object[] { packagename});
+            DetectionRule = string.Format(vulnerabilityprefix, new object[] { SecurityElement.Escape(packagename)});
             DetectionRule += "<Files>";
             DetectionRule += FileComponent;
             DetectionRule += "</Files>";

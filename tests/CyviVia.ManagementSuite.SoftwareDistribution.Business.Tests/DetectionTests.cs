@@ -43,6 +43,28 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Contains("<FileDate>2024-03-01T15:30:00.0000000", detection.BuildVulnerabilityDefinition("Npp 8.6", ""));
         }
 
+        /// <summary>
+        /// A package, path or registry key named with an ampersand gives a definition that reads as XML with the names as
+        /// they are.
+        /// </summary>
+        [Fact]
+        public void RulesNamedWithAnAmpersandMakeAWellFormedDefinition()
+        {
+            PackageDetection detection = new PackageDetection(7);
+            detection.Set(new[]
+            {
+                PackageDetection.GetFileExistsCheck(@"%ProgramFiles%\R&D Tools\tool.exe", false),
+                PackageDetection.GetRegistryValueExistsCheck(@"Software\R&D Tools", "Install & Run"),
+            });
+
+            System.Xml.XmlDocument definition = new System.Xml.XmlDocument();
+            definition.LoadXml(detection.BuildVulnerabilityDefinition("R&D Tools 2.0", ""));
+
+            Assert.Equal("R&D Tools 2.0", definition.DocumentElement.GetAttribute("Vul_ID"));
+            Assert.Equal(@"%ProgramFiles%\R&D Tools\tool.exe", definition.SelectSingleNode("//Files/File/Path").InnerText);
+            Assert.Equal(new[] { @"HKLM\Software\R&D Tools", "Install & Run" }, new[] { definition.SelectSingleNode("//RegKeys/Key/Key").InnerText, definition.SelectSingleNode("//RegKeys/Key/Name").InnerText });
+        }
+
         [Fact]
         public void OverlongOrMalformedRulesAreRefused()
         {
