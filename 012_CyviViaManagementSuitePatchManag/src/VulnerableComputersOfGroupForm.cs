@@ -108,7 +108,8 @@ namespace CyviVia.ManagementSuite.PatchManagement
 
 		public VulnerableComputersOfGroupForm(GroupContainer vcg)
 		{
-			_vcg=vcg;
+			// No group is shown as GroupContainer's own no-group ("-3"), which narrows nothing by group.
+			_vcg=vcg ?? new GroupContainer((ArrayList)null);
 
 			InitializeComponent();			
 
@@ -146,12 +147,13 @@ namespace CyviVia.ManagementSuite.PatchManagement
 		}
 
 		/// <summary>
-		/// Only one window is kept for each group ID. A null group uses the key "", so all such
-		/// calls share one window. An open window is brought forward and reloaded.
+		/// Only one window is kept for each group ID. A null group uses the key "-3", the ID its
+		/// window shows it under, so all such calls share one window. An open window is brought
+		/// forward and reloaded.
 		/// </summary>
 		internal static void Go(GroupContainer cvg)
 		{
-			string key = "";
+			string key = "-3";
 			if (cvg != null)
 			{
 				key = cvg.ID;

@@ -34,5 +34,28 @@ namespace CyviVia.ManagementSuite.PatchManagement.PatchTool.Tests
             Assert.Equal(new[] { "CVE-7" }, ListTexts(Field<ListView>(view, "vulnerabilitiesListView")));
             view.Close();
         }
+
+        // The affected computers window opened for no group (Go takes null) lists the devices detecting any
+        // definition; closed, it opens again.
+        [Fact]
+        public void AffectedComputers_ForNoGroup_ListTheDevicesDetectingAnyDefinition()
+        {
+            int pc1 = AddComputer("PC1"), pc2 = AddComputer("PC2");
+            AddComputer("PC3");
+            int definition = AddDefinition("CVE-7", VulnerabilityType.VULNERABILITY, Vulnerability.SeverityEnum.Critical, Vulnerability.Statuses.Enabled);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn) VALUES (?, ?)", pc1, definition);
+            Core.ExecuteNonQueryP("INSERT INTO CVDetected (Computer_Idn, Vulnerability_Idn) VALUES (?, ?)", pc2, definition);
+            OpenPatchTool();
+            var go = typeof(VulnerableComputersOfGroupForm).GetMethod("Go", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+
+            for (int opened = 0; opened < 2; opened++)
+            {
+                go.Invoke(null, new object[] { null });
+                Application.DoEvents();
+                VulnerableComputersOfGroupForm view = Application.OpenForms.OfType<VulnerableComputersOfGroupForm>().Single();
+                Assert.Equal(new[] { "PC1", "PC2" }, ListTexts(Field<ListView>(view, "listView")).OrderBy(t => t));
+                view.Close();
+            }
+        }
     }
 }
