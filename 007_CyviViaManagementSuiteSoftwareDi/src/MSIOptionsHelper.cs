@@ -139,8 +139,8 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
                 cmdLine = ex.Replace(cmdLine, " ");
 
                 // remove redundent space
-                ex = new Regex(@"\s{2,}");
-                return ex.Replace(cmdLine, " ").Trim();
+                Regex spaces = new Regex(@"\s{2,}");
+                return spaces.Replace(cmdLine, " ").Trim();
             }
 
             public string ReplaceOptions(string cmdLine, string newOption)

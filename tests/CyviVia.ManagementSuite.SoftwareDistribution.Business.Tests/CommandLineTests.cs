@@ -23,6 +23,19 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal("/i app.msi ALLUSERS=1 /qn", MSIOptionsHelper.LogMatcher.RemoveMatchedOptions(cmd));
         }
 
+        /// <summary>
+        /// One matcher used again after a removal still finds and replaces its own switches.
+        /// </summary>
+        [Fact]
+        public void MatcherKeepsItsSwitchesAfterARemoval()
+        {
+            MSIOptionsHelper.MSIOptionsMatcher display = MSIOptionsHelper.DisplayMatcher;
+
+            Assert.Equal("/i app.msi ALLUSERS=1", display.RemoveMatchedOptions("/i app.msi /qb ALLUSERS=1"));
+            Assert.Equal("/i app.msi /qn", display.ReplaceOptions("/i app.msi /passive", "/qn"));
+            Assert.True(display.IsMatch("/quiet"));
+        }
+
         [Fact]
         public void SwitchesMatchOnlyStandingAlone()
         {
