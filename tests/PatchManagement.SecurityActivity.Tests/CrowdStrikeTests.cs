@@ -19,6 +19,33 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
         [Fact]
         public void CrowdStrikeDevices_AreListedWithWhetherTheConsoleManagesThem()
         {
+            ShowDevices((tree, devices) =>
+                Assert.Equal(new[] { "CS-MANAGED Managed ", "CS-UNKNOWN ActionNeeded NotInConsole" }, Enumerable.Range(0, 2).Select(i => tree.ListView.Items[i])
+                    .Select(row => row.SubItems[2].Text + " " + row.SubItems[0].Text.Split('.').Last().Replace("CrowdStrikeDevice", "") + " " + row.SubItems[1].Text.Split('.').Last()).OrderBy(t => t)));
+        }
+
+        // A search over all columns lists only the devices with a cell that holds the text.
+        [Fact]
+        public void CrowdStrikeDevices_SearchListsTheMatchingDevices()
+        {
+            ShowDevices((tree, devices) =>
+            {
+                tree.ListView.SearchCriteria = "unknown";
+                tree.ListView.SearchColumn = -1;
+                devices.OnSearch();
+                DateTime deadline = DateTime.Now.AddSeconds(30);
+                while ((Console.Texts(tree.ListView).Length != 1 || tree.ListView.Items[0].SubItems[2].Text != "CS-UNKNOWN") && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Equal(new[] { "CS-UNKNOWN" }, Enumerable.Range(0, Console.Texts(tree.ListView).Length).Select(i => tree.ListView.Items[i].SubItems[2].Text));
+            });
+        }
+
+        // The CrowdStrike devices node shown, with its two devices listed.
+        static void ShowDevices(Action<TreeListControl, TreeListNode> then)
+        {
             Console.NewDatabase();
             int managed = Console.Db.ExecuteInsert("Computer", new[] { "DeviceName", "DisplayName", "DeviceID" }, "CS-MANAGED", "CS-MANAGED", "{CS}");
             Console.Db.ExecuteInsert("CyviVia", new[] { "Computer_Idn", "ClientPath" }, managed, @"C:\Program Files\Agent");
@@ -56,15 +83,14 @@ namespace CyviVia.ManagementSuite.PatchManagement.SecurityActivity.Tests
                 {
                     ToolForm tool;
                     TreeListControl tree = Console.Open("SecurityActivityForm", out tool);
-                    Console.Select(tree, "CrowdStrikeDevicesNode");
+                    TreeListNode devices = Console.Select(tree, "CrowdStrikeDevicesNode");
                     DateTime deadline = DateTime.Now.AddSeconds(30);
                     while (Console.Texts(tree.ListView).Length != 2 && DateTime.Now < deadline)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);
                     }
-                    Assert.Equal(new[] { "CS-MANAGED Managed ", "CS-UNKNOWN ActionNeeded NotInConsole" }, Enumerable.Range(0, 2).Select(i => tree.ListView.Items[i])
-                        .Select(row => row.SubItems[2].Text + " " + row.SubItems[0].Text.Split('.').Last().Replace("CrowdStrikeDevice", "") + " " + row.SubItems[1].Text.Split('.').Last()).OrderBy(t => t));
+                    then(tree, devices);
                 });
             }
             finally

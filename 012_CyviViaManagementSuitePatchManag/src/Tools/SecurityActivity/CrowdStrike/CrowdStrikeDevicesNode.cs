@@ -585,7 +585,16 @@ namespace CyviVia.ManagementSuite.PatchManagement.Tools.SecurityActivity.CrowdSt
                 }
             }
 
-            return null;
+            // The nodes a search filters are new ones that the list does not show, so their row is
+            // built from the node: each column's text is the node's property that the column names.
+            var row = new WinConsoleListViewItem(node);
+            for (int i = 0; i < ListView.Columns.Count; i++)
+            {
+                string text = Convert.ToString(typeof(CrowdStrikeDeviceNode).GetProperty(ListView.Columns[i]?.Fields?[0] ?? "")?.GetValue(node, null));
+                if (i == 0) row.Text = text; else row.SubItems.Add(text);
+            }
+
+            return row;
         }
 
         private void OnFilter()
