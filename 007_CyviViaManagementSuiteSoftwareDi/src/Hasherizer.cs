@@ -222,9 +222,16 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		/// <returns></returns>
 		public virtual string Hasherize(string fullPath)
 		{
-			string hash = Hasherize(fullPath, true);
-			// DoHasherize throws on failure instead of returning empty, so this retry runs only
-			// for a null or empty path.
+			string hash = "";
+			try
+			{
+				// DoHasherize throws on failure instead of returning empty, so a failure with
+				// redirection is caught here and leaves the retry below to run.
+				hash = Hasherize(fullPath, true);
+			}
+			catch (Exception)
+			{
+			}
 			if (hash.IsNullOrEmpty())
 			{
 				RollingLog.Log("Hasherize: Failed to calculate the hash for file: " +
@@ -242,7 +249,14 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 		/// <returns>Base64 encoded string of the SHA256 of the file</returns>
 		public virtual string HasherizeSha256(string fullPath)
 		{
-			string hash = HasherizeSha256(fullPath, true);
+			string hash = "";
+			try
+			{
+				hash = HasherizeSha256(fullPath, true);
+			}
+			catch (Exception)
+			{
+			}
 			if (hash.IsNullOrEmpty())
 			{
 				RollingLog.Log("HasherizeSha256: Failed to calculate the hash for file: " +
