@@ -139,14 +139,25 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			// temp file
 			string tempFile = Path.GetTempFileName();
 
-			using (FileStream tempFileSteam = new FileStream(tempFile, FileMode.Create, FileAccess.Write))
-			{				
-				sourceStream.CopyTo(tempFileSteam);
-				tempFileSteam.Flush();
-				tempFileSteam.Close();
-			}											
-
-			sourceStream.Close();
+			try
+			{
+				using (FileStream tempFileSteam = new FileStream(tempFile, FileMode.Create, FileAccess.Write))
+				{				
+					sourceStream.CopyTo(tempFileSteam);
+					tempFileSteam.Flush();
+					tempFileSteam.Close();
+				}
+			}
+			catch
+			{
+				// A failed or interrupted download leaves no temp file behind.
+				File.Delete(tempFile);
+				throw;
+			}
+			finally
+			{
+				sourceStream.Close();
+			}
 
 			return tempFile;
 		}
@@ -399,9 +410,9 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			finally
 			{
 				// For HTTP sources (as redirected, so a share or local path the redirector gives is
-				// kept), fullPath now names the temp download from GetTempFilePath, so this deletes
-				// the copy and not the URL.
-				if (PathHelper.IsHTTPPath(originalPath) || PathHelper.IsHTTPSPath(originalPath))
+				// kept), fullPath names the temp download once GetTempFilePath has made it, so this
+				// deletes the copy; a failed download leaves fullPath the URL, which is not deleted.
+				if ((PathHelper.IsHTTPPath(originalPath) || PathHelper.IsHTTPSPath(originalPath)) && fullPath != originalPath)
 					File.Delete(fullPath);
 
 				if (!string.IsNullOrEmpty(tempFile))
@@ -485,7 +496,7 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business
 			}
 			finally
 			{
-				if (PathHelper.IsHTTPPath(originalPath) || PathHelper.IsHTTPSPath(originalPath))
+				if ((PathHelper.IsHTTPPath(originalPath) || PathHelper.IsHTTPSPath(originalPath)) && fullPath != originalPath)
 					File.Delete(fullPath);
 
 				if (!string.IsNullOrEmpty(tempFile))

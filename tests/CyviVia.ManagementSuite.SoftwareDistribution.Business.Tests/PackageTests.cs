@@ -1,5 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
@@ -136,6 +141,49 @@ namespace CyviVia.ManagementSuite.SoftwareDistribution.Business.Tests
             Assert.Equal("m421EO9CuO1Uo3EmNv2lWk+M/NVJPiC3SrAM1POXny0=", loaded.PrimaryFileSha256Hash);
             package.ClearHashes();
             Assert.Equal("", new Package(package.Id).PrimaryFileHash ?? "");
+        }
+
+        /// <summary>
+        /// A file whose download breaks off is not hashed, and no part of it stays in the temp folder.
+        /// </summary>
+        [Fact]
+        public void FileWhoseDownloadBreaksOffLeavesNoTempCopy()
+        {
+            string part = "MZ" + Guid.NewGuid().ToString("N");
+            TcpListener broken = new TcpListener(IPAddress.Loopback, 0);
+            broken.Start();
+            // Each download gets the first chunk of the file, then the connection is closed.
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = broken.AcceptTcpClient())
+                        {
+                            StreamReader request = new StreamReader(client.GetStream());
+                            while (!string.IsNullOrEmpty(request.ReadLine())) { }
+                            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n" + part.Length.ToString("x") + "\r\n" + part + "\r\n");
+                            client.GetStream().Write(answer, 0, answer.Length);
+                        }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+
+            try
+            {
+                using (Hasherizer hasherizer = new Hasherizer())
+                    Assert.ThrowsAny<Exception>(() => hasherizer.HasherizeSha256AndMD5Types("http://127.0.0.1:" + ((IPEndPoint)broken.LocalEndpoint).Port + "/npp.8.6.Installer.exe"));
+            }
+            finally
+            {
+                broken.Stop();
+            }
+
+            Assert.DoesNotContain(new DirectoryInfo(Path.GetTempPath()).GetFiles("tmp*.tmp"), file =>
+            {
+                try { return file.Length == part.Length && File.ReadAllText(file.FullName) == part; }
+                catch (IOException) { return false; }
+            });
         }
 
         [Fact]
