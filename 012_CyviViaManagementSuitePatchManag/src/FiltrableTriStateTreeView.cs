@@ -141,8 +141,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
             try
             {
                 // Filtering the shown nodes is only valid when the text narrows; otherwise, or
-                // when nothing is shown, start from the full cache.
-                TreeView filteredNodes = (refreshTreeView || base.Nodes.Count == 0) ? _cacheTreeView : this;
+                // when nothing is shown, start from the full cache. The shown nodes are copied here,
+                // on the UI thread, so the pool threads below never touch this control's nodes.
+                TreeView filteredNodes = (refreshTreeView || base.Nodes.Count == 0) ? _cacheTreeView : CloneTreeViewAsync(this, cancelationTokenSource.Token);
                 // Marks DeleteNode on the source nodes themselves; deletion happens afterwards on
                 // a clone so the source tree is left intact.
                 await Task.Run(() => { FilterTreeNodeCollection(filteredNodes.Nodes, filterBy, cancelationTokenSource.Token); }, cancelationTokenSource.Token);
