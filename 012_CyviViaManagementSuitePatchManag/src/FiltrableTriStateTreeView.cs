@@ -204,9 +204,9 @@ namespace CyviVia.ManagementSuite.PatchManagement
             bool filterFuffiled = false;
             if (ISFilterFuffiled(treeNode, filterBy))
             {
-                // This unmarking is started without being awaited, so it may still run while the
-                // clone and delete steps read DeleteNode.
-                Task.Run(() => { MarkDeleteNodesRecursive(treeNode, false, cancellationToken); }, cancellationToken);
+                // The subtree is unmarked before returning, so marks left by an earlier filter are
+                // cleared before the clone and delete steps read DeleteNode.
+                MarkDeleteNodesRecursive(treeNode, false, cancellationToken);
                 return true;
             }
 
